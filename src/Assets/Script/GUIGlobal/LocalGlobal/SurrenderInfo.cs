@@ -1,0 +1,8 @@
+namespace GUIGlobal
+{
+    public struct SurrenderInfo
+    {
+        public byte AgreeCount;
+        public byte RefuseCount;
+    }
+}

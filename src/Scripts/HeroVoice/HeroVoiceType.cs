@@ -1,0 +1,14 @@
+namespace HeroVoiceSpace
+{
+    public enum HeroVoiceListenerType
+    {
+        MainActor,
+        All,
+    }
+
+    public enum HeroVoiceRandomType
+    {
+        All,
+        Reject,
+    }
+}

@@ -1,0 +1,4 @@
+namespace EffectAutoManager
+{
+    public delegate void NormalEvent();
+}

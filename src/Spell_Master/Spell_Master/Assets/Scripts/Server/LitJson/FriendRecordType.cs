@@ -1,0 +1,5 @@
+enum FriendType
+{
+    FriendType_FriendList = 0,//共同好友
+    FriendType_FriendRecord = 1,//共同战绩
+}

@@ -1,0 +1,5 @@
+public struct MessageRecord
+{
+    public float RecordTime;
+    public byte[] MessageBuffer;
+}

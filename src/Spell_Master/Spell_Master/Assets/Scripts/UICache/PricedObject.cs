@@ -1,0 +1,12 @@
+namespace UICache
+{
+	public class PricedObject : BaseObject
+	{
+		public int GameCoin;
+		public int VirtualCoin;
+
+		public PricedObject()
+		{
+		}
+	}
+}
