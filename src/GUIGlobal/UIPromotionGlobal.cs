@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using Mobile;
 
 namespace GUIGlobal {
     public class PromotionsType {

@@ -34,6 +34,10 @@ namespace GUIGlobal {
 
         //room player info
         public static RoomPlayerInfo[] roomPlayers = new RoomPlayerInfo[10];
+        /// <summary>
+        /// 每个阵营的英雄数(roomPlayers 的一半)
+        /// </summary>
+        public const int GameCampHeroNumber = 5;
 
         public static int MyHeroPosition = 0;
         //hero list

@@ -1,4 +1,3 @@
-using Mobile;
 using System.Collections.Generic;
 using UnityEngine;
 

@@ -1,4 +1,3 @@
-using Mobile;
 using UnityEngine;
 
 namespace GUIGlobal {

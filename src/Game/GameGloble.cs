@@ -2,9 +2,6 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 using GameEngine;
-using Crypto;
-using GEvent = GameEvent.GameEvent;
-using GameEvent;
 using GUIBase;
 using GameUI;
 using BeldeTo;
@@ -359,7 +356,7 @@ namespace Game
 				GUIGlobal.UIGlobal.UISkills[6].ExpendInfo = new SkillExpendInfo();
 				GUIGlobal.UIGlobal.UISkills[6].State = 1;
 				RefreshUIHeroAllInfo();
-				GUIGlobal.UIGlobal.GameAddMinMap(MainActor.ObjectID, MainActor.ShowType, 0, MainActor.transform, (int)MainActor.role.HeroID);
+				GUIGlobal.UIGlobal.GameAddMinMap(MainActor.ObjectID, MainActor.ShowType, 0, MainActor.transform, MainActor.role.HeroID);
 				UIService.QuerySkill(UIGloble.heroSkills[0], true);
 				UIService.InitRecommendation(ActorData.HeroID, ActorData.Gold);
 				return true;

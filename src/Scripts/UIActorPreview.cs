@@ -3,7 +3,6 @@ using UnityEngine;
 using GameEngine;
 using Game;
 using GUIGlobal;
-using AudioManage;
 using BeldeTo;
 using System;
 
@@ -73,7 +72,7 @@ public class UIActorPreview : MonoBehaviour
         ushort RoleHeroID = 0;
         if (SkinIndex > 0)
         {
-            HeroItem hero = HeroList.FindHero(HeroID);
+            TyHero hero = HeroList.FindHero(HeroID);
             if (hero == null)
             {
                 Debug.LogWarning("Can't find Hero, ID: " + HeroID.ToString());
@@ -92,7 +91,7 @@ public class UIActorPreview : MonoBehaviour
         }
 
         NeedPlayVoice = PlayVoice;
-        UIGlobal.GameShowRoundLoad(new Vector2(-300, 70f));
+        UIGlobal.GameShowRoundLoad(new Vector2(-300, 70f), 1f);
         if (LoadedActorsHeroID.Contains(RoleHeroID))
         {
             return ShowActor(RoleHeroID, PlayVoice);

@@ -81,6 +81,13 @@ public class MapUI : MonoBehaviour
 	private UISprite WarnFm;
 	
 	private int LabType = 0; //1 集合 2 预警
+	/// <summary>
+	/// 地图标签类型(mlabType 的值)
+	/// </summary>
+	public static class TabLabType
+	{
+		public const int Normal = 0;
+	}
 	public int mlabType
 	{
 		get{ return LabType; }

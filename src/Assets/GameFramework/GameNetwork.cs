@@ -8,8 +8,7 @@ namespace Game{
 	using System.Security.Cryptography;
 	using MyNetwork;
 	using MessagePacket;
-	using GameJni;
-	public class GameNetwork{
+	public partial class GameNetwork{
 		
 		PacketBuffer netMessage;
 		public ushort DynamicKey;

@@ -953,7 +953,7 @@ public class FightingMainMenu : MonoBehaviour
         }
     }
 
-    int GetEquipIndex(int EquipID, TyItem[] EquipsInfo)
+    int GetEquipIndex(int EquipID, GUIGlobal.TyItem[] EquipsInfo)
     {
         for (int i = 0; i < EquipsInfo.Length; i++)
         {

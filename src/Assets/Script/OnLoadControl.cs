@@ -81,7 +81,7 @@ public class OnLoadControl : MonoBehaviour
             Invoke("LoadReady", 0.5f);
             if (UIGlobal.fightingscene != null)
             {
-                UIGlobal.fightingscene.CloseFightingAllUI();
+                UIGlobal.fightingscene.CloseFightingAllUI(false);
             }
         }
     }
@@ -161,7 +161,7 @@ public class OnLoadControl : MonoBehaviour
     void LoadTimeOut()
     {
         HideRoundLoad();
-        UIGlobal.GameShowmessageBarInfo(theMessageType.Notice, UIGlobal.GetMessageStr(95));
+        UIGlobal.GameShowmessageBarInfo(theMessageType.Notice, UIGlobal.GetMessageStr(95), null);
     }
     void CloseLoadTimeOut()
     {

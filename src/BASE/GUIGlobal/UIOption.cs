@@ -1,6 +1,5 @@
 using UnityEngine;
 using GameCtrl;
-using GameCore;
 
 public class UIOptionGlobal : MonoBehaviour
 {

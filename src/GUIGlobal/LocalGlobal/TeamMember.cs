@@ -1,5 +1,4 @@
 using Game;
-using Net;
 namespace GUIGlobal
 {
     public struct TeamMember

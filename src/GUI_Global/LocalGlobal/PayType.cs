@@ -10,5 +10,6 @@ namespace GUIGlobal
         Pay_Recommend = 2,   // 推荐商品
         Pay_Sole = 3,        // 独家道具
         Pay_MonthCard = 10, // 月卡
+        Pay_Hot = Pay_Common,  // 热卖(普通商品)
     }
 }

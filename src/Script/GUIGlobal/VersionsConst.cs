@@ -5,6 +5,8 @@ namespace GUIGlobal
         Versions_China,
         Versions_Malaysia,
         Versions_HKMacao,
+        Versions_fancy,
+        Normal = Versions_China,
     }
 
     //消息类型.

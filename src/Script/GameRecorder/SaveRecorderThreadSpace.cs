@@ -1,10 +1,8 @@
 #region Using
     using System.IO;
     using BeldeTo;
-    using Game.Message;
     using System.Collections.Generic;
     using Game;
-    using GameUI.Message;
     using System;
 #endregion
 namespace SaveRecorderThreadSpace

@@ -11,6 +11,7 @@ namespace GameEngine
         FreeMove,
         MoveBreak,
         FreeMoveAndRotaion,
+        WaitMove,
     }
 
     public enum ActionType

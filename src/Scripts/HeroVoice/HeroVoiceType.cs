@@ -4,6 +4,7 @@ namespace HeroVoiceSpace
     {
         MainActor,
         All,
+        Leader = MainActor,
     }
 
     public enum HeroVoiceRandomType

@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
 using System.Text;
-using PermissionJudge;
 using GUIGlobal;
 using GameUI;
 using ArmyAnt;
@@ -850,7 +849,7 @@ namespace Game
 			int idx = 4;
 			uint b_FeeID = (uint)netMessage.GetInt32(idx);
 			UIGlobal.CloseRoundLoad();
-			UIGlobal.GameShowmessageBarInfo(theMessageType.Notice,string.Format(UIGlobal.GetMessageStr(538), b_FeeID));
+			UIGlobal.GameShowmessageBarInfo(theMessageType.Notice,string.Format(UIGlobal.GetMessageStr(538), b_FeeID), null);
 		}
 
 		// 网络登录--第三方认证(package = HD + At + ClientToken)

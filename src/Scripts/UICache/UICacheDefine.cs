@@ -57,6 +57,7 @@ namespace UICache
     {
         SerialNumberError = 0,
         Used = 1,
+        None = SerialNumberError,   //序列号不存在
     }
 
     public enum HallItemClass

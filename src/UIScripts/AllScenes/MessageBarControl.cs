@@ -1,6 +1,7 @@
 using UnityEngine;
 using GUIGlobal;
 using System.Collections.Generic;
+using GUIPlayerGlobal = GUIGlobal.UIPlayerGlobal;
 
 public class MessageBarControl : MonoBehaviour {
 	public UILabel OneLvLab;
@@ -558,7 +559,7 @@ public class MessageBarControl : MonoBehaviour {
 		if(prize.Item.UIType == UICache.HallItemUIType.MagicStone)
 		{
 			urlstr = prize.Item.Item.IconID.ToString();
-			UICache.MagicStone Getstone = UICache.MagicStoneCache.FindStone((uint)(prize.Item.Item.ID));
+			UICache.MagicStone Getstone = UICache.MagicStoneCache.FindStone((int)(prize.Item.Item.ID));
 			switch(Getstone.Quality)
 			{
 			case 1:

@@ -1,7 +1,6 @@
 using UnityEngine;
 using GameCtrl;
 using BeldeTo;
-using CSSanguo;
 namespace GUIGlobal
 {
     public class LotteryItem

@@ -2,7 +2,6 @@ using UnityEngine;
 using System;
 using BeldeTo;
 using GameCtrl;
-using CSSanguo;
 
 namespace GUIGlobal
 {

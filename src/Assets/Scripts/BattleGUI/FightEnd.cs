@@ -70,7 +70,7 @@ public class FightEnd : MonoBehaviour
 		}		
 		RelationPanel.SetActive(false);
 		ReportPanel.SetActive(false);
-		if (GUIGlobal.UIGuiderGlobal.Progress != GUIGlobal.UIGuiderGlobal.GuiderPorgress.Complete)
+		if (GUIGlobal.UIGuiderGlobal.Progress != GUIGlobal.GuiderProgress.GUIDER_NONE)
 		{
 			GUIGlobal.UIGlobal.IsShowBattleGets = false;
 		}
@@ -355,7 +355,7 @@ public class FightEnd : MonoBehaviour
 				AddLab.color = GUIGlobal.UIColorGlobal.WhiteColor;
 			}
 		}
-		if (GUIGlobal.UIPlayerGlobal.TheHallPersonalInfo.FactionPost < GUIGlobal.UIGuildGlobal.GuildPostType.Elder)//不是会长或副会长
+		if (GUIGlobal.UIPlayerGlobal.TheHallPersonalInfo.FactionPost < GUIGlobal.FactionMemberPost.VCM)//不是会长或副会长
 		{
 			InviteGuild.value = false;
 			InviteGuild.enabled = false;

@@ -4,7 +4,6 @@ using GUIGlobal;
 using GUIBase;
 using GameUI;
 using MyNetwork;
-using LC_DataBase;
 using GameEngine;
 using Game.MessagePacket;
 

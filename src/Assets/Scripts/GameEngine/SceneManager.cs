@@ -9,6 +9,7 @@ using GUIGlobal;
 
 using Game;
 using BeldeTo;
+using LoadNode = SceneManagerSpace.LoadNode;
 
 /// <summary>
 /// 创建场景的管理器，协同完成场景内容的创建。

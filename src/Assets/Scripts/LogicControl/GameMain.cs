@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using GUIGlobal;
 using GUIBase;
 using BeldeTo;
-using PurchasesIntf;
 using System;
 
 /// <summary>
@@ -21,6 +20,13 @@ public class GameMain : MonoBehaviour
     static public GameMain shared;
 
     public VersionsID AreaVersion;
+    /// <summary>
+    /// 地区版本(AreaVersion 的值): 要求实名注册(真实姓名+身份证号)的版本
+    /// </summary>
+    public static class AreaVersionType
+    {
+        public const VersionsID Area_Korea = VersionsID.Versions_China;
+    }
     public bool VietnamThirdPayIsOpen = false;
 
     public static int TimeError;
@@ -458,7 +464,7 @@ public class GameMain : MonoBehaviour
 	{
 		List<string> Resources = new List<string>();
 		Resources.Add("LOGOAnima");
-		GUIConsole.BuildSingleScene("LOGOAnimaScene", Resources);
+		GUIConsole.BuildSingleScene("LOGOAnimaScene", Resources, null);
 	}
 	private void BeginLoadUpdateScene()
 	{
@@ -469,7 +475,7 @@ public class GameMain : MonoBehaviour
         List<string> Resources = new List<string>();
         Resources.Add("Logo");
         Resources.Add("UpdateFont");
-        GUIConsole.BuildSingleScene("LoginLogo", Resources);
+        GUIConsole.BuildSingleScene("LoginLogo", Resources, null);
     }
 
 	private void StartUpdate()

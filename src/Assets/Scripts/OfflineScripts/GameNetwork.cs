@@ -6,7 +6,6 @@ using System.Runtime.InteropServices;
 using MyNetwork;
 using Game.MessagePacket;
 using BeldeTo;
-using MyCommonData;
 
 namespace Game
 {

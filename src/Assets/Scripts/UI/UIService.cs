@@ -14,6 +14,16 @@ namespace GameUI
 	{
 		private const byte chatLength = 30;
 
+		/// <summary>
+		/// 界面文字ID(GetUITxt): 房间开始按钮的文字
+		/// </summary>
+		public static class GAME_STRING_INDEX
+		{
+			public const ushort ROOM_START_GAME = 108;		//开始游戏
+			public const ushort ROOM_READY_GAME = 109;		//取消准备
+			public const ushort ROOM_UNREADY_GAME = 131;	//准备
+		}
+
 		private static List<UIService.LocalMsg> msgList = new List<UIService.LocalMsg>();
 
 		private static List<UIService.LocalMsg> msgCacheList = new List<UIService.LocalMsg>();
@@ -271,7 +281,7 @@ namespace GameUI
 			UIService.Recommending = true;
 			UIGlobal.RecomIndex = UIService.RecommendedIndex;
 			UIGlobal.GameRefreshFightingShop(UIGlobal.UpdateShopType.Update_Shop_NewPlayerEquip);
-			UIGlobal.RecommendEquipIcon = (int)bestItem.IconID;
+			UIGlobal.RecommendEquipIcon = (ushort)bestItem.IconID;
 			UIGlobal.RecommendEquipType = bestItem.Sort;
 			UIGlobal.GameRefreshRecommendEquip((int)bestItem.ID);
 		}
@@ -813,7 +823,7 @@ namespace GameUI
 					heroSkinInfo.SkinCash = tyHero.Cash;
 					heroSkinInfo.HeroPriceOfOCash = tyHero.OriginalCash;
 					heroSkinInfo.HeroPriceOfOGold = tyHero.OriginalGold;
-					heroSkinInfo.type = (int)tyHero.Property;
+					heroSkinInfo.type = (byte)tyHero.Property;
 					heroSkinInfo.GetPath = tyHero.GetPath;
 					UIGlobal.AllTYHeroSkins.Add(heroSkinInfo.SkinID, heroSkinInfo);
 					UIPlayerGlobal.AllTYHeroSkins.Add(heroSkinInfo.SkinID, heroSkinInfo);
@@ -827,17 +837,17 @@ namespace GameUI
 					briefInfo.IsNew = tyHero.isNew;
 					briefInfo.HeroIco = RoleList.GetFaceID(tyHero.RoleID);
 					briefInfo.HeroCard = briefInfo.HeroIco;
-					briefInfo.HeroType = (int)tyHero.Property;
+					briefInfo.HeroType = (byte)tyHero.Property;
 					briefInfo.GetPath = tyHero.GetPath;
 					briefInfo.HeroPost = UIService.GetHeroTypeText(tyHero.Property);
-					briefInfo.HeroHandleNum = (int)tyHero.HandleNum;
+					briefInfo.HeroHandleNum = (byte)tyHero.HandleNum;
 					UIPlayerGlobal.AllTYHeroList.Add(briefInfo.HeroID, briefInfo);
 					HeroInfo heroInfo = new HeroInfo();
 					heroInfo.HeroID = (int)tyHero.ID;
 					heroInfo.IsNew = tyHero.isNew;
 					heroInfo.HeroName = tyHero.Name;
 					heroInfo.HeroPost = briefInfo.HeroPost;
-					heroInfo.HandleNum = (int)tyHero.HandleNum;
+					heroInfo.HandleNum = (byte)tyHero.HandleNum;
 					heroInfo.HeroPriceOfMoney = tyHero.Gold;
 					heroInfo.HeroPriceOfTicket = tyHero.Cash;
 					heroInfo.HeroPriceOfOGold = tyHero.OriginalGold;
@@ -1078,8 +1088,8 @@ namespace GameUI
 				RoomSummonSkill roomSummonSkill = new RoomSummonSkill();
 				roomSummonSkill.Index = tySummonSkill.Index;
 				roomSummonSkill.LevelLimit = tySummonSkill.LevelLimit;
-				roomSummonSkill.IconID = (int)tySummonSkill.SkillID;
-				roomSummonSkill.SkillID = (int)tySummonSkill.SkillID;
+				roomSummonSkill.IconID = (ushort)tySummonSkill.SkillID;
+				roomSummonSkill.SkillID = (ushort)tySummonSkill.SkillID;
 				roomSummonSkill.Selectable = false;
 				roomSummonSkill.Selected = false;
 				UIRoomGlobal.RoomSummonSkills.Add(roomSummonSkill);
@@ -1135,7 +1145,7 @@ namespace GameUI
 		public static void QueryItemInfo(Game.TyItem item, bool isBuy, bool isDown)
 		{
 			UIGlobal.playerEquipInfo.Name = item.Name;
-			UIGlobal.playerEquipInfo.IconID = (int)item.IconID;
+			UIGlobal.playerEquipInfo.IconID = (ushort)item.IconID;
 			if (isBuy)
 			{
 				UIGlobal.playerEquipInfo.Price = UIService.GetItemPrice(item);
@@ -2608,7 +2618,7 @@ namespace GameUI
 							heroProperty.IsSameSide = (UIGlobal.allPlayerInfoUI[i].Camp == GameGloble.ActorData.Camp);
 							heroProperty.Level = UIGlobal.allPlayerInfoUI[i].HeroLv;
 							heroProperty.HeroID = (int)UIGlobal.allPlayerInfoUI[i].HeroID;
-							heroProperty.HeroFaceID = (int)UIGlobal.allPlayerInfoUI[i].FaceID;
+							heroProperty.HeroFaceID = (ushort)UIGlobal.allPlayerInfoUI[i].FaceID;
 							heroProperty.Name = UIGlobal.allPlayerInfoUI[i].HeroName;
 							heroProperty.DieTime = UIGlobal.allPlayerInfoUI[i].DieTime;
 							heroProperty.IsDie = (heroProperty.DieTime.CurrCDTime > 0f);
@@ -2641,10 +2651,10 @@ namespace GameUI
 					LoadStateInfo loadStateInfo = new LoadStateInfo();
 					UIService.loadStateInfos.Add(i + 1, loadStateInfo);
 					loadStateInfo.HeroID = (int)UIGlobal.allPlayerInfo[i].HeroID;
-					loadStateInfo.FaceID = (int)UIGlobal.allPlayerInfo[i].FaceID;
+					loadStateInfo.FaceID = (ushort)UIGlobal.allPlayerInfo[i].FaceID;
 					loadStateInfo.PlayerName = UIGlobal.allPlayerInfo[i].HeroName;
 					loadStateInfo.LoadState = PlayerLoadState.Load_UnFinished;
-					loadStateInfo.TitleID = (int)UIGlobal.allPlayerInfo[i].TitleID;
+					loadStateInfo.TitleID = (byte)UIGlobal.allPlayerInfo[i].TitleID;
 					loadStateInfo.HeroName = HeroList.GetHeroName(UIGlobal.allPlayerInfo[i].HeroID);
 					loadStateInfo.SecondSkill1 = SummonSkills.GetSummonSkillIconID(UIGlobal.allPlayerInfo[i].SummonSkill1);
 					loadStateInfo.SecondSkill2 = SummonSkills.GetSummonSkillIconID(UIGlobal.allPlayerInfo[i].SummonSkill2);

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using LogGUIData;
 using GUIGlobal;
+using HallControl = HallStart;
 
 public class PersonnalInfoControl : MonoBehaviour {
 
@@ -221,7 +222,7 @@ public class PersonnalInfoControl : MonoBehaviour {
 
         UpdateTip();
 
-        if (UIGuiderGlobal.Progress != GUIGlobal.Step.Normal)
+        if (UIGuiderGlobal.Progress != GuiderProgress.GUIDER_NONE)
         {
             OnChangepanel(1);
         }

@@ -1336,7 +1336,7 @@ public class Hall_Activity : MonoBehaviour {
                 if (btnBg != null)
                     btnBg.color = GUIColorGlobal.GrayColor;
                 btnCollider.enabled = false;
-                btnLab.text = GUIGlobal.UIGlobal.GetMessageStr(n < gotDays ? 776 : 368);
+                btnLab.text = GUIGlobal.UIGlobal.GetMessageStr((ushort)(n < gotDays ? 776 : 368));
 
                 // 最近一次已领取
                 if (UICache.DayAwardCache.NewPlayerAwardFlag == UICache.AwardFlag.Got && n == gotDays - 1)

@@ -1,8 +1,6 @@
 using UnityEngine;
 using System;
 using System.Collections.Generic;
-using Common.Global;
-using Common.ClientUnit;
 
 /// <summary>
 /// Fighting army list.

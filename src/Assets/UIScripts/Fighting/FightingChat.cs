@@ -1,5 +1,4 @@
 using UnityEngine;
-using PG;
 public class FightingChat : MonoBehaviour 
 {
     /// <summary>
@@ -53,7 +52,7 @@ public class FightingChat : MonoBehaviour
         ShowChatListFm.enabled = false;
         FightingChatObj.SetActive(false);
         GUIGlobal.UIGlobal.fightingChat = this;
-        GUIGlobal.UIGlobal.sendTargetType = Common.Global.SocialType.Fight_OurSide;
+        GUIGlobal.UIGlobal.sendTargetType = SocialType.Fight_OurSide;
 
         VoiceButton.value = PlayerConfig.TalkIsOpen;
         ShortChatPanel.SetActive(!GUIGlobal.UIGlobal.IsJudge);
@@ -109,7 +108,7 @@ public class FightingChat : MonoBehaviour
     {
         if (GUIGlobal.UIGlobal.IsJudge)//裁判只可说给裁判
         {
-            GUIGlobal.UIGlobal.sendTargetType = Common.Global.SocialType.Fight_Judge;
+            GUIGlobal.UIGlobal.sendTargetType = SocialType.Fight_Judge;
         }
         else
         {
@@ -117,13 +116,13 @@ public class FightingChat : MonoBehaviour
             {
                 ArmyButton.SetActive(false);
                 AllButton.SetActive(true);
-                GUIGlobal.UIGlobal.sendTargetType = Common.Global.SocialType.Fight_AllSide;
+                GUIGlobal.UIGlobal.sendTargetType = SocialType.Fight_AllSide;
             }
             else
             {
                 ArmyButton.SetActive(true);
                 AllButton.SetActive(false);
-                GUIGlobal.UIGlobal.sendTargetType = Common.Global.SocialType.Fight_OurSide;
+                GUIGlobal.UIGlobal.sendTargetType = SocialType.Fight_OurSide;
             }
         }
     }

@@ -2,10 +2,7 @@ using System;
 
 using UnityEngine;
 using GameEngine;
-using GUIUtility;
 using GUIBase;
-using GUIConfig;
-using GUIConfig.FightingScene;
 using Game;
 
 using GUIGlobal;
@@ -1189,11 +1186,11 @@ public class UIGuiderFight : MonoBehaviour
                 GUIGlobal.UIGlobal.PlayUniqueSE(GUIGlobal.UIGuiderGlobal.SEID_MiddleGuider2);
                 if (!SDKManager.IsXiaomiChannel())
                 {
-                    GUIGlobal.PublicUI.LoadMoreResources("MiddleGuider");
+                    GUIGlobal.PublicUI.LoadMoreResources("MiddleGuider", null);
                 }
                 else
                 {
-                    GUIGlobal.PublicUI.LoadMoreResources("MiMiddleGuider");
+                    GUIGlobal.PublicUI.LoadMoreResources("MiMiddleGuider", null);
                 }
                
                 break;

@@ -82,6 +82,14 @@ public class HallStart : MonoBehaviour
 
     public int ClickID = 0;
 
+    /// <summary>
+    /// 大厅子界面序号(AllHallScene 的索引, 即菜单按钮名称前三位)
+    /// </summary>
+    public enum SceneObject
+    {
+        sPersonalInfo = 9,  //个人信息
+    }
+
     private bool IsShowMail = false;
 
     private void Start()
@@ -180,7 +188,7 @@ public class HallStart : MonoBehaviour
     private void InsHallStart()
     {
         UIGlobal.theHallControl = this;
-        UIGlobal.changeScene.SetUIRootFit(true);
+        UIGlobal.changeScene.SetUIRootFit(true, true);
 
         UIPlayerGlobal.GetPlayerVitalityInfo();
 

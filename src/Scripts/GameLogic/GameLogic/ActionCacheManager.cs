@@ -15,6 +15,15 @@ namespace Game
         public int targetID;
 
         public float cacheTime;
+
+        /// <summary>
+        /// 动作类型(actionType 的值, 同 ActionCacheManager.ACTION_*)
+        /// </summary>
+        public static class TActionType
+        {
+            public const byte Catch = ActionCacheManager.ACTION_CATCH_TARGET;
+            public const byte Chase = ActionCacheManager.ACTION_CHASE_TARGET;
+        }
     }
 
     /// <summary>

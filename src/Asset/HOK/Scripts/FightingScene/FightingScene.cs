@@ -1,6 +1,5 @@
 using GUIBase;
 using GUIGlobal;
-using Net;
 using System;
 using System.Collections.Generic;
 using UnityEngine;

@@ -50,6 +50,17 @@ namespace GUIGlobal
         /// 场景
         /// </summary>
         GUIDER_ADVANCED_FIGHT,
+        /// <summary>
+        /// 功能引导
+        /// 邮件
+        /// </summary>
+        GUIDER_FUNCTION_MAIL,
+        /// <summary>
+        /// 无新手引导(同 GUIDER_NONE)
+        /// </summary>
+        GUIDER_NOT = GUIDER_NONE,
+        GUIDER_PRIMARY_NONE = GUIDER_NONE,
+        NoviceFight1 = GUIDER_NONE,
     }
     public enum GuiderMessage
     {

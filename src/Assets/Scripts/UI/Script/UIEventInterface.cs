@@ -1477,7 +1477,7 @@ namespace GameUI
         }
         public static void OnQueryItemInfo(ushort itemID, bool isBuy, bool isDown)
         {
-            TyItem Item = ItemList.FindItem(itemID);
+            Game.TyItem Item = ItemList.FindItem(itemID);
             if (Item != null)
                 UIService.QueryItemInfo(Item, isBuy,isDown);
         }
@@ -1919,7 +1919,7 @@ namespace GameUI
             if (resoult == 0)
             {
                 UIGlobal.GameShowRoundLoad();
-                string SDKPName = SDKManager.GetPlatform() + SDKManager.GetChannel();
+                string SDKPName = "" + SDKManager.GetPlatform() + SDKManager.GetChannel();
 
                 string strClientSign = SDKPName + AT + System.DateTime.Now.ToString();
 				
@@ -1972,7 +1972,7 @@ namespace GameUI
             { }
             else if (resoult == 0)
             {
-                string SDKPName = SDKManager.GetPlatform() + SDKManager.GetChannel();
+                string SDKPName = "" + SDKManager.GetPlatform() + SDKManager.GetChannel();
 
                 string strClientSign = SDKPName + AT + System.DateTime.Now.ToString();
 

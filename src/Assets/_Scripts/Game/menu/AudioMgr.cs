@@ -5,7 +5,6 @@ using UnityEngine;
 using Game;
 using GameEngine;
 using BeldeTo;
-using TyCallback;
 using AudioSpace;
 
 /// <summary>

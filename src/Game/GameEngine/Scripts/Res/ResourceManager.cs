@@ -20,6 +20,8 @@ namespace GameEngine
         RT_Texture,
         RT_Audio,
         RT_AudioPacked,
+        RT_HighTerrain = 6,
+        RT_LowTerrain = 7,
     }
 }
 

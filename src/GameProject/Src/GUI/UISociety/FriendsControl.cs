@@ -1206,14 +1206,14 @@ public class FriendsControl : MonoBehaviour {
     private GameObject[] TriangleArray = new GameObject[3];
 
     private Vector3[] ClosePosArray = new Vector3[]{
-        new Vector3(-465, 222 + UIGlobal.PublicUI.OffsetHeight / 2, 0),
-        new Vector3(-465, 182 + UIGlobal.PublicUI.OffsetHeight / 2, 0),
-        new Vector3(-465, 142 + UIGlobal.PublicUI.OffsetHeight / 2, 0)
+        new Vector3(-465, 222 + PublicUI.OffsetHeight / 2, 0),
+        new Vector3(-465, 182 + PublicUI.OffsetHeight / 2, 0),
+        new Vector3(-465, 142 + PublicUI.OffsetHeight / 2, 0)
         };
     private Vector3[] OpenPosArray = new Vector3[]{
-        new Vector3(-465, 86 - UIGlobal.PublicUI.OffsetHeight / 2, 0),
-        new Vector3(-465, -130 - UIGlobal.PublicUI.OffsetHeight / 2, 0),
-        new Vector3(-465, -170 - UIGlobal.PublicUI.OffsetHeight / 2, 0)
+        new Vector3(-465, 86 - PublicUI.OffsetHeight / 2, 0),
+        new Vector3(-465, -130 - PublicUI.OffsetHeight / 2, 0),
+        new Vector3(-465, -170 - PublicUI.OffsetHeight / 2, 0)
         };
 
     private bool[] CheckState = new bool[] { true, false, false };

@@ -255,7 +255,8 @@ public static class GameConst
 		GAME_ROOM    = 5,
 		GAME_WAIT    = 6,
 		GAME_FIGHTING= 7,
-		GAME_ENDGAME= 8
+		GAME_ENDGAME= 8,
+		GAME_LOADEND = GAME_FIGHTING
 	}
 	
 	

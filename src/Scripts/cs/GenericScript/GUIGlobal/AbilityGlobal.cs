@@ -173,7 +173,7 @@ namespace GUIGlobal
                     TalentCountAssign[j] = PlayerTalents[page].Trees[j].UsePoint;
                 }
                 TalentCountInPage = PlayerTalents[page].UsePoint;
-                TotalTalentCount = Game.UIPlayerGlobal.TheHallPersonalInfo.PlayerLevel;
+                TotalTalentCount = UIPlayerGlobal.TheHallPersonalInfo.PlayerLevel;
                 TalentUsableCount = (byte)(TotalTalentCount - PlayerTalents[page].UsePoint);
                 GameUpdateTalentPage();
             }
@@ -184,7 +184,7 @@ namespace GUIGlobal
             TalentUsablePointFlag.Clear();
             for (var i = 0; i < PlayerTalentPageCount; i++)
             {
-                TalentUsablePointFlag.Add(Game.UIPlayerGlobal.TheHallPersonalInfo.PlayerLevel > PlayerTalents[i].UsePoint);
+                TalentUsablePointFlag.Add(UIPlayerGlobal.TheHallPersonalInfo.PlayerLevel > PlayerTalents[i].UsePoint);
             }
             if (Hallability != null)
             {

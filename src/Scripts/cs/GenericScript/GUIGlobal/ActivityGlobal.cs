@@ -107,13 +107,13 @@ namespace GUIGlobal
             {
                 if (item.ID == 400)
                 {
-                    Count = Game.UIPlayerGlobal.TheHallPersonalInfo.PlayerGold;
+                    Count = UIPlayerGlobal.TheHallPersonalInfo.PlayerGold;
                 }
                 else
                 {
                     if (item.ID == 401)
                     {
-                        Count = Game.UIPlayerGlobal.TheHallPersonalInfo.PlayerCash;
+                        Count = UIPlayerGlobal.TheHallPersonalInfo.PlayerCash;
                     }
                 }
             }
@@ -199,7 +199,7 @@ namespace GUIGlobal
             {
                 for (int i = 0; i < UICache.DayAwardCache.LvAwards.Count; i++)
                 {
-                    if (UICache.DayAwardCache.LvAwards[i].Position <= Game.UIPlayerGlobal.TheHallPersonalInfo.PlayerLevel && !LVRewardGotArray[i])
+                    if (UICache.DayAwardCache.LvAwards[i].Position <= UIPlayerGlobal.TheHallPersonalInfo.PlayerLevel && !LVRewardGotArray[i])
                     {
                         return true;
                     }

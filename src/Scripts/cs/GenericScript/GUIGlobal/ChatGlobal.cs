@@ -2,8 +2,6 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 using Game;
-using GUICommon;
-using GUIConfirm;
 using GUIChat;
 
 public class TalkInfo

@@ -1,5 +1,4 @@
 using UnityEngine;
-using GameCommon;
 using BeldeTo;
 using GUIGlobal;
 

@@ -1,5 +1,4 @@
 using UnityEngine;
-using GameCommon;
 
 public class UIGuiderCursor : MonoBehaviour {
 

@@ -28,6 +28,7 @@ namespace GUIGlobal
         Fight_KillEightPlayer = 15, //2V8
         Fight_KillNightPlayer = 16, //2V9
         Fight_KillMoreTenPlayer = 17, //2V10以上
+        Fight_Null = Fight_Kill,    //普通击杀(无连杀)
 
     }
 

@@ -1,13 +1,9 @@
 using UnityEngine;
 using System;
 using System.Collections.Generic;
-using Zaldara;
 using BeldeTo;
 using Game;
-using Game.ClassExtend;
 using GameUI;
-using GameUI.Game;
-using GameResource;
 using GUIBase;
 using ICSharpCode.SharpZipLib.Zip;
 
@@ -79,6 +75,37 @@ namespace GUIGlobal
         public const int SEID_MapWarn = 300037;
         public const int SEID_BattleGets = 300038;
         public const int SEID_LvUp = 300039;
+
+        /// <summary>
+        /// 询问框的结果(IsUpdate 的值)
+        /// </summary>
+        public enum EMsgResult
+        {
+            EMR_CLICKYES = 1,
+            EMR_CLICKNO = 2,
+        }
+
+        /// <summary>
+        /// 消息文字ID(GetMessageStr), 见 UITxtInfo
+        /// </summary>
+        public static class GAME_MESSAGE_INDEX
+        {
+            public const ushort ADD_AI_1 = UITxtInfo.RoomSimpleAI;
+            public const ushort ADD_AI_2 = UITxtInfo.RoomNormalAI;
+            public const ushort ADD_AI_3 = UITxtInfo.RoomHardAI;
+            public const ushort ROOM_PASSWORD_ERROR = UITxtInfo.RoomPWDWrong;
+        }
+
+        /// <summary>
+        /// 击杀者的阵营名称文字ID(UIService.GetUITxt), 见 UITxtInfo
+        /// </summary>
+        public enum UITxt : ushort
+        {
+            Txt_Tower = UITxtInfo.NeutralCreature,
+            Txt_GodRed = UITxtInfo.Army,
+            Txt_HumanBlue = UITxtInfo.GodArmy,
+            Txt_Default = UITxtInfo.OccultCreature,
+        }
 
         #endregion
 
@@ -385,6 +412,11 @@ namespace GUIGlobal
                 ActivityIndex = index;
             }
             theHallControl.MoveInScene(6);
+        }
+
+        public static void GUIGotoShop(ShopType type)
+        {
+            GUIGotoShop((int)type, 0);
         }
 
         public static void GUIGotoShop(int PanelIndex, int subindex)
@@ -3075,7 +3107,7 @@ namespace GUIGlobal
 
         private static void OnGetConsum(UICache.HallItem consum)
         {
-            if( consum.UIType != UICache.Hall_Item_Type.Hall_Item_Type_None )
+            if( consum.UIType != UICache.HallItemUIType.Unkown )
             {
                 string text = string.Format("[00FF00]{0}[-] [00FF00]+{1}[-]", consum.Item.Name, consum.Count);
                 GUIOnStringAnima(text);
@@ -3084,7 +3116,7 @@ namespace GUIGlobal
 
         private static void OnLoseConsum(UICache.HallItem consum)
         {
-            if (consum.UIType != UICache.Hall_Item_Type.Hall_Item_Type_None)
+            if (consum.UIType != UICache.HallItemUIType.Unkown)
             {
                 string text = string.Format("[00FF00]{0}[-] [FF0000]-{1}[-]", consum.Item.Name, consum.Count);
                 GUIOnStringAnima(text);

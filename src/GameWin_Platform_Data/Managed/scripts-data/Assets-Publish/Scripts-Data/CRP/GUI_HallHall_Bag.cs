@@ -75,7 +75,7 @@ public class Hall_Bag : MonoBehaviour
 		UIGlobal.HallBag = this;
 		base.gameObject.transform.localPosition = new Vector3(1000f, 0f, 0f);
 		UIGlobal.theHallControl.SetAllSceneObjValue(11, base.gameObject);
-		UIGlobal.theHallControl.SetHallSceneMove(base.gameObject, isMove: true);
+		UIGlobal.theHallControl.SetHallSceneMove(base.gameObject, MoveIn: true);
 		UpdateOwnThings();
 	}
 

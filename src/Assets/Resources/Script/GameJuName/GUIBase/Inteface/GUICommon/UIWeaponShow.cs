@@ -119,9 +119,9 @@ public class UIWeaponShow : MonoBehaviour
         BuyWeaponPanel.gameObject.SetActive(false);
 
         //如果房间界面存在，更新枪的列表
-        if (UIGlobal.UIRoomGlobal.theGameRoom != null)
+        if (UIRoomGlobal.theGameRoom != null)
         {
-            UIGlobal.UIRoomGlobal.theGameRoom.UpdateWeaponList();
+            UIRoomGlobal.theGameRoom.UpdateWeaponList();
         }
     }
 

@@ -9,6 +9,8 @@ public class StainedMoveBehaviour : MonoBehaviour
         down,
         left,
         right,
+        Up = up,
+        Down = down,
     }
 
     public float DuplicateInterval = 0.4f;

@@ -1,0 +1,10 @@
+namespace GUIGlobal
+{
+    /// <summary>
+    /// 打开商店的去处(UIGlobal.GUIGotoShop 的页号)
+    /// </summary>
+    public enum ShopType
+    {
+        ShopType_GetVC50 = 5,   //充值获取钻石
+    }
+}

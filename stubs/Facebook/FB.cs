@@ -1,0 +1,124 @@
+// Stands in for the Facebook SDK for Unity (Facebook.Unity): the FB entry point that FaceBookSDK.cs calls.
+// A sign-in service with no Facebook behind it: Init completes (IsInitialized true, its callback is called),
+// nobody is ever logged in, and every share dialog ends cancelled through the callback the caller passes.
+
+namespace Facebook.Unity
+{
+    using System;
+    using System.Collections.Generic;
+
+    public static class FB
+    {
+        private static IFacebook facebook = new NoFacebook();
+
+        public static bool IsInitialized
+        {
+            get { return facebook.Initialized; }
+        }
+
+        public static bool IsLoggedIn
+        {
+            get { return facebook.LoggedIn; }
+        }
+
+        public static void Init(InitDelegate onInitComplete)
+        {
+            facebook.Init(onInitComplete);
+        }
+
+        public static void ActivateApp()
+        {
+            facebook.ActivateApp();
+        }
+
+        public static void ShareLink(Uri contentURL = null, string contentTitle = "", string contentDescription = "", Uri photoURL = null, FacebookDelegate<IShareResult> callback = null)
+        {
+            facebook.ShareLink(contentURL, contentTitle, contentDescription, photoURL, callback);
+        }
+
+        public static void FeedShare(string toId = "", Uri link = null, string linkName = "", string linkCaption = "", string linkDescription = "", Uri picture = null, string mediaSource = "", FacebookDelegate<IShareResult> callback = null)
+        {
+            facebook.FeedShare(toId, link, linkName, linkCaption, linkDescription, picture, mediaSource, callback);
+        }
+    }
+
+    /// <summary>
+    /// The Facebook of this build: initialises, never logs anyone in, and cancels every dialog.
+    /// </summary>
+    internal class NoFacebook : IFacebook
+    {
+        private bool initialized;
+
+        public bool Initialized
+        {
+            get { return initialized; }
+        }
+
+        public bool LoggedIn
+        {
+            get { return false; }
+        }
+
+        public void Init(InitDelegate onInitComplete)
+        {
+            initialized = true;
+            if (onInitComplete != null)
+            {
+                onInitComplete();
+            }
+        }
+
+        public void ActivateApp()
+        {
+        }
+
+        public void ShareLink(Uri contentURL, string contentTitle, string contentDescription, Uri photoURL, FacebookDelegate<IShareResult> callback)
+        {
+            if (callback != null)
+            {
+                callback(new ShareResult());
+            }
+        }
+
+        public void FeedShare(string toId, Uri link, string linkName, string linkCaption, string linkDescription, Uri picture, string mediaSource, FacebookDelegate<IShareResult> callback)
+        {
+            if (callback != null)
+            {
+                callback(new ShareResult());
+            }
+        }
+    }
+
+    /// <summary>
+    /// The answer to a share dialog when nobody is logged in: cancelled, with no post.
+    /// </summary>
+    internal class ShareResult : IShareResult
+    {
+        private IDictionary<string, object> resultDictionary = new Dictionary<string, object>();
+
+        public string PostId
+        {
+            get { return null; }
+        }
+
+        public string Error
+        {
+            get { return null; }
+        }
+
+        public IDictionary<string, object> ResultDictionary
+        {
+            get { return resultDictionary; }
+        }
+
+        public string RawResult
+        {
+            get { return "{\"cancelled\":true}"; }
+        }
+
+        public bool Cancelled
+        {
+            get { return true; }
+        }
+    }
+}

@@ -1,0 +1,505 @@
+// Stands in for the game's server (not part of this project, not rebuilt): one client connection, and the
+// accounts and players it keeps in memory while it runs.
+// Wire format, as the client's GameNetwork writes and reads it: [ushort length][ushort message id][payload],
+// little-endian, length counting the whole packet. The client's login packets (21, 24, 26, 28) come with their
+// payload DoMyEncrypt'd with the key this server gave in the hand-shake, the device info (20) XORMessage'd;
+// both are undone here with the client's own PacketBuffer. Replies go out plain.
+using System;
+using System.Collections.Generic;
+using System.Net.Sockets;
+using System.Security.Cryptography;
+using System.Text;
+using Game;
+using MyNetwork;
+
+namespace GameServer
+{
+    /// <summary>
+    /// Message ids of GUIGlobal.UITxtInfo (the client's message texts, UIGlobal.GetMessageStr) that the
+    /// results of the account jobs carry when they fail.
+    /// </summary>
+    static class ResultText
+    {
+        public const byte Ok = 0;
+        public const byte IDWrong = 2;          // 输入ID错误: no such account
+        public const byte PWDEmpty = 4;         // 密码错误: wrong password
+        public const byte IDLengthWrong = 6;    // ID长度不正确
+        public const byte NameEmpty = 12;       // 角色名字不能为空
+        public const byte NameLengthWrong = 13; // 角色名字长度不正确
+        public const byte IDUsed = 16;          // ID已被创建
+        public const byte NiceNameUsed = 19;    // 角色名称已被创建
+    }
+
+    class Account
+    {
+        public string Name;
+        public byte[] PasswordMD5;
+        public byte[] SuperPasswordMD5;
+        public string RealName = string.Empty;
+        public string IDCardNum = string.Empty;
+        public Player Player;   // null until the actor is created
+    }
+
+    /// <summary>A stack in the player's bag, as DBagItem holds it.</summary>
+    class BagItem
+    {
+        public uint MakeID;
+        public ushort ItemID;
+        public byte Count;
+    }
+
+    /// <summary>The player (actor) of an account: what DPlayerInfo reads of it.</summary>
+    class Player
+    {
+        public const int StartGold = 1000;  // what a new player starts with (no cash: cash is only bought)
+
+        public string NickName;
+        public byte FaceID;
+        public byte Level = 1;
+        public int Exp;
+        public int Gold = StartGold;
+        public int Cash;
+        public List<ushort> Heroes = new List<ushort>();
+        public List<BagItem> Bag = new List<BagItem>();
+    }
+
+    /// <summary>What the server keeps while it runs.</summary>
+    static class Store
+    {
+        public static readonly object Locker = new object();
+        public static readonly Dictionary<string, Account> Accounts = new Dictionary<string, Account>(StringComparer.Ordinal);
+        public static readonly Dictionary<string, Player> Players = new Dictionary<string, Player>(StringComparer.OrdinalIgnoreCase);
+    }
+
+    class Session
+    {
+        static int lastID = 0;
+
+        readonly TcpClient client;
+        readonly NetworkStream stream;
+        readonly int id;
+        uint encryptKey;
+        ushort dynamicKey;
+        Account account;    // the account this connection logged in to
+
+        public Session(TcpClient Client)
+        {
+            client = Client;
+            client.NoDelay = true;
+            stream = client.GetStream();
+            id = System.Threading.Interlocked.Increment(ref lastID);
+        }
+
+        void Say(string text)
+        {
+            Log.Write("[" + id + "] " + text);
+        }
+
+        public void Run()
+        {
+            Say("connected from " + client.Client.RemoteEndPoint);
+            byte[] pending = new byte[65536 * 2];
+            int pendingLength = 0;
+            byte[] read = new byte[8192];
+            try
+            {
+                while (true)
+                {
+                    int count = stream.Read(read, 0, read.Length);
+                    if (count <= 0)
+                        break;
+                    if (pendingLength + count > pending.Length)
+                        Array.Resize(ref pending, (pendingLength + count) * 2);
+                    Buffer.BlockCopy(read, 0, pending, pendingLength, count);
+                    pendingLength += count;
+
+                    int offset = 0;
+                    while (pendingLength - offset >= 4)
+                    {
+                        int size = BitConverter.ToUInt16(pending, offset);
+                        if (size < 4)
+                            throw new Exception("bad packet length " + size);
+                        if (pendingLength - offset < size)
+                            break;
+                        byte[] packet = new byte[size];
+                        Buffer.BlockCopy(pending, offset, packet, 0, size);
+                        offset += size;
+                        Handle(new PacketBuffer(packet));
+                    }
+                    Buffer.BlockCopy(pending, offset, pending, 0, pendingLength - offset);
+                    pendingLength -= offset;
+                }
+            }
+            catch (Exception e)
+            {
+                Say("connection error: " + e.Message);
+            }
+            Say("closed" + (account != null ? " (account " + account.Name + ")" : string.Empty));
+            client.Close();
+        }
+
+        void Handle(PacketBuffer msg)
+        {
+            ushort msgID = msg.msgType();
+            switch (msgID)
+            {
+                case MsgType.MSG_CLIENT_PING_GATE: HandlePing(msg); break;
+                case MsgType.MSG_USER_HANDS_SHAKE: HandleHandsShake(msg); break;
+                case MsgType.MSG_USER_DEVICE_INFO: HandleDeviceInfo(msg); break;
+                case MsgType.MSG_USER_LOGIN: HandleLogin(msg); break;
+                case MsgType.MSG_USER_REGIST: HandleRegist(msg, false); break;
+                case MsgType.MSG_USER_REAL_REGIST: HandleRegist(msg, true); break;
+                case MsgType.MSG_USER_CHANGE_PASSWORD: HandleChangePassword(msg); break;
+                case MsgType.MSG_USER_CREATE_ACTOR: HandleCreateActor(msg); break;
+                default:
+                    Say("message " + msgID + " (" + msg.Length + " bytes): not one of the account jobs, not answered");
+                    break;
+            }
+        }
+
+        #region requests
+
+        /// <summary>SendPingPacket: [float Time.time][ushort last ping]. Answer: the same float (HandlePingGate).</summary>
+        void HandlePing(PacketBuffer msg)
+        {
+            float time = BitConverter.ToSingle(msg.mBuffer, 4);
+            Send(MsgType.MSG_CLIENT_PING_GATE, BitConverter.GetBytes(time));
+        }
+
+        /// <summary>
+        /// SendHandsShake: [ushort client version]. Answer (HandleHandsShake): [uint EncryptKey][ushort DynamicKey],
+        /// new random keys for this connection; the login packets that follow are encrypted with EncryptKey.
+        /// </summary>
+        void HandleHandsShake(PacketBuffer msg)
+        {
+            ushort version = (ushort)msg.GetInt16(4);
+            byte[] random = new byte[6];
+            do
+            {
+                RandomNumberGenerator.Fill(random);
+                encryptKey = BitConverter.ToUInt32(random, 0);
+            } while (encryptKey == 0);
+            dynamicKey = BitConverter.ToUInt16(random, 4);
+            Say("hand-shake, client version " + version + " -> key " + encryptKey.ToString("X8"));
+            PacketBuffer reply = Begin(MsgType.MSG_USER_HANDS_SHAKE);
+            reply.AddBytes(BitConverter.GetBytes(encryptKey));
+            reply.AddBytes(BitConverter.GetBytes(dynamicKey));
+            Send(reply);
+        }
+
+        /// <summary>
+        /// SendDeviceInfo (XORMessage'd): length-prefixed UTF-8 texts and ints describing the device. Kept in the log.
+        /// </summary>
+        void HandleDeviceInfo(PacketBuffer msg)
+        {
+            msg.XORMessage();
+            int at = 4;
+            string deviceType = ReadShortUTF8(msg, ref at);
+            string deviceModel = ReadShortUTF8(msg, ref at);
+            ReadShortUTF8(msg, ref at);   // device id
+            string graphics = ReadShortUTF8(msg, ref at);
+            at += 4;                      // graphics memory
+            string system = ReadShortUTF8(msg, ref at);
+            at += 4;                      // system memory
+            ReadShortUTF8(msg, ref at);   // processor
+            at += 4;                      // processor count
+            int width = msg.GetInt32(at);
+            int height = msg.GetInt32(at + 4);
+            at += 8;
+            string version = ReadShortUTF8(msg, ref at);
+            string network = ReadShortUTF8(msg, ref at);
+            Say("device: " + deviceType + ", " + deviceModel + ", " + system + ", " + graphics + ", " + width + "x" + height
+                + ", version " + version + ", " + network);
+        }
+
+        /// <summary>
+        /// SendCryptLoginAccount (DoMyEncrypt'd): [Delphi account 20][MD5 password 16].
+        /// Answer: 22 [byte result][byte havePlayer] (HandleLoginVerify), then 36 the player (HandleLoginPlayerInfo).
+        /// </summary>
+        void HandleLogin(PacketBuffer msg)
+        {
+            msg.DoMyEncrypt(encryptKey);
+            string name = msg.GetDelphiString(4);
+            byte[] password = msg.GetBytes(25, 16);
+            byte result;
+            Player player = null;
+            lock (Store.Locker)
+            {
+                Account found;
+                if (!Store.Accounts.TryGetValue(name, out found))
+                {
+                    result = ResultText.IDWrong;
+                }
+                else if (!SameBytes(found.PasswordMD5, password))
+                {
+                    result = ResultText.PWDEmpty;
+                }
+                else
+                {
+                    result = ResultText.Ok;
+                    account = found;
+                    player = found.Player;
+                }
+            }
+            Say("login '" + name + "': " + (result == ResultText.Ok ? "ok" + (player == null ? ", no actor yet" : ", actor " + player.NickName)
+                : result == ResultText.IDWrong ? "no such account" : "wrong password"));
+            PacketBuffer reply = Begin(MsgType.MSG_USER_LOGIN_VERIFY);
+            reply.AddByte(result);
+            reply.AddByte((byte)(player != null ? 1 : 0));
+            Send(reply);
+            if (player != null)
+            {
+                SendPlayerInfo(player);
+                SendBagItems(player);
+            }
+        }
+
+        /// <summary>
+        /// SendRegistAccount (DoMyEncrypt'd): [Delphi account 20][MD5 password 16][MD5 super password 16];
+        /// SendRegistAccountByReal: [Delphi account 20][MD5 password 16][Delphi UTF-8 real name 18][Delphi id 18].
+        /// Answer: 25 [byte result]; when 0 the connection is logged in to the new account (no actor yet).
+        /// </summary>
+        void HandleRegist(PacketBuffer msg, bool byReal)
+        {
+            msg.DoMyEncrypt(encryptKey);
+            string name = msg.GetDelphiString(4);
+            Account made = new Account();
+            made.Name = name;
+            made.PasswordMD5 = msg.GetBytes(25, 16);
+            if (byReal)
+            {
+                made.RealName = msg.GetDelphiStringByUTF8(41);
+                made.IDCardNum = msg.GetDelphiString(60);
+            }
+            else
+            {
+                made.SuperPasswordMD5 = msg.GetBytes(41, 16);
+            }
+            byte result;
+            lock (Store.Locker)
+            {
+                if (name.Trim().Length == 0)
+                {
+                    result = ResultText.IDLengthWrong;
+                }
+                else if (Store.Accounts.ContainsKey(name))
+                {
+                    result = ResultText.IDUsed;
+                }
+                else
+                {
+                    Store.Accounts.Add(name, made);
+                    account = made;
+                    result = ResultText.Ok;
+                }
+            }
+            Say("register '" + name + "'" + (byReal ? " (real name " + made.RealName + ")" : string.Empty) + ": "
+                + (result == ResultText.Ok ? "made, logged in" : result == ResultText.IDUsed ? "name taken" : "empty name"));
+            PacketBuffer reply = Begin(MsgType.MSG_USER_REGIST_RESULT);
+            reply.AddByte(result);
+            Send(reply);
+        }
+
+        /// <summary>
+        /// SendChangePassword (DoMyEncrypt'd): [Delphi account 20][MD5 old password 16][MD5 new password 16].
+        /// Answer: 29 [byte result].
+        /// </summary>
+        void HandleChangePassword(PacketBuffer msg)
+        {
+            msg.DoMyEncrypt(encryptKey);
+            string name = msg.GetDelphiString(4);
+            byte[] oldPassword = msg.GetBytes(25, 16);
+            byte[] newPassword = msg.GetBytes(41, 16);
+            byte result;
+            lock (Store.Locker)
+            {
+                Account found;
+                if (!Store.Accounts.TryGetValue(name, out found))
+                {
+                    result = ResultText.IDWrong;
+                }
+                else if (!SameBytes(found.PasswordMD5, oldPassword))
+                {
+                    result = ResultText.PWDEmpty;
+                }
+                else
+                {
+                    found.PasswordMD5 = newPassword;
+                    result = ResultText.Ok;
+                }
+            }
+            Say("change password of '" + name + "': " + (result == ResultText.Ok ? "changed"
+                : result == ResultText.IDWrong ? "no such account" : "wrong old password"));
+            PacketBuffer reply = Begin(MsgType.MSG_USER_CHANGE_PASSWORD_RESULT);
+            reply.AddByte(result);
+            Send(reply);
+        }
+
+        /// <summary>
+        /// SendCreateActor: [Delphi UTF-8 name 18][byte head id], from the logged-in connection.
+        /// Answer: 34 [byte result]; when 0, 36 the new player (HandleLoginPlayerInfo).
+        /// </summary>
+        void HandleCreateActor(PacketBuffer msg)
+        {
+            string nickName = msg.GetDelphiStringByUTF8(4);
+            byte faceID = msg.GetInt8(23);
+            if (account == null)
+            {
+                Say("create actor '" + nickName + "' before logging in: not answered");
+                return;
+            }
+            byte result;
+            Player player;
+            lock (Store.Locker)
+            {
+                player = account.Player;
+                if (player != null)
+                {
+                    result = ResultText.Ok;     // the account has its actor already: it is sent again
+                }
+                else if (nickName.Trim().Length == 0)
+                {
+                    result = ResultText.NameEmpty;
+                }
+                else if (Encoding.UTF8.GetByteCount(nickName) > 18)
+                {
+                    result = ResultText.NameLengthWrong;
+                }
+                else if (Store.Players.ContainsKey(nickName))
+                {
+                    result = ResultText.NiceNameUsed;
+                }
+                else
+                {
+                    player = new Player();
+                    player.NickName = nickName;
+                    player.FaceID = faceID;
+                    account.Player = player;
+                    Store.Players.Add(nickName, player);
+                    result = ResultText.Ok;
+                }
+            }
+            Say("create actor '" + nickName + "' head " + faceID + " for '" + account.Name + "': "
+                + (result == ResultText.Ok ? "made " + player.NickName : result == ResultText.NiceNameUsed ? "name taken" : "bad name"));
+            PacketBuffer reply = Begin(MsgType.MSG_CREATE_ACTOR_RESULT);
+            reply.AddByte(result);
+            Send(reply);
+            if (result == ResultText.Ok)
+            {
+                SendPlayerInfo(player);
+                SendBagItems(player);
+            }
+        }
+
+        #endregion
+
+        #region replies
+
+        /// <summary>
+        /// 36 MSG_LOGIN_PLAYER_INFO in the layout DPlayerInfo.InitWithBuffer(netMessage, 4) reads:
+        /// the player's name, level, exp, head, gold and cash; the records, awards, VIP and lottery fields
+        /// that follow are what a player who has not fought nor paid has: zero.
+        /// </summary>
+        void SendPlayerInfo(Player player)
+        {
+            PacketBuffer reply = Begin(MsgType.MSG_LOGIN_PLAYER_INFO);
+            lock (Store.Locker)
+            {
+                reply.AddDelphiStringByUTF8(player.NickName, 18);       // NickName
+                reply.AddByte(player.Level);                           // Level
+                reply.AddBytes(BitConverter.GetBytes(player.Exp));     // Exp
+                reply.AddByte(player.FaceID);                          // FaceID
+                reply.AddBytes(BitConverter.GetBytes(player.Gold));    // Gold
+                reply.AddBytes(BitConverter.GetBytes(player.Cash));    // Cash
+            }
+            for (int i = 0; i < 4; i++)
+                reply.AddBytes(BitConverter.GetBytes(0));              // Score, AllKiller, AllAssist, AllKillMonster
+            for (int i = 0; i < 4; i++)
+                reply.AddBytes(BitConverter.GetBytes((short)0));       // FightingScore5v5/3v3, MVPScore3v3/5v5
+            reply.AddByte(0);                                          // SummonSkill1 (0: none)
+            reply.AddByte(0);                                          // SummonSkill2
+            reply.AddByte(0);                                          // SelectedTalent
+            for (int i = 0; i < 5; i++)
+                reply.AddByte(0);                                      // AwardPayValue, Award7DayValue, AwardMonthsDay, AwardMonthsValue, AwardMonthsRepairNum
+            for (int i = 0; i < 3; i++)
+                reply.AddBytes(BitConverter.GetBytes((ushort)0));      // AwardLevelFlag, AwardFirstWinMinute, MonthCardDay
+            reply.AddByte(0);                                          // VIPLevel
+            reply.AddByte(0);                                          // LotteryWoodCount
+            reply.AddBytes(BitConverter.GetBytes((ushort)0));          // LotteryWoodSecond
+            reply.AddByte(0);                                          // lottery flags
+            for (int i = 0; i < 4; i++)
+                reply.AddBytes(BitConverter.GetBytes((ushort)0));      // LotteryNeedMoneys[4]
+            Send(reply);
+            Say("player info: " + player.NickName + " level " + player.Level + " head " + player.FaceID
+                + " gold " + player.Gold + " cash " + player.Cash);
+        }
+
+        /// <summary>15201 MSG_HALL_NOTIFY_BAGITEMS (HandleBagItems): [byte n] n x [uint MakeID][ushort ItemID][byte Count].</summary>
+        void SendBagItems(Player player)
+        {
+            PacketBuffer reply = Begin(MsgType.MSG_HALL_NOTIFY_BAGITEMS);
+            int count;
+            lock (Store.Locker)
+            {
+                count = player.Bag.Count;
+                reply.AddByte((byte)count);
+                foreach (BagItem item in player.Bag)
+                {
+                    reply.AddBytes(BitConverter.GetBytes(item.MakeID));
+                    reply.AddBytes(BitConverter.GetBytes(item.ItemID));
+                    reply.AddByte(item.Count);
+                }
+            }
+            Send(reply);
+            Say("bag: " + count + " stacks");
+        }
+
+        static PacketBuffer Begin(ushort msgID)
+        {
+            PacketBuffer pb = new PacketBuffer(128);
+            pb.AddBytes(BitConverter.GetBytes((ushort)0));   // length, set by Send
+            pb.AddBytes(BitConverter.GetBytes(msgID));
+            return pb;
+        }
+
+        void Send(ushort msgID, byte[] payload)
+        {
+            PacketBuffer pb = Begin(msgID);
+            pb.AddBytes(payload);
+            Send(pb);
+        }
+
+        void Send(PacketBuffer pb)
+        {
+            byte[] size = BitConverter.GetBytes((ushort)pb.Length);
+            pb.mBuffer[0] = size[0];
+            pb.mBuffer[1] = size[1];
+            lock (stream)
+            {
+                stream.Write(pb.mBuffer, 0, pb.Length);
+            }
+        }
+
+        #endregion
+
+        static string ReadShortUTF8(PacketBuffer msg, ref int at)
+        {
+            int count = msg.GetInt8(at);
+            string text = Encoding.UTF8.GetString(msg.mBuffer, at + 1, count);
+            at += 1 + count;
+            return text;
+        }
+
+        static bool SameBytes(byte[] a, byte[] b)
+        {
+            if (a == null || b == null || a.Length != b.Length)
+                return false;
+            for (int i = 0; i < a.Length; i++)
+            {
+                if (a[i] != b[i])
+                    return false;
+            }
+            return true;
+        }
+    }
+}

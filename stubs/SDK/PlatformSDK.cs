@@ -1,0 +1,94 @@
+// Stands in for the phone platform's native SDK that SDKManager (src/Assets/Scripts/LogicControl/SDKManager.cs)
+// hands its calls to on a phone: the channel's Java/Objective-C plug-in for account login, in-app billing,
+// sharing and invites, SMS verification codes, the Yunva voice chat microphone, the user centre and the
+// level-up report. This build has no platform behind it: nobody is logged in, no purchase is ever paid,
+// nothing is shared or sent. Each answer comes back through the callback SDKManager passes, as the
+// plug-in's messages would come back to the game.
+
+using System;
+
+public static class PlatformSDK
+{
+    // Result codes of the plug-in's login and purchase answers (as SDKManager's listeners read them).
+    private const int ResultSuccess = 0;
+    private const int ResultCancelled = 1;
+    private const int ResultFailed = 2;
+
+    // Result code of the SMS answer: the verification code could not be sent.
+    private const int SMSNotSent = 0;
+
+    private const string BillingUnavailable = "In-app billing is not available on this device.";
+
+    public static void Init()
+    {
+    }
+
+    /// <summary>No platform account can sign in: the login dialog ends cancelled, with no token.</summary>
+    public static void Login(string userName, string password, Action<int, string> onResult)
+    {
+        onResult(ResultCancelled, string.Empty);
+    }
+
+    /// <summary>Nobody is signed in, so the logout ends at once: the player is logged out.</summary>
+    public static void Logout(Action<bool> onLogout)
+    {
+        onLogout(true);
+    }
+
+    /// <summary>There is no billing service: the setup of the product list fails.</summary>
+    public static void InitPurchase(string[] productIds, string publicKey, string appId, string privateKey, Action<int, string> onResult)
+    {
+        onResult(ResultFailed, BillingUnavailable);
+    }
+
+    /// <summary>There is no billing service: the purchase fails, unpaid, with no receipt.</summary>
+    public static void PurchaseProduct(string productId, int count, string randomKey, string publicKey, string notifyUrl, string userName, Action<int, string, string> onResult)
+    {
+        onResult(ResultFailed, string.Empty, BillingUnavailable);
+    }
+
+    /// <summary>The web payment page of the Vietnamese channel: there is none, nothing is paid.</summary>
+    public static void VNPayment()
+    {
+    }
+
+    /// <summary>Nobody is signed in to share with: the share is cancelled, so the done-callback is not called.</summary>
+    public static void Share(int shareType, string playerName, string info, Action onShared)
+    {
+    }
+
+    /// <summary>Nobody is signed in to invite from: the invite is cancelled, so the done-callback is not called.</summary>
+    public static void AppInvite(Action onInvited)
+    {
+    }
+
+    /// <summary>There is no SMS service: the verification code is not sent.</summary>
+    public static void GetVerCode(string phone, Action<int> onResult)
+    {
+        onResult(SMSNotSent);
+    }
+
+    public static void SetMicrophone(bool open)
+    {
+    }
+
+    public static void EnterUserCenter()
+    {
+    }
+
+    public static void BindAccount()
+    {
+    }
+
+    public static void LevelUp(string userId, string nickName, int level, int serverId, string serverName, int gold, int type, string guildName)
+    {
+    }
+
+    public static void Exit()
+    {
+    }
+
+    public static void Release()
+    {
+    }
+}

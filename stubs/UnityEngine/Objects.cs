@@ -1,0 +1,787 @@
+// Stand-in for Unity's object model (UnityEngine.Object, GameObject, Component, Behaviour, MonoBehaviour),
+// not the engine itself: it keeps the objects, their components and the messages Unity sends them, by reflection.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Reflection;
+
+namespace UnityEngine
+{
+    public enum HideFlags { None = 0, HideInHierarchy = 1, HideInInspector = 2, DontSaveInEditor = 4, NotEditable = 8, DontSaveInBuild = 16, DontUnloadUnusedAsset = 32, DontSave = 52, HideAndDontSave = 61 }
+
+    public enum SendMessageOptions { RequireReceiver = 0, DontRequireReceiver = 1 }
+
+    public enum PrimitiveType { Sphere = 0, Capsule = 1, Cylinder = 2, Cube = 3, Plane = 4, Quad = 5 }
+
+    public class Object
+    {
+        static int s_NextId = 1;
+        internal string m_UEName = "";
+        internal bool m_UEDestroyed;
+        internal bool m_UEDontDestroy;
+        readonly int m_UEId;
+
+        public Object() { m_UEId = s_NextId++; }
+
+        public string name
+        {
+            get { var c = this as Component; return c != null && c.m_UEGameObject != null ? c.m_UEGameObject.m_UEName : m_UEName; }
+            set { var c = this as Component; if (c != null && c.m_UEGameObject != null) c.m_UEGameObject.m_UEName = value; else m_UEName = value; }
+        }
+
+        public HideFlags hideFlags { get; set; }
+
+        public int GetInstanceID() { return m_UEId; }
+
+        public override int GetHashCode() { return m_UEId; }
+
+        public override bool Equals(object other)
+        {
+            var o = other as Object;
+            if (other != null && o == null) return false;
+            return this == o;
+        }
+
+        public override string ToString() { return name + " (" + GetType().FullName + ")"; }
+
+        static bool IsNull(Object o) { return (object)o == null || o.m_UEDestroyed; }
+
+        public static bool operator ==(Object x, Object y)
+        {
+            bool xn = IsNull(x), yn = IsNull(y);
+            if (xn || yn) return xn && yn;
+            return ReferenceEquals(x, y);
+        }
+
+        public static bool operator !=(Object x, Object y) { return !(x == y); }
+
+        public static implicit operator bool(Object exists) { return !IsNull(exists); }
+
+        // ---- creation and destruction ----
+
+        public static Object Instantiate(Object original) { return Cloner.Clone(original, null, null); }
+
+        public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
+        {
+            return Cloner.Clone(original, position, rotation);
+        }
+
+        public static Object Instantiate(Object original, Transform parent)
+        {
+            var o = Cloner.Clone(original, null, null);
+            var t = Cloner.TransformOf(o);
+            if (t != null) t.SetParent(parent, false);
+            return o;
+        }
+
+        public static void Destroy(Object obj) { Destroy(obj, 0f); }
+
+        public static void Destroy(Object obj, float t)
+        {
+            if (IsNull(obj)) return;
+            EngineLoop.ScheduleDestroy(obj, t);
+        }
+
+        public static void DestroyImmediate(Object obj) { DestroyImmediate(obj, false); }
+
+        public static void DestroyImmediate(Object obj, bool allowDestroyingAssets)
+        {
+            if (IsNull(obj)) return;
+            DestroyNow(obj);
+        }
+
+        public static void DestroyObject(Object obj) { Destroy(obj, 0f); }
+        public static void DestroyObject(Object obj, float t) { Destroy(obj, t); }
+
+        internal static void DestroyNow(Object obj)
+        {
+            if (IsNull(obj)) return;
+            var go = obj as GameObject;
+            if (go != null) { go.DestroyGameObject(); return; }
+            var c = obj as Component;
+            if (c != null)
+            {
+                if (c is Transform) { Debug.LogError("Destroying the transform component is not permitted."); return; }
+                c.DestroyComponent();
+                return;
+            }
+            obj.m_UEDestroyed = true;
+        }
+
+        public static void DontDestroyOnLoad(Object target)
+        {
+            if (IsNull(target)) return;
+            var t = Cloner.TransformOf(target);
+            if (t != null) t.root.gameObject.m_UEDontDestroy = true;
+            else target.m_UEDontDestroy = true;
+        }
+
+        public static Object FindObjectOfType(Type type)
+        {
+            foreach (var o in FindAll(type, false)) return o;
+            return null;
+        }
+
+        public static T FindObjectOfType<T>() where T : Object { return (T)FindObjectOfType(typeof(T)); }
+
+        public static Object[] FindObjectsOfType(Type type) { return new List<Object>(FindAll(type, false)).ToArray(); }
+
+        public static T[] FindObjectsOfType<T>() where T : Object
+        {
+            var l = new List<T>();
+            foreach (var o in FindAll(typeof(T), false)) l.Add((T)o);
+            return l.ToArray();
+        }
+
+        internal static IEnumerable<Object> FindAll(Type type, bool includeInactive)
+        {
+            foreach (var go in GameObject.s_UEAll.ToArray())
+            {
+                if (go.m_UEDestroyed || go.m_UEIsAsset) continue;
+                if (!includeInactive && !go.activeInHierarchy) continue;
+                if (type.IsInstanceOfType(go)) { yield return go; continue; }
+                foreach (var c in go.m_UEComponents.ToArray())
+                {
+                    if (c.m_UEDestroyed || !type.IsInstanceOfType(c)) continue;
+                    var b = c as Behaviour;
+                    if (!includeInactive && b != null && !b.enabled) continue;
+                    yield return c;
+                }
+            }
+        }
+    }
+
+    public class GameObject : Object
+    {
+        internal static readonly List<GameObject> s_UEAll = new List<GameObject>();
+        internal readonly List<Component> m_UEComponents = new List<Component>();
+        internal bool m_UEActiveSelf = true;
+        internal bool m_UEPlaceholder;
+        internal bool m_UEIsAsset;
+        Transform m_UETransform;
+        string m_UETag = "Untagged";
+
+        public GameObject() : this("New Game Object") { }
+
+        public GameObject(string name) : this(name, false) { }
+
+        public GameObject(string name, params Type[] components) : this(name, false)
+        {
+            foreach (var t in components) AddComponent(t);
+        }
+
+        internal GameObject(string name, bool asset)
+        {
+            m_UEName = name;
+            m_UEIsAsset = asset;
+            m_UETransform = (Transform)AttachComponent(typeof(Transform));
+            s_UEAll.Add(this);
+        }
+
+        internal static GameObject NewPlaceholder(string name, Transform parent)
+        {
+            var go = new GameObject(name, parent != null && parent.gameObject.m_UEIsAsset);
+            go.m_UEPlaceholder = true;
+            if (parent != null) go.transform.SetParent(parent, false);
+            return go;
+        }
+
+        public Transform transform { get { return m_UETransform; } }
+        public GameObject gameObject { get { return this; } }
+
+        public string tag { get { return m_UETag; } set { m_UETag = value ?? "Untagged"; } }
+        public int layer { get; set; }
+        public bool isStatic { get; set; }
+
+        public bool CompareTag(string tag) { return m_UETag == tag; }
+
+        public bool activeSelf { get { return m_UEActiveSelf; } }
+
+        public bool activeInHierarchy
+        {
+            get
+            {
+                if (m_UEDestroyed) return false;
+                for (var t = m_UETransform; t != null; t = t.m_UEParent)
+                    if (!t.m_UEGameObject.m_UEActiveSelf) return false;
+                return true;
+            }
+        }
+
+        // Unity 4's old flag: reads and sets the object's own active state
+        public bool active { get { return activeInHierarchy; } set { SetActive(value); } }
+
+        public void SetActive(bool value)
+        {
+            if (m_UEDestroyed || m_UEActiveSelf == value) return;
+            bool was = activeInHierarchy;
+            m_UEActiveSelf = value;
+            bool now = activeInHierarchy;
+            if (was != now) ActiveChanged(now);
+        }
+
+        public void SetActiveRecursively(bool state)
+        {
+            foreach (var t in m_UETransform.AllInHierarchy()) t.m_UEGameObject.SetActive(state);
+        }
+
+        // sends Awake/OnEnable or OnDisable down the part of the hierarchy whose state changed
+        internal void ActiveChanged(bool now)
+        {
+            if (m_UEIsAsset) return;
+            foreach (var c in m_UEComponents.ToArray())
+            {
+                var mb = c as MonoBehaviour;
+                if (mb == null || mb.m_UEDestroyed) continue;
+                if (now)
+                {
+                    if (!mb.m_UEAwoken) { mb.m_UEAwoken = true; Messages.Call(mb, "Awake"); }
+                    if (mb.enabled && !mb.m_UEDestroyed && activeInHierarchy) Messages.Call(mb, "OnEnable");
+                }
+                else
+                {
+                    if (mb.enabled && mb.m_UEAwoken) Messages.Call(mb, "OnDisable");
+                    EngineLoop.StopCoroutinesOf(mb);
+                }
+            }
+            foreach (var ch in m_UETransform.m_UEChildren.ToArray())
+                if (ch.m_UEGameObject.m_UEActiveSelf && activeInHierarchy == now) ch.m_UEGameObject.ActiveChanged(now);
+        }
+
+        // ---- components ----
+
+        public T AddComponent<T>() where T : Component { return (T)AddComponent(typeof(T)); }
+
+        public Component AddComponent(string className)
+        {
+            var t = Messages.FindType(className);
+            if (t == null) { Debug.LogError("AddComponent: class '" + className + "' not found"); return null; }
+            return AddComponent(t);
+        }
+
+        public Component AddComponent(Type componentType) { return AddComponent(componentType, true); }
+
+        internal Component AddComponent(Type componentType, bool fillFields)
+        {
+            if (componentType == null || !typeof(Component).IsAssignableFrom(componentType)) return null;
+            componentType = Messages.Concrete(componentType);
+            if (componentType == null) return null;
+            if (componentType == typeof(Transform)) return m_UETransform;
+            var c = AttachComponent(componentType);
+            var mb = c as MonoBehaviour;
+            if (mb != null)
+            {
+                if (fillFields) Placeholders.FillFields(mb);
+                if (!m_UEIsAsset && activeInHierarchy && !mb.m_UEDestroyed)
+                {
+                    mb.m_UEAwoken = true;
+                    Messages.Call(mb, "Awake");
+                    if (mb.enabled && !mb.m_UEDestroyed && activeInHierarchy) Messages.Call(mb, "OnEnable");
+                }
+            }
+            return c;
+        }
+
+        internal Component AttachComponent(Type componentType)
+        {
+            Component.s_UEPending = this;
+            Component c;
+            try { c = (Component)Activator.CreateInstance(componentType, true); }
+            catch (TargetInvocationException e) { Component.s_UEPending = null; throw e.InnerException ?? e; }
+            Component.s_UEPending = null;
+            c.m_UEGameObject = this;
+            m_UEComponents.Add(c);
+            var mb = c as MonoBehaviour;
+            if (mb != null && !m_UEIsAsset) EngineLoop.Register(mb);
+            return c;
+        }
+
+        public T GetComponent<T>() { return (T)(object)GetComponent(typeof(T)); }
+
+        public Component GetComponent(Type type)
+        {
+            if (m_UEDestroyed || type == null) return null;
+            foreach (var c in m_UEComponents)
+                if (!c.m_UEDestroyed && type.IsInstanceOfType(c)) return c;
+            if (m_UEPlaceholder && typeof(Component).IsAssignableFrom(type)) return AddComponent(type, true);
+            return null;
+        }
+
+        public Component GetComponent(string type)
+        {
+            var t = Messages.FindType(type);
+            if (t != null) return GetComponent(t);
+            foreach (var c in m_UEComponents)
+                if (!c.m_UEDestroyed && c.GetType().Name == type) return c;
+            return null;
+        }
+
+        public T[] GetComponents<T>() { return Messages.Cast<T>(GetComponents(typeof(T))); }
+
+        public Component[] GetComponents(Type type)
+        {
+            var l = new List<Component>();
+            foreach (var c in m_UEComponents)
+                if (!c.m_UEDestroyed && type.IsInstanceOfType(c)) l.Add(c);
+            return l.ToArray();
+        }
+
+        public T GetComponentInChildren<T>() { return (T)(object)GetComponentInChildren(typeof(T), false); }
+        public T GetComponentInChildren<T>(bool includeInactive) { return (T)(object)GetComponentInChildren(typeof(T), includeInactive); }
+        public Component GetComponentInChildren(Type type) { return GetComponentInChildren(type, false); }
+
+        public Component GetComponentInChildren(Type type, bool includeInactive)
+        {
+            foreach (var t in m_UETransform.AllInHierarchy())
+            {
+                var g = t.m_UEGameObject;
+                if (!includeInactive && !g.activeInHierarchy) continue;
+                foreach (var c in g.m_UEComponents)
+                    if (!c.m_UEDestroyed && type.IsInstanceOfType(c)) return c;
+            }
+            if (m_UEPlaceholder && typeof(Component).IsAssignableFrom(type)) return AddComponent(type, true);
+            return null;
+        }
+
+        public T[] GetComponentsInChildren<T>() { return Messages.Cast<T>(GetComponentsInChildren(typeof(T), false)); }
+        public T[] GetComponentsInChildren<T>(bool includeInactive) { return Messages.Cast<T>(GetComponentsInChildren(typeof(T), includeInactive)); }
+        public void GetComponentsInChildren<T>(bool includeInactive, List<T> result) { result.Clear(); result.AddRange(GetComponentsInChildren<T>(includeInactive)); }
+        public void GetComponentsInChildren<T>(List<T> result) { GetComponentsInChildren(false, result); }
+        public Component[] GetComponentsInChildren(Type type) { return GetComponentsInChildren(type, false); }
+
+        public Component[] GetComponentsInChildren(Type type, bool includeInactive)
+        {
+            var l = new List<Component>();
+            foreach (var t in m_UETransform.AllInHierarchy())
+            {
+                var g = t.m_UEGameObject;
+                if (!includeInactive && !g.activeInHierarchy) continue;
+                foreach (var c in g.m_UEComponents)
+                    if (!c.m_UEDestroyed && type.IsInstanceOfType(c)) l.Add(c);
+            }
+            return l.ToArray();
+        }
+
+        public T GetComponentInParent<T>() { return (T)(object)GetComponentInParent(typeof(T)); }
+
+        public Component GetComponentInParent(Type type)
+        {
+            for (var t = m_UETransform; t != null; t = t.m_UEParent)
+            {
+                var g = t.m_UEGameObject;
+                if (!g.activeInHierarchy) continue;
+                foreach (var c in g.m_UEComponents)
+                    if (!c.m_UEDestroyed && type.IsInstanceOfType(c)) return c;
+            }
+            return null;
+        }
+
+        public T[] GetComponentsInParent<T>() { return GetComponentsInParent<T>(false); }
+
+        public T[] GetComponentsInParent<T>(bool includeInactive)
+        {
+            var l = new List<T>();
+            for (var t = m_UETransform; t != null; t = t.m_UEParent)
+            {
+                var g = t.m_UEGameObject;
+                if (!includeInactive && !g.activeInHierarchy) continue;
+                foreach (var c in g.m_UEComponents)
+                    if (!c.m_UEDestroyed && c is T) l.Add((T)(object)c);
+            }
+            return l.ToArray();
+        }
+
+        // Unity 4's shortcut properties
+        public Renderer renderer { get { return GetComponent<Renderer>(); } }
+        public Camera camera { get { return GetComponent<Camera>(); } }
+        public Animation animation { get { return GetComponent<Animation>(); } }
+        public AudioSource audio { get { return GetComponent<AudioSource>(); } }
+        public Collider collider { get { return GetComponent<Collider>(); } }
+        public Rigidbody rigidbody { get { return GetComponent<Rigidbody>(); } }
+        public Light light { get { return GetComponent<Light>(); } }
+        public ParticleSystem particleSystem { get { return GetComponent<ParticleSystem>(); } }
+
+        // ---- messages ----
+
+        public void SendMessage(string methodName) { SendMessage(methodName, null, SendMessageOptions.RequireReceiver); }
+        public void SendMessage(string methodName, object value) { SendMessage(methodName, value, SendMessageOptions.RequireReceiver); }
+        public void SendMessage(string methodName, SendMessageOptions options) { SendMessage(methodName, null, options); }
+
+        public void SendMessage(string methodName, object value, SendMessageOptions options)
+        {
+            if (!Messages.Send(this, methodName, value) && options == SendMessageOptions.RequireReceiver)
+                Debug.LogError("SendMessage " + methodName + " has no receiver!");
+        }
+
+        public void BroadcastMessage(string methodName) { BroadcastMessage(methodName, null, SendMessageOptions.RequireReceiver); }
+        public void BroadcastMessage(string methodName, object parameter) { BroadcastMessage(methodName, parameter, SendMessageOptions.RequireReceiver); }
+        public void BroadcastMessage(string methodName, SendMessageOptions options) { BroadcastMessage(methodName, null, options); }
+
+        public void BroadcastMessage(string methodName, object parameter, SendMessageOptions options)
+        {
+            bool any = false;
+            foreach (var t in m_UETransform.AllInHierarchy())
+                if (t.gameObject.activeInHierarchy && Messages.Send(t.m_UEGameObject, methodName, parameter)) any = true;
+            if (!any && options == SendMessageOptions.RequireReceiver)
+                Debug.LogError("BroadcastMessage " + methodName + " has no receiver!");
+        }
+
+        public void SendMessageUpwards(string methodName) { SendMessageUpwards(methodName, null, SendMessageOptions.RequireReceiver); }
+        public void SendMessageUpwards(string methodName, object value) { SendMessageUpwards(methodName, value, SendMessageOptions.RequireReceiver); }
+        public void SendMessageUpwards(string methodName, SendMessageOptions options) { SendMessageUpwards(methodName, null, options); }
+
+        public void SendMessageUpwards(string methodName, object value, SendMessageOptions options)
+        {
+            bool any = false;
+            for (var t = m_UETransform; t != null; t = t.m_UEParent)
+                if (Messages.Send(t.m_UEGameObject, methodName, value)) any = true;
+            if (!any && options == SendMessageOptions.RequireReceiver)
+                Debug.LogError("SendMessageUpwards " + methodName + " has no receiver!");
+        }
+
+        // ---- finding ----
+
+        // Finds an active object by name or by path from a root ("A/B/C"). A find that finds nothing
+        // answers a new blank placeholder of that name, standing in for what the scene held.
+        public static GameObject Find(string name)
+        {
+            if (string.IsNullOrEmpty(name)) return null;
+            var found = FindExisting(name, true) ?? FindExisting(name, false);
+            if (found != null) return found;
+            string path = name.TrimStart('/');
+            int slash = path.IndexOf('/');
+            if (slash < 0) return NewPlaceholder(path, null);
+            string rootName = path.Substring(0, slash);
+            GameObject root = null;
+            foreach (var g in s_UEAll)
+                if (!g.m_UEDestroyed && !g.m_UEIsAsset && g.m_UETransform.m_UEParent == null && g.m_UEName == rootName) { root = g; break; }
+            if (root == null) root = NewPlaceholder(rootName, null);
+            return root.m_UETransform.Find(path.Substring(slash + 1)).gameObject;
+        }
+
+        internal static GameObject FindExisting(string name, bool activeOnly)
+        {
+            if (name.IndexOf('/') < 0)
+            {
+                foreach (var g in s_UEAll)
+                    if (!g.m_UEDestroyed && !g.m_UEIsAsset && g.m_UEName == name && (!activeOnly || g.activeInHierarchy)) return g;
+                return null;
+            }
+            bool fromRoot = name.StartsWith("/");
+            string path = name.TrimStart('/');
+            string[] parts = path.Split('/');
+            foreach (var g in s_UEAll)
+            {
+                if (g.m_UEDestroyed || g.m_UEIsAsset || g.m_UEName != parts[parts.Length - 1]) continue;
+                if (activeOnly && !g.activeInHierarchy) continue;
+                var t = g.m_UETransform;
+                bool ok = true;
+                for (int i = parts.Length - 2; i >= 0; i--)
+                {
+                    t = t.m_UEParent;
+                    if (t == null || t.m_UEGameObject.m_UEName != parts[i]) { ok = false; break; }
+                }
+                if (ok && (!fromRoot || t.m_UEParent == null)) return g;
+            }
+            return null;
+        }
+
+        public static GameObject FindWithTag(string tag) { return FindGameObjectWithTag(tag); }
+
+        public static GameObject FindGameObjectWithTag(string tag)
+        {
+            foreach (var g in s_UEAll)
+                if (!g.m_UEDestroyed && !g.m_UEIsAsset && g.m_UETag == tag && g.activeInHierarchy) return g;
+            return null;
+        }
+
+        public static GameObject[] FindGameObjectsWithTag(string tag)
+        {
+            var l = new List<GameObject>();
+            foreach (var g in s_UEAll)
+                if (!g.m_UEDestroyed && !g.m_UEIsAsset && g.m_UETag == tag && g.activeInHierarchy) l.Add(g);
+            return l.ToArray();
+        }
+
+        public static GameObject CreatePrimitive(PrimitiveType type)
+        {
+            var go = new GameObject(type.ToString());
+            go.AddComponent<MeshFilter>();
+            go.AddComponent<MeshRenderer>();
+            go.AddComponent<BoxCollider>();
+            return go;
+        }
+
+        internal void DestroyGameObject()
+        {
+            if (m_UEDestroyed) return;
+            foreach (var ch in m_UETransform.m_UEChildren.ToArray()) ch.m_UEGameObject.DestroyGameObject();
+            bool wasActive = activeInHierarchy && !m_UEIsAsset;
+            foreach (var c in m_UEComponents.ToArray())
+            {
+                var mb = c as MonoBehaviour;
+                if (mb == null) continue;
+                if (wasActive && mb.enabled && mb.m_UEAwoken) Messages.Call(mb, "OnDisable");
+            }
+            foreach (var c in m_UEComponents.ToArray())
+            {
+                var mb = c as MonoBehaviour;
+                if (mb != null && mb.m_UEAwoken) Messages.Call(mb, "OnDestroy");
+            }
+            foreach (var c in m_UEComponents.ToArray())
+            {
+                c.m_UEDestroyed = true;
+                var mb = c as MonoBehaviour;
+                if (mb != null) EngineLoop.Unregister(mb);
+            }
+            if (m_UETransform.m_UEParent != null) m_UETransform.m_UEParent.m_UEChildren.Remove(m_UETransform);
+            m_UETransform.m_UEParent = null;
+            m_UEDestroyed = true;
+            s_UEAll.Remove(this);
+        }
+    }
+
+    public class Component : Object
+    {
+        [ThreadStatic] internal static GameObject s_UEPending;
+        internal GameObject m_UEGameObject;
+
+        public Component() { m_UEGameObject = s_UEPending; }
+
+        public GameObject gameObject { get { return m_UEGameObject; } }
+        public Transform transform { get { return m_UEGameObject != null ? m_UEGameObject.transform : null; } }
+
+        public string tag { get { return m_UEGameObject.tag; } set { m_UEGameObject.tag = value; } }
+        public bool CompareTag(string tag) { return m_UEGameObject.CompareTag(tag); }
+
+        public T GetComponent<T>() { return m_UEGameObject.GetComponent<T>(); }
+        public Component GetComponent(Type type) { return m_UEGameObject.GetComponent(type); }
+        public Component GetComponent(string type) { return m_UEGameObject.GetComponent(type); }
+        public T[] GetComponents<T>() { return m_UEGameObject.GetComponents<T>(); }
+        public Component[] GetComponents(Type type) { return m_UEGameObject.GetComponents(type); }
+        public T GetComponentInChildren<T>() { return m_UEGameObject.GetComponentInChildren<T>(); }
+        public T GetComponentInChildren<T>(bool includeInactive) { return m_UEGameObject.GetComponentInChildren<T>(includeInactive); }
+        public Component GetComponentInChildren(Type type) { return m_UEGameObject.GetComponentInChildren(type); }
+        public T[] GetComponentsInChildren<T>() { return m_UEGameObject.GetComponentsInChildren<T>(); }
+        public T[] GetComponentsInChildren<T>(bool includeInactive) { return m_UEGameObject.GetComponentsInChildren<T>(includeInactive); }
+        public void GetComponentsInChildren<T>(bool includeInactive, List<T> result) { m_UEGameObject.GetComponentsInChildren(includeInactive, result); }
+        public void GetComponentsInChildren<T>(List<T> result) { m_UEGameObject.GetComponentsInChildren(result); }
+        public Component[] GetComponentsInChildren(Type type) { return m_UEGameObject.GetComponentsInChildren(type); }
+        public Component[] GetComponentsInChildren(Type type, bool includeInactive) { return m_UEGameObject.GetComponentsInChildren(type, includeInactive); }
+        public T GetComponentInParent<T>() { return m_UEGameObject.GetComponentInParent<T>(); }
+        public Component GetComponentInParent(Type type) { return m_UEGameObject.GetComponentInParent(type); }
+        public T[] GetComponentsInParent<T>() { return m_UEGameObject.GetComponentsInParent<T>(); }
+        public T[] GetComponentsInParent<T>(bool includeInactive) { return m_UEGameObject.GetComponentsInParent<T>(includeInactive); }
+
+        public void SendMessage(string methodName) { m_UEGameObject.SendMessage(methodName); }
+        public void SendMessage(string methodName, object value) { m_UEGameObject.SendMessage(methodName, value); }
+        public void SendMessage(string methodName, SendMessageOptions options) { m_UEGameObject.SendMessage(methodName, options); }
+        public void SendMessage(string methodName, object value, SendMessageOptions options) { m_UEGameObject.SendMessage(methodName, value, options); }
+        public void BroadcastMessage(string methodName) { m_UEGameObject.BroadcastMessage(methodName); }
+        public void BroadcastMessage(string methodName, object parameter) { m_UEGameObject.BroadcastMessage(methodName, parameter); }
+        public void BroadcastMessage(string methodName, SendMessageOptions options) { m_UEGameObject.BroadcastMessage(methodName, options); }
+        public void BroadcastMessage(string methodName, object parameter, SendMessageOptions options) { m_UEGameObject.BroadcastMessage(methodName, parameter, options); }
+        public void SendMessageUpwards(string methodName) { m_UEGameObject.SendMessageUpwards(methodName); }
+        public void SendMessageUpwards(string methodName, object value) { m_UEGameObject.SendMessageUpwards(methodName, value); }
+        public void SendMessageUpwards(string methodName, object value, SendMessageOptions options) { m_UEGameObject.SendMessageUpwards(methodName, value, options); }
+
+        // Unity 4's shortcut properties
+        public Renderer renderer { get { return GetComponent<Renderer>(); } }
+        public Camera camera { get { return GetComponent<Camera>(); } }
+        public Animation animation { get { return GetComponent<Animation>(); } }
+        public AudioSource audio { get { return GetComponent<AudioSource>(); } }
+        public Collider collider { get { return GetComponent<Collider>(); } }
+        public Rigidbody rigidbody { get { return GetComponent<Rigidbody>(); } }
+        public Light light { get { return GetComponent<Light>(); } }
+        public ParticleSystem particleSystem { get { return GetComponent<ParticleSystem>(); } }
+
+        internal void DestroyComponent()
+        {
+            if (m_UEDestroyed) return;
+            var mb = this as MonoBehaviour;
+            if (mb != null)
+            {
+                if (mb.enabled && mb.m_UEAwoken && m_UEGameObject != null && m_UEGameObject.activeInHierarchy) Messages.Call(mb, "OnDisable");
+                if (mb.m_UEAwoken) Messages.Call(mb, "OnDestroy");
+                EngineLoop.Unregister(mb);
+            }
+            m_UEDestroyed = true;
+            if (m_UEGameObject != null) m_UEGameObject.m_UEComponents.Remove(this);
+        }
+    }
+
+    public class Behaviour : Component
+    {
+        internal bool m_UEEnabled = true;
+
+        public bool enabled
+        {
+            get { return m_UEEnabled; }
+            set
+            {
+                if (m_UEEnabled == value) return;
+                m_UEEnabled = value;
+                var mb = this as MonoBehaviour;
+                if (mb == null || mb.m_UEDestroyed || !mb.m_UEAwoken || m_UEGameObject == null || !m_UEGameObject.activeInHierarchy) return;
+                Messages.Call(mb, value ? "OnEnable" : "OnDisable");
+            }
+        }
+
+        public bool isActiveAndEnabled { get { return m_UEEnabled && m_UEGameObject != null && m_UEGameObject.activeInHierarchy; } }
+    }
+
+    public class MonoBehaviour : Behaviour
+    {
+        internal bool m_UEAwoken;
+        internal bool m_UEStarted;
+
+        public bool useGUILayout { get; set; }
+
+        public static void print(object message) { Debug.Log(message); }
+
+        public void Invoke(string methodName, float time) { EngineLoop.AddInvoke(this, methodName, time, -1f); }
+        public void InvokeRepeating(string methodName, float time, float repeatRate) { EngineLoop.AddInvoke(this, methodName, time, repeatRate); }
+        public void CancelInvoke() { EngineLoop.CancelInvoke(this, null); }
+        public void CancelInvoke(string methodName) { EngineLoop.CancelInvoke(this, methodName); }
+        public bool IsInvoking() { return EngineLoop.IsInvoking(this, null); }
+        public bool IsInvoking(string methodName) { return EngineLoop.IsInvoking(this, methodName); }
+
+        public Coroutine StartCoroutine(IEnumerator routine) { return EngineLoop.StartCoroutine(this, routine, null); }
+
+        public Coroutine StartCoroutine(string methodName) { return StartCoroutine(methodName, null); }
+
+        public Coroutine StartCoroutine(string methodName, object value)
+        {
+            var m = Messages.Find(GetType(), methodName, value);
+            if (m == null) { Debug.LogError("Coroutine '" + methodName + "' couldn't be started!"); return null; }
+            var r = m.Invoke(this, m.GetParameters().Length == 0 ? null : new[] { value }) as IEnumerator;
+            if (r == null) return null;
+            return EngineLoop.StartCoroutine(this, r, methodName);
+        }
+
+        public Coroutine StartCoroutine_Auto(IEnumerator routine) { return StartCoroutine(routine); }
+
+        public void StopCoroutine(string methodName) { EngineLoop.StopCoroutine(this, methodName, null, null); }
+        public void StopCoroutine(IEnumerator routine) { EngineLoop.StopCoroutine(this, null, routine, null); }
+        public void StopCoroutine(Coroutine routine) { EngineLoop.StopCoroutine(this, null, null, routine); }
+        public void StopAllCoroutines() { EngineLoop.StopCoroutinesOf(this); }
+    }
+
+    // Messages that Unity sends by name: found by reflection, private methods too, as Unity does.
+    internal static class Messages
+    {
+        static readonly Dictionary<Type, Dictionary<string, MethodInfo[]>> s_Cache = new Dictionary<Type, Dictionary<string, MethodInfo[]>>();
+        static readonly Dictionary<string, Type> s_Types = new Dictionary<string, Type>();
+
+        internal static MethodInfo[] Methods(Type type, string name)
+        {
+            Dictionary<string, MethodInfo[]> byName;
+            if (!s_Cache.TryGetValue(type, out byName)) s_Cache[type] = byName = new Dictionary<string, MethodInfo[]>();
+            MethodInfo[] r;
+            if (byName.TryGetValue(name, out r)) return r;
+            var l = new List<MethodInfo>();
+            var seen = new HashSet<string>();
+            for (var t = type; t != null && t != typeof(MonoBehaviour) && t != typeof(object); t = t.BaseType)
+                foreach (var m in t.GetMethods(BindingFlags.Instance | BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                {
+                    if (m.Name != name || m.IsGenericMethodDefinition) continue;
+                    string sig = m.GetParameters().Length.ToString();
+                    foreach (var p in m.GetParameters()) sig += "," + p.ParameterType.FullName;
+                    if (seen.Add(sig)) l.Add(m);
+                }
+            return byName[name] = l.ToArray();
+        }
+
+        internal static MethodInfo Find(Type type, string name, object arg)
+        {
+            MethodInfo zero = null;
+            foreach (var m in Methods(type, name))
+            {
+                var ps = m.GetParameters();
+                if (ps.Length == 1 && (arg == null ? !ps[0].ParameterType.IsValueType || Nullable.GetUnderlyingType(ps[0].ParameterType) != null : ps[0].ParameterType.IsInstanceOfType(arg))) return m;
+                if (ps.Length == 0 && zero == null) zero = m;
+            }
+            if (zero == null && arg == null)
+                foreach (var m in Methods(type, name))
+                    if (m.GetParameters().Length == 1) return m;
+            return zero;
+        }
+
+        // calls a lifecycle message (no argument); an IEnumerator result runs as a coroutine (Start, ...)
+        internal static void Call(MonoBehaviour mb, string name)
+        {
+            var ms = Methods(mb.GetType(), name);
+            if (ms.Length == 0) return;
+            MethodInfo m = null;
+            foreach (var x in ms) if (x.GetParameters().Length == 0) { m = x; break; }
+            if (m == null) return;
+            Invoke(mb, m, null);
+        }
+
+        internal static bool HasMessage(MonoBehaviour mb, string name)
+        {
+            foreach (var x in Methods(mb.GetType(), name)) if (x.GetParameters().Length == 0) return true;
+            return false;
+        }
+
+        internal static void Invoke(MonoBehaviour mb, MethodInfo m, object[] args)
+        {
+            object r;
+            try { r = m.Invoke(m.IsStatic ? null : mb, args); }
+            catch (TargetInvocationException e)
+            {
+                Debug.LogException(e.InnerException ?? e);
+                return;
+            }
+            var en = r as IEnumerator;
+            if (en != null && !mb.m_UEDestroyed) EngineLoop.StartCoroutine(mb, en, m.Name);
+        }
+
+        internal static bool Send(GameObject go, string name, object value)
+        {
+            bool any = false;
+            foreach (var c in go.m_UEComponents.ToArray())
+            {
+                var mb = c as MonoBehaviour;
+                if (mb == null || mb.m_UEDestroyed) continue;
+                var m = Find(mb.GetType(), name, value);
+                if (m == null) continue;
+                any = true;
+                Invoke(mb, m, m.GetParameters().Length == 0 ? null : new[] { value });
+            }
+            return any;
+        }
+
+        internal static Type FindType(string name)
+        {
+            Type t;
+            if (s_Types.TryGetValue(name, out t)) return t;
+            foreach (var a in AppDomain.CurrentDomain.GetAssemblies())
+            {
+                Type[] types;
+                try { types = a.GetTypes(); } catch (ReflectionTypeLoadException e) { types = e.Types; }
+                foreach (var x in types)
+                    if (x != null && (x.Name == name || x.FullName == name) && typeof(Component).IsAssignableFrom(x)) { t = x; break; }
+                if (t != null) break;
+            }
+            s_Types[name] = t;
+            return t;
+        }
+
+        // the type actually added for an abstract or base component type
+        internal static Type Concrete(Type t)
+        {
+            if (t == typeof(Renderer)) return typeof(MeshRenderer);
+            if (t == typeof(Collider)) return typeof(BoxCollider);
+            if (t.IsAbstract || t.IsInterface || t.ContainsGenericParameters) return null;
+            return t;
+        }
+
+        internal static T[] Cast<T>(Component[] cs)
+        {
+            var r = new T[cs.Length];
+            for (int i = 0; i < cs.Length; i++) r[i] = (T)(object)cs[i];
+            return r;
+        }
+    }
+}

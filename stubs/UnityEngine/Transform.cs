@@ -1,0 +1,240 @@
+// Stand-in for Unity's Transform (UnityEngine), not the engine itself: the hierarchy with real
+// local/world position, rotation and scale maths.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+    public enum Space { World = 0, Self = 1 }
+
+    public class Transform : Component, IEnumerable
+    {
+        internal Transform m_UEParent;
+        internal readonly List<Transform> m_UEChildren = new List<Transform>();
+        Vector3 m_LocalPosition = Vector3.zero;
+        Quaternion m_LocalRotation = Quaternion.identity;
+        Vector3 m_LocalScale = Vector3.one;
+
+        public bool hasChanged { get; set; }
+
+        public Vector3 localPosition { get { return m_LocalPosition; } set { m_LocalPosition = value; hasChanged = true; } }
+        public Quaternion localRotation { get { return m_LocalRotation; } set { m_LocalRotation = value; hasChanged = true; } }
+        public Vector3 localScale { get { return m_LocalScale; } set { m_LocalScale = value; hasChanged = true; } }
+
+        public Vector3 localEulerAngles
+        {
+            get { return m_LocalRotation.eulerAngles; }
+            set { localRotation = Quaternion.Euler(value); }
+        }
+
+        public Vector3 position
+        {
+            get { return m_UEParent == null ? m_LocalPosition : m_UEParent.localToWorldMatrix.MultiplyPoint3x4(m_LocalPosition); }
+            set { localPosition = m_UEParent == null ? value : m_UEParent.worldToLocalMatrix.MultiplyPoint3x4(value); }
+        }
+
+        public Quaternion rotation
+        {
+            get { return m_UEParent == null ? m_LocalRotation : m_UEParent.rotation * m_LocalRotation; }
+            set { localRotation = m_UEParent == null ? value : Quaternion.Inverse(m_UEParent.rotation) * value; }
+        }
+
+        public Vector3 eulerAngles
+        {
+            get { return rotation.eulerAngles; }
+            set { rotation = Quaternion.Euler(value); }
+        }
+
+        public Vector3 lossyScale
+        {
+            get { return m_UEParent == null ? m_LocalScale : Vector3.Scale(m_UEParent.lossyScale, m_LocalScale); }
+        }
+
+        public Matrix4x4 localToWorldMatrix
+        {
+            get
+            {
+                var m = Matrix4x4.TRS(m_LocalPosition, m_LocalRotation, m_LocalScale);
+                return m_UEParent == null ? m : m_UEParent.localToWorldMatrix * m;
+            }
+        }
+
+        public Matrix4x4 worldToLocalMatrix { get { return localToWorldMatrix.inverse; } }
+
+        public Vector3 forward { get { return rotation * Vector3.forward; } set { rotation = Quaternion.LookRotation(value); } }
+        public Vector3 right { get { return rotation * Vector3.right; } set { rotation = Quaternion.FromToRotation(Vector3.right, value); } }
+        public Vector3 up { get { return rotation * Vector3.up; } set { rotation = Quaternion.FromToRotation(Vector3.up, value); } }
+
+        // ---- hierarchy ----
+
+        public Transform parent
+        {
+            get { return m_UEParent; }
+            set { SetParent(value, true); }
+        }
+
+        public void SetParent(Transform p) { SetParent(p, true); }
+
+        public void SetParent(Transform p, bool worldPositionStays)
+        {
+            if (p == m_UEParent) return;
+            for (var t = p; t != null; t = t.m_UEParent) if (t == this) return;
+            var go = gameObject;
+            bool was = go.activeInHierarchy;
+            Vector3 wp = position; Quaternion wr = rotation; Vector3 ws = lossyScale;
+            if (m_UEParent != null) m_UEParent.m_UEChildren.Remove(this);
+            m_UEParent = p;
+            if (p != null) p.m_UEChildren.Add(this);
+            if (worldPositionStays)
+            {
+                position = wp;
+                rotation = wr;
+                if (p != null)
+                {
+                    var ps = p.lossyScale;
+                    localScale = new Vector3(ps.x != 0 ? ws.x / ps.x : 0, ps.y != 0 ? ws.y / ps.y : 0, ps.z != 0 ? ws.z / ps.z : 0);
+                }
+                else localScale = ws;
+            }
+            hasChanged = true;
+            bool now = go.activeInHierarchy;
+            if (was != now) go.ActiveChanged(now);
+        }
+
+        public Transform root
+        {
+            get { var t = this; while (t.m_UEParent != null) t = t.m_UEParent; return t; }
+        }
+
+        public int childCount { get { return m_UEChildren.Count; } }
+
+        public Transform GetChild(int index) { return m_UEChildren[index]; }
+
+        public IEnumerator GetEnumerator() { return new List<Transform>(m_UEChildren).GetEnumerator(); }
+
+        public void DetachChildren()
+        {
+            foreach (var c in m_UEChildren.ToArray()) c.SetParent(null, true);
+        }
+
+        public bool IsChildOf(Transform parent)
+        {
+            for (var t = this; t != null; t = t.m_UEParent) if (t == parent) return true;
+            return false;
+        }
+
+        public int GetSiblingIndex() { return m_UEParent == null ? 0 : m_UEParent.m_UEChildren.IndexOf(this); }
+
+        public void SetSiblingIndex(int index)
+        {
+            if (m_UEParent == null) return;
+            var l = m_UEParent.m_UEChildren;
+            l.Remove(this);
+            l.Insert(Math.Max(0, Math.Min(index, l.Count)), this);
+        }
+
+        public void SetAsFirstSibling() { SetSiblingIndex(0); }
+        public void SetAsLastSibling() { SetSiblingIndex(int.MaxValue); }
+
+        // Finds a child by name or path ("A/B"). A find that finds nothing answers a new blank placeholder
+        // of that name under this transform, standing in for what the prefab held.
+        public Transform Find(string name)
+        {
+            if (name == null) return null;
+            var t = this;
+            foreach (var part in name.Split('/'))
+            {
+                if (part.Length == 0) continue;
+                Transform next = null;
+                foreach (var c in t.m_UEChildren)
+                    if (!c.m_UEDestroyed && c.m_UEGameObject.m_UEName == part) { next = c; break; }
+                if (next == null) next = GameObject.NewPlaceholder(part, t).transform;
+                t = next;
+            }
+            return t;
+        }
+
+        public Transform FindChild(string name) { return Find(name); }
+
+        internal IEnumerable<Transform> AllInHierarchy()
+        {
+            var stack = new Stack<Transform>();
+            stack.Push(this);
+            while (stack.Count > 0)
+            {
+                var t = stack.Pop();
+                yield return t;
+                for (int i = t.m_UEChildren.Count - 1; i >= 0; i--) stack.Push(t.m_UEChildren[i]);
+            }
+        }
+
+        // ---- moving ----
+
+        public void Translate(Vector3 translation) { Translate(translation, Space.Self); }
+
+        public void Translate(Vector3 translation, Space relativeTo)
+        {
+            if (relativeTo == Space.World) position += translation;
+            else position += TransformDirection(translation);
+        }
+
+        public void Translate(float x, float y, float z) { Translate(new Vector3(x, y, z), Space.Self); }
+        public void Translate(float x, float y, float z, Space relativeTo) { Translate(new Vector3(x, y, z), relativeTo); }
+
+        public void Translate(Vector3 translation, Transform relativeTo)
+        {
+            if (relativeTo != null) position += relativeTo.TransformDirection(translation);
+            else position += translation;
+        }
+
+        public void Rotate(Vector3 eulerAngles) { Rotate(eulerAngles, Space.Self); }
+
+        public void Rotate(Vector3 eulerAngles, Space relativeTo)
+        {
+            var q = Quaternion.Euler(eulerAngles);
+            if (relativeTo == Space.Self) localRotation = localRotation * q;
+            else rotation = q * rotation;
+        }
+
+        public void Rotate(float xAngle, float yAngle, float zAngle) { Rotate(new Vector3(xAngle, yAngle, zAngle), Space.Self); }
+        public void Rotate(float xAngle, float yAngle, float zAngle, Space relativeTo) { Rotate(new Vector3(xAngle, yAngle, zAngle), relativeTo); }
+        public void Rotate(Vector3 axis, float angle) { Rotate(axis, angle, Space.Self); }
+
+        public void Rotate(Vector3 axis, float angle, Space relativeTo)
+        {
+            var q = Quaternion.AngleAxis(angle, axis);
+            if (relativeTo == Space.Self) localRotation = localRotation * q;
+            else rotation = q * rotation;
+        }
+
+        public void RotateAround(Vector3 point, Vector3 axis, float angle)
+        {
+            var q = Quaternion.AngleAxis(angle, axis);
+            position = point + q * (position - point);
+            rotation = q * rotation;
+        }
+
+        public void LookAt(Transform target) { if (target != null) LookAt(target.position, Vector3.up); }
+        public void LookAt(Transform target, Vector3 worldUp) { if (target != null) LookAt(target.position, worldUp); }
+        public void LookAt(Vector3 worldPosition) { LookAt(worldPosition, Vector3.up); }
+
+        public void LookAt(Vector3 worldPosition, Vector3 worldUp)
+        {
+            var dir = worldPosition - position;
+            if (dir.sqrMagnitude < 1e-10f) return;
+            rotation = Quaternion.LookRotation(dir, worldUp);
+        }
+
+        public Vector3 TransformPoint(Vector3 position) { return localToWorldMatrix.MultiplyPoint3x4(position); }
+        public Vector3 TransformPoint(float x, float y, float z) { return TransformPoint(new Vector3(x, y, z)); }
+        public Vector3 InverseTransformPoint(Vector3 position) { return worldToLocalMatrix.MultiplyPoint3x4(position); }
+        public Vector3 InverseTransformPoint(float x, float y, float z) { return InverseTransformPoint(new Vector3(x, y, z)); }
+        public Vector3 TransformDirection(Vector3 direction) { return rotation * direction; }
+        public Vector3 TransformDirection(float x, float y, float z) { return TransformDirection(new Vector3(x, y, z)); }
+        public Vector3 InverseTransformDirection(Vector3 direction) { return Quaternion.Inverse(rotation) * direction; }
+        public Vector3 InverseTransformDirection(float x, float y, float z) { return InverseTransformDirection(new Vector3(x, y, z)); }
+        public Vector3 TransformVector(Vector3 vector) { return localToWorldMatrix.MultiplyVector(vector); }
+        public Vector3 InverseTransformVector(Vector3 vector) { return worldToLocalMatrix.MultiplyVector(vector); }
+    }
+}
