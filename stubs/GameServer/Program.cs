@@ -36,6 +36,7 @@ namespace GameServer
                     return 1;
                 }
                 ReadPorts(folder, ports);
+                UpdateSite.Start(folder);
             }
 
             List<TcpListener> listeners = new List<TcpListener>();

@@ -59,7 +59,7 @@ namespace GameServer
         public int Exp;
         public int Gold = StartGold;
         public int Cash;
-        public List<ushort> Heroes = new List<ushort>();
+        public List<ushort> Heroes = new List<ushort>();   // owned hero ids (none at start; no hero-list reply has a client handler yet)
         public List<BagItem> Bag = new List<BagItem>();
     }
 

@@ -88,11 +88,12 @@ public class UIButton : MonoBehaviour
 
     void Awake() { Init(); }
 
+    // a disabled button component (not the same as isEnabled = false) shows the normal state
     void OnDisable()
     {
         mHovered = false;
         mPressed = false;
-        UpdateState();
+        ShowState(mDefaultColor, mNormalSprite);
     }
 
     void OnHover(bool isOver)
@@ -121,12 +122,15 @@ public class UIButton : MonoBehaviour
     void UpdateState()
     {
         Init();
-        Color c;
-        string sprite;
-        if (!isEnabled) { c = disabledColor; sprite = disabledSprite; }
-        else if (mPressed) { c = pressed; sprite = pressedSprite; }
-        else if (mHovered) { c = hover; sprite = hoverSprite; }
-        else { c = mDefaultColor; sprite = mNormalSprite; }
+        if (!isEnabled) ShowState(disabledColor, disabledSprite);
+        else if (mPressed) ShowState(pressed, pressedSprite);
+        else if (mHovered) ShowState(hover, hoverSprite);
+        else ShowState(mDefaultColor, mNormalSprite);
+    }
+
+    void ShowState(Color c, string sprite)
+    {
+        if (!mInitDone) return;
         UIWidget w = NGUITools.GetOptional<UIWidget>(tweenTarget);
         if (w != null) w.color = c;
         UISprite sp = NGUITools.GetOptional<UISprite>(tweenTarget);
@@ -138,7 +142,7 @@ public class UIButton : MonoBehaviour
     }
 }
 
-/// <summary>Button that swaps the sprite of its target for hover, press and disabled.</summary>
+/// <summary>Button that swaps the sprite of its target for hover and press.</summary>
 public class UIImageButton : MonoBehaviour
 {
     [SerializeField, HideInInspector] UISprite mTarget;
@@ -146,7 +150,6 @@ public class UIImageButton : MonoBehaviour
     public string normalSprite;
     public string hoverSprite;
     public string pressedSprite;
-    public string disabledSprite;
 
     /// <summary>The sprite that shows the state (the button's own sprite if not set).</summary>
     public UISprite target
@@ -159,31 +162,16 @@ public class UIImageButton : MonoBehaviour
         set { mTarget = value; }
     }
 
-    public bool isEnabled
-    {
-        get
-        {
-            Collider col = NGUITools.GetOptional<Collider>(gameObject);
-            return enabled && (col == null || col.enabled);
-        }
-        set
-        {
-            Collider col = NGUITools.GetOptional<Collider>(gameObject);
-            if (col != null) col.enabled = value;
-            SetSprite(value ? normalSprite : disabledSprite);
-        }
-    }
-
     void OnEnable() { SetSprite(normalSprite); }
 
     void OnHover(bool isOver)
     {
-        if (isEnabled) SetSprite(isOver ? hoverSprite : normalSprite);
+        if (enabled) SetSprite(isOver ? hoverSprite : normalSprite);
     }
 
     void OnPress(bool pressed)
     {
-        if (isEnabled) SetSprite(pressed ? pressedSprite : normalSprite);
+        if (enabled) SetSprite(pressed ? pressedSprite : normalSprite);
     }
 
     void SetSprite(string sprite)

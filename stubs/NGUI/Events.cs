@@ -124,14 +124,6 @@ public class EventDelegate
         }
     }
 
-    static public bool IsValid(List<EventDelegate> list)
-    {
-        if (list == null) return false;
-        for (int i = 0; i < list.Count; ++i)
-            if (list[i] != null && list[i].isValid) return true;
-        return false;
-    }
-
     /// <summary>Replaces the list's content with this callback.</summary>
     static public EventDelegate Set(List<EventDelegate> list, Callback callback)
     {
@@ -140,13 +132,6 @@ public class EventDelegate
         list.Clear();
         list.Add(del);
         return del;
-    }
-
-    static public void Set(List<EventDelegate> list, EventDelegate del)
-    {
-        if (list == null) return;
-        list.Clear();
-        list.Add(del);
     }
 
     static public EventDelegate Add(List<EventDelegate> list, Callback callback) { return Add(list, callback, false); }
@@ -164,24 +149,6 @@ public class EventDelegate
         del.oneShot = oneShot;
         list.Add(del);
         return del;
-    }
-
-    static public void Add(List<EventDelegate> list, EventDelegate ev) { Add(list, ev, ev.oneShot); }
-
-    static public void Add(List<EventDelegate> list, EventDelegate ev, bool oneShot)
-    {
-        if (list == null) return;
-        for (int i = 0; i < list.Count; ++i)
-        {
-            EventDelegate d = list[i];
-            if (d != null && d.Equals(ev)) return;
-        }
-        EventDelegate copy = new EventDelegate();
-        copy.mTarget = ev.mTarget;
-        copy.mMethodName = ev.mMethodName;
-        copy.mCachedCallback = ev.mCachedCallback;
-        copy.oneShot = oneShot;
-        list.Add(copy);
     }
 
     static public bool Remove(List<EventDelegate> list, Callback callback)
@@ -212,9 +179,6 @@ public class UIEventListener : MonoBehaviour
     public delegate void VectorDelegate(GameObject go, Vector2 delta);
     public delegate void ObjectDelegate(GameObject go, GameObject obj);
 
-    public object parameter;
-
-    public VoidDelegate onSubmit;
     public VoidDelegate onClick;
     public VoidDelegate onDoubleClick;
     public BoolDelegate onHover;
@@ -224,7 +188,6 @@ public class UIEventListener : MonoBehaviour
     public VectorDelegate onDrag;
     public ObjectDelegate onDrop;
 
-    void OnSubmit() { if (onSubmit != null) onSubmit(gameObject); }
     void OnClick() { if (onClick != null) onClick(gameObject); }
     void OnDoubleClick() { if (onDoubleClick != null) onDoubleClick(gameObject); }
     void OnHover(bool isOver) { if (onHover != null) onHover(gameObject, isOver); }

@@ -18,7 +18,6 @@ public class UIInput : MonoBehaviour
     static public UIInput selection;
 
     public UILabel label;
-    public int characterLimit = 0;
     public List<EventDelegate> onSubmit = new List<EventDelegate>();
     public List<EventDelegate> onChange = new List<EventDelegate>();
 
@@ -118,7 +117,7 @@ public class UIInput : MonoBehaviour
         else label.text = mValue;
     }
 
-    /// <summary>Applies the character limit, the punctuation rule and the word filter.</summary>
+    /// <summary>Applies the punctuation rule and the word filter.</summary>
     string Validate(string text)
     {
         if (!UsePunctuation)
@@ -128,7 +127,6 @@ public class UIInput : MonoBehaviour
                 if (!char.IsPunctuation(ch) && !char.IsSymbol(ch)) sb.Append(ch);
             text = sb.ToString();
         }
-        if (characterLimit > 0 && text.Length > characterLimit) text = text.Substring(0, characterLimit);
         mHasBadWord = false;
         if (isFliterWords && text.Length > 0)
         {
@@ -146,23 +144,17 @@ public class UISlider : MonoBehaviour
     static public UISlider current;
 
     public List<EventDelegate> onChange = new List<EventDelegate>();
-    /// <summary>0 = smooth, otherwise the number of positions the value snaps to.</summary>
-    public int numberOfSteps = 0;
 
     [SerializeField] protected float mValue = 1f;
 
     public float value
     {
-        get
-        {
-            if (numberOfSteps > 1) return Mathf.Round(mValue * (numberOfSteps - 1)) / (numberOfSteps - 1);
-            return mValue;
-        }
+        get { return mValue; }
         set
         {
-            float before = this.value;
+            float before = mValue;
             mValue = Mathf.Clamp01(value);
-            if (before != this.value && current == null)
+            if (before != mValue && current == null)
             {
                 current = this;
                 EventDelegate.Execute(onChange);
@@ -172,16 +164,9 @@ public class UISlider : MonoBehaviour
     }
 }
 
-/// <summary>Scroll bar: a slider whose thumb covers barSize of the track.</summary>
+/// <summary>Scroll bar: a slider (its value is the scroll position, 0 to 1).</summary>
 public class UIScrollBar : UISlider
 {
-    [SerializeField] protected float mSize = 1f;
-
-    public float barSize
-    {
-        get { return mSize; }
-        set { mSize = Mathf.Clamp01(value); }
-    }
 }
 
 /// <summary>
@@ -197,8 +182,6 @@ public class UICamera : MonoBehaviour
 
     static GameObject mSelected;
     static Dictionary<int, GameObject> mTouches = new Dictionary<int, GameObject>();
-
-    public float rangeDistance = -1f;
 
     /// <summary>The focused object; a change sends OnSelect(false) to the old one and OnSelect(true) to the new.</summary>
     static public GameObject selectedObject
@@ -251,7 +234,7 @@ public class UICamera : MonoBehaviour
         Camera cam = NGUITools.GetOptional<Camera>(gameObject);
         if (cam == null) return null;
         Ray ray = cam.ScreenPointToRay(screenPos);
-        float dist = (rangeDistance > 0f) ? rangeDistance : cam.farClipPlane - cam.nearClipPlane;
+        float dist = cam.farClipPlane - cam.nearClipPlane;
         RaycastHit hit;
         if (Physics.Raycast(ray, out hit, dist, cam.cullingMask)) return hit.collider.gameObject;
         return null;

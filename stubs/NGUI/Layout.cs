@@ -62,7 +62,7 @@ public class UIGrid : MonoBehaviour
     }
 
     /// <summary>The children to lay out, in order.</summary>
-    public List<Transform> GetChildList()
+    List<Transform> GetChildList()
     {
         List<Transform> list = new List<Transform>();
         for (int i = 0; i < transform.childCount; ++i)
@@ -152,7 +152,7 @@ public class UITable : MonoBehaviour
         enabled = false;
     }
 
-    public List<Transform> GetChildList()
+    List<Transform> GetChildList()
     {
         List<Transform> list = new List<Transform>();
         for (int i = 0; i < transform.childCount; ++i)

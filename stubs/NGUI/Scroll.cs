@@ -5,6 +5,7 @@
 // UIScrollView.onDragTopFinished / onDragBottomFinished and UICenterOnChild.CurIndex.
 using UnityEngine;
 
+[RequireComponent(typeof(UIPanel))]
 public class UIScrollView : MonoBehaviour
 {
     public enum Movement
@@ -12,16 +13,13 @@ public class UIScrollView : MonoBehaviour
         Horizontal,
         Vertical,
         Unrestricted,
-        Custom,
     }
 
     public delegate void OnDragNotification();
 
     public Movement movement = Movement.Horizontal;
     public bool restrictWithinPanel = true;
-    public Vector2 customMovement = new Vector2(1f, 0f);
 
-    public OnDragNotification onDragStarted;
     /// <summary>Called when a drag ends (the finger is lifted).</summary>
     public OnDragNotification onDragFinished;
     /// <summary>The game's own addition: a drag ended with the content pulled down past its top (refresh the previous page).</summary>
@@ -42,14 +40,20 @@ public class UIScrollView : MonoBehaviour
         }
     }
 
+    // the panel that [RequireComponent] guarantees
+    void Awake()
+    {
+        if (panel == null) mPanel = gameObject.AddComponent<UIPanel>();
+    }
+
     public bool canMoveHorizontally
     {
-        get { return movement == Movement.Horizontal || movement == Movement.Unrestricted || (movement == Movement.Custom && customMovement.x != 0f); }
+        get { return movement == Movement.Horizontal || movement == Movement.Unrestricted; }
     }
 
     public bool canMoveVertically
     {
-        get { return movement == Movement.Vertical || movement == Movement.Unrestricted || (movement == Movement.Custom && customMovement.y != 0f); }
+        get { return movement == Movement.Vertical || movement == Movement.Unrestricted; }
     }
 
     /// <summary>The content is taller than the panel's window.</summary>
@@ -60,16 +64,6 @@ public class UIScrollView : MonoBehaviour
             Vector3 min, max;
             if (panel == null || !GetBounds(out min, out max)) return false;
             return (max.y - min.y) > panel.baseClipRegion.w;
-        }
-    }
-
-    public bool shouldMoveHorizontally
-    {
-        get
-        {
-            Vector3 min, max;
-            if (panel == null || !GetBounds(out min, out max)) return false;
-            return (max.x - min.x) > panel.baseClipRegion.z;
         }
     }
 
@@ -166,14 +160,8 @@ public class UIScrollView : MonoBehaviour
     public void Drag(Vector2 delta)
     {
         if (!mPressed) return;
-        if (!mDragStarted)
-        {
-            mDragStarted = true;
-            if (onDragStarted != null) onDragStarted();
-        }
-        Vector3 offset = new Vector3(canMoveHorizontally ? delta.x : 0f, canMoveVertically ? delta.y : 0f, 0f);
-        if (movement == Movement.Custom) offset = new Vector3(delta.x * customMovement.x, delta.y * customMovement.y, 0f);
-        MoveRelative(offset);
+        mDragStarted = true;
+        MoveRelative(new Vector3(canMoveHorizontally ? delta.x : 0f, canMoveVertically ? delta.y : 0f, 0f));
     }
 
     /// <summary>Springs the content back so that it fills the window from its top-left.</summary>
@@ -234,6 +222,7 @@ public class UIDragScrollView : MonoBehaviour
 /// Moves a panel's object to target on the frame loop with a spring (keeping the clip offset in
 /// step), then disables itself and calls onFinished.
 /// </summary>
+[RequireComponent(typeof(UIPanel))]
 public class SpringPanel : MonoBehaviour
 {
     public delegate void OnFinished();
@@ -243,6 +232,12 @@ public class SpringPanel : MonoBehaviour
     public Vector3 target = Vector3.zero;
     public float strength = 10f;
     public OnFinished onFinished;
+
+    // the panel that [RequireComponent] guarantees
+    void Awake()
+    {
+        if (NGUITools.GetOptional<UIPanel>(gameObject) == null) gameObject.AddComponent<UIPanel>();
+    }
 
     void Update()
     {

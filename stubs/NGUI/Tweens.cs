@@ -32,7 +32,6 @@ public abstract class UITweener : MonoBehaviour
     public Style style = Style.Once;
     /// <summary>Shapes the progress when set (evaluated from 0 to 1).</summary>
     public AnimationCurve animationCurve;
-    public bool ignoreTimeScale = true;
     public float delay = 0f;
     public float duration = 1f;
     public int tweenGroup = 0;
@@ -57,13 +56,6 @@ public abstract class UITweener : MonoBehaviour
             }
             return mAmountPerDelta;
         }
-    }
-
-    /// <summary>Progress, 0 (from) to 1 (to).</summary>
-    public float tweenFactor
-    {
-        get { return mFactor; }
-        set { mFactor = Mathf.Clamp01(value); }
     }
 
     public Direction direction
@@ -137,10 +129,6 @@ public abstract class UITweener : MonoBehaviour
     /// <summary>Replaces the onFinished list with this callback.</summary>
     public void SetOnFinished(EventDelegate.Callback del) { EventDelegate.Set(onFinished, del); }
 
-    public void AddOnFinished(EventDelegate.Callback del) { EventDelegate.Add(onFinished, del); }
-
-    public void RemoveOnFinished(EventDelegate del) { if (onFinished != null) onFinished.Remove(del); }
-
     /// <summary>The game's own addition: empties the onFinished list.</summary>
     public void RemoveAllOnFinished() { onFinished.Clear(); }
 
@@ -184,8 +172,6 @@ public abstract class UITweener : MonoBehaviour
         else val = 7.5625f * (val -= 0.9545454f) * val + 0.984375f;
         return val;
     }
-
-    public void Play() { Play(true); }
 
     public void PlayForward() { Play(true); }
 
@@ -232,10 +218,6 @@ public abstract class UITweener : MonoBehaviour
         comp.enabled = true;
         return comp;
     }
-
-    public virtual void SetStartToCurrentValue() { }
-
-    public virtual void SetEndToCurrentValue() { }
 
     /// <summary>The widget (or, failing that, the first one below) that colour and alpha tweens act on.</summary>
     static internal UIWidget FindWidget(GameObject go)
@@ -292,26 +274,17 @@ public class TweenAlpha : UITweener
         }
         return comp;
     }
-
-    public override void SetStartToCurrentValue() { from = value; }
-
-    public override void SetEndToCurrentValue() { to = value; }
 }
 
 public class TweenPosition : UITweener
 {
     public Vector3 from;
     public Vector3 to;
-    public bool worldSpace = false;
 
     public Vector3 value
     {
-        get { return worldSpace ? transform.position : transform.localPosition; }
-        set
-        {
-            if (worldSpace) transform.position = value;
-            else transform.localPosition = value;
-        }
+        get { return transform.localPosition; }
+        set { transform.localPosition = value; }
     }
 
     protected override void OnUpdate(float factor, bool isFinished) { value = from * (1f - factor) + to * factor; }
@@ -328,10 +301,6 @@ public class TweenPosition : UITweener
         }
         return comp;
     }
-
-    public override void SetStartToCurrentValue() { from = value; }
-
-    public override void SetEndToCurrentValue() { to = value; }
 }
 
 public class TweenScale : UITweener
@@ -375,10 +344,6 @@ public class TweenScale : UITweener
         }
         return comp;
     }
-
-    public override void SetStartToCurrentValue() { from = value; }
-
-    public override void SetEndToCurrentValue() { to = value; }
 }
 
 public class TweenRotation : UITweener
@@ -413,10 +378,6 @@ public class TweenRotation : UITweener
         }
         return comp;
     }
-
-    public override void SetStartToCurrentValue() { from = value.eulerAngles; }
-
-    public override void SetEndToCurrentValue() { to = value.eulerAngles; }
 }
 
 public class TweenColor : UITweener
@@ -454,21 +415,14 @@ public class TweenColor : UITweener
         }
         return comp;
     }
-
-    public override void SetStartToCurrentValue() { from = value; }
-
-    public override void SetEndToCurrentValue() { to = value; }
 }
 
 public class TweenWidth : UITweener
 {
     public int from = 100;
     public int to = 100;
-    /// <summary>Makes the UITable above reposition its children as the width changes.</summary>
-    public bool updateTable = false;
 
     UIWidget mWidget;
-    UITable mTable;
 
     public int value
     {
@@ -484,19 +438,7 @@ public class TweenWidth : UITweener
         }
     }
 
-    protected override void OnUpdate(float factor, bool isFinished)
-    {
-        value = Mathf.RoundToInt(from * (1f - factor) + to * factor);
-        if (updateTable)
-        {
-            if (mTable == null)
-            {
-                mTable = NGUITools.FindInParents<UITable>(gameObject);
-                if (mTable == null) { updateTable = false; return; }
-            }
-            mTable.repositionNow = true;
-        }
-    }
+    protected override void OnUpdate(float factor, bool isFinished) { value = Mathf.RoundToInt(from * (1f - factor) + to * factor); }
 
     static public TweenWidth Begin(UIWidget widget, float duration, int width)
     {
@@ -510,10 +452,6 @@ public class TweenWidth : UITweener
         }
         return comp;
     }
-
-    public override void SetStartToCurrentValue() { from = value; }
-
-    public override void SetEndToCurrentValue() { to = value; }
 }
 
 /// <summary>

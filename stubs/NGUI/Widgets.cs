@@ -109,7 +109,6 @@ public class UILabel : UIWidget
     [SerializeField, HideInInspector] UIFont mFont;
     [SerializeField] Effect mEffectStyle = Effect.None;
     [SerializeField] Color mEffectColor = Color.black;
-    [SerializeField] Color mGradientTop = Color.white;
     [SerializeField] Color mGradientBottom = new Color(0.7f, 0.7f, 0.7f);
 
     /// <summary>
@@ -148,12 +147,6 @@ public class UILabel : UIWidget
     {
         get { return mEffectColor; }
         set { mEffectColor = value; }
-    }
-
-    public Color gradientTop
-    {
-        get { return mGradientTop; }
-        set { mGradientTop = value; }
     }
 
     public Color gradientBottom
@@ -246,29 +239,15 @@ public class UITexture : UIWidget
     }
 }
 
-/// <summary>Cycles the sprite of its UISprite through the atlas sprites named namePrefix + number.</summary>
+/// <summary>Frame animation of the sprite on its object (the atlas' sprite list is not rebuilt: it keeps its rate).</summary>
 public class UISpriteAnimation : MonoBehaviour
 {
     [SerializeField] protected int mFPS = 30;
-    [SerializeField] protected string mPrefix = "";
-    [SerializeField] protected bool mLoop = true;
 
     public int framesPerSecond
     {
         get { return mFPS; }
         set { mFPS = value; }
-    }
-
-    public string namePrefix
-    {
-        get { return mPrefix; }
-        set { mPrefix = value; }
-    }
-
-    public bool loop
-    {
-        get { return mLoop; }
-        set { mLoop = value; }
     }
 }
 
@@ -288,7 +267,6 @@ public class UIPanel : MonoBehaviour
     public OnClippingMoved onClipMove;
 
     public RenderQueue renderQueue = RenderQueue.Automatic;
-    public int startingRenderQueue = 3000;
 
     [SerializeField] float mAlpha = 1f;
     [SerializeField] int mDepth = 0;
@@ -328,13 +306,16 @@ public class UIPanel : MonoBehaviour
     }
 
     /// <summary>Clipping region with the offset applied.</summary>
-    public Vector4 finalClipRegion
+    internal Vector4 finalClipRegion
     {
         get { return new Vector4(mClipRange.x + mClipOffset.x, mClipRange.y + mClipOffset.y, mClipRange.z, mClipRange.w); }
     }
 }
 
-/// <summary>Root of the UI: how the virtual screen is scaled to the real one.</summary>
+/// <summary>
+/// Root of the UI: scales itself so that the virtual screen (activeHeight UI units high) spans the
+/// UI camera's view of 2 world units (orthographic size 1); the UI's positions are in those units.
+/// </summary>
 public class UIRoot : MonoBehaviour
 {
     public enum Scaling
@@ -349,9 +330,46 @@ public class UIRoot : MonoBehaviour
     public int manualHeight = 720;
     public bool fitWidth = false;
     public bool fitHeight = true;
+
+    const int minimumHeight = 320;
+    const int maximumHeight = 1536;
+
+    /// <summary>Height of the virtual screen in UI units.</summary>
+    int activeHeight
+    {
+        get
+        {
+            if (scalingStyle == Scaling.Flexible)
+                return Mathf.Clamp(Screen.height, minimumHeight, maximumHeight);
+            float aspect = (float)Screen.width / Mathf.Max(1, Screen.height);
+            float initialAspect = (float)manualWidth / Mathf.Max(1, manualHeight);
+            if (fitWidth && fitHeight)          // fit the whole virtual screen inside the real one
+                return aspect > initialAspect ? manualHeight : Mathf.RoundToInt(manualWidth / aspect);
+            if (fitWidth)                       // the width fits
+                return Mathf.RoundToInt(manualWidth / aspect);
+            if (fitHeight)                      // the height fits
+                return manualHeight;
+            // fill the real screen
+            return aspect > initialAspect ? Mathf.RoundToInt(manualWidth / aspect) : manualHeight;
+        }
+    }
+
+    void Start() { UpdateScale(); }
+
+    void Update() { UpdateScale(); }
+
+    void UpdateScale()
+    {
+        int height = activeHeight;
+        if (height <= 0) return;
+        float size = 2f / height;
+        Vector3 ls = transform.localScale;
+        if (Mathf.Abs(ls.x - size) > float.Epsilon || Mathf.Abs(ls.y - size) > float.Epsilon || Mathf.Abs(ls.z - size) > float.Epsilon)
+            transform.localScale = new Vector3(size, size, size);
+    }
 }
 
-/// <summary>Keeps its object at a side of the screen seen by uiCamera.</summary>
+/// <summary>Puts its object at a side of the screen seen by uiCamera (once, unless runOnlyOnce is off).</summary>
 public class UIAnchor : MonoBehaviour
 {
     // Stored as numbers in the guide data (GUIGuiderData casts the table's ints): NGUI's order.
@@ -377,7 +395,21 @@ public class UIAnchor : MonoBehaviour
     }
 
     public Side side = Side.Center;
-    public Vector2 relativeOffset = Vector2.zero;
+    public bool runOnlyOnce = true;
+
+    void Update()
+    {
+        if (mCamera == null) return;
+        float x = 0.5f, y = 0.5f;
+        if (side == Side.BottomLeft || side == Side.Left || side == Side.TopLeft) x = 0f;
+        else if (side == Side.TopRight || side == Side.Right || side == Side.BottomRight) x = 1f;
+        if (side == Side.BottomLeft || side == Side.Bottom || side == Side.BottomRight) y = 0f;
+        else if (side == Side.TopLeft || side == Side.Top || side == Side.TopRight) y = 1f;
+        Vector3 pos = mCamera.ViewportToWorldPoint(new Vector3(x, y, 0f));
+        pos.z = transform.position.z;
+        transform.position = pos;
+        if (runOnlyOnce) enabled = false;
+    }
 }
 
 /// <summary>Stretches its object over the screen seen by uiCamera.</summary>

@@ -107,9 +107,15 @@ namespace UnityEngine
         public static void CaptureScreenshot(string filename) { }
         public static void CaptureScreenshot(string filename, int superSize) { }
 
-        // no scene files exist: loading a level keeps the objects and only sends OnLevelWasLoaded
-        public static void LoadLevel(string name) { LoadLevelAdditive(name); }
-        public static void LoadLevel(int index) { LoadLevelAdditive(index.ToString()); }
+        // no scene files exist: loading a level destroys the objects not kept by DontDestroyOnLoad (the additive
+        // form keeps them) and sends OnLevelWasLoaded; the level itself adds nothing
+        public static void LoadLevel(string name)
+        {
+            foreach (var go in GameObject.s_UEAll.ToArray())
+                if (!go.m_UEDestroyed && !go.m_UEIsAsset && go.transform.parent == null && !go.m_UEDontDestroy) Object.DestroyNow(go);
+            LoadLevelAdditive(name);
+        }
+        public static void LoadLevel(int index) { LoadLevel(index.ToString()); }
         public static void LoadLevelAdditive(string name)
         {
             loadedLevelName = name;

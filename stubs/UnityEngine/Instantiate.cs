@@ -161,6 +161,7 @@ namespace UnityEngine
             }
             if (!script) return true;
             if (depth > 7 || !vt.IsDefined(typeof(SerializableAttribute), false) || typeof(Delegate).IsAssignableFrom(vt)) return false;
+            if (vt.Assembly == typeof(object).Assembly || (vt.Namespace ?? "").StartsWith("System")) return false;
             object copy;
             try { copy = Activator.CreateInstance(vt, true); }
             catch (Exception) { copy = RuntimeHelpers.GetUninitializedObject(vt); }

@@ -42,18 +42,20 @@ namespace UnityEngine
 
     public static class Time
     {
-        internal static float s_Time, s_DeltaTime, s_Unscaled, s_UnscaledDelta;
+        internal static float s_Time, s_DeltaTime, s_Unscaled, s_UnscaledDelta, s_FixedTime;
+        internal static bool s_InFixed;
         internal static int s_Frame;
         static float s_TimeScale = 1f;
 
-        public static float time { get { return s_Time; } }
-        public static float deltaTime { get { return s_DeltaTime; } }
+        // inside FixedUpdate, as in Unity, time is the fixed time and deltaTime the fixed step
+        public static float time { get { return s_InFixed ? s_FixedTime : s_Time; } }
+        public static float deltaTime { get { return s_InFixed ? fixedDeltaTime : s_DeltaTime; } }
         public static float smoothDeltaTime { get { return s_DeltaTime; } }
         public static float unscaledTime { get { return s_Unscaled; } }
         public static float unscaledDeltaTime { get { return s_UnscaledDelta; } }
         public static float realtimeSinceStartup { get { return s_Unscaled; } }
         public static float timeSinceLevelLoad { get { return s_Time; } }
-        public static float fixedTime { get { return s_Time; } }
+        public static float fixedTime { get { return s_FixedTime; } }
         public static float fixedDeltaTime { get; set; } = 0.02f;
         public static float maximumDeltaTime { get; set; } = 0.3333333f;
         public static int captureFramerate { get; set; }
@@ -61,6 +63,8 @@ namespace UnityEngine
         public static float timeScale { get { return s_TimeScale; } set { s_TimeScale = value < 0f ? 0f : value; } }
     }
 
+    /// <summary>Exists only in this stand-in (Unity has no such class): it stands in for the Unity player's frame
+    /// loop, which the start program and the tests drive.</summary>
     public static class EngineLoop
     {
         internal sealed class Routine
@@ -72,6 +76,7 @@ namespace UnityEngine
             internal object Wait;
             internal float WaitUntil;
             internal bool Done;
+            internal int StepFrame;
             internal Coroutine Handle;
         }
 
@@ -97,8 +102,8 @@ namespace UnityEngine
         /// <summary>Set by Application.Quit: the program driving the loop stops.</summary>
         public static bool QuitRequested { get; set; }
 
-        /// <summary>Runs one frame: Start (before a behaviour's first Update), Update, Invoke calls due,
-        /// coroutines, LateUpdate, then the destroys due.</summary>
+        /// <summary>Runs one frame: Start (before a behaviour's first Update), FixedUpdate (each fixed step of
+        /// Time.fixedDeltaTime that fits), Update, Invoke calls due, coroutines, LateUpdate, then the destroys due.</summary>
         public static void Frame(float deltaTime)
         {
             Time.s_UnscaledDelta = deltaTime;
@@ -113,6 +118,20 @@ namespace UnityEngine
                 mb.m_UEStarted = true;
                 Messages.Call(mb, "Start");
             }
+            // FixedUpdate: as many fixed steps as fit into the time that passed
+            float step = Math.Max(1e-4f, Time.fixedDeltaTime);
+            while (Time.s_FixedTime + step <= Time.s_Time + 1e-5f)
+            {
+                Time.s_FixedTime += step;
+                Time.s_InFixed = true;
+                try
+                {
+                    foreach (var mb in s_Behaviours.ToArray())
+                        if (mb.m_UEStarted && Live(mb)) Messages.Call(mb, "FixedUpdate");
+                }
+                finally { Time.s_InFixed = false; }
+            }
+
             foreach (var mb in s_Behaviours.ToArray())
                 if (mb.m_UEStarted && Live(mb)) Messages.Call(mb, "Update");
 
@@ -126,11 +145,26 @@ namespace UnityEngine
             RunDestroys();
         }
 
+        /// <summary>When set, Run keeps pace with the wall clock (a frame of dt takes at least dt real seconds), as the
+        /// player does, so that answers from outside (network, files) come in while the frames run. Off by default:
+        /// frames then run as fast as they can.</summary>
+        public static bool RealTime { get; set; }
+
         /// <summary>Runs frames of dt seconds until the given time has passed or Application.Quit was called.</summary>
         public static void Run(float seconds, float dt = 1f / 30f)
         {
             float end = Time.s_Unscaled + seconds;
-            while (Time.s_Unscaled < end - 1e-6f && !QuitRequested) Frame(Math.Min(dt, Math.Max(1e-6f, end - Time.s_Unscaled)));
+            var clock = System.Diagnostics.Stopwatch.StartNew();
+            float start = Time.s_Unscaled;
+            while (Time.s_Unscaled < end - 1e-6f && !QuitRequested)
+            {
+                Frame(Math.Min(dt, Math.Max(1e-6f, end - Time.s_Unscaled)));
+                if (RealTime)
+                {
+                    double ahead = (Time.s_Unscaled - start) - clock.Elapsed.TotalSeconds;
+                    if (ahead > 0) System.Threading.Thread.Sleep(TimeSpan.FromSeconds(ahead));
+                }
+            }
         }
 
         /// <summary>Destroys every object, drops coroutines, invokes and pending destroys, and sets time back to zero.</summary>
@@ -143,7 +177,8 @@ namespace UnityEngine
             s_Routines.Clear();
             s_Invokes.Clear();
             s_Destroys.Clear();
-            Time.s_Time = Time.s_DeltaTime = Time.s_Unscaled = Time.s_UnscaledDelta = 0f;
+            Time.s_Time = Time.s_DeltaTime = Time.s_Unscaled = Time.s_UnscaledDelta = Time.s_FixedTime = 0f;
+            Time.s_InFixed = false;
             Time.s_Frame = 0;
             Time.timeScale = 1f;
             QuitRequested = false;
@@ -247,6 +282,7 @@ namespace UnityEngine
                 if (r.Done) { s_Routines.Remove(r); continue; }
                 if (r.Owner.m_UEDestroyed) { r.Done = true; s_Routines.Remove(r); continue; }
                 if ((r.Wait is WaitForEndOfFrame) != endOfFrame) continue;
+                if (!endOfFrame && r.StepFrame == Time.s_Frame) continue;
                 if (!Ready(r)) continue;
                 r.Wait = null;
                 Step(r);
@@ -272,6 +308,7 @@ namespace UnityEngine
 
         static void Step(Routine r)
         {
+            r.StepFrame = Time.s_Frame;
             while (!r.Done)
             {
                 var top = r.Stack.Peek();

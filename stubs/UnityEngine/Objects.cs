@@ -267,6 +267,9 @@ namespace UnityEngine
             componentType = Messages.Concrete(componentType);
             if (componentType == null) return null;
             if (componentType == typeof(Transform)) return m_UETransform;
+            foreach (RequireComponent rc in componentType.GetCustomAttributes(typeof(RequireComponent), true))
+                foreach (var req in new[] { rc.m_Type0, rc.m_Type1, rc.m_Type2 })
+                    if (req != null && req != componentType && GetComponentNoAdd(req) == null) AddComponent(req, fillFields);
             var c = AttachComponent(componentType);
             var mb = c as MonoBehaviour;
             if (mb != null)
@@ -301,9 +304,16 @@ namespace UnityEngine
         public Component GetComponent(Type type)
         {
             if (m_UEDestroyed || type == null) return null;
+            var found = GetComponentNoAdd(type);
+            if (found != null) return found;
+            if (m_UEPlaceholder && typeof(Component).IsAssignableFrom(type)) return AddComponent(type, true);
+            return null;
+        }
+
+        internal Component GetComponentNoAdd(Type type)
+        {
             foreach (var c in m_UEComponents)
                 if (!c.m_UEDestroyed && type.IsInstanceOfType(c)) return c;
-            if (m_UEPlaceholder && typeof(Component).IsAssignableFrom(type)) return AddComponent(type, true);
             return null;
         }
 
@@ -449,14 +459,18 @@ namespace UnityEngine
             var found = FindExisting(name, true) ?? FindExisting(name, false);
             if (found != null) return found;
             string path = name.TrimStart('/');
-            int slash = path.IndexOf('/');
-            if (slash < 0) return NewPlaceholder(path, null);
-            string rootName = path.Substring(0, slash);
-            GameObject root = null;
-            foreach (var g in s_UEAll)
-                if (!g.m_UEDestroyed && !g.m_UEIsAsset && g.m_UETransform.m_UEParent == null && g.m_UEName == rootName) { root = g; break; }
-            if (root == null) root = NewPlaceholder(rootName, null);
-            return root.m_UETransform.Find(path.Substring(slash + 1)).gameObject;
+            if (path.Length == 0) return null;
+            string[] parts = path.Split('/');
+            if (parts.Length == 1) return NewPlaceholder(path, null);
+            // the deepest part of the path that exists gets the missing rest as placeholder children
+            string lead = name.StartsWith("/") ? "/" : "";
+            for (int k = parts.Length - 1; k >= 1; k--)
+            {
+                string prefix = lead + string.Join("/", parts, 0, k);
+                var g = FindExisting(prefix, true) ?? FindExisting(prefix, false);
+                if (g != null) return g.m_UETransform.Find(string.Join("/", parts, k, parts.Length - k)).gameObject;
+            }
+            return NewPlaceholder(parts[0], null).m_UETransform.Find(string.Join("/", parts, 1, parts.Length - 1)).gameObject;
         }
 
         internal static GameObject FindExisting(string name, bool activeOnly)
@@ -682,7 +696,7 @@ namespace UnityEngine
             var l = new List<MethodInfo>();
             var seen = new HashSet<string>();
             for (var t = type; t != null && t != typeof(MonoBehaviour) && t != typeof(object); t = t.BaseType)
-                foreach (var m in t.GetMethods(BindingFlags.Instance | BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                foreach (var m in t.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                 {
                     if (m.Name != name || m.IsGenericMethodDefinition) continue;
                     string sig = m.GetParameters().Length.ToString();
@@ -737,9 +751,11 @@ namespace UnityEngine
             if (en != null && !mb.m_UEDestroyed) EngineLoop.StartCoroutine(mb, en, m.Name);
         }
 
+        // as Unity: inactive objects get no messages; disabled scripts do
         internal static bool Send(GameObject go, string name, object value)
         {
             bool any = false;
+            if (!go.activeInHierarchy) return false;
             foreach (var c in go.m_UEComponents.ToArray())
             {
                 var mb = c as MonoBehaviour;
@@ -774,6 +790,7 @@ namespace UnityEngine
             if (t == typeof(Renderer)) return typeof(MeshRenderer);
             if (t == typeof(Collider)) return typeof(BoxCollider);
             if (t.IsAbstract || t.IsInterface || t.ContainsGenericParameters) return null;
+            if (t == typeof(Component) || t == typeof(Behaviour) || t == typeof(MonoBehaviour)) return null;
             return t;
         }
 

@@ -43,12 +43,15 @@ namespace UnityEngine
         {
             get
             {
-                float m02 = 2f * (x * z + w * y), m12 = 2f * (y * z - w * x), m22 = 1f - 2f * (x * x + y * y);
-                float m10 = 2f * (x * y + w * z), m11 = 1f - 2f * (x * x + z * z);
-                float m00 = 1f - 2f * (y * y + z * z), m20 = 2f * (x * z - w * y);
-                float sx = Mathf.Clamp(-m12, -1f, 1f);
+                double qx = x, qy = y, qz = z, qw = w;
+                double n = Math.Sqrt(qx * qx + qy * qy + qz * qz + qw * qw);
+                if (n > 0) { qx /= n; qy /= n; qz /= n; qw /= n; }
+                double m02 = 2 * (qx * qz + qw * qy), m12 = 2 * (qy * qz - qw * qx), m22 = 1 - 2 * (qx * qx + qy * qy);
+                double m10 = 2 * (qx * qy + qw * qz), m11 = 1 - 2 * (qx * qx + qz * qz);
+                double m00 = 1 - 2 * (qy * qy + qz * qz), m20 = 2 * (qx * qz - qw * qy);
+                double sx = Math.Max(-1.0, Math.Min(1.0, -m12));
                 float ex = (float)Math.Asin(sx), ey, ez;
-                if (Math.Abs(sx) < 0.99999f)
+                if (Math.Abs(sx) < 0.9999999)
                 {
                     ey = (float)Math.Atan2(m02, m22);
                     ez = (float)Math.Atan2(m10, m11);

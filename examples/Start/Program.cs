@@ -1,0 +1,93 @@
+// The start: what the Unity player does with the game's first scene, and no more. It makes the main camera
+// object with DOTACamera and GameMain, runs frames, and reads typed lines that stand in for the screen and touch:
+//   open <MonoBehaviour class>   adds that screen script to a new object, as its prefab would
+//   click <object path>          sends OnClick to that object, as NGUI's camera does
+//   click <object path> <method> sends that method to the object: what a prefab's UIButtonMessage does on a
+//                                click, where the prefab (not written) wired a button to its screen script
+//   type <object path> <text>    sets the UIInput there
+//   show [object path]           prints the active objects (under the path) with their label texts
+//   wait <seconds>               runs frames for that long
+//   quit                         Application.Quit (end of input does the same)
+using System;
+using System.Linq;
+using UnityEngine;
+
+static class Program
+{
+    const float StepSeconds = 0.25f;
+
+    static void Main()
+    {
+        GameObject camera = new GameObject("Main Camera");
+        camera.tag = "MainCamera";
+        camera.AddComponent<Camera>();
+        camera.AddComponent<DOTACamera>();
+        camera.AddComponent<GameMain>();
+        EngineLoop.Run(1f);
+
+        string line;
+        while (!EngineLoop.QuitRequested && (line = Console.ReadLine()) != null)
+        {
+            line = line.Trim();
+            if (line.Length == 0 || line.StartsWith("#"))
+                continue;
+            Console.WriteLine("> " + line);
+            Do(line);
+            if (!EngineLoop.QuitRequested)
+                EngineLoop.Run(StepSeconds);
+        }
+        if (!EngineLoop.QuitRequested)
+            Application.Quit();
+    }
+
+    static void Do(string line)
+    {
+        string[] words = line.Split(new[] { ' ' }, 3, StringSplitOptions.RemoveEmptyEntries);
+        string arg = words.Length > 1 ? words[1] : null;
+        switch (words[0])
+        {
+            case "open":
+                Type type = typeof(GameMain).Assembly.GetTypes().FirstOrDefault(t => t.Name == arg || t.FullName == arg);
+                if (type == null || !typeof(MonoBehaviour).IsAssignableFrom(type))
+                    Console.WriteLine("no screen script named " + arg);
+                else
+                    new GameObject(type.Name).AddComponent(type);
+                break;
+            case "click":
+                GameObject.Find(arg).SendMessage(words.Length > 2 ? words[2] : "OnClick", SendMessageOptions.DontRequireReceiver);
+                break;
+            case "type":
+                GameObject.Find(arg).GetComponent<UIInput>().value = words.Length > 2 ? words[2] : "";
+                break;
+            case "show":
+                if (arg == null)
+                    foreach (Transform root in UnityEngine.Object.FindObjectsOfType<Transform>().Where(t => t.parent == null))
+                        Show(root, 0);
+                else
+                    Show(GameObject.Find(arg).transform, 0);
+                break;
+            case "wait":
+                EngineLoop.Run(float.Parse(arg, System.Globalization.CultureInfo.InvariantCulture));
+                break;
+            case "quit":
+                Application.Quit();
+                break;
+            default:
+                Console.WriteLine("commands: open, click, type, show, wait, quit");
+                break;
+        }
+    }
+
+    static void Show(Transform t, int depth)
+    {
+        if (!t.gameObject.activeInHierarchy)
+            return;
+        // GetComponents, not GetComponent: a blank placeholder would answer GetComponent by adding the part.
+        UILabel label = t.GetComponents<UILabel>().FirstOrDefault();
+        UIInput input = t.GetComponents<UIInput>().FirstOrDefault();
+        string text = label != null ? "  \"" + label.text + "\"" : input != null ? "  [" + input.value + "]" : "";
+        Console.WriteLine(new string(' ', depth * 2) + t.name + text);
+        for (int i = 0; i < t.childCount; i++)
+            Show(t.GetChild(i), depth + 1);
+    }
+}

@@ -1,0 +1,50 @@
+// Stands in for the game's update site (config.txt's UpdateHost), which is not part of this project: a static
+// HTTP file server on 127.0.0.1 serving the UpdateSite folder beside the binaries. The client's VersionUpdater
+// reads /Version.txt (the same versions as the client's own: nothing to update) and
+// /Update/OTHER/FileList.txt (empty: no file to download).
+using System;
+using System.IO;
+using System.Net;
+using System.Threading;
+
+namespace GameServer
+{
+    public static class UpdateSite
+    {
+        /// <summary>Serves the UpdateSite folder at the port of config.txt's UpdateHost, when it is a loopback http:// address.</summary>
+        public static void Start(string configFolder)
+        {
+            Uri host = null;
+            foreach (string[] line in CSVUtil.SplitCSV(File.ReadAllText(Path.Combine(configFolder, "config.txt"))))
+            {
+                if (line.Length >= 2 && line[0].Trim() == "UpdateHost")
+                    host = new Uri(line[1].Trim());
+            }
+            if (host == null || host.Scheme != "http" || !host.IsLoopback)
+                return;
+
+            string root = Path.Combine(AppContext.BaseDirectory, "UpdateSite");
+            HttpListener listener = new HttpListener();
+            listener.Prefixes.Add("http://127.0.0.1:" + host.Port + "/");
+            listener.Start();
+            Log.Write("update site on http://127.0.0.1:" + host.Port + "/ serving " + root);
+            Thread thread = new Thread(() =>
+            {
+                while (true)
+                {
+                    HttpListenerContext context = listener.GetContext();
+                    string file = Path.GetFullPath(Path.Combine(root, context.Request.Url.AbsolutePath.TrimStart('/')));
+                    bool found = file.StartsWith(root + Path.DirectorySeparatorChar) && File.Exists(file);
+                    byte[] body = found ? File.ReadAllBytes(file) : new byte[0];
+                    context.Response.StatusCode = found ? 200 : 404;
+                    context.Response.ContentLength64 = body.Length;
+                    context.Response.OutputStream.Write(body, 0, body.Length);
+                    context.Response.Close();
+                    Log.Write("update site: GET " + context.Request.Url.AbsolutePath + " -> " + context.Response.StatusCode);
+                }
+            });
+            thread.IsBackground = true;
+            thread.Start();
+        }
+    }
+}
