@@ -18,6 +18,7 @@ static class Program
 
     static void Main()
     {
+        EngineLoop.RealTime = true;   // as the player: frames keep pace with the clock, so the servers' answers come in
         GameObject camera = new GameObject("Main Camera");
         camera.tag = "MainCamera";
         camera.AddComponent<Camera>();
