@@ -2,8 +2,10 @@
 // object with DOTACamera and GameMain, runs frames, and reads typed lines that stand in for the screen and touch:
 //   open <MonoBehaviour class>   adds that screen script to a new object, as its prefab would
 //   click <object path>          sends OnClick to that object, as NGUI's camera does
-//   click <object path> <method> sends that method to the object: what a prefab's UIButtonMessage does on a
-//                                click, where the prefab (not written) wired a button to its screen script
+//   click <object path> <method> [button path]
+//                                sends that method to the object, with the button object as its value: what a
+//                                prefab's UIButtonMessage does on a click, where the prefab (not written) wired a
+//                                button to its screen script
 //   type <object path> <text>    sets the UIInput there
 //   show [object path]           prints the active objects (under the path) with their label texts
 //   wait <seconds>               runs frames for that long
@@ -43,7 +45,7 @@ static class Program
 
     static void Do(string line)
     {
-        string[] words = line.Split(new[] { ' ' }, 3, StringSplitOptions.RemoveEmptyEntries);
+        string[] words = line.Split(new[] { ' ' }, line.StartsWith("click ") ? 4 : 3, StringSplitOptions.RemoveEmptyEntries);
         string arg = words.Length > 1 ? words[1] : null;
         switch (words[0])
         {
@@ -55,7 +57,8 @@ static class Program
                     new GameObject(type.Name).AddComponent(type);
                 break;
             case "click":
-                GameObject.Find(arg).SendMessage(words.Length > 2 ? words[2] : "OnClick", SendMessageOptions.DontRequireReceiver);
+                GameObject.Find(arg).SendMessage(words.Length > 2 ? words[2] : "OnClick", words.Length > 3 ? GameObject.Find(words[3]) : null,
+                    SendMessageOptions.DontRequireReceiver);
                 break;
             case "type":
                 GameObject.Find(arg).GetComponent<UIInput>().value = words.Length > 2 ? words[2] : "";

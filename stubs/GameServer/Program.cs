@@ -43,7 +43,15 @@ namespace GameServer
             foreach (int port in ports)
             {
                 TcpListener listener = new TcpListener(IPAddress.Loopback, port);
-                listener.Start();
+                try
+                {
+                    listener.Start();
+                }
+                catch (SocketException e)
+                {
+                    Console.Error.WriteLine("cannot listen on 127.0.0.1:" + port + ": " + e.Message);
+                    return 1;
+                }
                 listeners.Add(listener);
                 Log.Write("listening on 127.0.0.1:" + port);
                 Thread thread = new Thread(() => AcceptLoop(listener));

@@ -250,6 +250,7 @@ namespace GameServer
             if (player != null)
             {
                 SendPlayerInfo(player);
+                SendLeagueInfos();
                 SendBagItems(player);
             }
         }
@@ -387,6 +388,7 @@ namespace GameServer
             if (result == ResultText.Ok)
             {
                 SendPlayerInfo(player);
+                SendLeagueInfos();
                 SendBagItems(player);
             }
         }
@@ -432,6 +434,25 @@ namespace GameServer
             Send(reply);
             Say("player info: " + player.NickName + " level " + player.Level + " head " + player.FaceID
                 + " gold " + player.Gold + " cash " + player.Cash);
+        }
+
+        /// <summary>
+        /// 15401 MSG_HALL_NOTIFY_LEAGUE_INFOS (HandleLeagueInfos), the league record in DPlayerInfo's field order:
+        /// [int total][int won][ushort last 50][ushort won of them][byte league][byte sub level][sbyte honour]
+        /// [byte verifying][byte verify games][byte verify wins][byte promoting][byte promotion games][byte promotion wins]
+        /// [10 x byte promotion results]. This server runs no league games: the record of a player who has played none.
+        /// </summary>
+        void SendLeagueInfos()
+        {
+            PacketBuffer reply = Begin(MsgType.MSG_HALL_NOTIFY_LEAGUE_INFOS);
+            reply.AddBytes(BitConverter.GetBytes(0));                  // LeagueTotalCount
+            reply.AddBytes(BitConverter.GetBytes(0));                  // LeagueTotalWin
+            reply.AddBytes(BitConverter.GetBytes((ushort)0));          // LeagueLastCount
+            reply.AddBytes(BitConverter.GetBytes((ushort)0));          // LeagueLastWin
+            for (int i = 0; i < 9 + 10; i++)
+                reply.AddByte(0);                                      // level, sub level, honour, verify x3, level-up x3, PromotedGames[10]
+            Send(reply);
+            Say("league: no league games");
         }
 
         /// <summary>15201 MSG_HALL_NOTIFY_BAGITEMS (HandleBagItems): [byte n] n x [uint MakeID][ushort ItemID][byte Count].</summary>

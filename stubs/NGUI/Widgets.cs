@@ -81,7 +81,8 @@ public class UIFont : MonoBehaviour
 /// <summary>Sprite atlas asset: the material that holds the atlas texture.</summary>
 public class UIAtlas : MonoBehaviour
 {
-    [SerializeField] Material material;
+    // an atlas comes from its prefab with its material (missing art: a blank one), as GUIConsole's clean-up expects
+    [SerializeField] Material material = new Material((Shader)null);
 
     public Material spriteMaterial
     {

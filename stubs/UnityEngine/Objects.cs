@@ -461,7 +461,8 @@ namespace UnityEngine
             string path = name.TrimStart('/');
             if (path.Length == 0) return null;
             string[] parts = path.Split('/');
-            if (parts.Length == 1) return NewPlaceholder(path, null);
+            // under a blank parent, as the scene held it (screens reach the grid or table above a found item)
+            if (parts.Length == 1) return NewPlaceholder(path, NewPlaceholder("(" + path + ")", null).transform);
             // the deepest part of the path that exists gets the missing rest as placeholder children
             string lead = name.StartsWith("/") ? "/" : "";
             for (int k = parts.Length - 1; k >= 1; k--)

@@ -317,6 +317,10 @@ namespace Game{
 			case MsgType.MSG_USER_HANDS_SHAKE: HandleHandsShake(); break;
 			case MsgType.MSG_USER_LOGIN_VERIFY: HandleLoginVerify(); break;
 			case MsgType.MSG_LOGIN_PLAYER_INFO: HandleLoginPlayerInfo(); break;
+			case MsgType.MSG_USER_REGIST_RESULT: HandleRegistResult(); break;
+			case MsgType.MSG_USER_CHANGE_PASSWORD_RESULT: HandleChangePasswordResult(); break;
+			case MsgType.MSG_CREATE_ACTOR_RESULT: HandleCreateActorResult(); break;
+			case MsgType.MSG_HALL_NOTIFY_LEAGUE_INFOS: HandleLeagueInfos(); break;
 			case MsgType.MSG_USER_BIND_TEL_RESULT: HandleBindPhoneResult(); break;
 			case MsgType.MSG_USER_BIND_TEL_CHANGE_PSW_RESULT: HandleBindPhoneChangePasswordResult(); break;
 			case MsgType.MSG_USER_DELETE_BIND_TEL_RESULT: HandleDeleteBindPhoneResult(); break;
@@ -593,9 +597,11 @@ namespace Game{
 				loginPassed = false;
 				UIGlobal.CloseRoundLoad();
 				UIGlobal.UIEnable = true;
+				UIGlobal.GameShowmessageBarInfo(theMessageType.Notice, UIGlobal.GetMessageStr(result), null);
 				return;
 			}
 			loginPassed = true;
+			UIGlobal.UIEnable = true;
 			if(connectAgain){
 				return;
 			}
@@ -604,6 +610,48 @@ namespace Game{
 				UICache.LoginCache.NeedCreatePlayer = true;
 				UIGlobal.CloseRoundLoad();
 				UICache.BindPhoneCache.DoNotBind();
+			}
+		}
+		
+		/// <summary>
+		/// 注册结果: [byte 结果(0成功, 否则UITxtInfo消息号)]. 成功即已登录该账号(还没有角色): 去创建角色
+		/// </summary>
+		void HandleRegistResult(){
+			byte result = netMessage.GetInt8(4);
+			UIGlobal.CloseRoundLoad();
+			UIGlobal.UIEnable = true;
+			if(result != 0){
+				UIGlobal.GameShowmessageBarInfo(theMessageType.Notice, UIGlobal.GetMessageStr(result), null);
+				return;
+			}
+			loginPassed = true;
+			GameMain.shared.SaveAccount();
+			UICache.LoginCache.NeedCreatePlayer = true;
+			UICache.BindPhoneCache.DoNotBind();
+		}
+		
+		/// <summary>
+		/// 改密码结果: [byte 结果(0成功, 否则UITxtInfo消息号)]
+		/// </summary>
+		void HandleChangePasswordResult(){
+			byte result = netMessage.GetInt8(4);
+			UIGlobal.CloseRoundLoad();
+			if(result != 0){
+				UIGlobal.GameShowmessageBarInfo(theMessageType.Notice, UIGlobal.GetMessageStr(result), null);
+				return;
+			}
+			UILoginGlobal.GameClearAmendPWDInfo();
+		}
+		
+		/// <summary>
+		/// 创建角色结果: [byte 结果(0成功, 否则UITxtInfo消息号)]. 成功后服务器接着发玩家资料(36)
+		/// </summary>
+		void HandleCreateActorResult(){
+			byte result = netMessage.GetInt8(4);
+			UIGlobal.UIEnable = true;
+			if(result != 0){
+				UIGlobal.CloseRoundLoad();
+				UIGlobal.GameShowmessageBarInfo(theMessageType.Notice, UIGlobal.GetMessageStr(result), null);
 			}
 		}
 		
@@ -621,14 +669,49 @@ namespace Game{
 				return;
 			}
 			UIPlayerGlobal.TheHallPersonalInfo.PlayerNickName = GameGloble.PlayerInfo.NickName;
+			UIPlayerGlobal.TheHallPersonalInfo.PlayerFaceID = GameGloble.PlayerInfo.FaceID;
 			UIPlayerGlobal.TheHallPersonalInfo.PlayerLevel = GameGloble.PlayerInfo.Level;
 			UIPlayerGlobal.TheHallPersonalInfo.PlayerExp = GameGloble.PlayerInfo.Exp;
+			UIPlayerGlobal.TheHallPersonalInfo.PlayerMaxExp = DataConst.LevelExps[GameGloble.PlayerInfo.Level - 1];
+			UIPlayerGlobal.TheHallPersonalInfo.TotalKill = GameGloble.PlayerInfo.AllKiller;
+			UIPlayerGlobal.TheHallPersonalInfo.TotalHelpKill = GameGloble.PlayerInfo.AllAssist;
+			UIPlayerGlobal.TheHallPersonalInfo.TotalKillSoldier = GameGloble.PlayerInfo.AllKillMonster;
+			UIPlayerGlobal.TheHallPersonalInfo.PlayerFinghtingCapacity5v5 = GameGloble.PlayerInfo.FightingScore5v5;
+			UIPlayerGlobal.TheHallPersonalInfo.PlayerFinghtingCapacity3v3 = GameGloble.PlayerInfo.FightingScore3v3;
+			UIPlayerGlobal.TheHallPersonalInfo.MVPScore5v5 = GameGloble.PlayerInfo.MVPScore5v5;
+			UIPlayerGlobal.TheHallPersonalInfo.MVPScore3v3 = GameGloble.PlayerInfo.MVPScore3v3;
+			UIPlayerGlobal.TheHallPersonalInfo.PlayerAchievementScore = GameGloble.PlayerInfo.AchivementScore;
 			UIPlayerGlobal.TheHallPersonalInfo.PlayerGold = GameGloble.PlayerInfo.Gold;
 			UIPlayerGlobal.TheHallPersonalInfo.PlayerCash = GameGloble.PlayerInfo.Cash;
 			UIPlayerGlobal.MainPlayerState = PlayerState.Leisure;
 			UICache.LoginCache.NeedCreatePlayer = false;
 			UICache.LoginCache.HavePlayer = true;
 			UICache.BindPhoneCache.DoNotBind();
+		}
+		
+		/// <summary>
+		/// 竞赛(联赛)资料, 登录后随玩家资料发: [int 总场][int 总胜][ushort 近50场][ushort 近50胜][byte 段位][byte 小段][sbyte 荣誉]
+		/// [byte 验证中][byte 验证场][byte 验证胜][byte 晋级中][byte 晋级场][byte 晋级胜][10 x byte 晋级赛结果], DPlayerInfo 的字段顺序
+		/// </summary>
+		void HandleLeagueInfos(){
+			DPlayerInfo info = GameGloble.PlayerInfo;
+			info.LeagueTotalCount = netMessage.GetInt32(4);
+			info.LeagueTotalWin = netMessage.GetInt32(8);
+			info.LeagueLastCount = (ushort)netMessage.GetInt16(12);
+			info.LeagueLastWin = (ushort)netMessage.GetInt16(14);
+			info.LeagueLevel = netMessage.GetInt8(16);
+			info.LeagueSubLevel = netMessage.GetInt8(17);
+			info.LeagueHonor = (sbyte)netMessage.GetInt8(18);
+			info.VerifyFlag = netMessage.GetInt8(19) != 0;
+			info.VerifyTotal = netMessage.GetInt8(20);
+			info.VerifyWin = netMessage.GetInt8(21);
+			info.LevelUpFlag = netMessage.GetInt8(22) != 0;
+			info.LevelUpTotal = netMessage.GetInt8(23);
+			info.LevelUpWin = netMessage.GetInt8(24);
+			for(int i = 0; i < DataConst.MaxPromotedGames; i++){
+				info.PromotedGames[i] = netMessage.GetInt8(25 + i);
+			}
+			UIService.LeagueInfos();
 		}
 		
 		/// <summary>

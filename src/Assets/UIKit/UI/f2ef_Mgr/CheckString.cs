@@ -56,7 +56,7 @@ public class CheckString
 
         foreach (char charStr in str)
         {
-            ASCIIResult = charStr.GetHashCode();
+            ASCIIResult = charStr;
             if (ASCIIResult < 48
                 ||
                 (ASCIIResult > 57 && ASCIIResult < 65)
