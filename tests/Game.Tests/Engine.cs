@@ -1,25 +1,49 @@
+using System;
+using Game;
 using UnityEngine;
 using Xunit;
 
-// The game keeps its state in statics (managers, globals, the engine's frame loop), as a Unity game does:
-// the tests run one at a time.
+// The game keeps its state in statics (managers, globals, the engine's frame loop) and starts once, as a Unity
+// game does: the tests share one started game and run one at a time.
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 namespace Game.Tests
 {
-    /// <summary>Starts the game as the first scene does: the main camera with DOTACamera and GameMain.</summary>
+    /// <summary>Starts the game once as the player does, against the server stand-in, and runs its frames.</summary>
     static class Engine
     {
-        public static GameMain StartGame()
+        static bool booted;
+
+        /// <summary>The first scene's main camera with DOTACamera and GameMain; then the logo scenes' scripts (as
+        /// their prefabs would carry them): the version check against the update site, and the data loaded.</summary>
+        public static void Boot()
         {
-            EngineLoop.Reset();
+            if (booted)
+                return;
+            booted = true;
+            GameServerProcess.Start();
             GameObject camera = new GameObject("Main Camera");
             camera.tag = "MainCamera";
             camera.AddComponent<Camera>();
             camera.AddComponent<DOTACamera>();
-            GameMain main = camera.AddComponent<GameMain>();
+            camera.AddComponent<GameMain>();
             EngineLoop.Run(1f);
-            return main;
+            new GameObject("LogoAnima").AddComponent<LogoAnima>();
+            EngineLoop.Run(3f);
+            new GameObject("LogoControl").AddComponent<LogoControl>();
+            RunUntil(() => GameGloble.gameState == GameState.GAME_LOGIN);
+        }
+
+        /// <summary>Frames in real time (the servers answer on their own), until done or ten seconds.</summary>
+        public static void RunUntil(Func<bool> done)
+        {
+            DateTime end = DateTime.Now.AddSeconds(10);
+            while (!done() && DateTime.Now < end)
+            {
+                EngineLoop.Frame(1f / 30f);
+                System.Threading.Thread.Sleep(2);
+            }
+            Assert.True(done());
         }
     }
 }

@@ -9,7 +9,6 @@ namespace Game.Tests
         [Fact]
         public void AnActorToldToMoveWalksThereAtItsSpeedAndStops()
         {
-            EngineLoop.Reset();
             ActorController actor = new GameObject("Hero").AddComponent<ActorController>();
             actor.speed = 10f;
 
@@ -21,6 +20,7 @@ namespace Game.Tests
             EngineLoop.Run(1f);
             Assert.Equal(10f, actor.transform.position.x, 3);
             Assert.Equal(ActionType.Action_None, actor.Action);
+            Object.DestroyImmediate(actor.gameObject);
         }
     }
 }

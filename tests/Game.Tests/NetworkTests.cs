@@ -11,7 +11,6 @@ namespace Game.Tests
         [Fact]
         public void APingSentToTheServerComesBackThroughTheRoutingToItsHandler()
         {
-            EngineLoop.Reset();
             TcpListener peer = new TcpListener(IPAddress.Loopback, 0);
             peer.Start();
             GameNetwork net = new GameNetwork();

@@ -1,3 +1,4 @@
+using GUIGlobal;
 using UnityEngine;
 using Xunit;
 
@@ -8,13 +9,23 @@ namespace Game.Tests
         [Fact]
         public void GameMainLoadsItsConfigCreatesTheNetworkAndBuildsTheLogoScene()
         {
-            Engine.StartGame();
+            Engine.Boot();
 
             Assert.Equal("127.0.0.1", MyConfig.Info.ServerHost);
             Assert.Equal(7000, MyConfig.Info.ServerPort);
             Assert.NotNull(GameGloble.myNetwork);
             Assert.NotNull(GameGloble.mainCamera);
-            Assert.NotNull(GameObject.Find("UIRoot/UICamera/LOGOAnimaScene"));
+            Assert.Contains(Object.FindObjectsOfType<Transform>(), t => t.name == "LOGOAnimaScene");
+        }
+
+        [Fact]
+        public void TheVersionCheckFindsTheGameUpToDateAndLoadsItsData()
+        {
+            Engine.Boot();
+
+            Assert.Equal("1.7.1.1", UIGlobal.Version);   // the version of StreamingAssets/Version.txt and of the update site
+            Assert.Equal(2, HeroList.FindHero(2).RoleID);
+            Assert.Equal(300u, (uint)ItemList.FindItem(101).Price);
         }
     }
 }

@@ -1,27 +1,10 @@
 using AStarSpace;
-using BeldeTo;
-using UnityEngine;
 using Xunit;
 
 namespace Game.Tests
 {
-    public class DataTests
+    public class PathTests
     {
-        [Fact]
-        public void TheDataPackLoadsItsTablesRows()
-        {
-            EngineLoop.Reset();
-            new GameObject("Loader").AddComponent<WWWLoader>();
-            bool finished = false;
-            DataTextLoader.PrepareLoadAllData("Data.melsavo");
-            FileLoader.StartLoad(() => finished = true);
-            EngineLoop.Run(1f);
-
-            Assert.True(finished);
-            Assert.Equal(2, HeroList.FindHero(2).RoleID);
-            Assert.Equal(300u, (uint)ItemList.FindItem(101).Price);
-        }
-
         [Fact]
         public void AStarFindsAWayRoundAWall()
         {
