@@ -27,6 +27,11 @@ static class Program
         camera.AddComponent<DOTACamera>();
         camera.AddComponent<GameMain>();
         EngineLoop.Run(1f);
+        Console.WriteLine("config.txt: game server " + MyConfig.Info.ServerHost + ":" + MyConfig.Info.ServerPort
+            + ", update site " + MyConfig.Info.UpdateHost);
+        Console.WriteLine("network " + (Game.GameGloble.myNetwork != null ? "created" : "missing") + "; UI scenes: "
+            + string.Join(", ", UnityEngine.Object.FindObjectsOfType<Transform>()
+                .Where(t => t.parent != null && t.parent.name == "UICamera").Select(t => t.name)));
 
         string line;
         while (!EngineLoop.QuitRequested && (line = Console.ReadLine()) != null)

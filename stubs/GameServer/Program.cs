@@ -13,7 +13,7 @@ namespace GameServer
 {
     public static class Program
     {
-        /// <summary>MyConfig.TConfigInfo's ServerPort when config.txt names none.</summary>
+        /// <summary>The port when config.txt names none.</summary>
         const int DefaultPort = 7000;
 
         public static int Main(string[] args)

@@ -11,8 +11,8 @@ public static class MyConfig
 {
     public class TConfigInfo
     {
-        public string ServerHost = "127.0.0.1";         // game server
-        public int ServerPort = 7000;
+        public string ServerHost = string.Empty;        // game server
+        public int ServerPort;
         public string UpdateHost = string.Empty;        // resource update site
         public string ReserveUpdateHost = string.Empty; // second resource update site
         public string DownloadHost = string.Empty;      // where a new app version is got
