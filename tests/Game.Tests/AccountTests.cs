@@ -68,6 +68,43 @@ namespace Game.Tests
             Assert.Equal(UIGlobal.GetMessageStr(4), messages[0]);
         }
 
+        [Fact]
+        public void AfterAPasswordChangeTheNewPasswordLogsInAndTheOldOneNoMore()
+        {
+            UIEvent.OnRegist("tester3", "secret3", "secret3");
+            RunUntil(() => GameGloble.myNetwork.LoginPassed);
+
+            UIEvent.OnChangePassword("tester3", "secret3", "changed3");
+            UIGlobal.UIEnable = true;
+            UIEvent.OnLogin("tester3", "secret3");   // on the same connection: the server takes it after the change
+            RunUntil(() => messages.Count > 0);
+            Assert.Equal(UIGlobal.GetMessageStr(4), messages[0]);
+
+            GameGloble.myNetwork.Disconnect(false, true);
+            UIGlobal.UIEnable = true;
+            UIEvent.OnLogin("tester3", "changed3");
+            RunUntil(() => GameGloble.myNetwork.LoginPassed);
+        }
+
+        [Fact]
+        public void ARoleNameThatAnotherPlayerHasIsRefused()
+        {
+            UIEvent.OnRegist("tester4", "secret4", "secret4");
+            RunUntil(() => GameGloble.myNetwork.LoginPassed);
+            UIEvent.OnCreateActor(1, "Taken");
+            RunUntil(() => UIPlayerGlobal.TheHallPersonalInfo.PlayerNickName == "Taken");
+            GameGloble.myNetwork.Disconnect(false, true);
+            UIGlobal.UIEnable = true;
+            UIEvent.OnRegist("tester5", "secret5", "secret5");
+            RunUntil(() => GameGloble.myNetwork.LoginPassed);
+
+            UIEvent.OnCreateActor(1, "TAKEN");
+            RunUntil(() => messages.Count > 0);
+
+            Assert.Equal(UIGlobal.GetMessageStr(19), messages[0]);
+            Assert.True(UIGlobal.UIEnable);   // a new name can be sent
+        }
+
         static void RunUntil(Func<bool> done)
         {
             Engine.RunUntil(done);
