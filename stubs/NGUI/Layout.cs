@@ -4,30 +4,11 @@ using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
-/// Lays its children out on a grid of fixed cells (cellWidth x cellHeight), maxPerLine to a line
-/// (0 = one line), left to right then down (Horizontal) or top to bottom then right (Vertical).
+/// What UIGrid and UITable share: they lay their children out at their first frame, and again at the frame
+/// after repositionNow is set.
 /// </summary>
-public class UIGrid : MonoBehaviour
+public abstract class UILayoutGroup : MonoBehaviour
 {
-    public enum Arrangement
-    {
-        Horizontal,
-        Vertical,
-    }
-
-    public enum Sorting
-    {
-        None,
-        Alphabetic,
-        Horizontal,
-        Vertical,
-    }
-
-    public Arrangement arrangement = Arrangement.Horizontal;
-    public Sorting sorting = Sorting.None;
-    public int maxPerLine = 0;
-    public float cellWidth = 200f;
-    public float cellHeight = 200f;
     public bool hideInactive = true;
 
     bool mReposition = false;
@@ -61,8 +42,10 @@ public class UIGrid : MonoBehaviour
         enabled = false;
     }
 
-    /// <summary>The children to lay out, in order.</summary>
-    List<Transform> GetChildList()
+    public abstract void Reposition();
+
+    /// <summary>The children to lay out, in their order under this object.</summary>
+    protected List<Transform> GetChildren()
     {
         List<Transform> list = new List<Transform>();
         for (int i = 0; i < transform.childCount; ++i)
@@ -70,13 +53,48 @@ public class UIGrid : MonoBehaviour
             Transform t = transform.GetChild(i);
             if (!hideInactive || t.gameObject.activeSelf) list.Add(t);
         }
+        return list;
+    }
+}
+
+/// <summary>
+/// Lays its children out on a grid of fixed cells (cellWidth x cellHeight), maxPerLine to a line
+/// (0 = one line), left to right then down (Horizontal) or top to bottom then right (Vertical).
+/// </summary>
+public class UIGrid : UILayoutGroup
+{
+    public enum Arrangement
+    {
+        Horizontal,
+        Vertical,
+    }
+
+    public enum Sorting
+    {
+        None,
+        Alphabetic,
+        Horizontal,
+        Vertical,
+    }
+
+    public Arrangement arrangement = Arrangement.Horizontal;
+    public Sorting sorting = Sorting.None;
+    public int maxPerLine = 0;
+    public float cellWidth = 200f;
+    public float cellHeight = 200f;
+
+
+    /// <summary>The children to lay out, in order.</summary>
+    List<Transform> GetChildList()
+    {
+        List<Transform> list = GetChildren();
         if (sorting == Sorting.Alphabetic) list.Sort(delegate(Transform a, Transform b) { return string.CompareOrdinal(a.name, b.name); });
         else if (sorting == Sorting.Horizontal) list.Sort(delegate(Transform a, Transform b) { return a.localPosition.x.CompareTo(b.localPosition.x); });
         else if (sorting == Sorting.Vertical) list.Sort(delegate(Transform a, Transform b) { return b.localPosition.y.CompareTo(a.localPosition.y); });
         return list;
     }
 
-    public void Reposition()
+    public override void Reposition()
     {
         List<Transform> list = GetChildList();
         int x = 0;
@@ -101,7 +119,7 @@ public class UIGrid : MonoBehaviour
 /// Lays its children out in a table whose cells take the size of their widgets: `columns` to a
 /// row (0 = one row), rows going down (or up), padding around each cell.
 /// </summary>
-public class UITable : MonoBehaviour
+public class UITable : UILayoutGroup
 {
     public enum Direction
     {
@@ -118,53 +136,17 @@ public class UITable : MonoBehaviour
     public int columns = 0;
     public Direction direction = Direction.Down;
     public Sorting sorting = Sorting.None;
-    public bool hideInactive = true;
     public Vector2 padding = Vector2.zero;
 
-    bool mReposition = false;
-
-    /// <summary>Repositions at the next frame.</summary>
-    public bool repositionNow
-    {
-        set
-        {
-            if (value)
-            {
-                mReposition = true;
-                enabled = true;
-            }
-        }
-    }
-
-    void Start()
-    {
-        Reposition();
-        enabled = false;
-    }
-
-    void Update()
-    {
-        if (mReposition)
-        {
-            mReposition = false;
-            Reposition();
-        }
-        enabled = false;
-    }
 
     List<Transform> GetChildList()
     {
-        List<Transform> list = new List<Transform>();
-        for (int i = 0; i < transform.childCount; ++i)
-        {
-            Transform t = transform.GetChild(i);
-            if (!hideInactive || t.gameObject.activeSelf) list.Add(t);
-        }
+        List<Transform> list = GetChildren();
         if (sorting == Sorting.Alphabetic) list.Sort(delegate(Transform a, Transform b) { return string.CompareOrdinal(a.name, b.name); });
         return list;
     }
 
-    public void Reposition()
+    public override void Reposition()
     {
         List<Transform> list = GetChildList();
         int count = list.Count;
