@@ -1,17 +1,20 @@
 // The start: what the Unity player does with the game's first scene, and no more. It makes the main camera
 // object with DOTACamera and GameMain, runs frames, and reads typed lines that stand in for the screen and touch:
-//   open <MonoBehaviour class>   adds that screen script to a new object, as its prefab would
+//   open <MonoBehaviour class>   adds that screen script to a new object under the UI root, as its prefab would
 //   click <object path>          sends OnClick to that object, as NGUI's camera does
-//   click <object path> <method> [button path]
-//                                sends that method to the object, with the button object as its value: what a
-//                                prefab's UIButtonMessage does on a click, where the prefab (not written) wired a
-//                                button to its screen script
+//   click <object path> <method> [values]
+//                                calls that method of the object's scripts with each value made into its parameter's
+//                                type (a component of the object at that path, the object, a text, a number): what a
+//                                prefab's wiring passes on a click, where the prefab (not written) wired a button to
+//                                its screen script
 //   type <object path> <text>    sets the UIInput there
 //   show [object path]           prints the active objects (under the path) with their label texts
 //   wait <seconds>               runs frames for that long
 //   quit                         Application.Quit (end of input does the same)
 using System;
+using System.Globalization;
 using System.Linq;
+using System.Reflection;
 using UnityEngine;
 
 static class Program
@@ -50,7 +53,7 @@ static class Program
 
     static void Do(string line)
     {
-        string[] words = line.Split(new[] { ' ' }, line.StartsWith("click ") ? 4 : 3, StringSplitOptions.RemoveEmptyEntries);
+        string[] words = line.Split(new[] { ' ' }, line.StartsWith("click ") ? int.MaxValue : 3, StringSplitOptions.RemoveEmptyEntries);
         string arg = words.Length > 1 ? words[1] : null;
         switch (words[0])
         {
@@ -59,11 +62,13 @@ static class Program
                 if (type == null || !typeof(MonoBehaviour).IsAssignableFrom(type))
                     Console.WriteLine("no screen script named " + arg);
                 else
-                    new GameObject(type.Name).AddComponent(type);
+                    EngineLoop.OpenPrefab(type);
                 break;
             case "click":
-                GameObject.Find(arg).SendMessage(words.Length > 2 ? words[2] : "OnClick", words.Length > 3 ? GameObject.Find(words[3]) : null,
-                    SendMessageOptions.DontRequireReceiver);
+                if (words.Length > 2)
+                    Call(GameObject.Find(arg), words[2], words.Skip(3).ToArray());
+                else
+                    GameObject.Find(arg).SendMessage("OnClick", null, SendMessageOptions.DontRequireReceiver);
                 break;
             case "type":
                 GameObject.Find(arg).GetComponent<UIInput>().value = words.Length > 2 ? words[2] : "";
@@ -76,7 +81,7 @@ static class Program
                     Show(GameObject.Find(arg).transform, 0);
                 break;
             case "wait":
-                EngineLoop.Run(float.Parse(arg, System.Globalization.CultureInfo.InvariantCulture));
+                EngineLoop.Run(float.Parse(arg, CultureInfo.InvariantCulture));
                 break;
             case "quit":
                 Application.Quit();
@@ -85,6 +90,46 @@ static class Program
                 Console.WriteLine("commands: open, click, type, show, wait, quit");
                 break;
         }
+    }
+
+    /// <summary>Calls the method of that name on the object's scripts that takes as many values as given (or more,
+    /// the rest left empty), each value made into its parameter's type.</summary>
+    static void Call(GameObject target, string method, string[] values)
+    {
+        foreach (MonoBehaviour script in target.GetComponents<MonoBehaviour>())
+        {
+            MethodInfo found = script.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)
+                .Where(m => m.Name == method && m.GetParameters().Length >= values.Length)
+                .OrderBy(m => m.GetParameters().Length).FirstOrDefault();
+            if (found == null)
+                continue;
+            ParameterInfo[] parameters = found.GetParameters();
+            object[] args = parameters.Select((p, i) => i < values.Length ? Value(values[i], p.ParameterType)
+                : p.ParameterType.IsValueType ? Activator.CreateInstance(p.ParameterType) : null).ToArray();
+            try
+            {
+                System.Collections.IEnumerator routine = found.Invoke(script, args) as System.Collections.IEnumerator;
+                if (routine != null)
+                    script.StartCoroutine(routine);
+            }
+            catch (TargetInvocationException e)
+            {
+                Debug.LogException(e.InnerException);
+            }
+            return;
+        }
+        Console.WriteLine("no script of " + target.name + " has a method " + method + " for " + values.Length + " values");
+    }
+
+    static object Value(string text, Type type)
+    {
+        if (type == typeof(GameObject))
+            return GameObject.Find(text);
+        if (typeof(Component).IsAssignableFrom(type))
+            return GameObject.Find(text).GetComponent(type);
+        if (type.IsEnum)
+            return Enum.Parse(type, text);
+        return type == typeof(string) ? text : Convert.ChangeType(text, type, CultureInfo.InvariantCulture);
     }
 
     static void Show(Transform t, int depth)

@@ -1,7 +1,7 @@
 // Stands in for the game's server, which is not part of this project and is not rebuilt.
 // A console program listening on 127.0.0.1 at the port named by the client's config.txt (ServerPort) and by
 // the loopback lines of its ServerList.txt, speaking the client's own packet format (see Session.cs).
-// Start: dotnet run --project stubs/GameServer [-- --port N]
+// Start: dotnet run --project stubs/GameServer [-- --port N | --config <StreamingAssets folder>]
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -19,17 +19,22 @@ namespace GameServer
         public static int Main(string[] args)
         {
             List<int> ports = new List<int>();
+            string folder = null;
             for (int i = 0; i < args.Length; i++)
             {
                 if (args[i] == "--port" && i + 1 < args.Length)
                 {
                     ports.Add(int.Parse(args[++i]));
                 }
+                else if (args[i] == "--config" && i + 1 < args.Length)
+                {
+                    folder = args[++i];
+                }
             }
 
             if (ports.Count == 0)
             {
-                string folder = FindStreamingAssets();
+                folder = folder ?? FindStreamingAssets();
                 if (folder == null)
                 {
                     Console.Error.WriteLine("config.txt not found (looked in StreamingAssets beside the binaries and in src/StreamingAssets above them and the working folder); give --port N");

@@ -1,79 +1,62 @@
-// Stands in for the game's server (not part of this project, not rebuilt): one client connection, and the
-// accounts and players it keeps in memory while it runs.
+// Stands in for the game's server (not part of this project, not rebuilt): one client connection.
 // Wire format, as the client's GameNetwork writes and reads it: [ushort length][ushort message id][payload],
 // little-endian, length counting the whole packet. The client's login packets (21, 24, 26, 28) come with their
 // payload DoMyEncrypt'd with the key this server gave in the hand-shake, the device info (20) XORMessage'd;
 // both are undone here with the client's own PacketBuffer. Replies go out plain.
+// Each area of jobs answers its requests in its own file (Session.<Area>.cs): a method marked [Request(id)]
+// answers that message id; a method marked [AtLogin(order)] sends what the player gets on reaching the hall.
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Net.Sockets;
-using System.Security.Cryptography;
+using System.Reflection;
 using System.Text;
 using Game;
 using MyNetwork;
 
 namespace GameServer
 {
-    /// <summary>
-    /// Message ids of GUIGlobal.UITxtInfo (the client's message texts, UIGlobal.GetMessageStr) that the
-    /// results of the account jobs carry when they fail.
-    /// </summary>
-    static class ResultText
+    /// <summary>The request (client message id) that the method answers.</summary>
+    [AttributeUsage(AttributeTargets.Method)]
+    class RequestAttribute : Attribute
     {
-        public const byte Ok = 0;
-        public const byte IDWrong = 2;          // 输入ID错误: no such account
-        public const byte PWDEmpty = 4;         // 密码错误: wrong password
-        public const byte IDLengthWrong = 6;    // ID长度不正确
-        public const byte NameEmpty = 12;       // 角色名字不能为空
-        public const byte NameLengthWrong = 13; // 角色名字长度不正确
-        public const byte IDUsed = 16;          // ID已被创建
-        public const byte NiceNameUsed = 19;    // 角色名称已被创建
+        public readonly ushort MsgID;
+
+        public RequestAttribute(ushort msgID)
+        {
+            MsgID = msgID;
+        }
     }
 
-    class Account
+    /// <summary>The method sends the player something on reaching the hall, in the order given.</summary>
+    [AttributeUsage(AttributeTargets.Method)]
+    class AtLoginAttribute : Attribute
     {
-        public string Name;
-        public byte[] PasswordMD5;
-        public byte[] SuperPasswordMD5;
-        public string RealName = string.Empty;
-        public string IDCardNum = string.Empty;
-        public Player Player;   // null until the actor is created
+        public readonly int Order;
+
+        public AtLoginAttribute(int order)
+        {
+            Order = order;
+        }
     }
 
-    /// <summary>A stack in the player's bag, as DBagItem holds it.</summary>
-    class BagItem
-    {
-        public uint MakeID;
-        public ushort ItemID;
-        public byte Count;
-    }
-
-    /// <summary>The player (actor) of an account: what DPlayerInfo reads of it.</summary>
-    class Player
-    {
-        public const int StartGold = 1000;  // what a new player starts with (no cash: cash is only bought)
-
-        public string NickName;
-        public byte FaceID;
-        public byte Level = 1;
-        public int Exp;
-        public int Gold = StartGold;
-        public int Cash;
-        public List<ushort> Heroes = new List<ushort>();   // owned hero ids (none at start; no hero-list reply has a client handler yet)
-        public List<BagItem> Bag = new List<BagItem>();
-    }
-
-    /// <summary>What the server keeps while it runs.</summary>
-    static class Store
-    {
-        public static readonly object Locker = new object();
-        public static readonly Dictionary<string, Account> Accounts = new Dictionary<string, Account>(StringComparer.Ordinal);
-        public static readonly Dictionary<string, Player> Players = new Dictionary<string, Player>(StringComparer.OrdinalIgnoreCase);
-    }
-
-    class Session
+    partial class Session
     {
         static int lastID = 0;
+
+        /// <summary>Each request id and the method of the area files (Session.*.cs) that answers it.</summary>
+        static readonly Dictionary<ushort, MethodInfo> Routes = typeof(Session)
+            .GetMethods(BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public)
+            .Where(m => m.GetCustomAttribute<RequestAttribute>() != null)
+            .ToDictionary(m => m.GetCustomAttribute<RequestAttribute>().MsgID);
+
+        static readonly MethodInfo[] AtHall = typeof(Session)
+            .GetMethods(BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public)
+            .Where(m => m.GetCustomAttribute<AtLoginAttribute>() != null)
+            .OrderBy(m => m.GetCustomAttribute<AtLoginAttribute>().Order).ToArray();
+
+        /// <summary>The connections that are open, to reach another player.</summary>
+        static readonly List<Session> Open = new List<Session>();
 
         readonly TcpClient client;
         readonly NetworkStream stream;
@@ -95,9 +78,28 @@ namespace GameServer
             Log.Write("[" + id + "] " + text);
         }
 
+        /// <summary>The player of the account this connection logged in to (null before that).</summary>
+        Player Player
+        {
+            get { return account != null ? account.Player : null; }
+        }
+
+        /// <summary>The open connection of that player, if they are online.</summary>
+        static Session Of(Player player)
+        {
+            lock (Open)
+            {
+                return Open.FirstOrDefault(s => s.Player == player && player != null);
+            }
+        }
+
         public void Run()
         {
             Say("connected from " + client.Client.RemoteEndPoint);
+            lock (Open)
+            {
+                Open.Add(this);
+            }
             byte[] pending = new byte[65536 * 2];
             int pendingLength = 0;
             byte[] read = new byte[8192];
@@ -134,6 +136,10 @@ namespace GameServer
             {
                 Say("connection error: " + e.Message);
             }
+            lock (Open)
+            {
+                Open.Remove(this);
+            }
             Say("closed" + (account != null ? " (account " + account.Name + ")" : string.Empty));
             client.Close();
         }
@@ -141,338 +147,27 @@ namespace GameServer
         void Handle(PacketBuffer msg)
         {
             ushort msgID = msg.msgType();
-            switch (msgID)
+            MethodInfo handler;
+            if (!Routes.TryGetValue(msgID, out handler))
             {
-                case MsgType.MSG_CLIENT_PING_GATE: HandlePing(msg); break;
-                case MsgType.MSG_USER_HANDS_SHAKE: HandleHandsShake(msg); break;
-                case MsgType.MSG_USER_DEVICE_INFO: HandleDeviceInfo(msg); break;
-                case MsgType.MSG_USER_LOGIN: HandleLogin(msg); break;
-                case MsgType.MSG_USER_REGIST: HandleRegist(msg, false); break;
-                case MsgType.MSG_USER_REAL_REGIST: HandleRegist(msg, true); break;
-                case MsgType.MSG_USER_CHANGE_PASSWORD: HandleChangePassword(msg); break;
-                case MsgType.MSG_USER_CREATE_ACTOR: HandleCreateActor(msg); break;
-                default:
-                    Say("message " + msgID + " (" + msg.Length + " bytes): not one of the account jobs, not answered");
-                    break;
-            }
-        }
-
-        #region requests
-
-        /// <summary>SendPingPacket: [float Time.time][ushort last ping]. Answer: the same float (HandlePingGate).</summary>
-        void HandlePing(PacketBuffer msg)
-        {
-            float time = BitConverter.ToSingle(msg.mBuffer, 4);
-            Send(MsgType.MSG_CLIENT_PING_GATE, BitConverter.GetBytes(time));
-        }
-
-        /// <summary>
-        /// SendHandsShake: [ushort client version]. Answer (HandleHandsShake): [uint EncryptKey][ushort DynamicKey],
-        /// new random keys for this connection; the login packets that follow are encrypted with EncryptKey.
-        /// </summary>
-        void HandleHandsShake(PacketBuffer msg)
-        {
-            ushort version = (ushort)msg.GetInt16(4);
-            byte[] random = new byte[6];
-            do
-            {
-                RandomNumberGenerator.Fill(random);
-                encryptKey = BitConverter.ToUInt32(random, 0);
-            } while (encryptKey == 0);
-            dynamicKey = BitConverter.ToUInt16(random, 4);
-            Say("hand-shake, client version " + version + " -> key " + encryptKey.ToString("X8"));
-            PacketBuffer reply = Begin(MsgType.MSG_USER_HANDS_SHAKE);
-            reply.AddBytes(BitConverter.GetBytes(encryptKey));
-            reply.AddBytes(BitConverter.GetBytes(dynamicKey));
-            Send(reply);
-        }
-
-        /// <summary>
-        /// SendDeviceInfo (XORMessage'd): length-prefixed UTF-8 texts and ints describing the device. Kept in the log.
-        /// </summary>
-        void HandleDeviceInfo(PacketBuffer msg)
-        {
-            msg.XORMessage();
-            int at = 4;
-            string deviceType = ReadShortUTF8(msg, ref at);
-            string deviceModel = ReadShortUTF8(msg, ref at);
-            ReadShortUTF8(msg, ref at);   // device id
-            string graphics = ReadShortUTF8(msg, ref at);
-            at += 4;                      // graphics memory
-            string system = ReadShortUTF8(msg, ref at);
-            at += 4;                      // system memory
-            ReadShortUTF8(msg, ref at);   // processor
-            at += 4;                      // processor count
-            int width = msg.GetInt32(at);
-            int height = msg.GetInt32(at + 4);
-            at += 8;
-            string version = ReadShortUTF8(msg, ref at);
-            string network = ReadShortUTF8(msg, ref at);
-            Say("device: " + deviceType + ", " + deviceModel + ", " + system + ", " + graphics + ", " + width + "x" + height
-                + ", version " + version + ", " + network);
-        }
-
-        /// <summary>
-        /// SendCryptLoginAccount (DoMyEncrypt'd): [Delphi account 20][MD5 password 16].
-        /// Answer: 22 [byte result][byte havePlayer] (HandleLoginVerify), then 36 the player (HandleLoginPlayerInfo).
-        /// </summary>
-        void HandleLogin(PacketBuffer msg)
-        {
-            msg.DoMyEncrypt(encryptKey);
-            string name = msg.GetDelphiString(4);
-            byte[] password = msg.GetBytes(25, 16);
-            byte result;
-            Player player = null;
-            lock (Store.Locker)
-            {
-                Account found;
-                if (!Store.Accounts.TryGetValue(name, out found))
-                {
-                    result = ResultText.IDWrong;
-                }
-                else if (!SameBytes(found.PasswordMD5, password))
-                {
-                    result = ResultText.PWDEmpty;
-                }
-                else
-                {
-                    result = ResultText.Ok;
-                    account = found;
-                    player = found.Player;
-                }
-            }
-            Say("login '" + name + "': " + (result == ResultText.Ok ? "ok" + (player == null ? ", no actor yet" : ", actor " + player.NickName)
-                : result == ResultText.IDWrong ? "no such account" : "wrong password"));
-            PacketBuffer reply = Begin(MsgType.MSG_USER_LOGIN_VERIFY);
-            reply.AddByte(result);
-            reply.AddByte((byte)(player != null ? 1 : 0));
-            Send(reply);
-            if (player != null)
-            {
-                SendPlayerInfo(player);
-                SendLeagueInfos();
-                SendBagItems(player);
-            }
-        }
-
-        /// <summary>
-        /// SendRegistAccount (DoMyEncrypt'd): [Delphi account 20][MD5 password 16][MD5 super password 16];
-        /// SendRegistAccountByReal: [Delphi account 20][MD5 password 16][Delphi UTF-8 real name 18][Delphi id 18].
-        /// Answer: 25 [byte result]; when 0 the connection is logged in to the new account (no actor yet).
-        /// </summary>
-        void HandleRegist(PacketBuffer msg, bool byReal)
-        {
-            msg.DoMyEncrypt(encryptKey);
-            string name = msg.GetDelphiString(4);
-            Account made = new Account();
-            made.Name = name;
-            made.PasswordMD5 = msg.GetBytes(25, 16);
-            if (byReal)
-            {
-                made.RealName = msg.GetDelphiStringByUTF8(41);
-                made.IDCardNum = msg.GetDelphiString(60);
-            }
-            else
-            {
-                made.SuperPasswordMD5 = msg.GetBytes(41, 16);
-            }
-            byte result;
-            lock (Store.Locker)
-            {
-                if (name.Trim().Length == 0)
-                {
-                    result = ResultText.IDLengthWrong;
-                }
-                else if (Store.Accounts.ContainsKey(name))
-                {
-                    result = ResultText.IDUsed;
-                }
-                else
-                {
-                    Store.Accounts.Add(name, made);
-                    account = made;
-                    result = ResultText.Ok;
-                }
-            }
-            Say("register '" + name + "'" + (byReal ? " (real name " + made.RealName + ")" : string.Empty) + ": "
-                + (result == ResultText.Ok ? "made, logged in" : result == ResultText.IDUsed ? "name taken" : "empty name"));
-            PacketBuffer reply = Begin(MsgType.MSG_USER_REGIST_RESULT);
-            reply.AddByte(result);
-            Send(reply);
-        }
-
-        /// <summary>
-        /// SendChangePassword (DoMyEncrypt'd): [Delphi account 20][MD5 old password 16][MD5 new password 16].
-        /// Answer: 29 [byte result].
-        /// </summary>
-        void HandleChangePassword(PacketBuffer msg)
-        {
-            msg.DoMyEncrypt(encryptKey);
-            string name = msg.GetDelphiString(4);
-            byte[] oldPassword = msg.GetBytes(25, 16);
-            byte[] newPassword = msg.GetBytes(41, 16);
-            byte result;
-            lock (Store.Locker)
-            {
-                Account found;
-                if (!Store.Accounts.TryGetValue(name, out found))
-                {
-                    result = ResultText.IDWrong;
-                }
-                else if (!SameBytes(found.PasswordMD5, oldPassword))
-                {
-                    result = ResultText.PWDEmpty;
-                }
-                else
-                {
-                    found.PasswordMD5 = newPassword;
-                    result = ResultText.Ok;
-                }
-            }
-            Say("change password of '" + name + "': " + (result == ResultText.Ok ? "changed"
-                : result == ResultText.IDWrong ? "no such account" : "wrong old password"));
-            PacketBuffer reply = Begin(MsgType.MSG_USER_CHANGE_PASSWORD_RESULT);
-            reply.AddByte(result);
-            Send(reply);
-        }
-
-        /// <summary>
-        /// SendCreateActor: [Delphi UTF-8 name 18][byte head id], from the logged-in connection.
-        /// Answer: 34 [byte result]; when 0, 36 the new player (HandleLoginPlayerInfo).
-        /// </summary>
-        void HandleCreateActor(PacketBuffer msg)
-        {
-            string nickName = msg.GetDelphiStringByUTF8(4);
-            byte faceID = msg.GetInt8(23);
-            if (account == null)
-            {
-                Say("create actor '" + nickName + "' before logging in: not answered");
+                Say("message " + msgID + " (" + msg.Length + " bytes): no job of the stand-in asks for it, not answered");
                 return;
             }
-            byte result;
-            Player player;
-            lock (Store.Locker)
+            try
             {
-                player = account.Player;
-                if (player != null)
-                {
-                    result = ResultText.Ok;     // the account has its actor already: it is sent again
-                }
-                else if (nickName.Trim().Length == 0)
-                {
-                    result = ResultText.NameEmpty;
-                }
-                else if (Encoding.UTF8.GetByteCount(nickName) > 18)
-                {
-                    result = ResultText.NameLengthWrong;
-                }
-                else if (Store.Players.ContainsKey(nickName))
-                {
-                    result = ResultText.NiceNameUsed;
-                }
-                else
-                {
-                    player = new Player();
-                    player.NickName = nickName;
-                    player.FaceID = faceID;
-                    account.Player = player;
-                    Store.Players.Add(nickName, player);
-                    result = ResultText.Ok;
-                }
+                handler.Invoke(this, new object[] { msg });
             }
-            Say("create actor '" + nickName + "' head " + faceID + " for '" + account.Name + "': "
-                + (result == ResultText.Ok ? "made " + player.NickName : result == ResultText.NiceNameUsed ? "name taken" : "bad name"));
-            PacketBuffer reply = Begin(MsgType.MSG_CREATE_ACTOR_RESULT);
-            reply.AddByte(result);
-            Send(reply);
-            if (result == ResultText.Ok)
+            catch (TargetInvocationException e)
             {
-                SendPlayerInfo(player);
-                SendLeagueInfos();
-                SendBagItems(player);
+                Say("message " + msgID + " failed: " + e.InnerException);
             }
         }
 
-        #endregion
-
-        #region replies
-
-        /// <summary>
-        /// 36 MSG_LOGIN_PLAYER_INFO in the layout DPlayerInfo.InitWithBuffer(netMessage, 4) reads:
-        /// the player's name, level, exp, head, gold and cash; the records, awards, VIP and lottery fields
-        /// that follow are what a player who has not fought nor paid has: zero.
-        /// </summary>
-        void SendPlayerInfo(Player player)
+        /// <summary>What the player gets on reaching the hall (log in, actor made): each [AtLogin] method, in order.</summary>
+        void EnterHall(Player player)
         {
-            PacketBuffer reply = Begin(MsgType.MSG_LOGIN_PLAYER_INFO);
-            lock (Store.Locker)
-            {
-                reply.AddDelphiStringByUTF8(player.NickName, 18);       // NickName
-                reply.AddByte(player.Level);                           // Level
-                reply.AddBytes(BitConverter.GetBytes(player.Exp));     // Exp
-                reply.AddByte(player.FaceID);                          // FaceID
-                reply.AddBytes(BitConverter.GetBytes(player.Gold));    // Gold
-                reply.AddBytes(BitConverter.GetBytes(player.Cash));    // Cash
-            }
-            for (int i = 0; i < 4; i++)
-                reply.AddBytes(BitConverter.GetBytes(0));              // Score, AllKiller, AllAssist, AllKillMonster
-            for (int i = 0; i < 4; i++)
-                reply.AddBytes(BitConverter.GetBytes((short)0));       // FightingScore5v5/3v3, MVPScore3v3/5v5
-            reply.AddByte(0);                                          // SummonSkill1 (0: none)
-            reply.AddByte(0);                                          // SummonSkill2
-            reply.AddByte(0);                                          // SelectedTalent
-            for (int i = 0; i < 5; i++)
-                reply.AddByte(0);                                      // AwardPayValue, Award7DayValue, AwardMonthsDay, AwardMonthsValue, AwardMonthsRepairNum
-            for (int i = 0; i < 3; i++)
-                reply.AddBytes(BitConverter.GetBytes((ushort)0));      // AwardLevelFlag, AwardFirstWinMinute, MonthCardDay
-            reply.AddByte(0);                                          // VIPLevel
-            reply.AddByte(0);                                          // LotteryWoodCount
-            reply.AddBytes(BitConverter.GetBytes((ushort)0));          // LotteryWoodSecond
-            reply.AddByte(0);                                          // lottery flags
-            for (int i = 0; i < 4; i++)
-                reply.AddBytes(BitConverter.GetBytes((ushort)0));      // LotteryNeedMoneys[4]
-            Send(reply);
-            Say("player info: " + player.NickName + " level " + player.Level + " head " + player.FaceID
-                + " gold " + player.Gold + " cash " + player.Cash);
-        }
-
-        /// <summary>
-        /// 15401 MSG_HALL_NOTIFY_LEAGUE_INFOS (HandleLeagueInfos), the league record in DPlayerInfo's field order:
-        /// [int total][int won][ushort last 50][ushort won of them][byte league][byte sub level][sbyte honour]
-        /// [byte verifying][byte verify games][byte verify wins][byte promoting][byte promotion games][byte promotion wins]
-        /// [10 x byte promotion results]. This server runs no league games: the record of a player who has played none.
-        /// </summary>
-        void SendLeagueInfos()
-        {
-            PacketBuffer reply = Begin(MsgType.MSG_HALL_NOTIFY_LEAGUE_INFOS);
-            reply.AddBytes(BitConverter.GetBytes(0));                  // LeagueTotalCount
-            reply.AddBytes(BitConverter.GetBytes(0));                  // LeagueTotalWin
-            reply.AddBytes(BitConverter.GetBytes((ushort)0));          // LeagueLastCount
-            reply.AddBytes(BitConverter.GetBytes((ushort)0));          // LeagueLastWin
-            for (int i = 0; i < 9 + 10; i++)
-                reply.AddByte(0);                                      // level, sub level, honour, verify x3, level-up x3, PromotedGames[10]
-            Send(reply);
-            Say("league: no league games");
-        }
-
-        /// <summary>15201 MSG_HALL_NOTIFY_BAGITEMS (HandleBagItems): [byte n] n x [uint MakeID][ushort ItemID][byte Count].</summary>
-        void SendBagItems(Player player)
-        {
-            PacketBuffer reply = Begin(MsgType.MSG_HALL_NOTIFY_BAGITEMS);
-            int count;
-            lock (Store.Locker)
-            {
-                count = player.Bag.Count;
-                reply.AddByte((byte)count);
-                foreach (BagItem item in player.Bag)
-                {
-                    reply.AddBytes(BitConverter.GetBytes(item.MakeID));
-                    reply.AddBytes(BitConverter.GetBytes(item.ItemID));
-                    reply.AddByte(item.Count);
-                }
-            }
-            Send(reply);
-            Say("bag: " + count + " stacks");
+            foreach (MethodInfo m in AtHall)
+                m.Invoke(this, new object[] { player });
         }
 
         static PacketBuffer Begin(ushort msgID)
@@ -500,8 +195,6 @@ namespace GameServer
                 stream.Write(pb.mBuffer, 0, pb.Length);
             }
         }
-
-        #endregion
 
         static string ReadShortUTF8(PacketBuffer msg, ref int at)
         {

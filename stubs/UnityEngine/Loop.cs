@@ -167,6 +167,17 @@ namespace UnityEngine
             }
         }
 
+        static GameObject s_UICamera;
+
+        /// <summary>Stands in for a screen's prefab put under the UI camera: a blank placeholder of that name under a
+        /// placeholder UI camera and root, carrying the screen script (its parts filled by the placeholder rules).</summary>
+        public static Component OpenPrefab(Type script)
+        {
+            if (s_UICamera == null || s_UICamera.m_UEDestroyed)
+                s_UICamera = GameObject.NewPlaceholder("Camera", GameObject.NewPlaceholder("UI Root", null).transform);
+            return GameObject.NewPlaceholder(script.Name, s_UICamera.transform).AddComponent(script);
+        }
+
         /// <summary>Destroys every object, drops coroutines, invokes and pending destroys, and sets time back to zero.</summary>
         public static void Reset()
         {

@@ -1,20 +1,34 @@
 using System;
 using System.Diagnostics;
 using System.IO;
+using System.Net;
+using System.Net.Sockets;
+using System.Text.RegularExpressions;
 using Xunit;
 
 namespace Game.Tests
 {
-    /// <summary>The game server stand-in (stubs/GameServer), started as its own process: it listens on loopback at
-    /// the ports that the game's config.txt names (the game server's and the update site's).</summary>
+    /// <summary>The game server stand-in (stubs/GameServer), started as its own process. The game under test reads
+    /// the config.txt and ServerList.txt beside the test binaries: their ports are first set to free ones, so that a
+    /// server started as the README says goes on undisturbed; the stand-in reads the same files.</summary>
     static class GameServerProcess
     {
         public static void Start()
         {
+            string folder = Path.Combine(AppContext.BaseDirectory, "StreamingAssets");
+            string config = File.ReadAllText(Path.Combine(folder, "config.txt"));
+            string serverPort = Regex.Match(config, @"ServerPort,(\d+)").Groups[1].Value;
+            string sitePort = Regex.Match(config, @"UpdateHost,http://[^:]+:(\d+)").Groups[1].Value;
+            string newServerPort = FreePort().ToString(), newSitePort = FreePort().ToString();
+            File.WriteAllText(Path.Combine(folder, "config.txt"), config.Replace("ServerPort," + serverPort, "ServerPort," + newServerPort)
+                .Replace(":" + sitePort, ":" + newSitePort));
+            string list = Path.Combine(folder, "ServerList.txt");
+            File.WriteAllText(list, Regex.Replace(File.ReadAllText(list), "," + serverPort + @"(\s*)$", "," + newServerPort + "$1", RegexOptions.Multiline));
+
             string bin = AppContext.BaseDirectory.Replace(Path.Combine("tests", "Game.Tests"), Path.Combine("stubs", "GameServer"));
             Process process = Process.Start(new ProcessStartInfo("dotnet")
             {
-                ArgumentList = { Path.Combine(bin, "GameServer.dll") },
+                ArgumentList = { Path.Combine(bin, "GameServer.dll"), "--config", folder },
                 RedirectStandardOutput = true,
                 UseShellExecute = false,
             });
@@ -25,6 +39,15 @@ namespace Game.Tests
             }
             Assert.NotNull(line);
             System.Threading.Tasks.Task.Run(() => process.StandardOutput.ReadToEnd());   // its log goes on
+        }
+
+        static int FreePort()
+        {
+            TcpListener listener = new TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            int port = ((IPEndPoint)listener.LocalEndpoint).Port;
+            listener.Stop();
+            return port;
         }
     }
 }

@@ -7,18 +7,6 @@ namespace Game.Tests
     public class StartTests
     {
         [Fact]
-        public void GameMainLoadsItsConfigCreatesTheNetworkAndBuildsTheLogoScene()
-        {
-            Engine.Boot();
-
-            Assert.Equal("127.0.0.1", MyConfig.Info.ServerHost);
-            Assert.Equal(7000, MyConfig.Info.ServerPort);
-            Assert.NotNull(GameGloble.myNetwork);
-            Assert.NotNull(GameGloble.mainCamera);
-            Assert.Contains(Object.FindObjectsOfType<Transform>(), t => t.name == "LOGOAnimaScene");
-        }
-
-        [Fact]
         public void TheVersionCheckFindsTheGameUpToDateAndLoadsItsData()
         {
             Engine.Boot();

@@ -12,7 +12,7 @@ namespace Game{
 	
 	/// <summary>
 	/// 网络核心: 连接、接收、消息分发 (the other six partial files hold the handlers and most senders).
-	/// Wire rules (see /work/notes/NET.md): packet = [ushort length][ushort message id][payload], little-endian,
+	/// Wire rules: packet = [ushort length][ushort message id][payload], little-endian,
 	/// length counts the whole packet. Server -> client packets are plain. Client -> server: the login packets
 	/// (21, 24, 26, 28, 86) are DoMyEncrypt(EncryptKey)'d, the device info (20) is XORMessage'd, all else plain.
 	/// </summary>

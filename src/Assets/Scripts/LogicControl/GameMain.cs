@@ -703,6 +703,11 @@ public class GameMain : MonoBehaviour
             }
             return;
         }
+        // 冷却计时: Direction 0 倒数到0, 否则正数到最大值
+        foreach (CDTime cd in UIGlobal.CDTimeList)
+        {
+            cd.CurrCDTime = cd.Direction > 0 ? Mathf.Min(cd.CurrCDTime + Time.deltaTime, cd.MaxCDTime) : Mathf.Max(cd.CurrCDTime - Time.deltaTime, 0f);
+        }
         switch (Game.GameGloble.gameState)
         {
             case Game.GameState.GAME_UPDATE:

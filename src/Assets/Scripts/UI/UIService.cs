@@ -19,7 +19,7 @@ namespace GameUI
 		/// </summary>
 		public static class GAME_STRING_INDEX
 		{
-			public const ushort ROOM_START_GAME = 108;		//开始游戏
+			public const ushort ROOM_START_GAME = 105;		//开始游戏
 			public const ushort ROOM_READY_GAME = 109;		//取消准备
 			public const ushort ROOM_UNREADY_GAME = 131;	//准备
 		}
