@@ -358,6 +358,8 @@ namespace Game{
 			case MsgType.MSG_HALL_NOTIFY_ADD_GOLD: HandlePlayerAddGold(); break;
 			case MsgType.MSG_HALL_NOTIFY_DEC_GOLD: HandlePlayerDecGold(); break;
 			case MsgType.MSG_HALL_NOTIFY_ADD_HERO: HandlePlayerAddHero(); break;
+			case MsgType.MSG_HALL_NOTIFY_HEROS: HandleFreeHeros(); break;
+			case MsgType.MSG_HALL_NOTIFY_HEROS_LIFE: HandleOwnHerosLife(); break;
 			case MsgType.MSG_HALL_NOTIFY_DOUBLE_GOLD_TIME: HandlePlayerDoubleGoldTime(); break;
 			case MsgType.MSG_HALL_NOTIFY_DOUBLE_GOLD_COUNT: HandlePlayerDoubleGoldCount(); break;
 			case MsgType.MSG_HALL_NOTIFY_DOUBLE_EXP_TIME: HandlePlayerDoubleExpTime(); break;

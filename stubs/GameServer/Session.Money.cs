@@ -1,0 +1,113 @@
+// Stands in for the game's server (not part of this project, not rebuilt): the player's gold, cash and bag, as
+// the jobs that spend, earn, add or take them change them (shop, bag, lottery, awards, name card, horn).
+using System;
+using Game;
+using MyNetwork;
+
+namespace GameServer
+{
+    /// <summary>The kinds of money of 15051 ADD_GOLD / 15052 DEC_GOLD (HandlePlayerAddGold / HandlePlayerDecGold).</summary>
+    static class Money
+    {
+        public const byte Gold = 1;
+        public const byte Cash = 2;
+    }
+
+    partial class Player
+    {
+        public uint LastMakeID;   // the bag's stacks are told apart by the id the server made them with
+    }
+
+    partial class Session
+    {
+        /// <summary>Takes that much gold or cash when the player has it, and says so (15052 [int value][byte kind]).</summary>
+        bool Pay(Player player, byte kind, int value)
+        {
+            lock (Store.Locker)
+            {
+                int have = kind == Money.Gold ? player.Gold : player.Cash;
+                if (value < 0 || have < value)
+                    return false;
+                if (kind == Money.Gold)
+                    player.Gold -= value;
+                else
+                    player.Cash -= value;
+            }
+            PacketBuffer reply = Begin(MsgType.MSG_HALL_NOTIFY_DEC_GOLD);
+            reply.AddBytes(BitConverter.GetBytes(value));
+            reply.AddByte(kind);
+            Send(reply);
+            return true;
+        }
+
+        /// <summary>Gives gold or cash, and says so (15051 [int value][byte kind]).</summary>
+        void Earn(Player player, byte kind, int value)
+        {
+            lock (Store.Locker)
+            {
+                if (kind == Money.Gold)
+                    player.Gold += value;
+                else
+                    player.Cash += value;
+            }
+            PacketBuffer reply = Begin(MsgType.MSG_HALL_NOTIFY_ADD_GOLD);
+            reply.AddBytes(BitConverter.GetBytes(value));
+            reply.AddByte(kind);
+            Send(reply);
+        }
+
+        /// <summary>
+        /// Puts things into the bag: onto the stack of that thing when there is one (15204 ITEM_UPDATE [byte index]
+        /// [byte count]), else a new stack (15202 ITEM_ADD [uint MakeID][ushort ItemID][byte Count]).
+        /// </summary>
+        void AddItem(Player player, ushort itemID, byte count)
+        {
+            PacketBuffer reply;
+            lock (Store.Locker)
+            {
+                int index = player.Bag.FindIndex(item => item.ItemID == itemID);
+                if (index >= 0 && player.Bag[index].Count + count <= byte.MaxValue)
+                {
+                    player.Bag[index].Count += count;
+                    reply = Begin(MsgType.MSG_HALL_NOTIFY_ITEM_UPDATE);
+                    reply.AddByte((byte)index);
+                    reply.AddByte(player.Bag[index].Count);
+                }
+                else
+                {
+                    BagItem item = new BagItem { MakeID = ++player.LastMakeID, ItemID = itemID, Count = count };
+                    player.Bag.Add(item);
+                    reply = Begin(MsgType.MSG_HALL_NOTIFY_ITEM_ADD);
+                    reply.AddBytes(BitConverter.GetBytes(item.MakeID));
+                    reply.AddBytes(BitConverter.GetBytes(item.ItemID));
+                    reply.AddByte(item.Count);
+                }
+            }
+            Send(reply);
+        }
+
+        /// <summary>
+        /// Takes things out of the stack made with that id when it holds that many (15203 ITEM_DEC [byte index]
+        /// [byte count]; a stack taken to 0 leaves the bag); the thing taken, or null.
+        /// </summary>
+        BagItem TakeItem(Player player, uint makeID, byte count)
+        {
+            BagItem taken;
+            PacketBuffer reply = Begin(MsgType.MSG_HALL_NOTIFY_ITEM_DEC);
+            lock (Store.Locker)
+            {
+                int index = player.Bag.FindIndex(item => item.MakeID == makeID);
+                if (index < 0 || count == 0 || player.Bag[index].Count < count)
+                    return null;
+                taken = new BagItem { MakeID = makeID, ItemID = player.Bag[index].ItemID, Count = count };
+                player.Bag[index].Count -= count;
+                if (player.Bag[index].Count == 0)
+                    player.Bag.RemoveAt(index);
+                reply.AddByte((byte)index);
+                reply.AddByte(count);
+            }
+            Send(reply);
+            return taken;
+        }
+    }
+}
