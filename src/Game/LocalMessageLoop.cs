@@ -12,17 +12,11 @@ namespace Game
     /// 本地消息循环
     /// Work that must wait until no GUI scene and no resource is loading: GUI scene loads
     /// (AddUISceneLoadInfo), GUI resource loads (AddResourceLoadInfo) and delayed local messages
-    /// (AddMessage: MessageCode, run after the delay). Update (each frame from GameMain) runs the first
+    /// (AddMessage: LocalMessageType, run after the delay). Update (each frame from GameMain) runs the first
     /// waiting item when nothing is loading; one item a frame, in the order they came.
     /// </summary>
     public class LocalMessageLoop
     {
-        private class LocalMessage
-        {
-            public int Code;
-            public float Time;
-        }
-
         private class ResourceLoadInfo
         {
             public List<string> Resources;
@@ -39,8 +33,8 @@ namespace Game
         public void AddMessage(int Code, float Delay)
         {
             LocalMessage msg = new LocalMessage();
-            msg.Code = Code;
-            msg.Time = UnityEngine.Time.time + Delay;
+            msg.MessageID = (ushort)Code;
+            msg.DeliveryTime = UnityEngine.Time.time + Delay;
             mMessages.Add(msg);
         }
 
@@ -80,9 +74,9 @@ namespace Game
 
             for (int i = 0; i < mMessages.Count; i++)
             {
-                if (UnityEngine.Time.time >= mMessages[i].Time)
+                if (UnityEngine.Time.time >= mMessages[i].DeliveryTime)
                 {
-                    int code = mMessages[i].Code;
+                    int code = mMessages[i].MessageID;
                     mMessages.RemoveAt(i);
                     DoMessage(code);
                     return;
@@ -109,22 +103,22 @@ namespace Game
         {
             switch (Code)
             {
-                case MessageCode.UnfamiliarList:
+                case LocalMessageType.QueryUnfamiliar:
                     UIFriendGlobal.GameUpdateSociety();
                     break;
-                case MessageCode.MailList:
+                case LocalMessageType.FirstQueryMails:
                     UIService.QueryMailsList(false);
                     break;
-                case MessageCode.JudgeFai:
+                case LocalMessageType.NetLeaveRoom:
                     if (GameGloble.myNetwork != null)
                     {
                         GameGloble.myNetwork.HandleLeaveRoom();
                     }
                     break;
-                case MessageCode.LoadRoom:
+                case LocalMessageType.NetEnterRoom:
                     UIService.LoadRoom();
                     break;
-                case MessageCode.GoBackLogin:
+                case LocalMessageType.NetLogout:
                     UIService.isLoadLogin = false;
                     UIService.GoBackLogin();
                     break;

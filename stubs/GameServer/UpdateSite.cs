@@ -1,6 +1,6 @@
 // Stands in for the game's update site (config.txt's UpdateHost), which is not part of this project: a static
 // HTTP file server on 127.0.0.1 serving the UpdateSite folder beside the binaries. The client's VersionUpdater
-// reads /Version.txt (the same versions as the client's own: nothing to update) and
+// reads /Version.txt (the client's own, from the folder of its config.txt: nothing to update) and
 // /Update/OTHER/FileList.txt (empty: no file to download).
 using System;
 using System.IO;
@@ -34,7 +34,9 @@ namespace GameServer
                 {
                     HttpListenerContext context = listener.GetContext();
                     string file = Path.GetFullPath(Path.Combine(root, context.Request.Url.AbsolutePath.TrimStart('/')));
-                    bool found = file.StartsWith(root + Path.DirectorySeparatorChar) && File.Exists(file);
+                    if (context.Request.Url.AbsolutePath == "/Version.txt")
+                        file = Path.Combine(configFolder, "Version.txt");
+                    bool found = (file.StartsWith(root + Path.DirectorySeparatorChar) || file == Path.Combine(configFolder, "Version.txt")) && File.Exists(file);
                     byte[] body = found ? File.ReadAllBytes(file) : new byte[0];
                     context.Response.StatusCode = found ? 200 : 404;
                     context.Response.ContentLength64 = body.Length;

@@ -103,6 +103,11 @@ namespace MyNetwork
                         }
                     }
                 }
+                if (FileSize > 0 && new FileInfo(FilePath).Length != FileSize)
+                {
+                    UnityEngine.Debug.LogWarning("Download " + Url + " failed: " + new FileInfo(FilePath).Length + " bytes of " + FileSize);
+                    return false;
+                }
                 return true;
             }
             catch (Exception e)

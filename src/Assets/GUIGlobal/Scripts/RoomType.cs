@@ -1,7 +1,8 @@
 namespace GameCtrl
 {
     /// <summary>
-    /// 组队匹配的房间类型(TeamMember.MatchingType 的值, 与 MatchingType 的前四项相同)
+    /// 组队匹配的房间大小(队伍信息里 TeamMember.MatchingType 的值, UIMatchGlobal.GetMatchTypeString 读它):
+    /// 不是 MatchingType 的值; 数值由本项目与服务器替身约定(原服务器的数值未知)
     /// </summary>
     public enum RoomType : byte
     {

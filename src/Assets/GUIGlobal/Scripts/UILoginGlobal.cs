@@ -135,14 +135,6 @@ namespace GUIGlobal
             }			
 		}
 
-    public static void GUIPlayparkLogin(string ID, string Pwd)
-    {
-        GameMain.shared.LoadDesPacket();
-        PriID = ID;
-        PriPWD = Pwd;
-        FileLoader.StartLoad(OnJalnorexLogin);
-    }
-
     public static void GUIJalnorexLogin(string ID, string Pwd)
     {
         GameMain.shared.LoadDesPacket();

@@ -448,7 +448,7 @@ public class MyLogin : MonoBehaviour
         }
         UILoginGlobal.IsFaceBookLogin = true;
         UIGlobal.GameShowRoundLoad();
-        UILoginGlobal.GUIPlayparkLogin(string.Empty, string.Empty);
+        UILoginGlobal.GUIJalnorexLogin(string.Empty, string.Empty);
     }
 
     private void InsAgreeprotocol()

@@ -21,11 +21,11 @@ public class GameMain : MonoBehaviour
 
     public VersionsID AreaVersion;
     /// <summary>
-    /// 地区版本(AreaVersion 的值): 要求实名注册(真实姓名+身份证号)的版本
+    /// 地区版本(AreaVersion 的值)中 VersionsID 未列出的
     /// </summary>
     public static class AreaVersionType
     {
-        public const VersionsID Area_Korea = VersionsID.Versions_China;
+        public const VersionsID Area_Korea = (VersionsID)4;    //韩国版: 注册时要求真实姓名+身份证号
     }
     public bool VietnamThirdPayIsOpen = false;
 

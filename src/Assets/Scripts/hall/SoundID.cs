@@ -3,5 +3,5 @@
 /// </summary>
 public enum SoundID
 {
-    BtnClick = 300001,      //按钮点击 UIGlobal.SEID_Click
+    BtnClick = GUIGlobal.UIGlobal.SEID_Click,      //按钮点击
 }

@@ -88,6 +88,8 @@ public class HallStart : MonoBehaviour
     public enum SceneObject
     {
         sPersonalInfo = 9,  //个人信息
+        sSeeHeroInfo = 12,  //英雄信息(预览英雄模型)
+        sHallHeroMenu = 15, //英雄
     }
 
     private bool IsShowMail = false;

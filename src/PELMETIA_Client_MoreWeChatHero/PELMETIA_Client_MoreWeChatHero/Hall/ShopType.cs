@@ -5,6 +5,6 @@ namespace GUIGlobal
     /// </summary>
     public enum ShopType
     {
-        ShopType_GetVC50 = 5,   //充值获取钻石
+        ShopType_GetVC50 = theShopTabType.DIAMOND,   //充值获取钻石
     }
 }

@@ -1,10 +1,10 @@
 namespace GUIGlobal
 {
     /// <summary>
-    /// 大厅子界面序号(HallStart.AllHallScene 的索引)
+    /// 大厅子界面序号(HallStart.SceneObject)
     /// </summary>
     public enum HallOptMotion
     {
-        OptSubScene_HallHeroMenu = 15,  //英雄
+        OptSubScene_HallHeroMenu = HallStart.SceneObject.sHallHeroMenu,  //英雄
     }
 }

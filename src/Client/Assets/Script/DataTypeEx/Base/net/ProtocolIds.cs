@@ -80,20 +80,12 @@ namespace Game
     }
 
     /// <summary>
-    /// 本地消息(LocalMessageLoop)的消息码: 延时后执行的动作
+    /// 本地消息(LocalMessageLoop)的消息码: 见 LocalMessageType
     /// </summary>
     public static class MessageCode
     {
-        /// <summary>刷新陌生人列表</summary>
-        public const int UnfamiliarList = 501;
-        /// <summary>查询邮件列表</summary>
-        public const int MailList = 502;
         /// <summary>加载中收到离开房间: 加载完再回大厅</summary>
-        public const int JudgeFai = 51001;
-        /// <summary>加载中收到进入房间: 加载完再进房间</summary>
-        public const int LoadRoom = 51002;
-        /// <summary>加载中要求回登录: 加载完再回登录</summary>
-        public const int GoBackLogin = 51003;
+        public const ushort JudgeFai = LocalMessageType.NetLeaveRoom;
     }
 }
 

@@ -1,10 +1,10 @@
 namespace GUIGlobal
 {
     /// <summary>
-    /// 大厅子界面序号(HallStart.AllHallScene 的索引)
+    /// 大厅子界面序号(HallStart.SceneObject)
     /// </summary>
     public enum EtheHallSceneTwoPosType
     {
-        SeeHeroInfo = 12,   //英雄信息(预览英雄模型)
+        SeeHeroInfo = HallStart.SceneObject.sSeeHeroInfo,   //英雄信息(预览英雄模型)
     }
 }
