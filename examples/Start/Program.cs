@@ -8,7 +8,7 @@
 //                                prefab's wiring passes on a click, where the prefab (not written) wired a button to
 //                                its screen script
 //   type <object path> <text>    sets the UIInput there
-//   show [object path]           prints the active objects (under the path) with their label texts
+//   show [object path]           prints the active objects (under the path) with their label texts and sound clips
 //   wait <seconds>               runs frames for that long
 //   quit                         Application.Quit (end of input does the same)
 using System;
@@ -140,6 +140,9 @@ static class Program
         UILabel label = t.GetComponents<UILabel>().FirstOrDefault();
         UIInput input = t.GetComponents<UIInput>().FirstOrDefault();
         string text = label != null ? "  \"" + label.text + "\"" : input != null ? "  [" + input.value + "]" : "";
+        // and each sound source's clip, and whether it plays
+        foreach (AudioSource audio in t.GetComponents<AudioSource>().Where(a => a.clip != null))
+            text += "  (" + audio.clip.name + (audio.isPlaying ? ", playing" : "") + ")";
         Console.WriteLine(new string(' ', depth * 2) + t.name + text);
         for (int i = 0; i < t.childCount; i++)
             Show(t.GetChild(i), depth + 1);

@@ -3,9 +3,11 @@
 // sharing and invites, SMS verification codes, the Yunva voice chat microphone, the user centre and the
 // level-up report. This build has no platform behind it: nobody is logged in, no purchase is ever paid,
 // nothing is shared or sent. Each answer comes back through the callback SDKManager passes, as the
-// plug-in's messages would come back to the game.
+// plug-in's messages would come back to the game; a share goes on to Facebook (stubs/Facebook) through the
+// game's own Facebook script, which gets the cancelled answer.
 
 using System;
+using System.Reflection;
 
 public static class PlatformSDK
 {
@@ -52,9 +54,16 @@ public static class PlatformSDK
     {
     }
 
-    /// <summary>Nobody is signed in to share with: the share is cancelled, so the done-callback is not called.</summary>
+    /// <summary>
+    /// The plug-in shares through Facebook by calling the game's Facebook script back by name (UnitySendMessage, as on
+    /// iOS): FaceBookSDK.FacebookShareLinkIOS with the game's store page opens the share dialog through FB.ShareLink with
+    /// the game's own result handler. Nobody is signed in to Facebook, so the dialog ends cancelled and that handler
+    /// reports it; the done-callback (the award) is not called.
+    /// </summary>
     public static void Share(int shareType, string playerName, string info, Action onShared)
     {
+        typeof(FaceBookSDK).GetMethod("FacebookShareLinkIOS", BindingFlags.Static | BindingFlags.NonPublic)
+            .Invoke(null, new object[] { SDKManager.GetCIBStoreUrl() });
     }
 
     /// <summary>Nobody is signed in to invite from: the invite is cancelled, so the done-callback is not called.</summary>

@@ -1,5 +1,5 @@
 // Stand-in for Unity's audio (UnityEngine: AudioSource, AudioClip, AudioListener), not the engine itself:
-// nothing is heard; a source "plays" for its clip's length and holds the values set on it.
+// nothing is heard; a source "plays" from Play until its clip's length has passed, and holds the values set on it.
 using System;
 
 namespace UnityEngine
@@ -75,7 +75,7 @@ namespace UnityEngine
             {
                 if (!m_Playing) return false;
                 if (loop || Time.time < m_Start) return true;
-                return clip != null && Time.time - m_Start < clip.length;
+                return clip != null && Time.time - m_Start <= clip.length;
             }
         }
 

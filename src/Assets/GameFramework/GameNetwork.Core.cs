@@ -360,6 +360,7 @@ namespace Game{
 			case MsgType.MSG_HALL_NOTIFY_ADD_HERO: HandlePlayerAddHero(); break;
 			case MsgType.MSG_HALL_NOTIFY_HEROS: HandleFreeHeros(); break;
 			case MsgType.MSG_HALL_NOTIFY_HEROS_LIFE: HandleOwnHerosLife(); break;
+			case MsgType.MSG_HALL_NOTIFY_SHARE_INFO: HandleShareInfo(); break;
 			case MsgType.MSG_HALL_NOTIFY_DOUBLE_GOLD_TIME: HandlePlayerDoubleGoldTime(); break;
 			case MsgType.MSG_HALL_NOTIFY_DOUBLE_GOLD_COUNT: HandlePlayerDoubleGoldCount(); break;
 			case MsgType.MSG_HALL_NOTIFY_DOUBLE_EXP_TIME: HandlePlayerDoubleExpTime(); break;
