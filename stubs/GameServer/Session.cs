@@ -4,7 +4,8 @@
 // payload DoMyEncrypt'd with the key this server gave in the hand-shake, the device info (20) XORMessage'd;
 // both are undone here with the client's own PacketBuffer. Replies go out plain.
 // Each area of jobs answers its requests in its own file (Session.<Area>.cs): a method marked [Request(id)]
-// answers that message id; a method marked [AtLogin(order)] sends what the player gets on reaching the hall.
+// answers that message id; a method marked [AtLogin(order)] sends what the player gets on reaching the hall; a
+// method marked [AtClose] lets go of what the player held when the connection closes.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -40,6 +41,12 @@ namespace GameServer
         }
     }
 
+    /// <summary>The method is called with the player when their connection closes (their rooms and queues let go).</summary>
+    [AttributeUsage(AttributeTargets.Method)]
+    class AtCloseAttribute : Attribute
+    {
+    }
+
     partial class Session
     {
         static int lastID = 0;
@@ -54,6 +61,10 @@ namespace GameServer
             .GetMethods(BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public)
             .Where(m => m.GetCustomAttribute<AtLoginAttribute>() != null)
             .OrderBy(m => m.GetCustomAttribute<AtLoginAttribute>().Order).ToArray();
+
+        static readonly MethodInfo[] AtEnd = typeof(Session)
+            .GetMethods(BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public)
+            .Where(m => m.GetCustomAttribute<AtCloseAttribute>() != null).ToArray();
 
         /// <summary>The connections that are open, to reach another player.</summary>
         static readonly List<Session> Open = new List<Session>();
@@ -139,6 +150,15 @@ namespace GameServer
             lock (Open)
             {
                 Open.Remove(this);
+            }
+            try
+            {
+                foreach (MethodInfo m in Player != null ? AtEnd : new MethodInfo[0])
+                    m.Invoke(this, new object[] { Player });
+            }
+            catch (TargetInvocationException e)
+            {
+                Say("closing failed: " + e.InnerException);
             }
             Say("closed" + (account != null ? " (account " + account.Name + ")" : string.Empty));
             client.Close();

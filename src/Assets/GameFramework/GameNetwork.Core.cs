@@ -325,8 +325,11 @@ namespace Game{
 			case MsgType.MSG_USER_BIND_TEL_CHANGE_PSW_RESULT: HandleBindPhoneChangePasswordResult(); break;
 			case MsgType.MSG_USER_DELETE_BIND_TEL_RESULT: HandleDeleteBindPhoneResult(); break;
 			case MsgType.MSG_USER_CHECK_VERIFY_CODE_COUNT_RESULT: HandleVerifyCodeCountResult(); break;
+			case MsgType.MSG_NOTIFY_PLAYER_ID: HandlePlayerID(); break;
 			
 			// 大厅: 房间
+			case MsgType.MSG_HALL_NOTIFY_ROOM_LIST: HandleRoomList(); break;
+			case MsgType.MSG_HALL_NOTIFY_PLAYER_ENTER: HandlePlayerEnterRoom(); break;
 			case MsgType.MSG_HALL_NOTIFY_CREATE_ROOM: HandleCreateRoom(); break;
 			case MsgType.MSG_HALL_NOTIFY_ROOM_DATA: HandleRoomData(); break;
 			case MsgType.MSG_HALL_NOTIFY_PLAYER_LEAVE: HandlePlayerLeaveRoom(); break;
@@ -408,6 +411,11 @@ namespace Game{
 			case MsgType.MSG_SOCIAL_NOTIFY_GUILD_ITEM_DUTY: HandleChangeExcDuty(); break;
 			case MsgType.MSG_SOCIAL_NOTIFY_PLAYER_TALKING: HandlePlayerTalking(); break;
 			case MsgType.MSG_SOCIAL_NOTIFY_PUNISH_CANNOT_JOIN_TEAM: HandlePlayerCannotJoinTeam(); break;
+			case MsgType.MSG_SOCIETY_NOTIFY_INVITE_TEAM: HandleTeamInvite(); break;
+			case MsgType.MSG_SOCIETY_NOTIFY_TEAM_INFO: HandleTeamInfo(); break;
+			case MsgType.MSG_SOCIETY_NOTIFY_REFUSE_TEAM: HandleTeamRefuse(); break;
+			case MsgType.MSG_SOCIETY_NOTIFY_DISMISS_TEAM: HandleTeamDismiss(); break;
+			case MsgType.MSG_SOCIAL_NOTIFY_TEAM_APPLY_NOTIFY: HandleTeamApplyNotify(); break;
 			
 			// 游戏
 			case MsgType.MSG_GAME_ACTOR_DATA: HandleActorData(); break;
@@ -783,8 +791,17 @@ namespace Game{
 				UIRoomGlobal.roomPlayers[i].Skill2 = netMessage.GetInt8(offset++);
 			}
 			
-			UIRoomGlobal.RoomStartButtonTxt = UIService.GetUITxt(105);
-			UIRoomGlobal.RoomButtonType = 0;
+			// 房主(或裁判)开始游戏; 其他玩家准备/取消准备 (同 HandlePlayerReady / HandlePlayerCancelReady)
+			if(mySeat == 0 || UIRoomGlobal.roomPlayers[mySeat - 1].State == 2){
+				UIRoomGlobal.RoomStartButtonTxt = UIService.GetUITxt(105);
+				UIRoomGlobal.RoomButtonType = 0;
+			}else if(UIRoomGlobal.roomPlayers[mySeat - 1].State == 1){
+				UIRoomGlobal.RoomStartButtonTxt = UIService.GetUITxt(UIService.GAME_STRING_INDEX.ROOM_READY_GAME);
+				UIRoomGlobal.RoomButtonType = 2;
+			}else{
+				UIRoomGlobal.RoomStartButtonTxt = UIService.GetUITxt(UIService.GAME_STRING_INDEX.ROOM_UNREADY_GAME);
+				UIRoomGlobal.RoomButtonType = 1;
+			}
 			UIRoomGlobal.roomMapinfo.mapName = MapList.GetMapName(UIGlobal.MapID);
 			UIRoomGlobal.roomMapinfo.mapType = UIService.GetGameModeTxt(0, UIGlobal.MapID);
 			if(UIRoomGlobal.MyHeroPosition >= 0){

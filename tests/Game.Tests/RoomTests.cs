@@ -1,0 +1,77 @@
+using System;
+using GameUI;
+using GUIGlobal;
+using Xunit;
+
+namespace Game.Tests
+{
+    /// <summary>Rooms and matching through the game's own UI events and handlers, against the server stand-in.</summary>
+    public class RoomTests : IDisposable
+    {
+        public RoomTests()
+        {
+            Engine.Boot();
+        }
+
+        public void Dispose()
+        {
+            GameGloble.myNetwork.Disconnect(false, true);
+            UIGlobal.UIEnable = true;
+        }
+
+        /// <summary>A new player in the hall, with the free heroes.</summary>
+        static void EnterHall(string account, string name)
+        {
+            UIEvent.OnRegist(account, "secret9", "secret9");
+            Engine.RunUntil(() => GameGloble.myNetwork.LoginPassed);
+            UIEvent.OnCreateActor(1, name);
+            Engine.RunUntil(() => UIPlayerGlobal.TheHallPersonalInfo.PlayerNickName == name && UIRoomGlobal.AllHeroList.Contains(1));
+        }
+
+        static void LeaveRoom()
+        {
+            UIRoomGlobal.GUIBackToHall();
+            Engine.RunUntil(() => GameGloble.gameState == GameState.GAME_HALL);
+        }
+
+        [Fact]
+        public void ACreatedRoomIsListedAndTakesAFreeHeroAndABotButNoHeroNeitherOwnedNorFree()
+        {
+            EnterHall("roomer1", "Roomer");
+            UIGlobal.GUIOnCreateRoom("Arena", "pw1234", 2, 0);
+            Engine.RunUntil(() => GameGloble.gameState == GameState.GAME_ROOM);
+            UIGlobal.GUIOnUpdateRoomList(0);
+            Engine.RunUntil(() => UIGlobal.roomList.Exists(room => room.RoomName == "Arena"));
+            RoomListNode listed = UIGlobal.roomList.Find(room => room.RoomName == "Arena");
+            Assert.Equal("Roomer", listed.Owner);
+            Assert.True(listed.IsLock);
+            Assert.Equal(6, listed.PlayerMaxCount);
+
+            UIRoomGlobal.GUIOnSelectedHero(1, 0);
+            Engine.RunUntil(() => UIRoomGlobal.roomPlayers[0].HeroID == 1);
+            UIRoomGlobal.GUIOnSelectedHero(3, 0);          // the Archer: to be bought
+            UIRoomGlobal.GUIOnClickAddAIPlayer(2, 1);
+            Engine.RunUntil(() => UIRoomGlobal.roomPlayers[2].Active && UIRoomGlobal.roomPlayers[2].IsAI);
+
+            Assert.Equal(1, UIRoomGlobal.roomPlayers[0].HeroID);
+            Assert.Equal(3, UIRoomGlobal.roomPlayers[2].HeroID);   // the bot's: the last hero its camp lacks
+            LeaveRoom();
+        }
+
+        [Fact]
+        public void AMatchRequestWithNoOneElseWaitingIsAnsweredWithARoomOfBots()
+        {
+            EnterHall("matcher1", "Matcher");
+            UIGlobal.GUIOnMatching(MatchingType.PVE_3V3_Single);
+            Engine.RunUntil(() => UIGlobal.IsMatching);
+            Engine.RunUntil(() => GameGloble.gameState == GameState.GAME_ROOM);
+
+            Assert.Equal(PlayerState.Game, UIPlayerGlobal.MainPlayerState);
+            Assert.Equal(6, UIRoomGlobal.roomPlayerNum);
+            Assert.Equal("Matcher", UIRoomGlobal.roomPlayers[UIRoomGlobal.MyHeroPosition].Name);
+            for (int i = 0; i < 6; i++)
+                Assert.Equal(i != UIRoomGlobal.MyHeroPosition, UIRoomGlobal.roomPlayers[i].Active && UIRoomGlobal.roomPlayers[i].IsAI);
+            LeaveRoom();
+        }
+    }
+}
