@@ -155,6 +155,7 @@ namespace GameServer
         {
             lock (Store.Locker)
             {
+                Say("cancel matching: " + (Player != null && Player.Queued != 0 ? "done" : "not matching"));
                 if (Player != null && Player.Queued != 0)
                     CancelMatching(Player);
             }
