@@ -40,8 +40,8 @@ namespace Game.Tests
         public void AHerosSelectVoiceIsLoadedFromItsFileAndPlayed()
         {
             bool loaded = false;
-            if (!ResourceManager.sharedManager.IsLoading)
-                ResourceManager.sharedManager.StartLoadRescource();   // as the room does on choosing a hero
+            Engine.RunUntil(() => !ResourceManager.sharedManager.IsLoading);
+            ResourceManager.sharedManager.StartLoadRescource();   // as the room does on choosing a hero
             HeroVoiceManager.PrepareLoadSelectVoice(1, () => loaded = true);
             Engine.RunUntil(() => loaded);
 
