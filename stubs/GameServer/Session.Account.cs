@@ -70,7 +70,8 @@ namespace GameServer
 
         /// <summary>
         /// SendCryptLoginAccount (DoMyEncrypt'd): [Delphi account 20][MD5 password 16].
-        /// Answer: 22 [byte result][byte havePlayer] (HandleLoginVerify), then 36 the player (HandleLoginPlayerInfo).
+        /// Answer: 22 [byte result][byte havePlayer][byte phone bound] (HandleLoginVerify), then 36 the player
+        /// (HandleLoginPlayerInfo).
         /// </summary>
         [Request(MsgType.MSG_USER_LOGIN)]
         void HandleLogin(PacketBuffer msg)
@@ -103,6 +104,7 @@ namespace GameServer
             PacketBuffer reply = Begin(MsgType.MSG_USER_LOGIN_VERIFY);
             reply.AddByte(result);
             reply.AddByte((byte)(player != null ? 1 : 0));
+            reply.AddByte((byte)(result == ResultText.Ok && Phones.IsBound(name) ? 1 : 0));
             Send(reply);
             if (player != null)
                 EnterHall(player);

@@ -2,8 +2,8 @@
 // hands its calls to on a phone: the channel's Java/Objective-C plug-in for account login, in-app billing,
 // sharing and invites, SMS verification codes, the Yunva voice chat microphone, the user centre and the
 // level-up report. This build has no platform behind it: nobody is logged in, no purchase is ever paid,
-// nothing is shared or sent. Each answer comes back through the callback SDKManager passes, as the
-// plug-in's messages would come back to the game.
+// nothing is shared; the SMS codes come from the game server stand-in. Each answer comes back through the
+// callback SDKManager passes, as the plug-in's messages would come back to the game.
 
 using System;
 
@@ -14,8 +14,8 @@ public static class PlatformSDK
     private const int ResultCancelled = 1;
     private const int ResultFailed = 2;
 
-    // Result code of the SMS answer: the verification code could not be sent.
-    private const int SMSNotSent = 0;
+    // Result code of the SMS answer (MyLogin.GetVerCodeResult): the verification code was sent to the phone.
+    private const int SMSSent = 3;
 
     private const string BillingUnavailable = "In-app billing is not available on this device.";
 
@@ -62,10 +62,15 @@ public static class PlatformSDK
     {
     }
 
-    /// <summary>There is no SMS service: the verification code is not sent.</summary>
+    /// <summary>
+    /// The SMS service that texts the code is stood in for by the game server stand-in: it wrote the code to its
+    /// console (the phone) when it answered the count asked just before (BindPhoneCache.HandleServerVerifyCodeCount),
+    /// so the code is sent. The service's own check of the typed code (the answer 1 that sends the bind or the new
+    /// password on) has no stand-in here: the server stand-in checks the code the game sends.
+    /// </summary>
     public static void GetVerCode(string phone, Action<int> onResult)
     {
-        onResult(SMSNotSent);
+        onResult(SMSSent);
     }
 
     public static void SetMicrophone(bool open)

@@ -1,7 +1,10 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
+using System.Text.RegularExpressions;
 using GameUI;
 using GUIGlobal;
+using UICache;
 using UnityEngine;
 using Xunit;
 
@@ -21,6 +24,8 @@ namespace Game.Tests
         public void Dispose()
         {
             UIGlobal.ShowMessageBarInfo -= OnMessage;
+            BindPhoneCache.OnBind = null;
+            BindPhoneCache.OnUseBindPhoneChangePassword = null;
             GameGloble.myNetwork.Disconnect(false, true);
             UIGlobal.UIEnable = true;
         }
@@ -103,6 +108,68 @@ namespace Game.Tests
 
             Assert.Equal(UIGlobal.GetMessageStr(19), messages[0]);
             Assert.True(UIGlobal.UIEnable);   // a new name can be sent
+        }
+
+        [Fact]
+        public void APhoneIsBoundWithTheCodeSentForItAndNotWithAnother()
+        {
+            List<BindingFlag> results = new List<BindingFlag>();
+            BindPhoneCache.OnBind = results.Add;
+            string code = LogInAndGetBindingCode("binder1", "13800000011");
+
+            BindPhoneCache.BindPhone("13800000011", "86", "0000");
+            RunUntil(() => results.Count == 1);
+            BindPhoneCache.BindPhone("13800000011", "86", code);
+            RunUntil(() => results.Count == 2);
+
+            Assert.Equal(new[] { BindingFlag.BindFail, BindingFlag.BindPass }, results);
+            GameGloble.myNetwork.Disconnect(false, true);
+            UIGlobal.UIEnable = true;
+            UIEvent.OnLogin("binder1", "secret");
+            RunUntil(() => GameGloble.myNetwork.LoginPassed);
+            Assert.True(BindPhoneCache.IsBind);   // the login's bind flag: no more asking
+        }
+
+        [Fact]
+        public void ThePasswordIsChangedThroughTheBoundPhoneWithItsCode()
+        {
+            List<BindingFlag> results = new List<BindingFlag>();
+            BindPhoneCache.OnBind = results.Add;
+            BindPhoneCache.OnUseBindPhoneChangePassword = results.Add;
+            BindPhoneCache.BindPhone("13800000012", "86", LogInAndGetBindingCode("binder2", "13800000012"));
+            RunUntil(() => results.Count == 1);
+            GameGloble.myNetwork.Disconnect(false, true);
+            UIGlobal.UIEnable = true;
+
+            BindPhoneCache.GetVerifyCode("13800000012");   // logged out: connects, then asks
+            string code = CodeSent("SMS to 13800000012");
+            BindPhoneCache.UseBindPhoneChangePassword("13800000012", "86", "0000", "changed2");
+            RunUntil(() => results.Count == 2);   // the answer ends the connection
+            BindPhoneCache.UseBindPhoneChangePassword("13800000012", "86", code, "changed2");
+            RunUntil(() => results.Count == 3);
+
+            Assert.Equal(new[] { BindingFlag.BindPass, BindingFlag.ChangePSWVerifyFail, BindingFlag.ChangePSWPass }, results);
+            Assert.Equal("binder2", BindPhoneCache.BindUser);
+            UIEvent.OnLogin("binder2", "changed2");
+            RunUntil(() => GameGloble.myNetwork.LoginPassed);
+        }
+
+        /// <summary>A new account logged in: it has no phone, so the game asks to bind one; a code is asked for it.</summary>
+        string LogInAndGetBindingCode(string account, string phone)
+        {
+            Register(account, "secret");
+            UIEvent.OnLogin(account, "secret");
+            RunUntil(() => GameGloble.myNetwork.LoginPassed);
+            BindPhoneCache.GetVerifyCode(phone);
+            return CodeSent("SMS for account '" + account + "'");
+        }
+
+        /// <summary>The verify code that the server's console (the phone's stand-in) shows for that one.</summary>
+        static string CodeSent(string to)
+        {
+            Regex sent = new Regex(Regex.Escape(to) + @": verify code (\d+)");
+            RunUntil(() => GameServerProcess.Output.Any(line => sent.IsMatch(line)));
+            return sent.Match(GameServerProcess.Output.Last(line => sent.IsMatch(line))).Groups[1].Value;
         }
 
         static void RunUntil(Func<bool> done)

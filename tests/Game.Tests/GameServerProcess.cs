@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
 using System.Net;
@@ -13,6 +14,14 @@ namespace Game.Tests
     /// server started as the README says goes on undisturbed; the stand-in reads the same files.</summary>
     static class GameServerProcess
     {
+        static readonly List<string> output = new List<string>();
+
+        /// <summary>What the server has written to its console so far (its log), line by line.</summary>
+        public static string[] Output
+        {
+            get { lock (output) return output.ToArray(); }
+        }
+
         public static void Start()
         {
             string folder = Path.Combine(AppContext.BaseDirectory, "StreamingAssets");
@@ -38,7 +47,12 @@ namespace Game.Tests
             {
             }
             Assert.NotNull(line);
-            System.Threading.Tasks.Task.Run(() => process.StandardOutput.ReadToEnd());   // its log goes on
+            System.Threading.Tasks.Task.Run(() =>   // its log goes on
+            {
+                string next;
+                while ((next = process.StandardOutput.ReadLine()) != null)
+                    lock (output) output.Add(next);
+            });
         }
 
         static int FreePort()

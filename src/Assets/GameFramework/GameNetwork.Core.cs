@@ -551,7 +551,7 @@ namespace Game{
 		}
 		
 		/// <summary>
-		/// 握手回应: [uint EncryptKey][ushort DynamicKey]. 之后可以发登录包; 发送连接前请求的登录/注册/改密码。
+		/// 握手回应: [uint EncryptKey][ushort DynamicKey]. 之后可以发登录包; 发送连接前请求的登录/注册/改密码/验证码次数/用绑定手机改密码。
 		/// </summary>
 		void HandleHandsShake(){
 			EncryptKey = (uint)netMessage.GetInt32(4);
@@ -587,10 +587,17 @@ namespace Game{
 				UILoginGlobal.RequestedChangePassword = false;
 				SendChangePassword(user, UILoginGlobal.GetDecryptTxt(UILoginGlobal.GUIOldPWD), UILoginGlobal.GetDecryptTxt(UILoginGlobal.GUINewPWD));
 			}
+			if(UICache.BindPhoneCache.RequsetVerifyCodeCount){
+				UICache.BindPhoneCache.DoRequestVerifyCodeCount();
+			}
+			if(UICache.BindPhoneCache.RequestChangePassword){
+				UICache.BindPhoneCache.DoRequestChangePassword();
+			}
 		}
 		
 		/// <summary>
-		/// 登录验证结果: [byte 结果(0成功)][byte 有角色(1有,0需创建)]
+		/// 登录验证结果: [byte 结果(0成功)][byte 有角色(1有,0需创建)][byte 已绑定手机(1是,0否)].
+		/// 未绑定手机时先显示绑定界面(BindPhoneCache.HandleServerBindFlag), 绑定或不绑定(DoNotBind)后再继续
 		/// </summary>
 		void HandleLoginVerify(){
 			byte result = netMessage.GetInt8(4);
@@ -607,12 +614,22 @@ namespace Game{
 			if(connectAgain){
 				return;
 			}
+			UICache.BindPhoneCache.HandleServerBindFlag(netMessage.GetInt8(6) == 1);
 			byte havePlayer = netMessage.GetInt8(5);
+			if(havePlayer == 0 || AskingToBindPhone){
+				UIGlobal.CloseRoundLoad();
+			}
 			if(havePlayer == 0){
 				UICache.LoginCache.NeedCreatePlayer = true;
-				UIGlobal.CloseRoundLoad();
-				UICache.BindPhoneCache.DoNotBind();
+				if(!AskingToBindPhone){
+					UICache.BindPhoneCache.DoNotBind();
+				}
 			}
+		}
+		
+		/// <summary>绑定界面显示中(未绑定手机): 绑定或不绑定(DoNotBind)后才进入创建角色/大厅</summary>
+		bool AskingToBindPhone{
+			get { return !UICache.BindPhoneCache.IsBind && UICache.BindPhoneCache.IsDoingBind; }
 		}
 		
 		/// <summary>
@@ -688,7 +705,9 @@ namespace Game{
 			UIPlayerGlobal.MainPlayerState = PlayerState.Leisure;
 			UICache.LoginCache.NeedCreatePlayer = false;
 			UICache.LoginCache.HavePlayer = true;
-			UICache.BindPhoneCache.DoNotBind();
+			if(!AskingToBindPhone){
+				UICache.BindPhoneCache.DoNotBind();
+			}
 		}
 		
 		/// <summary>
