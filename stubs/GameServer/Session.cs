@@ -140,6 +140,8 @@ namespace GameServer
             {
                 Open.Remove(this);
             }
+            if (Player != null)
+                LeaveHall(Player);
             Say("closed" + (account != null ? " (account " + account.Name + ")" : string.Empty));
             client.Close();
         }

@@ -1,0 +1,196 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using GameUI;
+using GUIGlobal;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests
+{
+    /// <summary>
+    /// Friends, guild, hall chat and horn, mail and ranking through the game's own UI events and handlers, against the
+    /// server stand-in. The other player of a job is the same game logged in to another account: the server keeps what
+    /// one did for the other's login.
+    /// </summary>
+    public class SocialTests : IDisposable
+    {
+        readonly List<string> messages = new List<string>();
+
+        public SocialTests()
+        {
+            Engine.Boot();
+            UIGlobal.ShowMessageBarInfo += OnMessage;
+        }
+
+        public void Dispose()
+        {
+            UIGlobal.ShowMessageBarInfo -= OnMessage;
+            Leave();
+        }
+
+        void OnMessage(theMessageType type, string info, OnBoolEvent answer)
+        {
+            messages.Add(info);
+        }
+
+        static void Leave()
+        {
+            GameGloble.myNetwork.Disconnect(false, true);
+            UIGlobal.UIEnable = true;
+        }
+
+        /// <summary>A new account and its player, in the hall.</summary>
+        static void Enter(string nick)
+        {
+            Leave();
+            UIPlayerGlobal.TheHallPersonalInfo.PlayerNickName = "";
+            UIEvent.OnRegist("social" + nick, "secret1", "secret1");
+            Engine.RunUntil(() => GameGloble.myNetwork.LoginPassed);
+            UIEvent.OnCreateActor(1, nick);
+            Engine.RunUntil(() => UIPlayerGlobal.TheHallPersonalInfo.PlayerNickName == nick);
+        }
+
+        /// <summary>That player logs in again.</summary>
+        static void Back(string nick)
+        {
+            Leave();
+            UIPlayerGlobal.TheHallPersonalInfo.PlayerNickName = "";
+            UIEvent.OnLogin("social" + nick, "secret1");
+            Engine.RunUntil(() => UIPlayerGlobal.TheHallPersonalInfo.PlayerNickName == nick);
+        }
+
+        static void CreateGuild(string name)
+        {
+            UIEvent.OnCreateGuild(1, name);
+            Engine.RunUntil(() => UIGlobal.UIEnable);
+        }
+
+        [Fact]
+        public void AFriendRequestWaitsForTheOtherPlayersLoginAndIsAcceptedThere()
+        {
+            Enter("Sally");
+            Enter("Sam");
+            UIEvent.OnMakeFriend("Nobody");
+            UIEvent.OnMakeFriend("Sally");
+            Engine.RunUntil(() => UIFriendGlobal.SocietyMessages.Any(m => m.Sender == "Nobody"));   // MakeFriendFail
+
+            Back("Sally");
+            Engine.RunUntil(() => UIFriendGlobal.ApplyfriendList.Any(r => r.PlayerName == "Sam"));
+            UIService.InviteFriendOperation(UIFriendGlobal.ApplyfriendList.FindIndex(r => r.PlayerName == "Sam"), true);
+            Engine.RunUntil(() => UIFriendGlobal.Friends.Any(r => r.PlayerName == "Sam"));
+            Assert.False(UIService.Relations["Sam"].IsOnLine);
+
+            Back("Sam");   // his friend at login, and the mail that says so
+            Engine.RunUntil(() => UIFriendGlobal.Friends.Any(r => r.PlayerName == "Sally")
+                && UIMailGlobal.Mails.Any(m => m.MailName.Contains("Sally")));
+        }
+
+        [Fact]
+        public void AGuildFoundBySearchTakesAnApplicantInAndOnlyAPostRemovesAMember()
+        {
+            Enter("Gina");
+            CreateGuild("Falcons");
+            Assert.True(UIPlayerGlobal.TheHallPersonalInfo.IsFactionMember);
+            Assert.Equal(FactionMemberPost.CM, UIPlayerGlobal.TheHallPersonalInfo.FactionPost);
+
+            Enter("Gus");
+            UIEvent.OnSearchGuild((int)SearchFactionState.Search_FactionName, "falc");
+            Engine.RunUntil(() => UIGuildGlobal.TheFactionInfo.FactionList.Any(f => f.FactionName == "Falcons" && f.Leader == "Gina"));
+            UIEvent.OnApplyGuild(UIGuildGlobal.TheFactionInfo.FactionList[0].FactionID);
+
+            Back("Gina");
+            EngineLoop.Run(0.2f);   // the request cooldowns
+            UIEvent.OnQueryGuildApplyList(1);
+            Engine.RunUntil(() => UIGuildGlobal.TheFactionInfo.FactionApplyList != null && UIGuildGlobal.TheFactionInfo.FactionApplyList.Any(a => a.Name == "Gus"));
+            UIEvent.OnReplyApplyGuild(1, "Gus");
+
+            Back("Gus");   // a member, who may not remove the leader
+            EngineLoop.Run(0.2f);
+            UIEvent.OnQueryGuildInfo();
+            Engine.RunUntil(() => UIGuildGlobal.TheFactionInfo.TheFactionData.FactionMemberNum == 2);
+            UIEvent.OnLeaveGuild("Gina");
+            Engine.RunUntil(() => messages.Contains(UIGlobal.GetMessageStr(471)));
+
+            Back("Gina");
+            EngineLoop.Run(0.2f);
+            UIEvent.OnQueryGuildMembers(1);
+            Engine.RunUntil(() => UIGuildGlobal.TheFactionInfo.FactionMemberList.Any(m => m.MemberName == "Gus"));
+            UIEvent.OnLeaveGuild("Gus");
+            Engine.RunUntil(() => !UIGuildGlobal.TheFactionInfo.FactionMemberList.Any(m => m.MemberName == "Gus"));
+        }
+
+        [Fact]
+        public void AGuildNameThatAnotherGuildHasIsRefusedAndTheScreenAnswersAgain()
+        {
+            Enter("Nina");
+            CreateGuild("Herons");
+            Enter("Ned");
+            UIPlayerGlobal.TheHallPersonalInfo.IsFactionMember = false;
+
+            CreateGuild("HERONS");
+
+            Assert.False(UIPlayerGlobal.TheHallPersonalInfo.IsFactionMember);
+            Assert.Contains(string.Format(UIGlobal.GetMessageStr(432), "HERONS"), messages);
+        }
+
+        [Fact]
+        public void AWorldMessageComesBackToEveryPlayerInTheHallTheSenderToo()
+        {
+            Enter("Wendy");
+            UIEvent.OnSendHallChatInfo(3, "Hello world");   // Hall_Chat's world channel
+            Engine.RunUntil(() => UIChatGlobal.ChatWorldList.Any(t => t.name == "Wendy" && t.chattext == "Hello world"));
+        }
+
+        [Fact]
+        public void AGuildsWelcomeMailIsReadItsHornAndGoldTakenTheHornSpokenAndTheMailDeleted()
+        {
+            Enter("Mona");
+            CreateGuild("Owls");
+            ushort guildID = UIGuildGlobal.TheFactionInfo.TheFactionData.FactionID;
+            Enter("Milo");
+            UIEvent.OnApplyGuild(guildID);
+            Back("Mona");
+            UIEvent.OnReplyApplyGuild(1, "Milo");
+
+            Back("Milo");   // the mail came while he was away
+            Engine.RunUntil(() => UIMailGlobal.Mails.Any(m => m.IfHaveReward));
+            Component hall = EngineLoop.OpenPrefab(typeof(HallStart));
+            Mails screen = (Mails)EngineLoop.OpenPrefab(typeof(Mails));
+            EngineLoop.Run(0.2f);
+            MailInfo mail = UIMailGlobal.Mails.First(m => m.IfHaveReward);
+            GameObject row = GameObject.Find(UIGlobal.GetGameObjName("Mail", UIMailGlobal.Mails.IndexOf(mail), UIMailGlobal.Mails.Count));
+            Assert.True(mail.IfNewMail);
+            int gold = UIPlayerGlobal.TheHallPersonalInfo.PlayerGold;
+
+            screen.OnClickMail(row.transform.Find("SubTable/Content").gameObject);
+            Engine.RunUntil(() => !mail.IfNewMail);
+            screen.OnClickGet(row);
+            screen.OnClickSure();
+            Engine.RunUntil(() => mail.IfGetReward && UICache.HallConsumBagCache.HornCount == 1
+                && UIPlayerGlobal.TheHallPersonalInfo.PlayerGold == gold + 100);
+            UIEvent.OnHornChat("Milo is here");
+            Engine.RunUntil(() => UICache.HallConsumBagCache.HornCount == 0 && UIGlobal.RollMessageList.Any(t => t.Text.Contains("Milo is here")));
+            screen.IsDeleteMail(true);   // the answer to "delete the mail?": the same 519, the reward taken
+            Engine.RunUntil(() => !UIMailGlobal.Mails.Contains(mail));
+
+            UnityEngine.Object.Destroy(screen.gameObject);
+            UnityEngine.Object.Destroy(hall.gameObject);
+            EngineLoop.Run(0.1f);
+        }
+
+        [Fact]
+        public void ARankingListsThePlayersTheServerHoldsBestFirst()
+        {
+            Enter("Rita");
+            Enter("Rex");
+            UIEvent.OnQueryTopRank((int)RankType.FightingScore_3v3);
+            Engine.RunUntil(() => UIRankGlobal.TopRanking3v3.Any(r => r.PlayerName == "Rita"));
+
+            List<TopPanelInfo> list = UIRankGlobal.TopRanking3v3;
+            Assert.Contains(list, r => r.PlayerName == "Rex");
+            Assert.Equal(list.OrderByDescending(r => r.Capacity).Select(r => r.Capacity), list.Select(r => r.Capacity));
+            Assert.Equal(list.FindIndex(r => r.PlayerName == "Rex") + 1, UIRankGlobal.Rank3v3);
+        }
+    }
+}
