@@ -262,8 +262,8 @@ namespace GameServer
 
         /// <summary>
         /// 36 MSG_LOGIN_PLAYER_INFO in the layout DPlayerInfo.InitWithBuffer(netMessage, 4) reads:
-        /// the player's name, level, exp, head, gold and cash; the records, awards, VIP and lottery fields
-        /// that follow are what a player who has not fought nor paid has: zero.
+        /// the player's name, level, exp, head, gold and cash; the records, awards and VIP fields that follow are what
+        /// a player who has not fought nor paid has: zero; then the lottery boxes.
         /// </summary>
         [AtLogin(0)]
         void SendPlayerInfo(Player player)
@@ -290,11 +290,7 @@ namespace GameServer
             for (int i = 0; i < 3; i++)
                 reply.AddBytes(BitConverter.GetBytes((ushort)0));      // AwardLevelFlag, AwardFirstWinMinute, MonthCardDay
             reply.AddByte(0);                                          // VIPLevel
-            reply.AddByte(0);                                          // LotteryWoodCount
-            reply.AddBytes(BitConverter.GetBytes((ushort)0));          // LotteryWoodSecond
-            reply.AddByte(0);                                          // lottery flags
-            for (int i = 0; i < 4; i++)
-                reply.AddBytes(BitConverter.GetBytes((ushort)0));      // LotteryNeedMoneys[4]
+            AddLotteryFields(reply, player);                           // LotteryWoodCount .. LotteryNeedMoneys[4] (Session.Lottery.cs)
             Send(reply);
             Say("player info: " + player.NickName + " level " + player.Level + " head " + player.FaceID
                 + " gold " + player.Gold + " cash " + player.Cash);

@@ -58,7 +58,7 @@ namespace GameServer
             BuyHero(msg, Money.Cash);
         }
 
-        /// <summary>SendBuyHero: [ushort hero or skin id]. Answer: 15052 the price, 15053 ADD_HERO [byte 255][ushort id].</summary>
+        /// <summary>SendBuyHero: [ushort hero or skin id]. Answer: 15052 the price, then the hero (GiveHero).</summary>
         void BuyHero(PacketBuffer msg, byte kind)
         {
             ushort heroID = (ushort)msg.GetInt16(4);
@@ -70,6 +70,12 @@ namespace GameServer
             Say("buy hero " + heroID + ": " + (refused ?? "bought"));
             if (refused != null)
                 return;
+            GiveHero(player, heroID);
+        }
+
+        /// <summary>A hero or skin for ever (15053 ADD_HERO [byte 255][ushort id]), bought or from a hero thing of the bag.</summary>
+        void GiveHero(Player player, ushort heroID)
+        {
             lock (Store.Locker)
             {
                 player.Heroes[heroID] = 255;
@@ -78,6 +84,7 @@ namespace GameServer
             reply.AddByte(255);
             reply.AddBytes(BitConverter.GetBytes(heroID));
             Send(reply);
+            HeroesChanged(player);
         }
     }
 }

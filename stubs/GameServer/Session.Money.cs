@@ -1,6 +1,7 @@
 // Stands in for the game's server (not part of this project, not rebuilt): the player's gold, cash and bag, as
 // the jobs that spend, earn, add or take them change them (shop, bag, lottery, awards, name card, horn).
 using System;
+using System.Collections.Generic;
 using Game;
 using MyNetwork;
 
@@ -82,6 +83,63 @@ namespace GameServer
                     reply.AddBytes(BitConverter.GetBytes(item.ItemID));
                     reply.AddByte(item.Count);
                 }
+            }
+            Send(reply);
+        }
+
+        /// <summary>The thing of tb_Things that stands for gold (Class 100, Type 0) where a reward names things.</summary>
+        const ushort GoldThing = 1;
+
+        /// <summary>
+        /// Gives a reward's things (a gift pack's, a gift code's, an award's): the thing GoldThing as that much gold
+        /// (15051), the others into the bag (AddItems).
+        /// </summary>
+        void Give(Player player, IEnumerable<KeyValuePair<ushort, int>> things)
+        {
+            List<BagItem> items = new List<BagItem>();
+            foreach (KeyValuePair<ushort, int> thing in things)
+            {
+                if (thing.Key == GoldThing)
+                    Earn(player, Money.Gold, thing.Value);
+                else
+                    items.Add(new BagItem { ItemID = thing.Key, Count = (byte)thing.Value });
+            }
+            AddItems(player, items);
+        }
+
+        /// <summary>
+        /// Puts several things into the bag at once (a gift pack's, a gift code's): onto a stack of that thing when
+        /// there is one (15204 each), the rest as new stacks in one 15205 ITEM_ADD_MULTI [byte n] n x [uint MakeID]
+        /// [ushort ItemID][byte Count].
+        /// </summary>
+        void AddItems(Player player, List<BagItem> things)
+        {
+            List<BagItem> added = new List<BagItem>();
+            foreach (BagItem thing in things)
+            {
+                bool stacked;
+                lock (Store.Locker)
+                {
+                    stacked = player.Bag.Exists(item => item.ItemID == thing.ItemID && item.Count + thing.Count <= byte.MaxValue);
+                    if (!stacked)
+                    {
+                        BagItem item = new BagItem { MakeID = ++player.LastMakeID, ItemID = thing.ItemID, Count = thing.Count };
+                        player.Bag.Add(item);
+                        added.Add(item);
+                    }
+                }
+                if (stacked)
+                    AddItem(player, thing.ItemID, thing.Count);
+            }
+            if (added.Count == 0)
+                return;
+            PacketBuffer reply = Begin(MsgType.MSG_HALL_NOTIFY_ITEM_ADD_MULTI);
+            reply.AddByte((byte)added.Count);
+            foreach (BagItem item in added)
+            {
+                reply.AddBytes(BitConverter.GetBytes(item.MakeID));
+                reply.AddBytes(BitConverter.GetBytes(item.ItemID));
+                reply.AddByte(item.Count);
             }
             Send(reply);
         }

@@ -391,6 +391,22 @@ namespace Game{
 			case MsgType.MSG_HALL_NOTIFY_LOTTERY_AWARDS: HandleLotteryAwards(); break;
 			case MsgType.MSG_HALL_NOTIFY_LOTTERY_COUNT: HandleLotteryCount(); break;
 			case MsgType.MSG_HALL_NOTIFY_USE_GIFT_CODE: HandleUseGiftCode(); break;
+			case MsgType.MSG_HALL_NOTIFY_ACTIVITY_INFO: HandleActivityInfo(); break;
+			case MsgType.MSG_HALL_NOTIFY_AWARD_MONTHS_VALUE: HandleAwardMonthsValue(); break;
+			case MsgType.MSG_HALL_NOTIFY_PAY_AWARD_VALUE: HandlePayAwardValue(); break;
+			case MsgType.MSG_HALL_NOTIFY_AWARD_LEVEL_FLAG: HandleAwardLevelFlag(); break;
+			case MsgType.MSG_HALL_NOTIFY_HOLIDAY_GIFTS: HandleHolidayGifts(); break;
+			case MsgType.MSG_HALL_NOTIFY_HOLIDAY_GIFT_DATE: HandleHolidayGiftDate(); break;
+			case MsgType.MSG_HALL_NOTIFY_HOLIDAY_EXCHANGES: HandleHolidayExchanges(); break;
+			case MsgType.MSG_HALL_NOTIFY_HOLIDAY_EXCHANGE_NUM: HandleHolidayExchangeNum(); break;
+			case MsgType.MSG_HALL_NOTIFY_ACTIVELY_FLAG: HandleVitalityFlag(); break;
+			case MsgType.MSG_HALL_NOTIFY_ACTIVELY_INFO: HandleVitalityInfo(); break;
+			case MsgType.MSG_HALL_NOTIFY_ACTIVELY_TAKE_AWARD: HandleVitalityTakeAward(); break;
+			case MsgType.MSG_HALL_NOTIFY_ACHIEVEMENTS: HandleAchievements(); break;
+			case MsgType.MSG_HALL_NOTIFY_GET_ACHIEVEMENT: HandleGetAchievement(); break;
+			case MsgType.MSG_HALL_NOTIFY_ACHIEVEMENT_VALUE: HandleAchievementValue(); break;
+			case MsgType.MSG_HALL_NOTIFY_GET_TITLE: HandleOwnTitles(); break;
+			case MsgType.MSG_HALL_NOTIFY_USED_TITLE: HandleUsedTitle(); break;
 			case MsgType.MSG_HALL_NOTIFY_TALENTS: HandlePlayerTalents(); break;
 			case MsgType.MSG_HALL_NOTIFY_TALENT_UPDATE: HandlePlayerTalentUpdate(); break;
 			case MsgType.MSG_HALL_NOTIFY_TALENT_SELECTED: HandlePlayerTalentSelected(); break;
@@ -685,6 +701,13 @@ namespace Game{
 			UIPlayerGlobal.TheHallPersonalInfo.PlayerAchievementScore = GameGloble.PlayerInfo.AchivementScore;
 			UIPlayerGlobal.TheHallPersonalInfo.PlayerGold = GameGloble.PlayerInfo.Gold;
 			UIPlayerGlobal.TheHallPersonalInfo.PlayerCash = GameGloble.PlayerInfo.Cash;
+			UICache.LotteryCache.WoodenBoxPrice = GameGloble.PlayerInfo.LotteryNeedMoneys[0];
+			UICache.LotteryCache.SilverBoxGameCoinPrice = GameGloble.PlayerInfo.LotteryNeedMoneys[1];
+			UICache.LotteryCache.SilverBoxVirtualCoinPrice = GameGloble.PlayerInfo.LotteryNeedMoneys[2];
+			UICache.LotteryCache.GoldBoxPrice = GameGloble.PlayerInfo.LotteryNeedMoneys[3];
+			UICache.LotteryCache.HandleServerBoxOpen();
+			UICache.LotteryCache.HandleServerBoxFreeCount();
+			UICache.LotteryCache.HandleServerMonthCard();
 			UIPlayerGlobal.MainPlayerState = PlayerState.Leisure;
 			UICache.LoginCache.NeedCreatePlayer = false;
 			UICache.LoginCache.HavePlayer = true;
@@ -1049,6 +1072,7 @@ namespace Game{
 		/// </summary>
 		void HandleLotteryAward(){
 			UICache.LotteryCache.HandleServerPrizes((ushort)netMessage.GetInt16(4));
+			UILotteryEvent.OnPrizes(new ushort[] { (ushort)netMessage.GetInt16(4) });
 		}
 		
 		/// <summary>
@@ -1061,6 +1085,7 @@ namespace Game{
 				ids[i] = (ushort)netMessage.GetInt16(5 + i * 2);
 			}
 			UICache.LotteryCache.HandleServerPrizes(ids);
+			UILotteryEvent.OnPrizes(ids);
 		}
 		
 		/// <summary>

@@ -212,6 +212,8 @@ public class GameMain : MonoBehaviour
 		UIRankGlobal.OnGetLeagueLevelTxt += new OnGetLeagueStr(GameUI.UIEvent.OnGetLeagueLevelTxt);
 		UIFriendGlobal.OnClickLoadHallFriend += new OnNormalEvent(GameUI.UIEvent.OnLoadHallFriend);
 		UILotteryGlobal.OnClickLotteryBtn += new OnNormalEvent(GameUI.UIEvent.OnLoadLottery);
+		UILotteryGlobal.OnInitLottery += new OnNormalEvent(GameUI.UILotteryEvent.OnInitLottery);
+		UILotteryGlobal.OnDoLottery += new OnIntEvent(GameUI.UILotteryEvent.OnDoLottery);
 		UIMatchGlobal.OutTeamPlayer += new OnStringEvent(GameUI.UIEvent.OnKickTeamMember);
 		UIWatchGlobal.OnQuitWatch += new OnNormalEvent(GameUI.UIEvent.OnQuitWatchBattle);
 		UIWatchGlobal.OnStartPause += new OnNormalEvent(GameUI.UIEvent.PauseOrStartMatch);

@@ -362,6 +362,13 @@ namespace Game
                     UICache.DayAwardCache.LoadAwardFromString(str);
                 }
 
+                subfile = GetSubFile("tb_lottery.csv", subFiles);
+                if (subfile != null)
+                {
+                    string str = System.Text.Encoding.UTF8.GetString(subfile.Content);
+                    LotteryInfo.LoadFromString(str);
+                }
+
                 subfile = GetSubFile("tb_achievements.csv", subFiles);
                 if (subfile != null)
                 {
