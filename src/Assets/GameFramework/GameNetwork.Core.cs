@@ -360,6 +360,11 @@ namespace Game{
 			case MsgType.MSG_HALL_NOTIFY_ADD_HERO: HandlePlayerAddHero(); break;
 			case MsgType.MSG_HALL_NOTIFY_HEROS: HandleFreeHeros(); break;
 			case MsgType.MSG_HALL_NOTIFY_HEROS_LIFE: HandleOwnHerosLife(); break;
+			case MsgType.MSG_HALL_NOTIFY_WEAPONS: HandleOwnWeapons(); break;
+			case MsgType.MSG_HALL_NOTIFY_ADD_WEAPON: HandleAddWeapon(); break;
+			case MsgType.MSG_HALL_NOTIFY_CHANGE_ICON: HandleChangeIcon(); break;
+			case MsgType.MSG_HALL_NOTIFY_CHANGE_NAME: HandleChangeName(); break;
+			case MsgType.MSG_HALL_NOTIFY_MAP_HISTORY: HandleMapHistory(); break;
 			case MsgType.MSG_HALL_NOTIFY_DOUBLE_GOLD_TIME: HandlePlayerDoubleGoldTime(); break;
 			case MsgType.MSG_HALL_NOTIFY_DOUBLE_GOLD_COUNT: HandlePlayerDoubleGoldCount(); break;
 			case MsgType.MSG_HALL_NOTIFY_DOUBLE_EXP_TIME: HandlePlayerDoubleExpTime(); break;

@@ -1,0 +1,298 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using GameUI;
+using GUIGlobal;
+using UICache;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests
+{
+    /// <summary>The player's own jobs of the hall (info, heroes and weapons, talents, magic stones, options) through the
+    /// game's UI events and caches, against the server stand-in.</summary>
+    public class PlayerTests : IDisposable
+    {
+        const string Password = "secret9";
+        readonly List<string> messages = new List<string>();
+        string account;
+
+        public PlayerTests()
+        {
+            Engine.Boot();
+            UIGlobal.ShowMessageBarInfo += OnMessage;
+        }
+
+        public void Dispose()
+        {
+            UIGlobal.ShowMessageBarInfo -= OnMessage;
+            GameGloble.myNetwork.Disconnect(false, true);
+            UIGlobal.UIEnable = true;
+        }
+
+        void OnMessage(theMessageType type, string info, OnBoolEvent answer)
+        {
+            messages.Add(info);
+        }
+
+        /// <summary>A new account and its player in the hall, with the tables the login screen prepares; the last
+        /// thing sent at login (the stone pages) has come.</summary>
+        void NewPlayer(string accountName, string name)
+        {
+            UIService.UpdateHeroShop();
+            UIService.InitializeTalents();
+            account = accountName;
+            UIEvent.OnRegist(account, Password, Password);
+            RunUntil(() => GameGloble.myNetwork.LoginPassed);
+            GameGloble.PlayerInfo.MagicSlateCount = 0;
+            UIEvent.OnCreateActor(1, name);
+            RunUntil(() => UIPlayerGlobal.TheHallPersonalInfo.PlayerNickName == name && GameGloble.PlayerInfo.MagicSlateCount > 0);
+        }
+
+        /// <summary>Logs out and in again: what the server kept comes back.</summary>
+        void LogInAgain()
+        {
+            GameGloble.myNetwork.Disconnect(false, true);
+            UIGlobal.UIEnable = true;
+            UIPlayerGlobal.TheHallPersonalInfo.PlayerNickName = "";
+            GameGloble.PlayerInfo.MagicSlateCount = 0;
+            UIEvent.OnLogin(account, Password);
+            RunUntil(() => UIPlayerGlobal.TheHallPersonalInfo.PlayerNickName != "" && GameGloble.PlayerInfo.MagicSlateCount > 0);
+        }
+
+        /// <summary>A request answered after the ones sent before it: when it is back, those have been dealt with.</summary>
+        void AfterTheServerAnswered()
+        {
+            UIPlayerGlobal.TheHallPersonalInfo.TheMapFightInfo.Clear();
+            UIEvent.OnQueryMapHistory();
+            RunUntil(() => UIPlayerGlobal.TheHallPersonalInfo.TheMapFightInfo.Count > 0);
+        }
+
+        [Fact]
+        public void ANewHeadAndANameBoughtWithTheNameCardAreKept()
+        {
+            NewPlayer("infotest1", "InfoOne");
+            Assert.Equal(1, HallConsumBagCache.NameCardCount);
+
+            UIEvent.OnChangeIcon(5);
+            UIEvent.OnChangeName("InfoNew");
+            RunUntil(() => UIPlayerGlobal.TheHallPersonalInfo.PlayerNickName == "InfoNew");
+            Assert.Equal(5, UIPlayerGlobal.TheHallPersonalInfo.PlayerFaceID);
+            Assert.Equal(0, HallConsumBagCache.NameCardCount);
+            Assert.Equal(UIGlobal.GetMessageStr(UITxtInfo.ChangeNameSuccess), messages[0]);
+
+            LogInAgain();
+            Assert.Equal("InfoNew", UIPlayerGlobal.TheHallPersonalInfo.PlayerNickName);
+            Assert.Equal(5, UIPlayerGlobal.TheHallPersonalInfo.PlayerFaceID);
+            Assert.Equal(0, HallConsumBagCache.NameCardCount);
+            AfterTheServerAnswered();
+            Assert.Equal(new[] { "5 VS 5", "3 VS 3" }, UIPlayerGlobal.TheHallPersonalInfo.TheMapFightInfo.ConvertAll(m => m.MapName));
+        }
+
+        [Fact]
+        public void ATakenNameIsRefusedAndTheNameCardKept()
+        {
+            NewPlayer("infotest2", "InfoTaken");
+            GameGloble.myNetwork.Disconnect(false, true);
+            UIGlobal.UIEnable = true;
+            NewPlayer("infotest3", "InfoThree");
+
+            UIEvent.OnChangeName("INFOTAKEN");
+            RunUntil(() => messages.Count > 0);
+
+            Assert.Equal(UIGlobal.GetMessageStr(19), messages[0]);
+            Assert.Equal("InfoThree", UIPlayerGlobal.TheHallPersonalInfo.PlayerNickName);
+            Assert.Equal(1, HallConsumBagCache.NameCardCount);
+        }
+
+        [Fact]
+        public void WithoutANameCardTheServerKeepsTheName()
+        {
+            NewPlayer("infotest4", "InfoFour");
+            UIEvent.OnChangeName("InfoFive");
+            RunUntil(() => UIPlayerGlobal.TheHallPersonalInfo.PlayerNickName == "InfoFive");
+            messages.Clear();
+
+            UIEvent.OnChangeName("InfoSix");   // the screen would ask to buy a card first (text 537)
+            RunUntil(() => messages.Count > 0);
+
+            Assert.Equal(UIGlobal.GetMessageStr(UITxtInfo.ChangeNameFail), messages[0]);
+            Assert.Equal("InfoFive", UIPlayerGlobal.TheHallPersonalInfo.PlayerNickName);
+        }
+
+        [Fact]
+        public void AHeroBoughtWithGoldIsOwnedAfterANewLoginAndATooDearOneIsNot()
+        {
+            NewPlayer("herotest1", "HeroOne");
+
+            UIEvent.OnBuyHeroByMoney(1);   // 4800 gold: the screen says so itself (text 521); the server refuses too
+            UIEvent.OnBuyHeroByMoney(3);   // 800
+            RunUntil(() => UIRoomGlobal.BuyHeros[3] == 3);
+            Assert.Equal(200, UIPlayerGlobal.TheHallPersonalInfo.PlayerGold);
+            Assert.Equal(0, UIRoomGlobal.BuyHeros[1]);
+
+            UIRoomGlobal.BuyHeros[3] = 0;
+            LogInAgain();
+            RunUntil(() => UIRoomGlobal.BuyHeros[3] == 3);
+            Assert.True(UIGlobal.AllTYHeroInfo[3].IfHave);
+            Assert.Equal(200, UIPlayerGlobal.TheHallPersonalInfo.PlayerGold);
+            UIRoomGlobal.BuyHeros[3] = 0;
+        }
+
+        [Fact]
+        public void AWeaponIsBoughtOnceAndOwnedAfterANewLogin()
+        {
+            NewPlayer("herotest2", "HeroTwo");
+
+            UIWeaponGlobal.GUIOnBuyWeapon(301);
+            UIWeaponGlobal.GUIOnBuyWeapon(101);   // 10 cash: a new player has none
+            UIWeaponGlobal.GUIOnChooseUseWeapon(1);
+            RunUntil(() => UIWeaponGlobal.PlayerHaveAllWeapons.Contains(301));
+            AfterTheServerAnswered();
+            Assert.DoesNotContain((ushort)101, UIWeaponGlobal.PlayerHaveAllWeapons);
+
+            UIWeaponGlobal.PlayerHaveAllWeapons.Clear();
+            LogInAgain();
+            RunUntil(() => UIWeaponGlobal.PlayerHaveAllWeapons.Count > 0);
+            Assert.Equal(new ushort[] { 301 }, UIWeaponGlobal.PlayerHaveAllWeapons);
+        }
+
+        [Fact]
+        public void ACustomEquipmentSetIsSavedToItsFileAndReadBack()
+        {
+            string file = Path.Combine(Application.persistentDataPath, "tb_UserDefinedEquip.csv");
+            UIDefineEquipGlobal.GetHeroDefineEquips(3, false);
+            UIDefineEquipGlobal.NowBagArray[5] = 104;
+            UIDefineEquipGlobal.OnSaveEquipChange(3, UIDefineEquipGlobal.NowBagArray);
+
+            GameUserDefinedEquip.LoadFromString(File.ReadAllText(file));   // as the next start does
+            UIDefineEquipGlobal.GetHeroDefineEquips(3, false);
+            Assert.Equal(104, UIDefineEquipGlobal.SetedBagArray[5]);
+
+            UIDefineEquipGlobal.SetHeroDefault(3);
+            GameUserDefinedEquip.LoadFromString(File.ReadAllText(file));
+            Assert.False(UIDefineEquipGlobal.IsHeroDefinedEquip(3));
+        }
+
+        [Fact]
+        public void ATalentPointIsSpentAndKeptAndThePageChosenToo()
+        {
+            NewPlayer("talenttest1", "TalentOne");
+            byte[] tree = new byte[13];
+            tree[0] = 1;
+
+            AbilityGlobal.TalentChanged = true;
+            UIEvent.OnSaveTalents(0, 0, tree);
+            UIEvent.OnSelectTalent(1);
+            RunUntil(() => !AbilityGlobal.TalentChanged && AbilityGlobal.CurUseTalentPage == 1);   // saved (text 901)
+
+            AbilityGlobal.CurUseTalentPage = 0;
+            AbilityGlobal.PlayerTalents[0].Trees[0].Talents[0] = 0;
+            LogInAgain();
+            RunUntil(() => AbilityGlobal.PlayerTalents[0].Trees[0].Talents[0] == 1 && AbilityGlobal.CurUseTalentPage == 1);
+            Assert.Equal(1, AbilityGlobal.PlayerTalents[0].UsePoint);
+            AbilityGlobal.CurUseTalentPage = 0;
+        }
+
+        [Fact]
+        public void MorePointsThanThePlayersLevelAreRefused()
+        {
+            NewPlayer("talenttest2", "TalentTwo");
+            byte[] tree = new byte[13];
+            tree[12] = 1;
+            AbilityGlobal.TalentChanged = true;
+            UIEvent.OnSaveTalents(1, 2, tree);   // the page's one point (level 1), in the defence tree
+            RunUntil(() => !AbilityGlobal.TalentChanged);
+            tree[12] = 0;
+            tree[0] = 1;
+
+            AbilityGlobal.TalentChanged = true;
+            UIEvent.OnSaveTalents(1, 0, tree);   // a second point on the same page: refused (text 902)
+            AfterTheServerAnswered();
+
+            Assert.True(AbilityGlobal.TalentChanged);
+            AbilityGlobal.TalentChanged = false;
+            LogInAgain();
+            Assert.Equal(0, AbilityGlobal.PlayerTalents[1].Trees[0].UsePoint);
+            Assert.Equal(1, AbilityGlobal.PlayerTalents[1].Trees[2].UsePoint);
+        }
+
+        [Fact]
+        public void AStonePageIsAddedNamedSavedAndChosenAndTheNextOneCostsCash()
+        {
+            NewPlayer("stonetest1", "StoneOne");
+            bool saved = false;
+            MagicStoneCache.OnSaveStonesSuccess = () => saved = true;
+
+            MagicStoneCache.AddPage();   // the second page is free (tb_magic_stone_slot 201), the third 50 cash (202)
+            RunUntil(() => MagicStoneCache.Pages.Count == 2);
+            MagicStoneCache.AddPage();
+            MagicStoneCache.SetPageCaption(1, "Attack");
+            MagicStoneCache.ChangePage(1);
+            MagicStoneCache.SavePage();
+            MagicStoneCache.SelectPage(1);
+            RunUntil(() => saved && MagicStoneCache.SelectedPage.PageIndex == 1 && MagicStoneCache.Pages[1].PageCaption == "Attack");
+            AfterTheServerAnswered();
+            Assert.Equal(2, MagicStoneCache.Pages.Count);
+
+            MagicStoneCache.Pages[1].PageCaption = "";
+            MagicStoneCache.ChangePage(0);
+            LogInAgain();
+            Assert.Equal(2, GameGloble.PlayerInfo.MagicSlateCount);
+            Assert.Equal("Attack", MagicStoneCache.Pages[1].PageCaption);
+            Assert.Equal(1, MagicStoneCache.SelectedPage.PageIndex);
+            MagicStoneCache.OnSaveStonesSuccess = null;
+            MagicStoneCache.Pages.Remove(1);
+            MagicStoneCache.HandleServerSelectedPage(0);
+        }
+
+        [Fact]
+        public void StonesNotInTheBagAreNeitherSetNorComposed()
+        {
+            NewPlayer("stonetest2", "StoneTwo");
+            bool saved = false, composed = false;
+            MagicStoneCache.OnSaveStonesSuccess = () => saved = true;
+            MagicStoneCache.OnSmeltSuccessfully = stone => composed = true;
+            byte[] page = new byte[18];
+            page[0] = 1;
+
+            GameGloble.myNetwork.SendPlayerSetMagicSlate(0, page);
+            GameGloble.myNetwork.SendPlayerComposeMagicStone(new byte[] { 1, 1, 1, 1, 1 });
+            AfterTheServerAnswered();
+
+            Assert.False(saved);
+            Assert.False(composed);
+            Assert.Equal(0, GameGloble.PlayerInfo.MagicSlates[0].Stone[0]);
+            MagicStoneCache.OnSaveStonesSuccess = null;
+            MagicStoneCache.OnSmeltSuccessfully = null;
+        }
+
+        [Fact]
+        public void OptionsChangedOnTheOptionScreenAreReadBackOnTheNextStart()
+        {
+            PlayerConfig.TwoQualityLevel terrain = PlayerConfig.TerrainQuality;
+            bool talk = PlayerConfig.TalkIsOpen;
+            Hall_Option option = (Hall_Option)EngineLoop.OpenPrefab(typeof(Hall_Option));
+            UILabel label = new GameObject("Label").AddComponent<UILabel>();
+
+            option.OnClickTerrainButton(label);
+            option.OnClickTalkButton(label);
+            UnityEngine.Object.DestroyImmediate(option.gameObject);   // leaving the screen saves (OnDisable)
+            PlayerConfig.TerrainQuality = terrain;
+            PlayerConfig.TalkIsOpen = talk;
+            PlayerConfig.LoadConfig();   // as GameMain does at start
+
+            Assert.NotEqual(terrain, PlayerConfig.TerrainQuality);
+            Assert.NotEqual(talk, PlayerConfig.TalkIsOpen);
+            PlayerConfig.TerrainQuality = terrain;
+            PlayerConfig.TalkIsOpen = talk;
+            PlayerConfig.SaveConfig();
+            UnityEngine.Object.DestroyImmediate(label.gameObject);
+        }
+
+        static void RunUntil(Func<bool> done)
+        {
+            Engine.RunUntil(done);
+        }
+    }
+}
