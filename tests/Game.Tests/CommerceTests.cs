@@ -99,6 +99,7 @@ namespace Game.Tests
             Assert.Equal(1, UILotteryGlobal.SilverCount);
             Assert.Equal(0, UILotteryGlobal.GoldCount);
 
+            int inBag = HallConsumBagCache.HallBagConsums.Sum(item => item.Count);
             List<HallItem> prizes = null;
             LotteryCache.OnGetPrizes = got => prizes = new List<HallItem>(got);
             LotteryCache.DoLottery(LotteryType.Lottery_Wood);
@@ -112,7 +113,7 @@ namespace Game.Tests
             LotteryCache.DoLottery(LotteryType.Lottery_Wood);
             Engine.RunUntil(() => prizes != null);
             Assert.Equal(900, Gold);
-            Assert.Equal(2, HallConsumBagCache.HallBagConsums.Sum(item => item.Count));
+            Assert.Equal(inBag + 2, HallConsumBagCache.HallBagConsums.Sum(item => item.Count));
         }
 
         [Fact]
@@ -172,7 +173,7 @@ namespace Game.Tests
         [Fact]
         public void APayAttemptOnTheShopsPayPageIsAnsweredUnpaidAndCashStays()
         {
-            EngineLoop.OpenPrefab(typeof(HallStart));
+            Engine.Hall();
             ShopInfoControl shop = (ShopInfoControl)EngineLoop.OpenPrefab(typeof(ShopInfoControl));
             EngineLoop.Run(0.5f);
             shop.OnClickHeadLine("Coin");
@@ -181,7 +182,7 @@ namespace Game.Tests
 
             Assert.False(string.IsNullOrEmpty(UIPayGlobal.RandomKey));
             Assert.Equal(0, GameGloble.PlayerInfo.Cash);
-            UnityEngine.Object.Destroy(shop.transform.root.gameObject);
+            UnityEngine.Object.Destroy(shop.gameObject);
         }
     }
 }

@@ -34,6 +34,20 @@ namespace Game.Tests
             RunUntil(() => GameGloble.gameState == GameState.GAME_LOGIN);
         }
 
+        static HallStart hall;
+
+        /// <summary>The hall screen's script, as the hall scene's prefab carries it: opened once and kept, as the game
+        /// enters the hall (a second one would build the hall's scenes again over the first).</summary>
+        public static HallStart Hall()
+        {
+            if (hall == null)
+            {
+                RunUntil(() => !GUIBase.GUIConsole.Loading);   // it comes with the hall's scenes, once they are loaded
+                hall = (HallStart)EngineLoop.OpenPrefab(typeof(HallStart));
+            }
+            return hall;
+        }
+
         /// <summary>Frames in real time (the servers answer on their own), until done or ten seconds.</summary>
         public static void RunUntil(Func<bool> done)
         {

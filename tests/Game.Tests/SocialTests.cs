@@ -155,7 +155,7 @@ namespace Game.Tests
 
             Back("Milo");   // the mail came while he was away
             Engine.RunUntil(() => UIMailGlobal.Mails.Any(m => m.IfHaveReward));
-            Component hall = EngineLoop.OpenPrefab(typeof(HallStart));
+            Engine.Hall();
             Mails screen = (Mails)EngineLoop.OpenPrefab(typeof(Mails));
             EngineLoop.Run(0.2f);
             MailInfo mail = UIMailGlobal.Mails.First(m => m.IfHaveReward);
@@ -175,7 +175,6 @@ namespace Game.Tests
             Engine.RunUntil(() => !UIMailGlobal.Mails.Contains(mail));
 
             UnityEngine.Object.Destroy(screen.gameObject);
-            UnityEngine.Object.Destroy(hall.gameObject);
             EngineLoop.Run(0.1f);
         }
 
