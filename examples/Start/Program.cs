@@ -4,9 +4,9 @@
 //   click <object path>          sends OnClick to that object, as NGUI's camera does
 //   click <object path> <method> [values]
 //                                calls that method of the object's scripts with each value made into its parameter's
-//                                type (a component of the object at that path, the object, a text, a number): what a
-//                                prefab's wiring passes on a click, where the prefab (not written) wired a button to
-//                                its screen script
+//                                type (a component of the object at that path, the object, a text, a number, a point
+//                                x,y,z): what a prefab's wiring passes on a click, where the prefab (not written) wired a
+//                                button to its screen script, or the point of the ground a touch hits
 //   type <object path> <text>    sets the UIInput there
 //   show [object path]           prints the active objects (under the path) with their label texts and sound clips
 //   wait <seconds>               runs frames for that long
@@ -129,6 +129,11 @@ static class Program
             return GameObject.Find(text).GetComponent(type);
         if (type.IsEnum)
             return Enum.Parse(type, text);
+        if (type == typeof(Vector3))
+        {
+            float[] xyz = text.Split(',').Select(v => float.Parse(v, CultureInfo.InvariantCulture)).ToArray();
+            return new Vector3(xyz[0], xyz[1], xyz[2]);
+        }
         return type == typeof(string) ? text : Convert.ChangeType(text, type, CultureInfo.InvariantCulture);
     }
 

@@ -438,8 +438,8 @@ namespace GameServer
         /// <summary>
         /// SendStartGame: no values. From a player who is not the owner it is their ready flag: 163 [byte seat] to all
         /// (HandlePlayerReady), again 164 [byte seat] (HandlePlayerCancelReady); in a matched room it stays ready. The
-        /// owner's start, the fight, is not this stand-in's to answer yet: it is logged with whether the room is full
-        /// and ready (Room.FullAndReady).
+        /// owner's start of a full and ready room (Room.FullAndReady), or the last ready of a full matched room, starts the
+        /// fight (StartFight, Session.Fight.cs).
         /// </summary>
         [Request(MsgType.MSG_HALL_CLIENT_START_GAME)]
         void HandleStartGame(PacketBuffer msg)
@@ -451,7 +451,10 @@ namespace GameServer
                     return;
                 if (room.Owner == Player)
                 {
-                    Say("start room " + room.ID + (room.FullAndReady() ? " (full and ready)" : " (not full and ready)") + ": the fight is not answered");
+                    if (room.FullAndReady() && Player.Fight == null)
+                        StartFight(room);
+                    else
+                        Say("start room " + room.ID + ": not full and ready");
                     return;
                 }
                 int index = room.SeatOf(Player);
@@ -459,6 +462,8 @@ namespace GameServer
                 seat.Ready = room.MatchType != 0 || !seat.Ready;
                 Say("ready " + seat.Ready + " on seat " + (index + 1) + " of room " + room.ID + (room.FullAndReady() ? ": full and ready" : ""));
                 ToRoom(room, SeatMessage(seat.Ready ? MsgType.MSG_HALL_NOTIFY_PLAYER_READY : MsgType.MSG_HALL_NOTIFY_PLAYER_CANCEL_READY, index));
+                if (room.MatchType != 0 && room.FullAndReady() && Player.Fight == null)
+                    StartFight(room);
             }
         }
 

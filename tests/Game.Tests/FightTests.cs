@@ -1,11 +1,29 @@
+using System;
+using System.Linq;
 using GameEngine;
+using GameUI;
+using GUIGlobal;
 using UnityEngine;
 using Xunit;
 
 namespace Game.Tests
 {
-    public class FightTests
+    public class FightTests : IDisposable
     {
+        public void Dispose()
+        {
+            if (GameGloble.myNetwork == null)
+                return;
+            GameGloble.myNetwork.Disconnect(false, true);
+            UIGlobal.UIEnable = true;
+            if (GameGloble.gameState == GameState.GAME_FIGHTING || GameGloble.gameState == GameState.GAME_ENDGAME)
+            {
+                Engine.RunUntil(() => !GUIBase.GUIConsole.Loading);   // the end screen is there: leave it
+                UIEvent.OnLeaveFight();
+                Engine.RunUntil(() => !GUIBase.GUIConsole.Loading);
+            }
+        }
+
         [Fact]
         public void AnActorToldToMoveWalksThereAtItsSpeedAndStops()
         {
@@ -20,7 +38,89 @@ namespace Game.Tests
             EngineLoop.Run(1f);
             Assert.Equal(10f, actor.transform.position.x, 3);
             Assert.Equal(ActionType.Action_None, actor.Action);
-            Object.DestroyImmediate(actor.gameObject);
+            UnityEngine.Object.DestroyImmediate(actor.gameObject);
+        }
+
+        /// <summary>A new player in the hall, in a 3 v 3 room of their own with the Warrior, the other seats bots.</summary>
+        static void EnterFullRoom(string account, int bots = 5)
+        {
+            Engine.Boot();
+            UIEvent.OnRegist(account, "secret9", "secret9");
+            Engine.RunUntil(() => GameGloble.myNetwork.LoginPassed);
+            UIEvent.OnCreateActor(1, account);
+            Engine.RunUntil(() => UIPlayerGlobal.TheHallPersonalInfo.PlayerNickName == account && UIRoomGlobal.AllHeroList.Contains(1));
+            UIGlobal.GUIOnCreateRoom("Duel", "", 2, 0);
+            Engine.RunUntil(() => GameGloble.gameState == GameState.GAME_ROOM);
+            UIRoomGlobal.GUIOnSelectedHero(1, 0);
+            for (int seat = 1; seat <= bots; seat++)
+                UIRoomGlobal.GUIOnClickAddAIPlayer(seat, 1);
+            Engine.RunUntil(() => UIRoomGlobal.roomPlayers[0].HeroID == 1 && Enumerable.Range(1, bots).All(i => UIRoomGlobal.roomPlayers[i].IsAI)
+                && !GUIBase.GUIConsole.Loading);   // the room's screen is there
+        }
+
+        /// <summary>The owner starts; the loading screen and the fight's screens come (as their scenes' prefabs carry
+        /// them), the loading screen ends, and the fight runs with every hero.</summary>
+        static void StartFight()
+        {
+            UIEvent.OnStartGame();
+            Engine.RunUntil(() => UIGlobal.MyBattleArray.Count == 3 && UIGlobal.OtherBattleArray.Count == 3);
+            Engine.RunUntil(() => !GUIBase.GUIConsole.Loading);
+            foreach (Type screen in new[] { typeof(global::FightingScene.FightingScene), typeof(FightingSkill), typeof(UIHealthBarManager), typeof(UIHintNumberManager), typeof(FightingHeroHead) })
+                EngineLoop.OpenPrefab(screen);
+            UIEvent.OnLoadWaitPanelFinish();
+            Engine.RunUntil(() => GameGloble.gameState == GameState.GAME_FIGHTING && ActorManager.actorList.Count >= 6);
+        }
+
+        [Fact]
+        public void TheStartedFightShowsEveryHeroAndTheHeroHitsTheBotItAttacks()
+        {
+            EnterFullRoom("fighter1");
+            StartFight();
+
+            Assert.Equal(GameGloble.MainActorID, GameGloble.MainActor.ObjectID);
+            Assert.Equal(1, GameGloble.MainActor.Camp);
+            Assert.Equal("fighter1", UIGlobal.allPlayerInfoUI[0].HeroName);
+            ActorController bot = GameGloble.FindActor(UIGlobal.allPlayerInfo[1].ObjID);
+            Assert.Equal(2, bot.Camp);
+
+            Vector3 near = bot.transform.position + (bot.transform.position - GameGloble.MainActor.transform.position).normalized * -10f;
+            GameGloble.MainActor.FindWayAndMoveTo(near);
+            Engine.RunUntil(() => Vector3.Distance(GameGloble.MainActor.transform.position, near) < 1f);
+            GameGloble.MainActor.AttackTarget(bot);
+            Engine.RunUntil(() => bot.HP < bot.MaxHP);
+            Assert.Equal(bot.MaxHP - GameGloble.ActorData.FightAbility.Attack, bot.HP);   // no armor
+        }
+    
+        [Fact]
+        public void TheOwnerStartsOnlyARoomWhoseSeatsAreAllTaken()
+        {
+            EnterFullRoom("fighter3", 4);
+            UIEvent.OnStartGame();
+            EngineLoop.Run(1f);
+            Assert.Null(UIGlobal.allPlayerInfo[0]);
+
+            UIRoomGlobal.GUIOnClickAddAIPlayer(5, 1);
+            Engine.RunUntil(() => UIRoomGlobal.roomPlayers[5].IsAI);
+            UIEvent.OnStartGame();
+            Engine.RunUntil(() => UIGlobal.allPlayerInfo[5] != null);
+            Assert.True(UIGlobal.allPlayerInfo[5].IsAI);
+            Assert.Equal(2, UIGlobal.allPlayerInfo[5].Camp);
+        }
+
+        [Fact]
+        public void ATeamThatSurrendersLosesAndTheEndBringsItsStatisticsAndRewards()
+        {
+            EnterFullRoom("fighter2");
+            StartFight();
+            int gold = UIPlayerGlobal.TheHallPersonalInfo.PlayerGold;
+
+            UIGlobal.GUIOnClickSurrenderButton();
+            Engine.RunUntil(() => GameGloble.gameState == GameState.GAME_ENDGAME);
+            Assert.False(UIGlobal.IfOurWin);
+            Assert.True(UIGlobal.allPlayerInfo[1].IsWin);
+            Assert.Equal(GameGloble.ActorData.Gold, UIGlobal.allPlayerInfo[0].Money);
+            Assert.Equal(50, UIGlobal.RewardMoney);   // a loser's, without a kill
+            Assert.Equal(gold + 50, UIPlayerGlobal.TheHallPersonalInfo.PlayerGold);
         }
     }
 }

@@ -345,6 +345,7 @@ namespace Game{
 			case MsgType.MSG_HALL_NOTIFY_REQUEST_MATCHING: HandleRequestMatching(); break;
 			case MsgType.MSG_HALL_NOTIFY_CANCEL_MATCHING: HandleCancelMatching(); break;
 			case MsgType.MSG_HALL_NOTIFY_ENTER_MATCHING_ROOM: HandleEnterMatchingRoom(); break;
+			case MsgType.MSG_HALL_NOTIFY_START_GAME: HandleStartGame(); break;
 			case MsgType.MSG_HALL_NOTIFY_PLAYER_VALUES: HandleCopyEndPlayerValues(); break;
 			case MsgType.MSG_HALL_NOTIFY_PLAYER_VALUES_EX: HandleCopyEndPlayerValuesEx(); break;
 			case MsgType.MSG_HALL_NOTIFY_MATCHING_COUNT: HandleMatchingCount(); break;
@@ -503,6 +504,7 @@ namespace Game{
 			
 			// 副本
 			case MsgType.MSG_GAME_COPY_CAMP_SCORE: HandleCopyCampScore(); break;
+			case MsgType.MSG_GAME_COPY_WIN_CAMP: HandleWinCamp(); break;
 			case MsgType.MSG_GAME_COPY_END_VALUES: HandleCopyEndValues(); break;
 			case MsgType.MSG_GAME_COPY_NOTIFY_MESSAGE: HandleCopyNotifyMessage(); break;
 			case MsgType.MSG_GAME_COPY_CAMP_ACE: HandleCopyCampAce(); break;
