@@ -12,7 +12,7 @@ using System.Linq;
 
 namespace GameServer
 {
-    /// <summary>An object of a fight: a hero (a player's or a bot's) or a building.</summary>
+    /// <summary>An object of a fight: a hero (a player's or a bot's), a soldier or a building.</summary>
     class Unit
     {
         // A hero's values, which no table of the game holds (the server kept them): health, mana, attack, armor, move
@@ -20,9 +20,10 @@ namespace GameServer
         public const int HeroHP = 600, HeroMP = 300, HeroAttack = 50, HeroSpeed = 30, HeroRange = 20;
         public const float HeroAttackTime = 1f;
         public const int TowerHP = 1500;
+        public const int SoldierHP = 200, SoldierAttack = 20, SoldierRange = 15, SoldierGold = 40, SoldierExp = 20;
 
         public int ID;
-        public int Seat = -1;          // index of the room's seat, -1 for a building
+        public int Seat = -1;          // index of the room's seat, -1 for a soldier or a building
         public Player Player;          // null for a bot or a building
         public byte BotLevel;
         public bool Building;
@@ -44,6 +45,12 @@ namespace GameServer
         public DateTime[] SkillReady = new DateTime[4];
         public ushort[] Bag = new ushort[9];       // 0-5 equipment, 6-8 consumables (one each)
         public HashSet<int> Hitters = new HashSet<int>();   // heroes that hurt it since its last revival (assists)
+
+        /// <summary>A seat's hero.</summary>
+        public bool IsHero
+        {
+            get { return Seat >= 0; }
+        }
 
         public float DistanceTo(float x, float y)
         {
@@ -100,6 +107,13 @@ namespace GameServer
         public Unit Find(int id)
         {
             return Units.Find(u => u.ID == id);
+        }
+
+        /// <summary>Maps 3-5 are the tutorial's (UIGuiderGlobal.LoadGuiderScene): its guided fight starts with whoever
+        /// sits in the room, and brings the soldiers that the guide's events ask for (1022).</summary>
+        public static bool Guided(byte map)
+        {
+            return map > 2;
         }
 
         public static byte CampOf(int seat)

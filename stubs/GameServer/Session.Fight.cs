@@ -71,6 +71,8 @@ namespace GameServer
             for (int i = 0; i < room.Seats.Length; i++)
             {
                 Seat seat = room.Seats[i];
+                if (!seat.Taken)
+                    continue;
                 byte camp = Fight.CampOf(i);
                 Unit unit = new Unit
                 {
@@ -100,10 +102,10 @@ namespace GameServer
             Fights.All.Add(fight);
             foreach (Unit unit in fight.Units.Where(u => u.Player != null))
                 unit.Player.Fight = fight;
-            Say("start room " + room.ID + ": the fight of " + fight.Units.Count(u => !u.Building) + " heroes and " + buildings.Count + " buildings on map " + room.Map);
+            Say("start room " + room.ID + ": the fight of " + fight.Units.Count(u => u.IsHero) + " heroes and " + buildings.Count + " buildings on map " + room.Map);
 
             PacketBuffer start = Begin(MsgType.MSG_HALL_NOTIFY_START_GAME);
-            List<Unit> heroes = fight.Units.Where(u => !u.Building).ToList();
+            List<Unit> heroes = fight.Units.Where(u => u.IsHero).ToList();
             start.AddByte((byte)heroes.Count);
             foreach (Unit hero in heroes)
             {
@@ -136,6 +138,44 @@ namespace GameServer
                 AddShort(pb, value);
             pb.AddBytes(new byte[8]);
             return pb;
+        }
+
+        /// <summary>The role of the tutorial's enemy soldiers (UITutorialsFeedBack.EnemySoldierRoleID).</summary>
+        const ushort GuideSoldierRole = 3;
+
+        /// <summary>
+        /// 1022 (SendNotifyEvent) [byte event], the guide's events in a tutorial fight: event 1 brings one enemy soldier,
+        /// event 2 four, ahead of the player's hero toward the enemy's building; each shows to all (1101). Other events
+        /// bring nothing.
+        /// </summary>
+        [Request(MsgType.MSG_GAME_CLIENT_NOTIFY_EVENT)]
+        void HandleGuideEvent(PacketBuffer msg)
+        {
+            byte guideEvent = msg.GetInt8(4);
+            lock (Store.Locker)
+            {
+                Unit me = Hero;
+                if (me == null || !Fight.Guided(Player.Fight.Room.Map))
+                    return;
+                Fight fight = Player.Fight;
+                int count = guideEvent == 1 ? 1 : guideEvent == 2 ? 4 : 0;
+                Say(Player.NickName + " reaches the guide's event " + guideEvent + ": " + count + " enemy soldiers");
+                Unit enemy = fight.Units.Find(u => u.Building && u.Camp != me.Camp);
+                float dx = (enemy != null ? enemy.X : me.X + 1) - me.X, dy = (enemy != null ? enemy.Y : me.Y + 1) - me.Y;
+                float length = Math.Max(1f, (float)Math.Sqrt(dx * dx + dy * dy));
+                for (int i = 0; i < count; i++)
+                {
+                    Unit soldier = new Unit
+                    {
+                        ID = ++Fights.LastObjectID, Role = GuideSoldierRole, Camp = (byte)(3 - me.Camp), HP = Unit.SoldierHP, MaxHP = Unit.SoldierHP,
+                        Attack = Unit.SoldierAttack, Range = Unit.SoldierRange, Speed = 0, Name = "soldier",
+                    };
+                    soldier.X = soldier.ToX = me.X + dx / length * 40 - dy / length * 10 * i;
+                    soldier.Y = soldier.ToY = me.Y + dy / length * 40 + dx / length * 10 * i;
+                    fight.Units.Add(soldier);
+                    ToFight(fight, Show(soldier));
+                }
+            }
         }
 
         /// <summary>1051 load progress [byte percent]: to all, 1052 (HandleServerProgress) [byte seat from 1][byte percent].</summary>
@@ -172,7 +212,7 @@ namespace GameServer
                     return;
                 Unit me = fight.Of(Player);
                 Func<Player, bool> toMe = p => p == Player;
-                List<Unit> heroes = fight.Units.Where(u => !u.Building).ToList();
+                List<Unit> heroes = fight.Units.Where(u => u.IsHero).ToList();
                 PacketBuffer ids = Begin(MsgType.MSG_GAME_COPY_ACTOR_ID);
                 ids.AddBytes(BitConverter.GetBytes(fight.GameTime));
                 AddShort(ids, (int)(fight.GameTime / 1000));
@@ -209,14 +249,16 @@ namespace GameServer
             }
         }
 
-        /// <summary>1102 for a hero, 1101 for a building (objType 6): where it is and goes, its health and speeds.</summary>
+        /// <summary>1102 for a hero, 1101 for a building (objType 6) or a soldier (objType 0): where it is and goes, its
+        /// health and speeds (1101: speed x 10, range as is).</summary>
         static PacketBuffer Show(Unit unit)
         {
-            if (unit.Building)
+            if (!unit.IsHero)
                 return Pkt(MsgType.MSG_GAME_SERVER_OBJ_SHOW, new PktObjectShow
                 {
-                    objID = unit.ID, objType = 6, ID = unit.Role, Camp = unit.Camp, X = (short)unit.X, Y = (short)unit.Y,
-                    HP = (ushort)unit.HP, maxHP = (ushort)unit.MaxHP, targetX = (short)unit.X, targetY = (short)unit.Y,
+                    objID = unit.ID, objType = (byte)(unit.Building ? 6 : 0), ID = unit.Role, Camp = unit.Camp, X = (short)unit.X, Y = (short)unit.Y,
+                    HP = (ushort)unit.HP, maxHP = (ushort)unit.MaxHP, Speed = (byte)(unit.Speed * 10), AttackSpeed = (byte)(10 / Unit.HeroAttackTime),
+                    AttackRange = (byte)unit.Range, targetX = (short)unit.X, targetY = (short)unit.Y,
                 });
             PacketBuffer pb = Pkt(MsgType.MSG_GAME_SERVER_ACTOR_SHOW, new PktActorShow
             {
@@ -365,7 +407,7 @@ namespace GameServer
         {
             fight.Over = true;
             fight.Clock.Dispose();
-            List<Unit> heroes = fight.Units.Where(u => !u.Building).ToList();
+            List<Unit> heroes = fight.Units.Where(u => u.IsHero).ToList();
             PacketBuffer values = Begin(MsgType.MSG_GAME_COPY_END_VALUES);
             values.AddByte((byte)heroes.Count);
             foreach (Unit hero in heroes)

@@ -197,6 +197,12 @@ namespace GameServer
                 EndFight(fight, (byte)(3 - dead.Camp));
                 return;
             }
+            if (!dead.IsHero)
+            {
+                killer.Creeps++;
+                Earn(fight, killer, Unit.SoldierGold, Unit.SoldierExp);
+                return;
+            }
             killer.Kills++;
             dead.Deaths++;
             Earn(fight, killer, Fight.HeroGold, Fight.HeroExp);
@@ -242,8 +248,8 @@ namespace GameServer
 
         /// <summary>
         /// The fight's clock, four times a second: heroes walk; attackers hit each attack time while the target stays in
-        /// reach (1132 PktObjectAttack, then Hurt); a bot that attacks nothing takes the nearest enemy within its range;
-        /// the dead revive at home at their time (to the player 1321 PktPos, to all 1135 PktObjectPos and 1143); every
+        /// reach (1132 PktObjectAttack, then Hurt); a bot or a soldier that attacks nothing takes the nearest enemy within its range;
+        /// the dead heroes revive at home at their time (to the player 1321 PktPos, to all 1135 PktObjectPos and 1143); every
         /// hero earns a little gold now and then.
         /// </summary>
         static void Tick(Fight fight)
@@ -261,7 +267,7 @@ namespace GameServer
                         return;
                     if (unit.Dead)
                     {
-                        if (now >= unit.ReviveAt)
+                        if (unit.IsHero && now >= unit.ReviveAt)
                             Revive(fight, unit);
                         continue;
                     }
@@ -287,7 +293,7 @@ namespace GameServer
                 if (!fight.Over && now >= fight.NextIncome)
                 {
                     fight.NextIncome = now.AddSeconds(Fight.IncomeSeconds);
-                    foreach (Unit unit in fight.Units.Where(u => !u.Building))
+                    foreach (Unit unit in fight.Units.Where(u => u.IsHero))
                         Earn(fight, unit, Fight.IncomeGold, 0);
                 }
             }

@@ -438,8 +438,8 @@ namespace GameServer
         /// <summary>
         /// SendStartGame: no values. From a player who is not the owner it is their ready flag: 163 [byte seat] to all
         /// (HandlePlayerReady), again 164 [byte seat] (HandlePlayerCancelReady); in a matched room it stays ready. The
-        /// owner's start of a full and ready room (Room.FullAndReady), or the last ready of a full matched room, starts the
-        /// fight (StartFight, Session.Fight.cs).
+        /// owner's start of a full and ready room (Room.FullAndReady) or of a tutorial room (Fight.Guided), or the last ready
+        /// of a full matched room, starts the fight (StartFight, Session.Fight.cs).
         /// </summary>
         [Request(MsgType.MSG_HALL_CLIENT_START_GAME)]
         void HandleStartGame(PacketBuffer msg)
@@ -451,7 +451,7 @@ namespace GameServer
                     return;
                 if (room.Owner == Player)
                 {
-                    if (room.FullAndReady() && Player.Fight == null)
+                    if ((room.FullAndReady() || Fight.Guided(room.Map)) && Player.Fight == null)
                         StartFight(room);
                     else
                         Say("start room " + room.ID + ": not full and ready");

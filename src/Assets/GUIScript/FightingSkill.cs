@@ -831,7 +831,7 @@ public class FightingSkill : MonoBehaviour
 		{
 			return;
 		}
-		if ( GUIGlobal.UIGuiderGlobal.Progress != GUIGlobal.GuiderProgress.GUIDER_NONE)
+		if ( GUIGlobal.UIGuiderGlobal.Progress != GUIGuideStaus.FirstPlayGame)
 		{
 			return;
 		}
@@ -1070,7 +1070,7 @@ public class FightingSkill : MonoBehaviour
 	
 	void SetConsumerbleMove(bool moveIn, int ID)
 	{
-		if (GUIGlobal.UIGuiderGlobal.Progress != GUIGlobal.GuiderProgress.GUIDER_NONE
+		if (GUIGlobal.UIGuiderGlobal.Progress != GUIGuideStaus.FirstPlayGame
 		    && !GUIGlobal.UIGuiderGlobal.IsSecondSkillMove)
 		{
 			return;
@@ -1093,7 +1093,7 @@ public class FightingSkill : MonoBehaviour
 	
 	void SetCallHeroMove(bool moveIn, int ID)
 	{
-				if (GUIGlobal.UIGuiderGlobal.Progress != GUIGlobal.GuiderProgress.GUIDER_NONE
+				if (GUIGlobal.UIGuiderGlobal.Progress != GUIGuideStaus.FirstPlayGame
 		    		&& !GUIGlobal.UIGuiderGlobal.IsSecondSkillMove)
 				{
 					return;

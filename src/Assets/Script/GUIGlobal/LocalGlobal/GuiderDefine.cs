@@ -51,16 +51,18 @@ namespace GUIGlobal
         /// </summary>
         GUIDER_ADVANCED_FIGHT,
         /// <summary>
-        /// 功能引导
-        /// 邮件
-        /// </summary>
-        GUIDER_FUNCTION_MAIL,
-        /// <summary>
         /// 无新手引导(同 GUIDER_NONE)
         /// </summary>
         GUIDER_NOT = GUIDER_NONE,
         GUIDER_PRIMARY_NONE = GUIDER_NONE,
-        NoviceFight1 = GUIDER_NONE,
+        /// <summary>
+        /// 功能引导 邮件: 不在新手引导中时, 新邮件的提示就是它的引导 (服务器没有它的值)
+        /// </summary>
+        GUIDER_FUNCTION_MAIL = GUIDER_NONE,
+        /// <summary>
+        /// 第一场新手战斗 (强制教学的战斗)
+        /// </summary>
+        NoviceFight1 = GUIDER_PRIMARY_FIGHT,
     }
     public enum GuiderMessage
     {
@@ -173,4 +175,12 @@ namespace GUIGlobal
         public float Delay;
     }
     
+}
+
+/// <summary>
+/// 新手引导的状态名 (FightingSkill): 第一场新手战斗
+/// </summary>
+public static class GUIGuideStaus
+{
+    public const GUIGlobal.GuiderProgress FirstPlayGame = GUIGlobal.GuiderProgress.GUIDER_PRIMARY_FIGHT;
 }
