@@ -41,14 +41,20 @@ namespace Game.Tests
             UnityEngine.Object.DestroyImmediate(actor.gameObject);
         }
 
-        /// <summary>A new player in the hall, in a 3 v 3 room of their own with the Warrior, the other seats bots.</summary>
-        static void EnterFullRoom(string account, int bots = 5)
+        /// <summary>A new player in the hall.</summary>
+        static void EnterHall(string account)
         {
             Engine.Boot();
             UIEvent.OnRegist(account, "secret9", "secret9");
             Engine.RunUntil(() => GameGloble.myNetwork.LoginPassed);
             UIEvent.OnCreateActor(1, account);
             Engine.RunUntil(() => UIPlayerGlobal.TheHallPersonalInfo.PlayerNickName == account && UIRoomGlobal.AllHeroList.Contains(1));
+        }
+
+        /// <summary>A new player in the hall, in a 3 v 3 room of their own with the Warrior, the other seats bots.</summary>
+        static void EnterFullRoom(string account, int bots = 5)
+        {
+            EnterHall(account);
             UIGlobal.GUIOnCreateRoom("Duel", "", 2, 0);
             Engine.RunUntil(() => GameGloble.gameState == GameState.GAME_ROOM);
             UIRoomGlobal.GUIOnSelectedHero(1, 0);
@@ -121,6 +127,23 @@ namespace Game.Tests
             Assert.Equal(GameGloble.ActorData.Gold, UIGlobal.allPlayerInfo[0].Money);
             Assert.Equal(50, UIGlobal.RewardMoney);   // a loser's, without a kill
             Assert.Equal(gold + 50, UIPlayerGlobal.TheHallPersonalInfo.PlayerGold);
+        }
+
+        [Fact]
+        public void YesToTheHallsTutorialQuestionStartsTheGuidedFightOnMap3AsTheFirstGuidedFight()
+        {
+            EnterHall("learner1");
+            Engine.RunUntil(() => GUIBase.GUIConsole.GUISceneExist("HallStartAnchor") && !GUIBase.GUIConsole.Loading);
+            UIGuiderGlobal.IsForceNewGuider = true;           // the loaded hall asks a new player (HallUILoadFinished)
+            UIGuiderGlobal.AdvancedTutorialAskFeedBack(true);
+            Engine.RunUntil(() => UIGlobal.allPlayerInfo[0] != null && !GUIBase.GUIConsole.Loading);
+
+            Assert.Equal(3, UIGlobal.MapID);
+            Assert.Equal(1, UIGlobal.allPlayerInfo[0].HeroID);
+            Assert.Null(UIGlobal.allPlayerInfo[1]);           // the player alone: the guide brings the enemies
+            Assert.Equal(GuiderProgress.NoviceFight1, UIGuiderGlobal.Progress);
+            Assert.Equal(GUIGuideStaus.FirstPlayGame, UIGuiderGlobal.Progress);
+            UIGuiderGlobal.AdvancedTutorialAskFeedBack(false);  // the guide let go, as after No
         }
     }
 }
