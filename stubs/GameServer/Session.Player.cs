@@ -99,11 +99,11 @@ namespace GameServer
         }
 
         /// <summary>OnQueryMapHistory: 117. Answer: 198 [byte n] n x [byte matching type][byte map id][uint fights][uint wins]
-        /// (HandleMapHistory): a room on each map of tb_maps (matching type 0); the stand-in has recorded no fights.</summary>
+        /// (HandleMapHistory): a room on each map of tb_maps but the tutorial's (matching type 0); the stand-in has recorded no fights.</summary>
         [Request(MsgType.MSG_HALL_CLIENT_MAP_HISTORY)]
         void HandleMapHistory(PacketBuffer msg)
         {
-            List<Dictionary<string, string>> maps = Tables.Rows("tb_maps");
+            List<Dictionary<string, string>> maps = Tables.Rows("tb_maps").FindAll(map => !Fight.Guided((byte)Tables.Int(map, "ID")));
             PacketBuffer reply = Begin(MsgType.MSG_HALL_NOTIFY_MAP_HISTORY);
             reply.AddByte((byte)maps.Count);
             foreach (Dictionary<string, string> map in maps)

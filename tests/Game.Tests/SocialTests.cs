@@ -181,15 +181,15 @@ namespace Game.Tests
         [Fact]
         public void ARankingListsThePlayersTheServerHoldsBestFirst()
         {
-            Enter("Rita");
-            Enter("Rex");
+            Enter("Aaron");   // no fight is scored here: tied players come by name, and the list shows the first 20
+            Enter("Abel");
             UIEvent.OnQueryTopRank((int)RankType.FightingScore_3v3);
-            Engine.RunUntil(() => UIRankGlobal.TopRanking3v3.Any(r => r.PlayerName == "Rita"));
+            Engine.RunUntil(() => UIRankGlobal.TopRanking3v3.Any(r => r.PlayerName == "Aaron"));
 
             List<TopPanelInfo> list = UIRankGlobal.TopRanking3v3;
-            Assert.Contains(list, r => r.PlayerName == "Rex");
+            Assert.Contains(list, r => r.PlayerName == "Abel");
             Assert.Equal(list.OrderByDescending(r => r.Capacity).Select(r => r.Capacity), list.Select(r => r.Capacity));
-            Assert.Equal(list.FindIndex(r => r.PlayerName == "Rex") + 1, UIRankGlobal.Rank3v3);
+            Assert.Equal(list.FindIndex(r => r.PlayerName == "Abel") + 1, UIRankGlobal.Rank3v3);
         }
     }
 }
