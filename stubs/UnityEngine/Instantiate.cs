@@ -185,7 +185,8 @@ namespace UnityEngine
 
         // Rule 3: a script's null public or [SerializeField] field of a GameObject, Transform or Component type gets a
         // placeholder child named after the field carrying that component, whose own fields are filled by the same
-        // rule; an array gets its null elements filled, a null array as many elements as the script's code uses;
+        // rule; an array gets its null elements filled (each named with its index first, as the prefabs name the parts
+        // that the screens tell apart by their first digit), a null array as many elements as the script's code uses;
         // an empty List one element (the template item that the screens copy).
         internal static void FillFields(MonoBehaviour mb)
         {
@@ -217,7 +218,7 @@ namespace UnityEngine
                             f.SetValue(mb, a);
                         }
                         for (int i = 0; i < a.Length; i++)
-                            if (a.GetValue(i) == null) a.SetValue(Make(mb, a.Length == 1 ? f.Name : f.Name + i, ft.GetElementType()), i);
+                            if (a.GetValue(i) == null) a.SetValue(Make(mb, a.Length == 1 ? f.Name : i + f.Name, ft.GetElementType()), i);
                     }
                     else if (ft.IsGenericType && ft.GetGenericTypeDefinition() == typeof(List<>) && Fillable(ft.GetGenericArguments()[0]))
                     {
