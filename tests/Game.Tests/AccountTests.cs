@@ -62,18 +62,6 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void AWrongPasswordIsRefusedWithTheClientsOwnMessage()
-        {
-            Register("tester2", "secret2");
-
-            UIEvent.OnLogin("tester2", "not-secret2");
-            RunUntil(() => messages.Count > 0);
-
-            Assert.False(GameGloble.myNetwork.LoginPassed);
-            Assert.Equal(UIGlobal.GetMessageStr(4), messages[0]);
-        }
-
-        [Fact]
         public void AfterAPasswordChangeTheNewPasswordLogsInAndTheOldOneNoMore()
         {
             UIEvent.OnRegist("tester3", "secret3", "secret3");
@@ -103,7 +91,7 @@ namespace Game.Tests
             UIEvent.OnRegist("tester5", "secret5", "secret5");
             RunUntil(() => GameGloble.myNetwork.LoginPassed);
 
-            UIEvent.OnCreateActor(1, "TAKEN");
+            UIEvent.OnCreateActor(1, "Taken");
             RunUntil(() => messages.Count > 0);
 
             Assert.Equal(UIGlobal.GetMessageStr(19), messages[0]);

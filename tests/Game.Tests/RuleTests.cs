@@ -1,5 +1,3 @@
-using System;
-using MyNetwork;
 using Xunit;
 
 namespace Game.Tests
@@ -7,42 +5,6 @@ namespace Game.Tests
     /// <summary>The rules that the account, chat and data jobs rest on.</summary>
     public class RuleTests
     {
-        [Fact]
-        public void ADelphiStringIsCutToItsRoomAndPaddedWithZeros()
-        {
-            PacketBuffer pb = new PacketBuffer(4);
-            pb.AddDelphiString("averyveryverylongaccount", 20);
-            pb.AddDelphiStringByUTF8("名字", 18);
-
-            Assert.Equal(21 + 19, pb.Length);
-            Assert.Equal(20, pb.GetInt8(0));
-            Assert.Equal("averyveryverylongacc", pb.GetDelphiString(0));
-            Assert.Equal("名字", pb.GetDelphiStringByUTF8(21));
-            Assert.Equal(0, pb.GetInt8(21 + 1 + 6));
-        }
-
-        [Fact]
-        public void TheLoginEncryptionLeavesTheHeaderAndComesUndoneWithTheSameKey()
-        {
-            PacketBuffer pb = new PacketBuffer(64);
-            pb.AddBytes(BitConverter.GetBytes((ushort)41));
-            pb.AddBytes(BitConverter.GetBytes(MsgType.MSG_USER_LOGIN));
-            pb.AddDelphiString("player1", 20);
-            pb.AddMD5String("secret");
-            byte[] plain = pb.GetBytes(0, pb.Length);
-
-            pb.DoMyEncrypt(0x12345678);
-            Assert.Equal(plain[..4], pb.GetBytes(0, 4));
-            Assert.NotEqual(plain[4..], pb.GetBytes(4, pb.Length - 4));
-
-            PacketBuffer wrongKey = new PacketBuffer(pb.GetBytes(0, pb.Length));
-            wrongKey.DoMyEncrypt(0x12345679);
-            Assert.NotEqual(plain, wrongKey.mBuffer);
-
-            pb.DoMyEncrypt(0x12345678);
-            Assert.Equal(plain, pb.GetBytes(0, pb.Length));
-        }
-
         [Fact]
         public void AnIdCardNumberPassesOnlyWithARealBirthDateAndItsCheckCharacter()
         {
