@@ -1,7 +1,7 @@
 // Stand-in for NGUI (Tasharen Entertainment's UI library for Unity): buttons and toggles
 // (UIButton, UIImageButton, UIButtonMessage, UIToggle, UIPlayTween). Written from the game's
 // callers. They react to the messages that NGUI's camera sends to the touched object by
-// SendMessage (OnClick, OnPress, OnHover...). The game's own addition: UIButtonMessage.FingerID.
+// SendMessage (OnClick). The game's own addition: UIButtonMessage.FingerID.
 using System.Collections.Generic;
 using AnimationOrTween;
 using UnityEngine;
@@ -96,18 +96,6 @@ public class UIButton : MonoBehaviour
         ShowState(mDefaultColor, mNormalSprite);
     }
 
-    void OnHover(bool isOver)
-    {
-        mHovered = isOver;
-        UpdateState();
-    }
-
-    void OnPress(bool isPressed)
-    {
-        mPressed = isPressed;
-        UpdateState();
-    }
-
     void OnClick()
     {
         if (current == null && isEnabled)
@@ -164,16 +152,6 @@ public class UIImageButton : MonoBehaviour
 
     void OnEnable() { SetSprite(normalSprite); }
 
-    void OnHover(bool isOver)
-    {
-        if (enabled) SetSprite(isOver ? hoverSprite : normalSprite);
-    }
-
-    void OnPress(bool pressed)
-    {
-        if (enabled) SetSprite(pressed ? pressedSprite : normalSprite);
-    }
-
     void SetSprite(string sprite)
     {
         UISprite sp = target;
@@ -193,8 +171,6 @@ public class UIButtonMessage : MonoBehaviour
         OnMouseOver,
         OnMouseOut,
         OnPress,
-        OnRelease,
-        OnDoubleClick,
     }
 
     [SerializeField, HideInInspector] GameObject mTarget;
@@ -215,24 +191,9 @@ public class UIButtonMessage : MonoBehaviour
         set { mTarget = value; }
     }
 
-    void OnHover(bool isOver)
-    {
-        if (((isOver && trigger == Trigger.OnMouseOver) || (!isOver && trigger == Trigger.OnMouseOut))) Send();
-    }
-
-    void OnPress(bool isPressed)
-    {
-        if (((isPressed && trigger == Trigger.OnPress) || (!isPressed && trigger == Trigger.OnRelease))) Send();
-    }
-
     void OnClick()
     {
         if (trigger == Trigger.OnClick) Send();
-    }
-
-    void OnDoubleClick()
-    {
-        if (trigger == Trigger.OnDoubleClick) Send();
     }
 
     void Send()
@@ -345,13 +306,6 @@ public class UIPlayTween : MonoBehaviour
     public DisableCondition disableWhenFinished = DisableCondition.DoNotDisable;
     public bool includeChildren = false;
     public List<EventDelegate> onFinished = new List<EventDelegate>();
-
-    /// <summary>The object whose tweens are played (this object if not set).</summary>
-    public GameObject tweenTarget
-    {
-        get { return mTweenTarget; }
-        set { mTweenTarget = value; }
-    }
 
     void OnClick()
     {

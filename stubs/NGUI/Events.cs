@@ -1,6 +1,6 @@
 // Stand-in for NGUI (Tasharen Entertainment's UI library for Unity): EventDelegate (the
 // callback lists of buttons, toggles, inputs and tweens) and UIEventListener (callbacks fed by
-// the messages that an object receives: OnClick, OnPress, OnSelect, OnDrag...). Written from
+// the messages that an object receives: OnClick, OnSelect). Written from
 // the game's callers.
 using System.Collections.Generic;
 using System.Reflection;
@@ -22,20 +22,6 @@ public class EventDelegate
 
     public EventDelegate(Callback call) { Set(call); }
 
-    public EventDelegate(MonoBehaviour target, string methodName) { Set(target, methodName); }
-
-    public MonoBehaviour target
-    {
-        get { return mTarget; }
-        set { mTarget = value; mCachedCallback = null; }
-    }
-
-    public string methodName
-    {
-        get { return mMethodName; }
-        set { mMethodName = value; mCachedCallback = null; }
-    }
-
     public bool isValid
     {
         get { return mCachedCallback != null || (mTarget != null && !string.IsNullOrEmpty(mMethodName)); }
@@ -46,13 +32,6 @@ public class EventDelegate
         mCachedCallback = call;
         mTarget = (call != null) ? call.Target as MonoBehaviour : null;
         mMethodName = (call != null) ? call.Method.Name : null;
-    }
-
-    public void Set(MonoBehaviour target, string methodName)
-    {
-        mTarget = target;
-        mMethodName = methodName;
-        mCachedCallback = null;
     }
 
     /// <summary>Runs the callback, or the target's method of that name (by reflection).</summary>
@@ -175,27 +154,12 @@ public class UIEventListener : MonoBehaviour
 {
     public delegate void VoidDelegate(GameObject go);
     public delegate void BoolDelegate(GameObject go, bool state);
-    public delegate void FloatDelegate(GameObject go, float delta);
-    public delegate void VectorDelegate(GameObject go, Vector2 delta);
-    public delegate void ObjectDelegate(GameObject go, GameObject obj);
 
     public VoidDelegate onClick;
-    public VoidDelegate onDoubleClick;
-    public BoolDelegate onHover;
-    public BoolDelegate onPress;
     public BoolDelegate onSelect;
-    public FloatDelegate onScroll;
-    public VectorDelegate onDrag;
-    public ObjectDelegate onDrop;
 
     void OnClick() { if (onClick != null) onClick(gameObject); }
-    void OnDoubleClick() { if (onDoubleClick != null) onDoubleClick(gameObject); }
-    void OnHover(bool isOver) { if (onHover != null) onHover(gameObject, isOver); }
-    void OnPress(bool isPressed) { if (onPress != null) onPress(gameObject, isPressed); }
     void OnSelect(bool selected) { if (onSelect != null) onSelect(gameObject, selected); }
-    void OnScroll(float delta) { if (onScroll != null) onScroll(gameObject, delta); }
-    void OnDrag(Vector2 delta) { if (onDrag != null) onDrag(gameObject, delta); }
-    void OnDrop(GameObject go) { if (onDrop != null) onDrop(gameObject, go); }
 
     /// <summary>The listener of the object, added if it has none.</summary>
     static public UIEventListener Get(GameObject go)

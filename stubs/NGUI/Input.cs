@@ -98,17 +98,6 @@ public class UIInput : MonoBehaviour
         UpdateLabel();
     }
 
-    /// <summary>Runs the onSubmit list (the Enter key).</summary>
-    public void Submit()
-    {
-        if (current == null)
-        {
-            current = this;
-            EventDelegate.Execute(onSubmit);
-            current = null;
-        }
-    }
-
     /// <summary>Shows the value on the label, or the default text when the value is empty.</summary>
     public void UpdateLabel()
     {

@@ -66,7 +66,6 @@ public class UIGrid : UILayoutGroup
     public enum Arrangement
     {
         Horizontal,
-        Vertical,
     }
 
     public enum Sorting
@@ -124,7 +123,6 @@ public class UITable : UILayoutGroup
     public enum Direction
     {
         Down,
-        Up,
     }
 
     public enum Sorting

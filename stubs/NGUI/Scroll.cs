@@ -1,6 +1,6 @@
 // Stand-in for NGUI (Tasharen Entertainment's UI library for Unity): scroll views (UIScrollView,
 // UIDragScrollView, SpringPanel, UICenterOnChild). Written from the game's callers. A scroll view
-// sits on a clipping UIPanel; dragging moves the panel's object and shifts the clip offset back,
+// sits on a clipping UIPanel; scrolling moves the panel's object and shifts the clip offset back,
 // so the content slides under a fixed window. The game's own additions:
 // UIScrollView.onDragTopFinished / onDragBottomFinished and UICenterOnChild.CurIndex.
 using UnityEngine;
@@ -18,7 +18,6 @@ public class UIScrollView : MonoBehaviour
     public delegate void OnDragNotification();
 
     public Movement movement = Movement.Horizontal;
-    public bool restrictWithinPanel = true;
 
     /// <summary>Called when a drag ends (the finger is lifted).</summary>
     public OnDragNotification onDragFinished;
@@ -28,8 +27,6 @@ public class UIScrollView : MonoBehaviour
     public OnDragNotification onDragBottomFinished;
 
     UIPanel mPanel;
-    bool mPressed = false;
-    bool mDragStarted = false;
 
     public UIPanel panel
     {
@@ -110,112 +107,11 @@ public class UIScrollView : MonoBehaviour
         transform.localPosition = pos;
         p.clipOffset = co;
     }
-
-    /// <summary>Moves the content by this offset (in the panel's space).</summary>
-    public void MoveRelative(Vector3 relative)
-    {
-        transform.localPosition += relative;
-        UIPanel p = panel;
-        if (p != null)
-        {
-            Vector2 co = p.clipOffset;
-            co.x -= relative.x;
-            co.y -= relative.y;
-            p.clipOffset = co;
-        }
-    }
-
-    /// <summary>A press on the scroll view (or a child with UIDragScrollView) begins or ends a drag.</summary>
-    public void Press(bool pressed)
-    {
-        if (pressed)
-        {
-            mPressed = true;
-            mDragStarted = false;
-            SpringPanel sp = NGUITools.GetOptional<SpringPanel>(gameObject);
-            if (sp != null) sp.enabled = false;
-            return;
-        }
-        if (!mPressed) return;
-        mPressed = false;
-        if (!mDragStarted) return;
-        mDragStarted = false;
-
-        if (onDragFinished != null) onDragFinished();
-
-        Vector3 min, max;
-        UIPanel p = panel;
-        if (p != null && GetBounds(out min, out max) && canMoveVertically)
-        {
-            Vector4 clip = p.finalClipRegion;
-            float viewTop = clip.y + clip.w * 0.5f;
-            float viewBottom = clip.y - clip.w * 0.5f;
-            if (max.y < viewTop) { if (onDragTopFinished != null) onDragTopFinished(); }
-            else if (min.y > viewBottom) { if (onDragBottomFinished != null) onDragBottomFinished(); }
-        }
-        if (restrictWithinPanel) RestrictWithinBounds();
-    }
-
-    /// <summary>A drag of delta (in the UI's units) while pressed.</summary>
-    public void Drag(Vector2 delta)
-    {
-        if (!mPressed) return;
-        mDragStarted = true;
-        MoveRelative(new Vector3(canMoveHorizontally ? delta.x : 0f, canMoveVertically ? delta.y : 0f, 0f));
-    }
-
-    /// <summary>Springs the content back so that it fills the window from its top-left.</summary>
-    public bool RestrictWithinBounds()
-    {
-        UIPanel p = panel;
-        Vector3 min, max;
-        if (p == null || !GetBounds(out min, out max)) return false;
-        Vector4 clip = p.finalClipRegion;
-        float hx = clip.z * 0.5f, hy = clip.w * 0.5f;
-        Vector3 off = Vector3.zero;
-
-        if (canMoveHorizontally)
-        {
-            if (max.x - min.x <= clip.z || min.x > clip.x - hx) off.x = (clip.x - hx) - min.x;
-            else if (max.x < clip.x + hx) off.x = (clip.x + hx) - max.x;
-        }
-        if (canMoveVertically)
-        {
-            if (max.y - min.y <= clip.w || max.y < clip.y + hy) off.y = (clip.y + hy) - max.y;
-            else if (min.y > clip.y - hy) off.y = (clip.y - hy) - min.y;
-        }
-        if (off.sqrMagnitude < 0.01f) return false;
-        SpringPanel.Begin(gameObject, transform.localPosition + off, 13f);
-        return true;
-    }
 }
 
 /// <summary>Put on a child of a scroll view: presses and drags on it drag the scroll view.</summary>
 public class UIDragScrollView : MonoBehaviour
 {
-    [SerializeField, HideInInspector] UIScrollView mScroll;
-
-    public UIScrollView scrollView
-    {
-        get
-        {
-            if (mScroll == null) mScroll = NGUITools.FindInParents<UIScrollView>(transform);
-            return mScroll;
-        }
-        set { mScroll = value; }
-    }
-
-    void OnPress(bool pressed)
-    {
-        UIScrollView sv = scrollView;
-        if (sv != null && enabled && gameObject.activeInHierarchy) sv.Press(pressed);
-    }
-
-    void OnDrag(Vector2 delta)
-    {
-        UIScrollView sv = scrollView;
-        if (sv != null && enabled) sv.Drag(delta);
-    }
 }
 
 /// <summary>
@@ -298,11 +194,6 @@ public class UICenterOnChild : MonoBehaviour
 
     /// <summary>The game's own addition: child index (in the transform's order) of the centred item.</summary>
     public int CurIndex = 0;
-
-    public GameObject centeredObject
-    {
-        get { return mCenteredObject; }
-    }
 
     void OnEnable() { Recenter(); }
 

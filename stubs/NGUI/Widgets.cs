@@ -258,8 +258,6 @@ public class UIPanel : MonoBehaviour
     public enum RenderQueue
     {
         Automatic,
-        StartAt,
-        Explicit,
     }
 
     public delegate void OnClippingMoved(UIPanel panel);
@@ -323,7 +321,6 @@ public class UIRoot : MonoBehaviour
     {
         Flexible,
         Constrained,
-        ConstrainedOnMobiles,
     }
 
     public Scaling scalingStyle = Scaling.Flexible;

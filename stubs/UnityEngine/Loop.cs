@@ -1,6 +1,6 @@
 // Stand-in for Unity's player loop, Time and coroutines (UnityEngine), not the engine itself.
 // EngineLoop exists only in this stand-in: it stands in for the Unity player's frame loop, which the
-// start program and the tests drive (Frame, Run, QuitRequested, Reset).
+// start program and the tests drive (Frame, Run, QuitRequested).
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -17,7 +17,6 @@ namespace UnityEngine
     }
 
     public sealed class WaitForEndOfFrame : YieldInstruction { }
-    public sealed class WaitForFixedUpdate : YieldInstruction { }
 
     public abstract class CustomYieldInstruction : IEnumerator
     {
@@ -36,8 +35,6 @@ namespace UnityEngine
     {
         public bool isDone { get; internal set; }
         public float progress { get; internal set; }
-        public int priority { get; set; }
-        public bool allowSceneActivation { get; set; }
     }
 
     public static class Time
@@ -50,15 +47,8 @@ namespace UnityEngine
         // inside FixedUpdate, as in Unity, time is the fixed time and deltaTime the fixed step
         public static float time { get { return s_InFixed ? s_FixedTime : s_Time; } }
         public static float deltaTime { get { return s_InFixed ? fixedDeltaTime : s_DeltaTime; } }
-        public static float smoothDeltaTime { get { return s_DeltaTime; } }
-        public static float unscaledTime { get { return s_Unscaled; } }
-        public static float unscaledDeltaTime { get { return s_UnscaledDelta; } }
         public static float realtimeSinceStartup { get { return s_Unscaled; } }
-        public static float timeSinceLevelLoad { get { return s_Time; } }
-        public static float fixedTime { get { return s_FixedTime; } }
         public static float fixedDeltaTime { get; set; } = 0.02f;
-        public static float maximumDeltaTime { get; set; } = 0.3333333f;
-        public static int captureFramerate { get; set; }
         public static int frameCount { get { return s_Frame; } }
         public static float timeScale { get { return s_TimeScale; } set { s_TimeScale = value < 0f ? 0f : value; } }
     }
@@ -176,24 +166,6 @@ namespace UnityEngine
             if (s_UICamera == null || s_UICamera.m_UEDestroyed)
                 s_UICamera = GameObject.NewPlaceholder("Camera", GameObject.NewPlaceholder("UI Root", null).transform);
             return GameObject.NewPlaceholder(script.Name, s_UICamera.transform).AddComponent(script);
-        }
-
-        /// <summary>Destroys every object, drops coroutines, invokes and pending destroys, and sets time back to zero.</summary>
-        public static void Reset()
-        {
-            foreach (var go in GameObject.s_UEAll.ToArray())
-                if (!go.m_UEDestroyed && go.transform.m_UEParent == null) Object.DestroyNow(go);
-            GameObject.s_UEAll.Clear();
-            s_Behaviours.Clear();
-            s_Routines.Clear();
-            s_Invokes.Clear();
-            s_Destroys.Clear();
-            Time.s_Time = Time.s_DeltaTime = Time.s_Unscaled = Time.s_UnscaledDelta = Time.s_FixedTime = 0f;
-            Time.s_InFixed = false;
-            Time.s_Frame = 0;
-            Time.timeScale = 1f;
-            QuitRequested = false;
-            Camera.s_Main = null;
         }
 
         static bool Live(MonoBehaviour mb)

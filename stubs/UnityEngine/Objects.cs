@@ -7,11 +7,9 @@ using System.Reflection;
 
 namespace UnityEngine
 {
-    public enum HideFlags { None = 0, HideInHierarchy = 1, HideInInspector = 2, DontSaveInEditor = 4, NotEditable = 8, DontSaveInBuild = 16, DontUnloadUnusedAsset = 32, DontSave = 52, HideAndDontSave = 61 }
+    public enum HideFlags { }
 
     public enum SendMessageOptions { RequireReceiver = 0, DontRequireReceiver = 1 }
-
-    public enum PrimitiveType { Sphere = 0, Capsule = 1, Cylinder = 2, Cube = 3, Plane = 4, Quad = 5 }
 
     public class Object
     {
@@ -66,14 +64,6 @@ namespace UnityEngine
             return Cloner.Clone(original, position, rotation);
         }
 
-        public static Object Instantiate(Object original, Transform parent)
-        {
-            var o = Cloner.Clone(original, null, null);
-            var t = Cloner.TransformOf(o);
-            if (t != null) t.SetParent(parent, false);
-            return o;
-        }
-
         public static void Destroy(Object obj) { Destroy(obj, 0f); }
 
         public static void Destroy(Object obj, float t)
@@ -89,9 +79,6 @@ namespace UnityEngine
             if (IsNull(obj)) return;
             DestroyNow(obj);
         }
-
-        public static void DestroyObject(Object obj) { Destroy(obj, 0f); }
-        public static void DestroyObject(Object obj, float t) { Destroy(obj, t); }
 
         internal static void DestroyNow(Object obj)
         {
@@ -115,16 +102,6 @@ namespace UnityEngine
             if (t != null) t.root.gameObject.m_UEDontDestroy = true;
             else target.m_UEDontDestroy = true;
         }
-
-        public static Object FindObjectOfType(Type type)
-        {
-            foreach (var o in FindAll(type, false)) return o;
-            return null;
-        }
-
-        public static T FindObjectOfType<T>() where T : Object { return (T)FindObjectOfType(typeof(T)); }
-
-        public static Object[] FindObjectsOfType(Type type) { return new List<Object>(FindAll(type, false)).ToArray(); }
 
         public static T[] FindObjectsOfType<T>() where T : Object
         {
@@ -165,11 +142,6 @@ namespace UnityEngine
 
         public GameObject(string name) : this(name, false) { }
 
-        public GameObject(string name, params Type[] components) : this(name, false)
-        {
-            foreach (var t in components) AddComponent(t);
-        }
-
         internal GameObject(string name, bool asset)
         {
             m_UEName = name;
@@ -208,9 +180,6 @@ namespace UnityEngine
             }
         }
 
-        // Unity 4's old flag: reads and sets the object's own active state
-        public bool active { get { return activeInHierarchy; } set { SetActive(value); } }
-
         public void SetActive(bool value)
         {
             if (m_UEDestroyed || m_UEActiveSelf == value) return;
@@ -218,11 +187,6 @@ namespace UnityEngine
             m_UEActiveSelf = value;
             bool now = activeInHierarchy;
             if (was != now) ActiveChanged(now);
-        }
-
-        public void SetActiveRecursively(bool state)
-        {
-            foreach (var t in m_UETransform.AllInHierarchy()) t.m_UEGameObject.SetActive(state);
         }
 
         // sends Awake/OnEnable or OnDisable down the part of the hierarchy whose state changed
@@ -317,15 +281,6 @@ namespace UnityEngine
             return null;
         }
 
-        public Component GetComponent(string type)
-        {
-            var t = Messages.FindType(type);
-            if (t != null) return GetComponent(t);
-            foreach (var c in m_UEComponents)
-                if (!c.m_UEDestroyed && c.GetType().Name == type) return c;
-            return null;
-        }
-
         public T[] GetComponents<T>() { return Messages.Cast<T>(GetComponents(typeof(T))); }
 
         public Component[] GetComponents(Type type)
@@ -337,8 +292,6 @@ namespace UnityEngine
         }
 
         public T GetComponentInChildren<T>() { return (T)(object)GetComponentInChildren(typeof(T), false); }
-        public T GetComponentInChildren<T>(bool includeInactive) { return (T)(object)GetComponentInChildren(typeof(T), includeInactive); }
-        public Component GetComponentInChildren(Type type) { return GetComponentInChildren(type, false); }
 
         public Component GetComponentInChildren(Type type, bool includeInactive)
         {
@@ -355,9 +308,6 @@ namespace UnityEngine
 
         public T[] GetComponentsInChildren<T>() { return Messages.Cast<T>(GetComponentsInChildren(typeof(T), false)); }
         public T[] GetComponentsInChildren<T>(bool includeInactive) { return Messages.Cast<T>(GetComponentsInChildren(typeof(T), includeInactive)); }
-        public void GetComponentsInChildren<T>(bool includeInactive, List<T> result) { result.Clear(); result.AddRange(GetComponentsInChildren<T>(includeInactive)); }
-        public void GetComponentsInChildren<T>(List<T> result) { GetComponentsInChildren(false, result); }
-        public Component[] GetComponentsInChildren(Type type) { return GetComponentsInChildren(type, false); }
 
         public Component[] GetComponentsInChildren(Type type, bool includeInactive)
         {
@@ -372,81 +322,16 @@ namespace UnityEngine
             return l.ToArray();
         }
 
-        public T GetComponentInParent<T>() { return (T)(object)GetComponentInParent(typeof(T)); }
-
-        public Component GetComponentInParent(Type type)
-        {
-            for (var t = m_UETransform; t != null; t = t.m_UEParent)
-            {
-                var g = t.m_UEGameObject;
-                if (!g.activeInHierarchy) continue;
-                foreach (var c in g.m_UEComponents)
-                    if (!c.m_UEDestroyed && type.IsInstanceOfType(c)) return c;
-            }
-            return null;
-        }
-
-        public T[] GetComponentsInParent<T>() { return GetComponentsInParent<T>(false); }
-
-        public T[] GetComponentsInParent<T>(bool includeInactive)
-        {
-            var l = new List<T>();
-            for (var t = m_UETransform; t != null; t = t.m_UEParent)
-            {
-                var g = t.m_UEGameObject;
-                if (!includeInactive && !g.activeInHierarchy) continue;
-                foreach (var c in g.m_UEComponents)
-                    if (!c.m_UEDestroyed && c is T) l.Add((T)(object)c);
-            }
-            return l.ToArray();
-        }
-
         // Unity 4's shortcut properties
         public Renderer renderer { get { return GetComponent<Renderer>(); } }
         public Camera camera { get { return GetComponent<Camera>(); } }
-        public Animation animation { get { return GetComponent<Animation>(); } }
-        public AudioSource audio { get { return GetComponent<AudioSource>(); } }
-        public Collider collider { get { return GetComponent<Collider>(); } }
-        public Rigidbody rigidbody { get { return GetComponent<Rigidbody>(); } }
-        public Light light { get { return GetComponent<Light>(); } }
-        public ParticleSystem particleSystem { get { return GetComponent<ParticleSystem>(); } }
 
         // ---- messages ----
-
-        public void SendMessage(string methodName) { SendMessage(methodName, null, SendMessageOptions.RequireReceiver); }
-        public void SendMessage(string methodName, object value) { SendMessage(methodName, value, SendMessageOptions.RequireReceiver); }
-        public void SendMessage(string methodName, SendMessageOptions options) { SendMessage(methodName, null, options); }
 
         public void SendMessage(string methodName, object value, SendMessageOptions options)
         {
             if (!Messages.Send(this, methodName, value) && options == SendMessageOptions.RequireReceiver)
                 Debug.LogError("SendMessage " + methodName + " has no receiver!");
-        }
-
-        public void BroadcastMessage(string methodName) { BroadcastMessage(methodName, null, SendMessageOptions.RequireReceiver); }
-        public void BroadcastMessage(string methodName, object parameter) { BroadcastMessage(methodName, parameter, SendMessageOptions.RequireReceiver); }
-        public void BroadcastMessage(string methodName, SendMessageOptions options) { BroadcastMessage(methodName, null, options); }
-
-        public void BroadcastMessage(string methodName, object parameter, SendMessageOptions options)
-        {
-            bool any = false;
-            foreach (var t in m_UETransform.AllInHierarchy())
-                if (t.gameObject.activeInHierarchy && Messages.Send(t.m_UEGameObject, methodName, parameter)) any = true;
-            if (!any && options == SendMessageOptions.RequireReceiver)
-                Debug.LogError("BroadcastMessage " + methodName + " has no receiver!");
-        }
-
-        public void SendMessageUpwards(string methodName) { SendMessageUpwards(methodName, null, SendMessageOptions.RequireReceiver); }
-        public void SendMessageUpwards(string methodName, object value) { SendMessageUpwards(methodName, value, SendMessageOptions.RequireReceiver); }
-        public void SendMessageUpwards(string methodName, SendMessageOptions options) { SendMessageUpwards(methodName, null, options); }
-
-        public void SendMessageUpwards(string methodName, object value, SendMessageOptions options)
-        {
-            bool any = false;
-            for (var t = m_UETransform; t != null; t = t.m_UEParent)
-                if (Messages.Send(t.m_UEGameObject, methodName, value)) any = true;
-            if (!any && options == SendMessageOptions.RequireReceiver)
-                Debug.LogError("SendMessageUpwards " + methodName + " has no receiver!");
         }
 
         // ---- finding ----
@@ -501,32 +386,6 @@ namespace UnityEngine
             return null;
         }
 
-        public static GameObject FindWithTag(string tag) { return FindGameObjectWithTag(tag); }
-
-        public static GameObject FindGameObjectWithTag(string tag)
-        {
-            foreach (var g in s_UEAll)
-                if (!g.m_UEDestroyed && !g.m_UEIsAsset && g.m_UETag == tag && g.activeInHierarchy) return g;
-            return null;
-        }
-
-        public static GameObject[] FindGameObjectsWithTag(string tag)
-        {
-            var l = new List<GameObject>();
-            foreach (var g in s_UEAll)
-                if (!g.m_UEDestroyed && !g.m_UEIsAsset && g.m_UETag == tag && g.activeInHierarchy) l.Add(g);
-            return l.ToArray();
-        }
-
-        public static GameObject CreatePrimitive(PrimitiveType type)
-        {
-            var go = new GameObject(type.ToString());
-            go.AddComponent<MeshFilter>();
-            go.AddComponent<MeshRenderer>();
-            go.AddComponent<BoxCollider>();
-            return go;
-        }
-
         internal void DestroyGameObject()
         {
             if (m_UEDestroyed) return;
@@ -566,49 +425,16 @@ namespace UnityEngine
         public GameObject gameObject { get { return m_UEGameObject; } }
         public Transform transform { get { return m_UEGameObject != null ? m_UEGameObject.transform : null; } }
 
-        public string tag { get { return m_UEGameObject.tag; } set { m_UEGameObject.tag = value; } }
-        public bool CompareTag(string tag) { return m_UEGameObject.CompareTag(tag); }
-
         public T GetComponent<T>() { return m_UEGameObject.GetComponent<T>(); }
-        public Component GetComponent(Type type) { return m_UEGameObject.GetComponent(type); }
-        public Component GetComponent(string type) { return m_UEGameObject.GetComponent(type); }
         public T[] GetComponents<T>() { return m_UEGameObject.GetComponents<T>(); }
-        public Component[] GetComponents(Type type) { return m_UEGameObject.GetComponents(type); }
         public T GetComponentInChildren<T>() { return m_UEGameObject.GetComponentInChildren<T>(); }
-        public T GetComponentInChildren<T>(bool includeInactive) { return m_UEGameObject.GetComponentInChildren<T>(includeInactive); }
-        public Component GetComponentInChildren(Type type) { return m_UEGameObject.GetComponentInChildren(type); }
         public T[] GetComponentsInChildren<T>() { return m_UEGameObject.GetComponentsInChildren<T>(); }
         public T[] GetComponentsInChildren<T>(bool includeInactive) { return m_UEGameObject.GetComponentsInChildren<T>(includeInactive); }
-        public void GetComponentsInChildren<T>(bool includeInactive, List<T> result) { m_UEGameObject.GetComponentsInChildren(includeInactive, result); }
-        public void GetComponentsInChildren<T>(List<T> result) { m_UEGameObject.GetComponentsInChildren(result); }
-        public Component[] GetComponentsInChildren(Type type) { return m_UEGameObject.GetComponentsInChildren(type); }
-        public Component[] GetComponentsInChildren(Type type, bool includeInactive) { return m_UEGameObject.GetComponentsInChildren(type, includeInactive); }
-        public T GetComponentInParent<T>() { return m_UEGameObject.GetComponentInParent<T>(); }
-        public Component GetComponentInParent(Type type) { return m_UEGameObject.GetComponentInParent(type); }
-        public T[] GetComponentsInParent<T>() { return m_UEGameObject.GetComponentsInParent<T>(); }
-        public T[] GetComponentsInParent<T>(bool includeInactive) { return m_UEGameObject.GetComponentsInParent<T>(includeInactive); }
-
-        public void SendMessage(string methodName) { m_UEGameObject.SendMessage(methodName); }
-        public void SendMessage(string methodName, object value) { m_UEGameObject.SendMessage(methodName, value); }
-        public void SendMessage(string methodName, SendMessageOptions options) { m_UEGameObject.SendMessage(methodName, options); }
-        public void SendMessage(string methodName, object value, SendMessageOptions options) { m_UEGameObject.SendMessage(methodName, value, options); }
-        public void BroadcastMessage(string methodName) { m_UEGameObject.BroadcastMessage(methodName); }
-        public void BroadcastMessage(string methodName, object parameter) { m_UEGameObject.BroadcastMessage(methodName, parameter); }
-        public void BroadcastMessage(string methodName, SendMessageOptions options) { m_UEGameObject.BroadcastMessage(methodName, options); }
-        public void BroadcastMessage(string methodName, object parameter, SendMessageOptions options) { m_UEGameObject.BroadcastMessage(methodName, parameter, options); }
-        public void SendMessageUpwards(string methodName) { m_UEGameObject.SendMessageUpwards(methodName); }
-        public void SendMessageUpwards(string methodName, object value) { m_UEGameObject.SendMessageUpwards(methodName, value); }
-        public void SendMessageUpwards(string methodName, object value, SendMessageOptions options) { m_UEGameObject.SendMessageUpwards(methodName, value, options); }
 
         // Unity 4's shortcut properties
         public Renderer renderer { get { return GetComponent<Renderer>(); } }
         public Camera camera { get { return GetComponent<Camera>(); } }
         public Animation animation { get { return GetComponent<Animation>(); } }
-        public AudioSource audio { get { return GetComponent<AudioSource>(); } }
-        public Collider collider { get { return GetComponent<Collider>(); } }
-        public Rigidbody rigidbody { get { return GetComponent<Rigidbody>(); } }
-        public Light light { get { return GetComponent<Light>(); } }
-        public ParticleSystem particleSystem { get { return GetComponent<ParticleSystem>(); } }
 
         internal void DestroyComponent()
         {
@@ -650,20 +476,13 @@ namespace UnityEngine
         internal bool m_UEAwoken;
         internal bool m_UEStarted;
 
-        public bool useGUILayout { get; set; }
-
-        public static void print(object message) { Debug.Log(message); }
-
         public void Invoke(string methodName, float time) { EngineLoop.AddInvoke(this, methodName, time, -1f); }
         public void InvokeRepeating(string methodName, float time, float repeatRate) { EngineLoop.AddInvoke(this, methodName, time, repeatRate); }
         public void CancelInvoke() { EngineLoop.CancelInvoke(this, null); }
         public void CancelInvoke(string methodName) { EngineLoop.CancelInvoke(this, methodName); }
-        public bool IsInvoking() { return EngineLoop.IsInvoking(this, null); }
         public bool IsInvoking(string methodName) { return EngineLoop.IsInvoking(this, methodName); }
 
         public Coroutine StartCoroutine(IEnumerator routine) { return EngineLoop.StartCoroutine(this, routine, null); }
-
-        public Coroutine StartCoroutine(string methodName) { return StartCoroutine(methodName, null); }
 
         public Coroutine StartCoroutine(string methodName, object value)
         {
@@ -674,12 +493,7 @@ namespace UnityEngine
             return EngineLoop.StartCoroutine(this, r, methodName);
         }
 
-        public Coroutine StartCoroutine_Auto(IEnumerator routine) { return StartCoroutine(routine); }
-
         public void StopCoroutine(string methodName) { EngineLoop.StopCoroutine(this, methodName, null, null); }
-        public void StopCoroutine(IEnumerator routine) { EngineLoop.StopCoroutine(this, null, routine, null); }
-        public void StopCoroutine(Coroutine routine) { EngineLoop.StopCoroutine(this, null, null, routine); }
-        public void StopAllCoroutines() { EngineLoop.StopCoroutinesOf(this); }
     }
 
     // Messages that Unity sends by name: found by reflection, private methods too, as Unity does.
@@ -731,12 +545,6 @@ namespace UnityEngine
             foreach (var x in ms) if (x.GetParameters().Length == 0) { m = x; break; }
             if (m == null) return;
             Invoke(mb, m, null);
-        }
-
-        internal static bool HasMessage(MonoBehaviour mb, string name)
-        {
-            foreach (var x in Methods(mb.GetType(), name)) if (x.GetParameters().Length == 0) return true;
-            return false;
         }
 
         internal static void Invoke(MonoBehaviour mb, MethodInfo m, object[] args)
