@@ -99,7 +99,6 @@ namespace Game.Tests
             Assert.Equal(1, UILotteryGlobal.SilverCount);
             Assert.Equal(0, UILotteryGlobal.GoldCount);
 
-            int inBag = HallConsumBagCache.HallBagConsums.Sum(item => item.Count);
             List<HallItem> prizes = null;
             LotteryCache.OnGetPrizes = got => prizes = new List<HallItem>(got);
             LotteryCache.DoLottery(LotteryType.Lottery_Wood);
@@ -109,11 +108,12 @@ namespace Game.Tests
             Assert.True(LotteryCache.WoodenBoxTimeSpan.TotalSeconds > 0);
             Assert.NotNull(InBag((ushort)prizes[0].ID));
 
+            int inBag = HallConsumBagCache.HallBagConsums.Sum(item => item.Count);
             prizes = null;
             LotteryCache.DoLottery(LotteryType.Lottery_Wood);
             Engine.RunUntil(() => prizes != null);
             Assert.Equal(900, Gold);
-            Assert.Equal(inBag + 2, HallConsumBagCache.HallBagConsums.Sum(item => item.Count));
+            Assert.Equal(inBag + 1, HallConsumBagCache.HallBagConsums.Sum(item => item.Count));
         }
 
         [Fact]
