@@ -2,6 +2,7 @@
 // object with DOTACamera and GameMain, runs frames, and reads typed lines that stand in for the screen and touch:
 //   open <MonoBehaviour class>   adds that screen script to a new object under the UI root, as its prefab would
 //   click <object path>          sends OnClick to that object, as NGUI's camera does
+//   click <class> <static method>  calls that static method of a game class, as a button wired to it would
 //   click <object path> <method> [values]
 //                                calls that method of the object's scripts with each value made into its parameter's
 //                                type (a component of the object at that path, the object, a text, a number, a point
@@ -65,6 +66,8 @@ static class Program
                     EngineLoop.OpenPrefab(type);
                 break;
             case "click":
+                if (words.Length > 2 && CallStatic(arg, words[2]))
+                    break;
                 if (words.Length > 2)
                     Call(GameObject.Find(arg), words[2], words.Skip(3).ToArray());
                 else
@@ -119,6 +122,18 @@ static class Program
             return;
         }
         Console.WriteLine("no script of " + target.name + " has a method " + method + " for " + values.Length + " values");
+    }
+
+    /// <summary>Calls the static method without values of the game's class of that name (a button whose prefab wired it
+    /// to a static member, which no script of the first commit calls); false when there is no such class.</summary>
+    static bool CallStatic(string typeName, string method)
+    {
+        Type type = typeof(GameMain).Assembly.GetTypes().FirstOrDefault(t => t.Name == typeName && !typeof(Component).IsAssignableFrom(t));
+        MethodInfo found = type != null ? type.GetMethod(method, BindingFlags.Static | BindingFlags.Public, null, Type.EmptyTypes, null) : null;
+        if (found == null)
+            return false;
+        found.Invoke(null, null);
+        return true;
     }
 
     static object Value(string text, Type type)

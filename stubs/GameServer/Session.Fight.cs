@@ -27,9 +27,10 @@ namespace GameServer
     partial class Session
     {
         /// <summary>Sends a fight packet to the fight's players (all, or those that `to` picks): each packet of a fight
-        /// goes out here.</summary>
+        /// goes out here, and is kept for its watchers (Session.Watch.cs).</summary>
         static void ToFight(Fight fight, PacketBuffer pb, Func<Player, bool> to = null)
         {
+            Keep(fight, pb, to);
             foreach (Unit unit in fight.Units.Where(u => u.Player != null && (to == null || to(u.Player))))
             {
                 Session session = Of(unit.Player);
@@ -195,8 +196,7 @@ namespace GameServer
         }
 
         /// <summary>
-        /// 1021: the player's scene is loaded and asks for the others. Answer: 1415 (HandleCopyActorsID) [uint game time]
-        /// [ushort seconds][byte count] then each hero [byte seat from 1][byte level][int object id]; the clock, 1032; 1041
+        /// 1021: the player's scene is loaded and asks for the others. Answer: 1415 (ActorIDs); the clock, 1032; 1041
         /// start; 1102 PktActorShow for each other hero (its name in temp1..7, Delphi UTF-8 18), 1101 PktObjectShow for
         /// each building; 1341 (HandleActorSkills) [4 x ushort skill][4 x ushort cooldown][4 x ushort full cooldown]
         /// [4 x byte can learn], in tenths of a second; the fight bag, 1361 (HandleActorBag) [9 x ushort item][9 x byte
@@ -212,17 +212,7 @@ namespace GameServer
                     return;
                 Unit me = fight.Of(Player);
                 Func<Player, bool> toMe = p => p == Player;
-                List<Unit> heroes = fight.Units.Where(u => u.IsHero).ToList();
-                PacketBuffer ids = Begin(MsgType.MSG_GAME_COPY_ACTOR_ID);
-                ids.AddBytes(BitConverter.GetBytes(fight.GameTime));
-                AddShort(ids, (int)(fight.GameTime / 1000));
-                ids.AddByte((byte)heroes.Count);
-                foreach (Unit hero in heroes)
-                {
-                    ids.AddBytes(new byte[] { (byte)(hero.Seat + 1), hero.Level });
-                    ids.AddBytes(BitConverter.GetBytes(hero.ID));
-                }
-                ToFight(fight, ids, toMe);
+                ToFight(fight, ActorIDs(fight), toMe);
                 ToFight(fight, SyncTime(fight), toMe);
                 ToFight(fight, Begin(MsgType.MSG_GAME_COPY_START_GAME), toMe);
                 foreach (Unit unit in fight.Units.Where(u => u != me && !u.Dead))
@@ -247,6 +237,23 @@ namespace GameServer
                 ToFight(fight, canBuy, toMe);
                 Say(Player.NickName + " loaded the fight: hero " + me.ID + " at " + (int)me.X + "," + (int)me.Y);
             }
+        }
+
+        /// <summary>1415 (HandleCopyActorsID): [uint game time][ushort seconds][byte count] then each hero [byte seat from
+        /// 1][byte level][int object id].</summary>
+        static PacketBuffer ActorIDs(Fight fight)
+        {
+            List<Unit> heroes = fight.Units.Where(u => u.IsHero).ToList();
+            PacketBuffer ids = Begin(MsgType.MSG_GAME_COPY_ACTOR_ID);
+            ids.AddBytes(BitConverter.GetBytes(fight.GameTime));
+            AddShort(ids, (int)(fight.GameTime / 1000));
+            ids.AddByte((byte)heroes.Count);
+            foreach (Unit hero in heroes)
+            {
+                ids.AddBytes(new byte[] { (byte)(hero.Seat + 1), hero.Level });
+                ids.AddBytes(BitConverter.GetBytes(hero.ID));
+            }
+            return ids;
         }
 
         /// <summary>1102 for a hero, 1101 for a building (objType 6) or a soldier (objType 0): where it is and goes, its
@@ -328,7 +335,7 @@ namespace GameServer
                 chat.AddDelphiStringByUTF8(Player.NickName, 18);
                 chat.AddBytes(msg.GetBytes(5, msg.Length - 5));
                 Say(Player.NickName + " says in the fight: " + Encoding.UTF8.GetString(msg.mBuffer, 5, msg.Length - 5));
-                ToFight(fight, chat, p => type != 7 || fight.Of(p).Camp == camp);
+                ToFight(fight, chat, p => type != 7 || fight.Of(p)?.Camp == camp);
             }
         }
 
@@ -374,7 +381,7 @@ namespace GameServer
                 if (fight == null || fight.Over || fight.SurrenderCamp != fight.Of(Player).Camp || fight.Yes.Contains(Player) || fight.No.Contains(Player))
                     return;
                 (yes ? fight.Yes : fight.No).Add(Player);
-                ToFight(fight, Begin(yes ? MsgType.MSG_GAME_COPY_SURRENDER_YES : MsgType.MSG_GAME_COPY_SURRENDER_NO), p => fight.Of(p).Camp == fight.SurrenderCamp);
+                ToFight(fight, Begin(yes ? MsgType.MSG_GAME_COPY_SURRENDER_YES : MsgType.MSG_GAME_COPY_SURRENDER_NO), p => fight.Of(p)?.Camp == fight.SurrenderCamp);
                 CountSurrender(fight);
             }
         }

@@ -21,10 +21,10 @@ namespace GameServer
     {
         const int MaxMet = 20;
 
-        /// <summary>A player's state in the lists and in 572: 0 offline, 1 in the hall.</summary>
+        /// <summary>A player's state in the lists and in 572: 0 offline, 1 in the hall, 2 in a running fight.</summary>
         static byte StateOf(Player player)
         {
-            return Of(player) != null ? (byte)1 : (byte)0;
+            return Of(player) == null ? (byte)0 : player.Fight != null && !player.Fight.Over ? (byte)2 : (byte)1;
         }
 
         /// <summary>The other player's name sent with a request: [name 18] after the header.</summary>

@@ -16,7 +16,8 @@ namespace Game.Tests
                 return;
             GameGloble.myNetwork.Disconnect(false, true);
             UIGlobal.UIEnable = true;
-            if (GameGloble.gameState == GameState.GAME_FIGHTING || GameGloble.gameState == GameState.GAME_ENDGAME)
+            if (GameGloble.gameState == GameState.GAME_FIGHTING || GameGloble.gameState == GameState.GAME_ENDGAME
+                || UIPlayerGlobal.MainPlayerState == PlayerState.Game)   // or a fight started (165) and still loading
             {
                 Engine.RunUntil(() => !GUIBase.GUIConsole.Loading);   // the end screen is there: leave it
                 UIEvent.OnLeaveFight();

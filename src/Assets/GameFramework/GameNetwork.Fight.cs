@@ -12,9 +12,10 @@ namespace Game{
 		/// 165 开始游戏: [byte 人数] 然后每个 [byte 座位(1起)][byte 阵营][byte 英雄][byte 皮肤序号][byte 武器]
 		/// [byte 召唤师技能1][byte 召唤师技能2][byte 标志: 1电脑][Delphi UTF8 名字18].
 		/// 填 UIGlobal.allPlayerInfo[座位] (与 allPlayerInfoUI: 我方在前五个, 对方在后五个), 然后加载读条界面与战斗界面;
-		/// 读条结束(LoadWait -> LateLoadFightUI)后进入战斗场景
+		/// 读条结束(LoadWait -> LateLoadFightUI)后进入战斗场景. 战斗从这里开始录像(StartRecordFight)
 		/// </summary>
 		void HandleStartGame(){
+			StartRecordFight();
 			for(int i = 0; i < maxConnectCount; i++){
 				UIGlobal.allPlayerInfo[i] = null;
 				UIGlobal.allPlayerInfoUI[i] = null;

@@ -244,6 +244,7 @@ public class GameRecorder : MonoBehaviour {
         /// </summary>
         public static void StartRecord()
         {
+            MessageList.Clear();
             Paused = false;
             NowState = TState.Recording;
             StartRecordTime = Time.time;

@@ -83,7 +83,7 @@ namespace Game
                     LoadMap = new TyMap();
                     i = 0;
                     LoadMap.ID = int.Parse(grid[j][i++]);
-                    ++i;
+                    LoadMap.Name = grid[j][i++];
                     LoadMap.BGMID = int.Parse(grid[j][i++]);
                     LoadMap.Type = int.Parse(grid[j][i++]);
                     LoadMap.Width = int.Parse(grid[j][i++]);

@@ -9,7 +9,8 @@ namespace ClientViewClasses
     /// The watch server sends the fight as segments (MSG_SERVER_VIEW_SHOW_SEG / ACT_SEG: a game time and whole
     /// game packets). ModeSet(Begin), when the watching client has built its scene, tells the server
     /// (MSG_VIEW_PLAYER_ENTER) and starts the clock; ProcessView (each fixed frame) hands every packet whose
-    /// segment time has come, after the server's begin delay, to GameNetwork.AddMessage; ViewBreak stops.
+    /// segment time has come, after the server's begin delay, to GameNetwork.AddMessage; after the fight's end
+    /// (MSG_SERVER_VIEW_END, End) no segment comes any more, and those that came play on; ViewBreak stops.
     /// </summary>
     public class ClientView
     {
@@ -68,7 +69,7 @@ namespace ClientViewClasses
 
         public void ProcessView()
         {
-            if (mMode != ViewControlMode.Begin || mSegments.Count == 0 || GameGloble.myNetwork == null)
+            if ((mMode != ViewControlMode.Begin && mMode != ViewControlMode.End) || mSegments.Count == 0 || GameGloble.myNetwork == null)
             {
                 return;
             }
