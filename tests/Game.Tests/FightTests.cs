@@ -1,4 +1,5 @@
 using System;
+using System.IO;
 using System.Linq;
 using GameEngine;
 using GameUI;
@@ -42,10 +43,12 @@ namespace Game.Tests
             UnityEngine.Object.DestroyImmediate(actor.gameObject);
         }
 
-        /// <summary>A new player in the hall.</summary>
+        /// <summary>A new player in the hall; the login screen has read the languages, whose texts (the heroes' names)
+        /// the game loads on registering.</summary>
         static void EnterHall(string account)
         {
             Engine.Boot();
+            UILoginGlobal.GetLanguageList();
             UIEvent.OnRegist(account, "secret9", "secret9");
             Engine.RunUntil(() => GameGloble.myNetwork.LoginPassed);
             UIEvent.OnCreateActor(1, account);
@@ -65,17 +68,41 @@ namespace Game.Tests
                 && !GUIBase.GUIConsole.Loading);   // the room's screen is there
         }
 
-        /// <summary>The owner starts; the loading screen and the fight's screens come (as their scenes' prefabs carry
-        /// them), the loading screen ends, and the fight runs with every hero.</summary>
+        /// <summary>The owner starts, and the fight loads (LoadFight).</summary>
         static void StartFight()
         {
             UIEvent.OnStartGame();
+            LoadFight();
+        }
+
+        static bool Idle()
+        {
+            return !GUIBase.GUIConsole.Loading && !ResourceManager.sharedManager.IsLoading;
+        }
+
+        /// <summary>The hall's screens loaded, and those waiting for a load to end (LocalMessageLoop) loaded too: a room's
+        /// screen, which a watched or played fight's room brings, waits for that (UIService.LoadRoom), and a screen loaded
+        /// later clears the fight's.</summary>
+        static void HallLoaded()
+        {
+            for (int frame = 0; frame < 30; frame++)
+            {
+                Engine.RunUntil(Idle);
+                EngineLoop.Frame(1f / 30f);
+            }
+            Engine.RunUntil(Idle);
+        }
+
+        /// <summary>The loading screen and the fight's screens (as their scenes' prefabs carry them) until the fight runs
+        /// with every hero.</summary>
+        static void LoadFight(params Type[] more)
+        {
             Engine.RunUntil(() => UIGlobal.MyBattleArray.Count == 3 && UIGlobal.OtherBattleArray.Count == 3);
             Engine.RunUntil(() => !GUIBase.GUIConsole.Loading);
-            foreach (Type screen in new[] { typeof(global::FightingScene.FightingScene), typeof(FightingSkill), typeof(UIHealthBarManager), typeof(UIHintNumberManager), typeof(FightingHeroHead) })
+            foreach (Type screen in new[] { typeof(global::FightingScene.FightingScene), typeof(FightingSkill), typeof(UIHealthBarManager), typeof(UIHintNumberManager), typeof(FightingHeroHead) }.Concat(more))
                 EngineLoop.OpenPrefab(screen);
             UIEvent.OnLoadWaitPanelFinish();
-            Engine.RunUntil(() => GameGloble.gameState == GameState.GAME_FIGHTING && ActorManager.actorList.Count >= 6);
+            Engine.RunUntil(() => GameGloble.gameState == GameState.GAME_FIGHTING && ActorManager.actorList.Count >= 8);   // 6 heroes, 2 towers
         }
 
         [Fact]
@@ -145,6 +172,97 @@ namespace Game.Tests
             Assert.Equal(GuiderProgress.NoviceFight1, UIGuiderGlobal.Progress);
             Assert.Equal(GUIGuideStaus.FirstPlayGame, UIGuiderGlobal.Progress);
             UIGuiderGlobal.AdvancedTutorialAskFeedBack(false);  // the guide let go, as after No
+        }
+
+        [Fact]
+        public void AFightIsRecordedFromItsStartSavedUnderANameAndPlayedBackToItsEndWithoutTheServer()
+        {
+            string video = Path.Combine(GameRecorder.RecordPath, "Video");
+            if (Directory.Exists(video))
+                Directory.Delete(video, true);
+            EnterFullRoom("taper1");
+            UIEvent.OnStartGame();
+            LoadFight();
+            EngineLoop.Run(1f);
+            UIGlobal.GUIOnClickSurrenderButton();
+            Engine.RunUntil(() => GameGloble.gameState == GameState.GAME_ENDGAME && !GUIBase.GUIConsole.Loading);
+            EngineLoop.OpenPrefab(typeof(FightEnd));          // the end screen saves the recording
+            Engine.RunUntil(() => UIVideoGlobal.TemVideoList.Count == 1);
+            UIEvent.OnLeaveFight();
+            HallLoaded();
+
+            VideotapeBase taped = UIVideoGlobal.TemVideoList[0];
+            Assert.Equal("Valley 3v3", taped.VideoInfo.MapName);
+            Assert.Equal("taper1", taped.VideoInfo.HeroName);
+            Assert.False(taped.VideoInfo.IsWin);
+            UIVideoGlobal.GUIOnSaveVideo(1, taped.VideoID, "First duel");
+            Assert.Empty(UIVideoGlobal.TemVideoList);
+            Assert.Equal("First duel", UIVideoGlobal.LocalVideoList.Single().VideoName);
+
+            GameGloble.myNetwork.Disconnect(false, true);     // no server: the packets come from the file
+            UIVideoGlobal.GUIOnPlayVideo(2, UIVideoGlobal.LocalVideoList[0].VideoID);
+            Assert.True(GameRecorder.Playing);
+            LoadFight();
+            Assert.Equal(UIGlobal.allPlayerInfo[0].ObjID, GameGloble.MainActor.ObjectID);
+            Engine.RunUntil(() => GameGloble.gameState == GameState.GAME_ENDGAME && !GUIBase.GUIConsole.Loading);   // the end screen
+            Assert.False(UIGlobal.IfOurWin);
+            UIVideoGlobal.GUIOnOutPlayVideo();                // its leave button
+            Assert.False(GameRecorder.Playing);
+            HallLoaded();
+        }
+
+        [Fact]
+        public void AFriendsRunningFightIsWatchedFromItsStartToItsEnd()
+        {
+            Engine.Boot();
+            GameGloble.myNetwork.Disconnect(false, true);
+            // the friend: a connection of its own, that plays without handling what comes back
+            GameNetwork friend = new GameNetwork();
+            friend.ConnectServer(MyConfig.Info.ServerHost, MyConfig.Info.ServerPort);
+            NetworkTests.RunUntil(friend, () => friend.RemoteOk);
+            friend.SendRegistAccount("fighter8", "secret9", "secret9");
+            friend.SendCreateActor("Fighter8", 1);
+            try
+            {
+                EnterHall("watcher8");
+                UIEvent.OnMakeFriend("Fighter8");
+                Engine.RunUntil(() => UIService.Relations.ContainsKey("Fighter8"));   // asked
+                friend.SendPlayerNameMessage("watcher8", 502);   // accepted
+                friend.SendCreateRoom("Duel", "", 2, 0);
+                friend.SendSelectHero(1, 0);
+                for (byte seat = 2; seat <= 6; seat++)
+                    friend.SendAddAI(seat, 1);
+                friend.SendStartGame();
+                Engine.RunUntil(() => UIFriendGlobal.Friends.Any(f => f.PlayerName == "Fighter8" && f.State == 2));   // fighting
+                UIGlobal.sendTargetType = SocialType.Fight_OurSide;
+                friend.SendFightTalk("to my team");
+                UIGlobal.sendTargetType = SocialType.Fight_AllSide;
+                friend.SendFightTalk("to all");
+                EngineLoop.Run(0.5f);
+                UIRoomGlobal.ChatInfo.Clear();
+
+                HallLoaded();
+                GameGloble.JudgMode = true;                       // FriendsControl.IsEnterFriendBattle
+                UIFriendGlobal.GUIOnClickWatchBattle("Fighter8");
+                LoadFight(typeof(WatchBattleControl));
+                Assert.True(UIGlobal.IsJudge);
+                Assert.Equal(-1, UIRoomGlobal.MyHeroPosition);
+                ActorController fighter = GameGloble.FindActor(UIGlobal.allPlayerInfo[0].ObjID);
+                Assert.Equal("Fighter8", UIGlobal.allPlayerInfo[0].HeroName);
+                Assert.NotNull(fighter);
+                Assert.NotSame(GameGloble.MainActor, fighter);    // the judge's own object is none of the heroes
+                Assert.Equal(3, UIGlobal.MyArmyList.Count);
+                Engine.RunUntil(() => UIRoomGlobal.ChatInfo.Count > 0);   // what was said before the watcher came
+                Assert.Contains("to all", UIRoomGlobal.ChatInfo.Single());
+
+                friend.SendBasePacket(1291);                      // the friend's camp surrenders
+                Engine.RunUntil(() => GameGloble.gameState == GameState.GAME_ENDGAME);
+                Assert.True(UIGlobal.allPlayerInfo[1].IsWin);
+            }
+            finally
+            {
+                friend.Disconnect(false, true);
+            }
         }
     }
 }
