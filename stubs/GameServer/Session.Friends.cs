@@ -21,10 +21,15 @@ namespace GameServer
     {
         const int MaxMet = 20;
 
-        /// <summary>A player's state in the lists and in 572: 0 offline, 1 in the hall, 2 in a running fight.</summary>
+        /// <summary>A player's state in the lists and in 572: 0 offline, 1 in the hall, 2 in a running fight, 5 in a
+        /// room (FriendsControl.OnClickLookChatMessage).</summary>
         static byte StateOf(Player player)
         {
-            return Of(player) == null ? (byte)0 : player.Fight != null && !player.Fight.Over ? (byte)2 : (byte)1;
+            if (Of(player) == null)
+                return 0;
+            if (player.Fight != null)
+                return player.Fight.Over ? (byte)1 : (byte)2;
+            return player.Room != null ? (byte)5 : (byte)1;
         }
 
         /// <summary>The other player's name sent with a request: [name 18] after the header.</summary>

@@ -238,6 +238,7 @@ namespace GameServer
                     Sit(room.Seats[0], player);
                 player.Room = room;
                 Rooms.All.Add(room);
+                TellState(player);
                 PacketBuffer reply = Begin(MsgType.MSG_HALL_NOTIFY_CREATE_ROOM);
                 reply.AddBytes(new byte[] { map, (byte)room.Seats.Length, player.Skill1, player.Skill2, room.Rule });
                 Send(reply);
@@ -279,6 +280,7 @@ namespace GameServer
                 Sit(room.Seats[index], player);
                 player.Room = room;
                 Send(RoomData(MsgType.MSG_HALL_NOTIFY_ROOM_DATA, room, player));
+                TellState(player);
                 PacketBuffer entered = SeatMessage(MsgType.MSG_HALL_NOTIFY_PLAYER_ENTER, index);
                 AddSeat(entered, room, index);
                 ToRoom(room, entered, player);
@@ -319,6 +321,7 @@ namespace GameServer
                 room.Seats[index] = new Seat();
             player.Room = null;
             Say(player.NickName + " leaves room " + room.ID);
+            TellState(player);
             if (tell && Of(player) != null)
                 Of(player).Send(Begin(MsgType.MSG_HALL_NOTIFY_LEAVE_ROOM));
             if (room.Owner == player)

@@ -87,6 +87,37 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void AFriendInvitedToARoomEntersItWhenSheAccepts()
+        {
+            Enter("Rita");
+            GameNetwork host = new GameNetwork();   // the inviter: a connection of its own, that reads nothing
+            host.ConnectServer(MyConfig.Info.ServerHost, MyConfig.Info.ServerPort);
+            NetworkTests.RunUntil(host, () => host.RemoteOk);
+            host.SendRegistAccount("socialRoss", "secret1", "secret1");
+            host.SendCreateActor("Ross", 1);
+            try
+            {
+                UIEvent.OnMakeFriend("Ross");
+                Engine.RunUntil(() => UIService.Relations.ContainsKey("Ross"));
+                host.SendPlayerNameMessage("Rita", 502);   // accepted
+                Engine.RunUntil(() => UIFriendGlobal.Friends.Any(f => f.PlayerName == "Ross"));
+                host.SendCreateRoom("Den", "pw77", 2, 0);
+                Engine.RunUntil(() => UIFriendGlobal.Friends.Any(f => f.PlayerName == "Ross" && f.State == 5));
+                host.SendPlayerNameMessage("Rita", 139);
+                DateTime asked = DateTime.Now.AddSeconds(1);
+                Engine.RunUntil(() => DateTime.Now > asked);   // 190: the question (text 410) waits in the message bar's queue
+                UIEvent.OnApplyEnterFriendRoom(true);          // its Yes
+                Engine.RunUntil(() => GameGloble.gameState == GameState.GAME_ROOM);
+                Assert.Equal("Ross", UIRoomGlobal.roomPlayers[0].Name);
+                Assert.Equal("Rita", UIRoomGlobal.roomPlayers[1].Name);
+            }
+            finally
+            {
+                host.Disconnect(false, true);
+            }
+        }
+
+        [Fact]
         public void AGuildFoundBySearchTakesAnApplicantInAndOnlyAPostRemovesAMember()
         {
             Enter("Gina");
