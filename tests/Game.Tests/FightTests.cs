@@ -224,6 +224,7 @@ namespace Game.Tests
             friend.SendCreateActor("Fighter8", 1);
             try
             {
+                Engine.RunUntil(() => GameServerProcess.Output.Any(line => line.Contains("made Fighter8")));
                 EnterHall("watcher8");
                 UIEvent.OnMakeFriend("Fighter8");
                 Engine.RunUntil(() => UIService.Relations.ContainsKey("Fighter8"));   // asked

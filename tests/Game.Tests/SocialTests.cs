@@ -97,6 +97,7 @@ namespace Game.Tests
             host.SendCreateActor("Ross", 1);
             try
             {
+                Engine.RunUntil(() => GameServerProcess.Output.Any(line => line.Contains("made Ross")));
                 UIEvent.OnMakeFriend("Ross");
                 Engine.RunUntil(() => UIService.Relations.ContainsKey("Ross"));
                 host.SendPlayerNameMessage("Rita", 502);   // accepted
@@ -104,6 +105,7 @@ namespace Game.Tests
                 host.SendCreateRoom("Den", "pw77", 2, 0);
                 Engine.RunUntil(() => UIFriendGlobal.Friends.Any(f => f.PlayerName == "Ross" && f.State == 5));
                 host.SendPlayerNameMessage("Rita", 139);
+                Engine.RunUntil(() => GameServerProcess.Output.Any(line => line.Contains("invite 'Rita' to the room: sent")));
                 DateTime asked = DateTime.Now.AddSeconds(1);
                 Engine.RunUntil(() => DateTime.Now > asked);   // 190: the question (text 410) waits in the message bar's queue
                 UIEvent.OnApplyEnterFriendRoom(true);          // its Yes
