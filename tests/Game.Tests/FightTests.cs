@@ -216,15 +216,9 @@ namespace Game.Tests
         {
             Engine.Boot();
             GameGloble.myNetwork.Disconnect(false, true);
-            // the friend: a connection of its own, that plays without handling what comes back
-            GameNetwork friend = new GameNetwork();
-            friend.ConnectServer(MyConfig.Info.ServerHost, MyConfig.Info.ServerPort);
-            NetworkTests.RunUntil(friend, () => friend.RemoteOk);
-            friend.SendRegistAccount("fighter8", "secret9", "secret9");
-            friend.SendCreateActor("Fighter8", 1);
+            GameNetwork friend = NetworkTests.OtherPlayer("fighter8", "Fighter8");   // the friend, who plays
             try
             {
-                Engine.RunUntil(() => GameServerProcess.Output.Any(line => line.Contains("made Fighter8")));
                 EnterHall("watcher8");
                 UIEvent.OnMakeFriend("Fighter8");
                 Engine.RunUntil(() => UIService.Relations.ContainsKey("Fighter8"));   // asked

@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using System.Net;
 using System.Net.Sockets;
 using UnityEngine;
@@ -34,6 +35,19 @@ namespace Game.Tests
             Assert.InRange(net.pingValue, 150, 300);
             net.Disconnect(false, true);
             peer.Stop();
+        }
+
+        /// <summary>Another player on a connection of its own, that handles nothing that comes back: its account and
+        /// actor made on the server before the test goes on.</summary>
+        internal static GameNetwork OtherPlayer(string account, string nick)
+        {
+            GameNetwork net = new GameNetwork();
+            net.ConnectServer(MyConfig.Info.ServerHost, MyConfig.Info.ServerPort);
+            RunUntil(net, () => net.RemoteOk);
+            net.SendRegistAccount(account, "secret1", "secret1");
+            net.SendCreateActor(nick, 1);
+            Engine.RunUntil(() => GameServerProcess.Output.Any(line => line.Contains("made " + nick)));
+            return net;
         }
 
         internal static void RunUntil(GameNetwork net, Func<bool> done)

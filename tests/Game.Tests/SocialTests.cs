@@ -90,14 +90,9 @@ namespace Game.Tests
         public void AFriendInvitedToARoomEntersItWhenSheAccepts()
         {
             Enter("Rita");
-            GameNetwork host = new GameNetwork();   // the inviter: a connection of its own, that reads nothing
-            host.ConnectServer(MyConfig.Info.ServerHost, MyConfig.Info.ServerPort);
-            NetworkTests.RunUntil(host, () => host.RemoteOk);
-            host.SendRegistAccount("socialRoss", "secret1", "secret1");
-            host.SendCreateActor("Ross", 1);
+            GameNetwork host = NetworkTests.OtherPlayer("socialRoss", "Ross");   // the inviter
             try
             {
-                Engine.RunUntil(() => GameServerProcess.Output.Any(line => line.Contains("made Ross")));
                 UIEvent.OnMakeFriend("Ross");
                 Engine.RunUntil(() => UIService.Relations.ContainsKey("Ross"));
                 host.SendPlayerNameMessage("Rita", 502);   // accepted
