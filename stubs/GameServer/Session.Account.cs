@@ -135,14 +135,7 @@ namespace GameServer
             made.Name = name;
             made.PasswordMD5 = msg.GetBytes(25, 16);
             if (byReal)
-            {
                 made.RealName = msg.GetDelphiStringByUTF8(41);
-                made.IDCardNum = msg.GetDelphiString(60);
-            }
-            else
-            {
-                made.SuperPasswordMD5 = msg.GetBytes(41, 16);
-            }
             byte result;
             lock (Store.Locker)
             {

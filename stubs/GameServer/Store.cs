@@ -25,9 +25,7 @@ namespace GameServer
     {
         public string Name;
         public byte[] PasswordMD5;
-        public byte[] SuperPasswordMD5;
         public string RealName = string.Empty;
-        public string IDCardNum = string.Empty;
         public Player Player;   // null until the actor is created
     }
 

@@ -6,15 +6,6 @@ using System.Collections;
 
 public interface IJsonWrapper : IList, IDictionary
 {
-    bool IsArray   { get; }
-    bool IsBoolean { get; }
-    bool IsDouble  { get; }
-    bool IsInt     { get; }
-    bool IsLong    { get; }
-    bool IsObject  { get; }
-    bool IsString  { get; }
-
-    JsonType GetJsonType ();
     void SetJsonType (JsonType type);
 
     void SetBoolean (bool val);
@@ -22,7 +13,4 @@ public interface IJsonWrapper : IList, IDictionary
     void SetInt (int val);
     void SetLong (long val);
     void SetString (string val);
-
-    string ToJson ();
-    void ToJson (JsonWriter writer);
 }

@@ -18,17 +18,11 @@ public class JsonData : IJsonWrapper
     private JsonType                      type;
 
     #region Properties
+    public bool IsInt     { get { return type == JsonType.Int; } }
+
     public int Count {
         get { return EnsureCollection ().Count; }
     }
-
-    public bool IsArray   { get { return type == JsonType.Array; } }
-    public bool IsBoolean { get { return type == JsonType.Boolean; } }
-    public bool IsDouble  { get { return type == JsonType.Double; } }
-    public bool IsInt     { get { return type == JsonType.Int; } }
-    public bool IsLong    { get { return type == JsonType.Long; } }
-    public bool IsObject  { get { return type == JsonType.Object; } }
-    public bool IsString  { get { return type == JsonType.String; } }
 
     public ICollection<string> Keys {
         get { EnsureDictionary (); return inst_object.Keys; }
@@ -101,57 +95,14 @@ public class JsonData : IJsonWrapper
     }
     #endregion
 
-    #region Implicit Conversions
-    public static implicit operator JsonData (bool data)   { return new JsonData (data); }
-    public static implicit operator JsonData (double data) { return new JsonData (data); }
-    public static implicit operator JsonData (int data)    { return new JsonData (data); }
-    public static implicit operator JsonData (long data)   { return new JsonData (data); }
-    public static implicit operator JsonData (string data) { return new JsonData (data); }
-    #endregion
-
-    #region Explicit Conversions
-    public static explicit operator bool (JsonData data)
-    {
-        if (data.type != JsonType.Boolean)
-            throw new InvalidCastException ("Instance of JsonData doesn't hold a boolean");
-        return data.inst_boolean;
-    }
-
-    public static explicit operator double (JsonData data)
-    {
-        if (data.type != JsonType.Double)
-            throw new InvalidCastException ("Instance of JsonData doesn't hold a double");
-        return data.inst_double;
-    }
-
-    public static explicit operator int (JsonData data)
-    {
-        if (data.type != JsonType.Int)
-            throw new InvalidCastException ("Instance of JsonData doesn't hold an int");
-        return data.inst_int;
-    }
-
-    public static explicit operator long (JsonData data)
-    {
-        if (data.type != JsonType.Long && data.type != JsonType.Int)
-            throw new InvalidCastException ("Instance of JsonData doesn't hold a long");
-        return data.type == JsonType.Int ? data.inst_int : data.inst_long;
-    }
-
     public static explicit operator string (JsonData data)
     {
         if (data.type != JsonType.String)
             throw new InvalidCastException ("Instance of JsonData doesn't hold a string");
         return data.inst_string;
     }
-    #endregion
 
     #region IJsonWrapper
-    public JsonType GetJsonType ()
-    {
-        return type;
-    }
-
     public void SetJsonType (JsonType type)
     {
         if (this.type == type)
@@ -189,18 +140,6 @@ public class JsonData : IJsonWrapper
     public void SetInt (int val)       { type = JsonType.Int; inst_int = val; }
     public void SetLong (long val)     { type = JsonType.Long; inst_long = val; }
     public void SetString (string val) { type = JsonType.String; inst_string = val; }
-
-    public string ToJson ()
-    {
-        JsonWriter writer = new JsonWriter ();
-        ToJson (writer);
-        return writer.ToString ();
-    }
-
-    public void ToJson (JsonWriter writer)
-    {
-        WriteValue (this, writer);
-    }
     #endregion
 
     public int Add (object value)
@@ -273,36 +212,6 @@ public class JsonData : IJsonWrapper
         throw new ArgumentException ("Unable to wrap the given object with JsonData");
     }
 
-    private static void WriteValue (JsonData obj, JsonWriter writer)
-    {
-        if (obj == null) {
-            writer.Write ((string) null);
-            return;
-        }
-
-        switch (obj.type) {
-        case JsonType.String:  writer.Write (obj.inst_string); return;
-        case JsonType.Boolean: writer.Write (obj.inst_boolean); return;
-        case JsonType.Double:  writer.Write (obj.inst_double); return;
-        case JsonType.Int:     writer.Write (obj.inst_int); return;
-        case JsonType.Long:    writer.Write (obj.inst_long); return;
-        case JsonType.Array:
-            writer.WriteArrayStart ();
-            foreach (JsonData elem in obj.inst_array)
-                WriteValue (elem, writer);
-            writer.WriteArrayEnd ();
-            return;
-        case JsonType.Object:
-            writer.WriteObjectStart ();
-            foreach (KeyValuePair<string, JsonData> entry in obj.inst_object) {
-                writer.WritePropertyName (entry.Key);
-                WriteValue (entry.Value, writer);
-            }
-            writer.WriteObjectEnd ();
-            return;
-        }
-        writer.Write ((string) null);
-    }
     #endregion
 
     #region ICollection, IList and IDictionary (the views that a cast to these interfaces sees)

@@ -168,8 +168,6 @@ public class UIButtonMessage : MonoBehaviour
     public enum Trigger
     {
         OnClick,
-        OnMouseOver,
-        OnMouseOut,
         OnPress,
     }
 

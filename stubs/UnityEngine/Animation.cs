@@ -103,9 +103,6 @@ namespace UnityEngine
         public AnimationCurve(params Keyframe[] keys) { if (keys != null) { m_Keys.AddRange(keys); Sort(); } }
         public AnimationCurve() { }
 
-        public WrapMode preWrapMode { get; set; } = WrapMode.ClampForever;
-        public WrapMode postWrapMode { get; set; } = WrapMode.ClampForever;
-
         void Sort() { m_Keys.Sort((a, b) => a.time.CompareTo(b.time)); }
 
         // Hermite interpolation between the keys, as Unity evaluates a curve
@@ -114,17 +111,7 @@ namespace UnityEngine
             int n = m_Keys.Count;
             if (n == 0) return 0f;
             if (n == 1) return m_Keys[0].value;
-            float t0 = m_Keys[0].time, t1 = m_Keys[n - 1].time, span = t1 - t0;
-            if (time > t1 && span > 0)
-            {
-                if (postWrapMode == WrapMode.Loop) time = t0 + Mathf.Repeat(time - t0, span);
-                else if (postWrapMode == WrapMode.PingPong) time = t0 + Mathf.PingPong(time - t0, span);
-            }
-            else if (time < t0 && span > 0)
-            {
-                if (preWrapMode == WrapMode.Loop) time = t0 + Mathf.Repeat(time - t0, span);
-                else if (preWrapMode == WrapMode.PingPong) time = t0 + Mathf.PingPong(time - t0, span);
-            }
+            float t0 = m_Keys[0].time, t1 = m_Keys[n - 1].time;
             if (time <= t0) return m_Keys[0].value;
             if (time >= t1) return m_Keys[n - 1].value;
             int i = 0;
