@@ -3,15 +3,14 @@ using System.IO;
 using VersionUpdaterSpace;
 
 /// <summary>
-/// Tells where a resource file is read from: the download folder (files the version updater fetched,
-/// named in the local file list, and the ServerList.txt / Notice.txt it fetched) or the streaming assets
-/// that came with the application.
+/// 资源文件路径: 下载目录(版本更新下载的、本地文件列表中的文件, 以及下载的 ServerList.txt / Notice.txt)
+/// 或随程序发布的 StreamingAssets。
 /// </summary>
 public static class FilePathContrller
 {
     private static Dictionary<string, string> DownloadedFiles = new Dictionary<string, string>();
 
-    /// <summary>Called by the version updater once the local file list is up to date.</summary>
+    /// <summary>本地文件列表更新完成后由版本更新调用</summary>
     public static void CreateFilePathList(TFileList LocalFileList, TFileList StreamFileList)
     {
         DownloadedFiles.Clear();
@@ -34,7 +33,7 @@ public static class FilePathContrller
         return File.Exists(FullPath);
     }
 
-    /// <summary>The path of a resource file in the file system.</summary>
+    /// <summary>资源文件在文件系统中的路径</summary>
     public static string GetPath(string FileName)
     {
         string FullPath;
@@ -43,7 +42,7 @@ public static class FilePathContrller
         return VersionUpdater.streamingPath + "/" + FileName.TrimStart('/');
     }
 
-    /// <summary>The address WWW loads a resource file from.</summary>
+    /// <summary>WWW 加载资源文件的地址</summary>
     public static string GetWWWPath(string FileName)
     {
         string FullPath;

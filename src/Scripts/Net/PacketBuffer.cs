@@ -8,16 +8,14 @@ namespace MyNetwork
 {
     /// <summary>
     /// 网络数据包缓冲
-    /// A packet on the wire: [ushort length][ushort message id][payload], little-endian,
-    /// "length" counting the whole packet (header included).
-    /// Writing: Add... appends at Length. Reading: Get...(index) reads at an absolute offset
-    /// (the payload of a received packet starts at offset 4).
-    /// Strings: a "Delphi string" of max N chars takes N + 1 bytes: [byte count][N bytes, zero padded].
+    /// 包格式: [ushort 包长][ushort 消息ID][包体], 小端, 包长包含包头。
+    /// 写: Add... 追加在 Length 处。读: Get...(index) 从绝对偏移读取(收到的包的包体从偏移4开始)。
+    /// 字符串: 最长N个字符的"Delphi字符串"占 N + 1 字节: [字节数][N字节, 补零]。
     /// </summary>
     public class PacketBuffer
     {
         /// <summary>
-        /// 异或包的密钥 (XORMessage: every payload byte ^= XORKey)
+        /// 异或包的密钥 (XORMessage: 包体每个字节 ^= XORKey)
         /// </summary>
         public const byte XORKey = 0x5A;
 

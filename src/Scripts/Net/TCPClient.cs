@@ -8,9 +8,8 @@ namespace MyNetwork
 {
     /// <summary>
     /// TCP连接 (GameNetwork.tcpClient)
-    /// Connects on a background thread, receives on a background thread, splits the byte stream into
-    /// packets by their [ushort length] header and queues each whole packet; the main thread takes them
-    /// with TakePackets (GameNetwork.Update). Send writes the packet bytes as they are.
+    /// 在后台线程连接和接收, 按包头的[ushort 包长]把字节流拆成完整包并排队;
+    /// 主线程用 TakePackets 取出(GameNetwork.Update)。Send 原样发送包的字节。
     /// </summary>
     public class TCPClient
     {

@@ -4,14 +4,14 @@ using System.Diagnostics;
 using System.Net.Sockets;
 using BeldeTo;
 
-/// <summary>One game server address of a server group.</summary>
+/// <summary>服务器组中的一个游戏服务器地址</summary>
 public class ServerAddress
 {
     public string ServerIP;
     public int ServerPort;
 }
 
-/// <summary>A server group (one line of the login screen's server list); it may have several addresses.</summary>
+/// <summary>服务器组(登录界面服务器列表中的一项), 可有多个地址</summary>
 public class ServerGroup
 {
     public int ID;
@@ -21,13 +21,13 @@ public class ServerGroup
 }
 
 /// <summary>
-/// The server list (ServerList.txt): header line, then one address a line:
-/// GroupID,GroupName,MNA_URL,ServerIP,ServerPort. Lines with the same GroupID are addresses of one group.
-/// FindFastSever picks the address of the chosen group that answers first.
+/// 服务器列表(ServerList.txt): 首行为表头, 之后每行一个地址:
+/// GroupID,GroupName,MNA_URL,ServerIP,ServerPort。GroupID相同的行是同一组的地址。
+/// FindFastSever 选出所选组中最先应答的地址。
 /// </summary>
 public static class PingServer
 {
-    private const int PingTimeout = 1000;   // ms
+    private const int PingTimeout = 1000;   // 毫秒
 
     public static Dictionary<int, ServerGroup> ServerGroups = new Dictionary<int, ServerGroup>();
     public static ServerGroup NowServerGroup = null;
@@ -84,8 +84,7 @@ public static class PingServer
     }
 
     /// <summary>
-    /// Tries each address of the chosen group and keeps the one that connects fastest
-    /// (Host/Port, the present choice, stay if none answers); then closes the waiting sign.
+    /// 逐个尝试所选组的地址, 保留连接最快的一个(都不应答时保持当前的Host/Port); 然后关闭等待提示。
     /// </summary>
     public static void FindFastSever(string Host, int Port)
     {
@@ -113,7 +112,7 @@ public static class PingServer
         GUIGlobal.UIGlobal.CloseRoundLoad();
     }
 
-    // connect time in ms, -1 when the server does not answer
+    // 连接耗时(毫秒), 服务器不应答时为-1
     private static long Ping(string Host, int Port)
     {
         Stopwatch Watch = Stopwatch.StartNew();

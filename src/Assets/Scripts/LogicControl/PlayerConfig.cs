@@ -1,8 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// The player's own settings (sound, pictures, controls, language), kept between runs through PlayerPrefs.
-/// LoadConfig reads them at start; SaveConfig writes them whenever an option screen changes one.
+/// 玩家设置(声音、画面、操作、语言), 通过PlayerPrefs保存。
+/// 启动时LoadConfig读取; 设置界面修改后SaveConfig写入。
 /// </summary>
 public static class PlayerConfig
 {
@@ -19,36 +19,36 @@ public static class PlayerConfig
         Low = 2,
     }
 
-    // L_ID of the language table: the language list is indexed by NowLanguage - 1
+    // 语言表的L_ID: 语言列表以 NowLanguage - 1 为索引
     public enum LanguageType
     {
         LanguageType_Chinese = 1,
     }
 
-    // JoyStick.SetStickShowWay: 1 fixed, 2 follows the press
+    // JoyStick.SetStickShowWay: 1 固定, 2 跟随按下位置
     public enum StickShowWay
     {
         StickShowWay_Fixed = 1,
         StickShowWay_Press = 2,
     }
 
-    // the fighting shortcut buttons; value - 1 is the button picture index (FightingScene.ChangeGameFunc)
+    // 战斗快捷按钮; 值 - 1 为按钮图片索引(FightingScene.ChangeGameFunc)
     public enum ShortcuntView
     {
-        Shortcut_CurrentTarget = 1,             // attack the selected target
-        Shortcut_NearTarget = 2,                // attack the nearest enemy
-        Shortcut_NearHero = 3,                  // attack the nearest enemy hero
-        Shortcut_BloodLittleHero = 4,           // attack the weakest enemy hero
-        Shortcut_BloodLittleSoldier = 5,        // attack the weakest enemy soldier
-        Shortcut_ChangeTarget = 6,              // switch target
-        Shortcut_ChangeBloodLittleSolider = 7,  // switch to the weakest enemy soldier
-        Shortcut_ChangeNearHero = 8,            // switch to the nearest enemy hero
-        Shortcut_ChangeBloodLittleHero = 9,     // switch to the weakest enemy hero
-        Shortcut_IntellChange = 10,             // smart switch
-        Shortcut_ChangeNearSolider = 11,        // switch to the nearest enemy soldier
+        Shortcut_CurrentTarget = 1,             // 攻击当前目标
+        Shortcut_NearTarget = 2,                // 攻击最近的敌人
+        Shortcut_NearHero = 3,                  // 攻击最近的敌方英雄
+        Shortcut_BloodLittleHero = 4,           // 攻击血量最少的敌方英雄
+        Shortcut_BloodLittleSoldier = 5,        // 攻击血量最少的敌方士兵
+        Shortcut_ChangeTarget = 6,              // 切换目标
+        Shortcut_ChangeBloodLittleSolider = 7,  // 切换到血量最少的敌方士兵
+        Shortcut_ChangeNearHero = 8,            // 切换到最近的敌方英雄
+        Shortcut_ChangeBloodLittleHero = 9,     // 切换到血量最少的敌方英雄
+        Shortcut_IntellChange = 10,             // 智能切换
+        Shortcut_ChangeNearSolider = 11,        // 切换到最近的敌方士兵
     }
 
-    // sound
+    // 声音
     public static float MainSound = 1f;
     public static float GroundSound = 1f;
     public static float SoundEffect = 1f;
@@ -57,13 +57,13 @@ public static class PlayerConfig
     public static bool SoundEffectIsMute = false;
     public static bool VoiceIsMute = false;
     public static bool TalkIsOpen = true;
-    public static string NowAudioPath       // the voice language folder that AudioManager plays from
+    public static string NowAudioPath       // AudioManager播放语音所用的语言目录
     {
         get { return Game.GameAudioPath.NowAudioPath; }
         set { Game.GameAudioPath.NowAudioPath = value; }
     }
 
-    // pictures
+    // 画面
     public static ThreeQualityLevel TextureQuality = ThreeQualityLevel.High;
     public static TwoQualityLevel EffectQuality = TwoQualityLevel.High;
     public static TwoQualityLevel SceneQuality = TwoQualityLevel.High;
@@ -71,7 +71,7 @@ public static class PlayerConfig
     public static bool OpenSceneFog = true;
     public static float SceneFogLight = 0.5f;
 
-    // camera and controls
+    // 摄像机与操作
     public static float CameraMoveSpeed = 0.5f;
     public static float CameraSensitivity = 0.5f;
     public static bool IsFreeView = false;
@@ -96,11 +96,11 @@ public static class PlayerConfig
     public static ShortcuntView HeroHandle = ShortcuntView.Shortcut_ChangeNearHero;
     public static ShortcuntView SoliderHandle = ShortcuntView.Shortcut_ChangeNearSolider;
 
-    // others
+    // 其他
     public static LanguageType NowLanguage = LanguageType.LanguageType_Chinese;
     public static bool IsGuider = false;
     public static bool UseNetAddSpeed = false;
-    public static int Tips = 0;             // the loading tip shown last
+    public static int Tips = 0;             // 上次显示的加载提示
 
     public static void LoadConfig()
     {

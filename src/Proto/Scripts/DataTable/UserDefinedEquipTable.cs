@@ -6,7 +6,7 @@ using BeldeTo;
 using UnityEngine;
 namespace Game
 {
-    /// <summary>a hero's equipment set chosen by the player (the recommended buys in a fight)</summary>
+    /// <summary>玩家为英雄自定义的装备(战斗中的推荐购买)</summary>
     public class TyUserDefEquip
     {
         public UInt16 HeroID;
@@ -14,8 +14,8 @@ namespace Game
     }
 
     /// <summary>
-    /// 自定义装备: the player's own equipment sets, kept on this device in
-    /// persistentDataPath/tb_UserDefinedEquip.csv (header line, then HeroID,Equip1,...,Equip6).
+    /// 自定义装备: 玩家自己的装备方案, 保存在本机的
+    /// persistentDataPath/tb_UserDefinedEquip.csv (首行为表头, 之后每行 HeroID,Equip1,...,Equip6)。
     /// </summary>
     public static class GameUserDefinedEquip
     {
@@ -65,7 +65,7 @@ namespace Game
             return ret;
         }
 
-        /// <summary>the hero's own equipment set, null when the player made none</summary>
+        /// <summary>英雄的自定义装备, 未设置时为null</summary>
         public static UInt16[] GetHeroEquipArray(UInt16 heroID)
         {
             TyUserDefEquip item = FindHeroEquip(heroID);
@@ -80,7 +80,7 @@ namespace Game
             SaveToFile();
         }
 
-        /// <summary>back to the game's recommended set: forget the hero's own</summary>
+        /// <summary>恢复游戏推荐的装备: 删除英雄的自定义装备</summary>
         public static void DelHeroEquipSets(TyUserDefEquip equip)
         {
             if (HeroEquips.Remove(equip.HeroID))
