@@ -18,19 +18,25 @@ using System.Linq;
 using System.Reflection;
 using UnityEngine;
 
-static class Program
+public static class Program
 {
     const float StepSeconds = 0.25f;
 
-    static void Main()
+    /// <summary>What the first scene holds: the main camera object with DOTACamera and GameMain; its first second.</summary>
+    public static void FirstScene()
     {
-        EngineLoop.RealTime = true;   // as the player: frames keep pace with the clock, so the servers' answers come in
         GameObject camera = new GameObject("Main Camera");
         camera.tag = "MainCamera";
         camera.AddComponent<Camera>();
         camera.AddComponent<DOTACamera>();
         camera.AddComponent<GameMain>();
         EngineLoop.Run(1f);
+    }
+
+    static void Main()
+    {
+        EngineLoop.RealTime = true;   // as the player: frames keep pace with the clock, so the servers' answers come in
+        FirstScene();
         Console.WriteLine("config.txt: game server " + MyConfig.Info.ServerHost + ":" + MyConfig.Info.ServerPort
             + ", update site " + MyConfig.Info.UpdateHost);
         Console.WriteLine("network " + (Game.GameGloble.myNetwork != null ? "created" : "missing") + "; UI scenes: "
@@ -125,7 +131,7 @@ static class Program
     }
 
     /// <summary>Calls the static method without values of the game's class of that name (a button whose prefab wired it
-    /// to a static member, which no script of the first commit calls); false when there is no such class.</summary>
+    /// to a static member, which no script of the game calls); false when there is no such class.</summary>
     static bool CallStatic(string typeName, string method)
     {
         Type type = typeof(GameMain).Assembly.GetTypes().FirstOrDefault(t => t.Name == typeName && !typeof(Component).IsAssignableFrom(t));

@@ -42,6 +42,21 @@ namespace GameServer
             }
         }
 
+        /// <summary>The player that the request [name 18] names, when both players exist and change (made under the
+        /// store's lock) holds for them; else null. The request is logged with what came of it.</summary>
+        Player Change(PacketBuffer msg, string request, string done, string notDone, Func<Player, Player, bool> change)
+        {
+            Player player = Player;
+            Player other = Named(msg);
+            bool changed;
+            lock (Store.Locker)
+            {
+                changed = player != null && other != null && change(player, other);
+            }
+            Say(request + " '" + msg.GetDelphiStringByUTF8(4) + "': " + (changed ? done : notDone));
+            return changed ? other : null;
+        }
+
         /// <summary>Sends a reply made of one name: [name 18].</summary>
         static void SendName(Session to, ushort msgID, string name)
         {
@@ -176,19 +191,18 @@ namespace GameServer
         void HandleAcceptFriend(PacketBuffer msg)
         {
             Player player = Player;
-            Player asking = Named(msg);
-            bool accepted;
-            lock (Store.Locker)
+            Player asking = Change(msg, "accept friend", "friends", "no such request", (self, other) =>
             {
-                accepted = player != null && asking != null && player.FriendRequests.Remove(asking);
-                if (accepted && !player.Friends.Contains(asking))
+                if (!self.FriendRequests.Remove(other))
+                    return false;
+                if (!self.Friends.Contains(other))
                 {
-                    player.Friends.Add(asking);
-                    asking.Friends.Add(player);
+                    self.Friends.Add(other);
+                    other.Friends.Add(self);
                 }
-            }
-            Say("accept friend '" + msg.GetDelphiStringByUTF8(4) + "': " + (accepted ? "friends" : "no such request"));
-            if (!accepted)
+                return true;
+            });
+            if (asking == null)
                 return;
             Session to = Of(asking);
             SendName(to, MsgType.MSG_SOCIETY_NOTIFY_ACCEPT_FRIEND, player.NickName);
@@ -208,14 +222,8 @@ namespace GameServer
         void HandleRefuseFriend(PacketBuffer msg)
         {
             Player player = Player;
-            Player asking = Named(msg);
-            bool refused;
-            lock (Store.Locker)
-            {
-                refused = player != null && asking != null && player.FriendRequests.Remove(asking);
-            }
-            Say("refuse friend '" + msg.GetDelphiStringByUTF8(4) + "': " + (refused ? "refused" : "no such request"));
-            if (!refused)
+            Player asking = Change(msg, "refuse friend", "refused", "no such request", (self, other) => self.FriendRequests.Remove(other));
+            if (asking == null)
                 return;
             SendName(Of(asking), MsgType.MSG_SOCIETY_NOTIFY_REFUSE_FRIEND, player.NickName);
             SendFriendLists(player);
@@ -226,16 +234,14 @@ namespace GameServer
         void HandleDeleteFriend(PacketBuffer msg)
         {
             Player player = Player;
-            Player other = Named(msg);
-            bool deleted;
-            lock (Store.Locker)
+            Player other = Change(msg, "delete friend", "deleted", "not a friend", (self, named) =>
             {
-                deleted = player != null && other != null && player.Friends.Remove(other);
-                if (deleted)
-                    other.Friends.Remove(player);
-            }
-            Say("delete friend '" + msg.GetDelphiStringByUTF8(4) + "': " + (deleted ? "deleted" : "not a friend"));
-            if (!deleted)
+                if (!self.Friends.Remove(named))
+                    return false;
+                named.Friends.Remove(self);
+                return true;
+            });
+            if (other == null)
                 return;
             SendName(this, MsgType.MSG_SOCIETY_NOTIFY_DELETE_FRIEND, other.NickName);
             SendFriendLists(player);

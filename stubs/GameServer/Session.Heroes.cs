@@ -46,27 +46,17 @@ namespace GameServer
             Say("heroes: free " + string.Join(",", free) + ", owned " + player.Heroes.Count);
         }
 
-        [Request(MsgType.MSG_HALL_CLIENT_GOLD_BUY_HERO)]
-        void HandleGoldBuyHero(PacketBuffer msg)
-        {
-            BuyHero(msg, Money.Gold);
-        }
-
-        [Request(MsgType.MSG_HALL_CLIENT_CASH_BUY_HERO)]
-        void HandleCashBuyHero(PacketBuffer msg)
-        {
-            BuyHero(msg, Money.Cash);
-        }
-
         /// <summary>SendBuyHero: [ushort hero or skin id]. Answer: 15052 the price, then the hero (GiveHero).</summary>
-        void BuyHero(PacketBuffer msg, byte kind)
+        [Request(MsgType.MSG_HALL_CLIENT_GOLD_BUY_HERO)]
+        [Request(MsgType.MSG_HALL_CLIENT_CASH_BUY_HERO)]
+        void BuyHero(PacketBuffer msg)
         {
+            byte kind = Money.Of(msg, MsgType.MSG_HALL_CLIENT_GOLD_BUY_HERO);
             ushort heroID = (ushort)msg.GetInt16(4);
             Player player = Player;
             Dictionary<string, string> row = Tables.Row("tb_heros", heroID);
             string refused = player == null ? "not logged in" : row == null ? "no such hero" : player.Heroes.ContainsKey(heroID) ? "owned already" : null;
-            if (refused == null && !Pay(player, kind, Tables.Int(row, kind == Money.Gold ? "Gold" : "Cash")))
-                refused = "not enough " + (kind == Money.Gold ? "gold" : "cash");
+            refused = refused ?? Spend(player, kind, Tables.Int(row, kind == Money.Gold ? "Gold" : "Cash"));
             Say("buy hero " + heroID + ": " + (refused ?? "bought"));
             if (refused != null)
                 return;

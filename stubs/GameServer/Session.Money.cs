@@ -12,6 +12,17 @@ namespace GameServer
     {
         public const byte Gold = 1;
         public const byte Cash = 2;
+
+        /// <summary>The kind a request of a gold / cash pair pays with: gold when it is the pair's gold id.</summary>
+        public static byte Of(PacketBuffer msg, ushort goldMsgID)
+        {
+            return msg.msgType() == goldMsgID ? Gold : Cash;
+        }
+
+        public static string Name(byte kind)
+        {
+            return kind == Gold ? "gold" : "cash";
+        }
     }
 
     partial class Player
@@ -21,6 +32,12 @@ namespace GameServer
 
     partial class Session
     {
+        /// <summary>Pays as Pay does; null when paid, else why not.</summary>
+        string Spend(Player player, byte kind, int value)
+        {
+            return Pay(player, kind, value) ? null : "not enough " + Money.Name(kind);
+        }
+
         /// <summary>Takes that much gold or cash when the player has it, and says so (15052 [int value][byte kind]).</summary>
         bool Pay(Player player, byte kind, int value)
         {

@@ -20,25 +20,16 @@ namespace GameServer
         /// <summary>The Class of tb_Things whose things are buffs (HallItemUIType.HallBuff).</summary>
         const int BuffClass = 101;
 
-        [Request(MsgType.MSG_HALL_CLIENT_ITEM_GOLD_BUY)]
-        void HandleGoldBuyItem(PacketBuffer msg)
-        {
-            BuyItem(msg, Money.Gold);
-        }
-
-        [Request(MsgType.MSG_HALL_CLIENT_ITEM_CASH_BUY)]
-        void HandleCashBuyItem(PacketBuffer msg)
-        {
-            BuyItem(msg, Money.Cash);
-        }
-
         /// <summary>
         /// PktBuyItem [ushort ItemID][byte Count], a thing of the shop (tb_Things, InShop) at its GameCoin or
         /// VirtualCoin price. Answer: 15052 the price of them all; the things into the bag (15202/15204), or, for a
         /// buff thing, its buff (15101-15104). Refused (not answered) when not sold so or not paid for.
         /// </summary>
-        void BuyItem(PacketBuffer msg, byte kind)
+        [Request(MsgType.MSG_HALL_CLIENT_ITEM_GOLD_BUY)]
+        [Request(MsgType.MSG_HALL_CLIENT_ITEM_CASH_BUY)]
+        void BuyItem(PacketBuffer msg)
         {
+            byte kind = Money.Of(msg, MsgType.MSG_HALL_CLIENT_ITEM_GOLD_BUY);
             ushort itemID = (ushort)msg.GetInt16(4);
             byte count = msg.GetInt8(6);
             Player player = Player;
@@ -46,11 +37,10 @@ namespace GameServer
             int price = row == null ? 0 : Tables.Int(row, kind == Money.Gold ? "GameCoin" : "VirtualCoin");
             string refused = player == null ? "not logged in"
                 : row == null || Tables.Int(row, "InShop") == 0 || Tables.Int(row, "IsOpen") == 0 ? "not in the shop"
-                : price <= 0 ? "not sold for " + (kind == Money.Gold ? "gold" : "cash")
+                : price <= 0 ? "not sold for " + Money.Name(kind)
                 : count == 0 ? "none asked for" : null;
-            if (refused == null && !Pay(player, kind, price * count))
-                refused = "not enough " + (kind == Money.Gold ? "gold" : "cash");
-            Say("buy " + count + " x " + itemID + " for " + (kind == Money.Gold ? "gold" : "cash") + ": " + (refused ?? "bought"));
+            refused = refused ?? Spend(player, kind, price * count);
+            Say("buy " + count + " x " + itemID + " for " + Money.Name(kind) + ": " + (refused ?? "bought"));
             if (refused != null)
                 return;
             if (Tables.Int(row, "Class") == BuffClass)

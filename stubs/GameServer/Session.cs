@@ -18,7 +18,7 @@ using MyNetwork;
 namespace GameServer
 {
     /// <summary>The request (client message id) that the method answers.</summary>
-    [AttributeUsage(AttributeTargets.Method)]
+    [AttributeUsage(AttributeTargets.Method, AllowMultiple = true)]
     class RequestAttribute : Attribute
     {
         public readonly ushort MsgID;
@@ -54,8 +54,8 @@ namespace GameServer
         /// <summary>Each request id and the method of the area files (Session.*.cs) that answers it.</summary>
         static readonly Dictionary<ushort, MethodInfo> Routes = typeof(Session)
             .GetMethods(BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public)
-            .Where(m => m.GetCustomAttribute<RequestAttribute>() != null)
-            .ToDictionary(m => m.GetCustomAttribute<RequestAttribute>().MsgID);
+            .SelectMany(m => m.GetCustomAttributes<RequestAttribute>().Select(r => (r.MsgID, m)))
+            .ToDictionary(r => r.MsgID, r => r.m);
 
         static readonly MethodInfo[] AtHall = typeof(Session)
             .GetMethods(BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public)

@@ -22,12 +22,7 @@ namespace Game.Tests
                 return;
             booted = true;
             GameServerProcess.Start();
-            GameObject camera = new GameObject("Main Camera");
-            camera.tag = "MainCamera";
-            camera.AddComponent<Camera>();
-            camera.AddComponent<DOTACamera>();
-            camera.AddComponent<GameMain>();
-            EngineLoop.Run(1f);
+            Program.FirstScene();
             new GameObject("LogoAnima").AddComponent<LogoAnima>();
             EngineLoop.Run(3f);
             new GameObject("LogoControl").AddComponent<LogoControl>();

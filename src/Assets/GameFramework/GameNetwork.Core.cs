@@ -11,7 +11,7 @@ namespace Game{
 	using MessagePacket;
 	
 	/// <summary>
-	/// 网络核心: 连接、接收、消息分发 (the other six partial files hold the handlers and most senders).
+	/// 网络核心: 连接、接收、消息分发 (其余的部分类文件放各消息的处理和大部分发送).
 	/// Wire rules: packet = [ushort length][ushort message id][payload], little-endian,
 	/// length counts the whole packet. Server -> client packets are plain. Client -> server: the login packets
 	/// (21, 24, 26, 28, 86) are DoMyEncrypt(EncryptKey)'d, the device info (20) is XORMessage'd, all else plain.
@@ -947,29 +947,38 @@ namespace Game{
 			return item;
 		}
 		
+		delegate void ItemReader(int Index, ref int Offset);
+		
+		/// <summary>读列表: [byte 数量] 然后每个元素(最多Max个), 返回读到的个数</summary>
+		byte ReadList(int Max, ItemReader Read){
+			int count = netMessage.GetInt8(4);
+			int offset = 5;
+			byte i = 0;
+			for(; i < count && i < Max; i++){
+				Read(i, ref offset);
+			}
+			return i;
+		}
+		
+		DPlayerInfo PrepareBag(){
+			DPlayerInfo info = GameGloble.PlayerInfo;
+			if(info.BagItems == null){
+				info.BagItems = new DBagItem[DataConst.BagItemSpace];
+			}
+			return info;
+		}
+		
 		/// <summary>
 		/// 背包物品列表: [byte 数量] 然后每个 [uint MakeID][ushort ItemID][byte Count]
 		/// </summary>
 		void HandleBagItems(){
-			DPlayerInfo info = GameGloble.PlayerInfo;
-			if(info.BagItems == null){
-				info.BagItems = new DBagItem[DataConst.BagItemSpace];
-			}
-			int count = netMessage.GetInt8(4);
-			int offset = 5;
-			info.BagItemCount = 0;
-			for(int i = 0; i < count && i < info.BagItems.Length; i++){
-				info.BagItems[i] = ReadBagItem(ref offset);
-				info.BagItemCount++;
-			}
+			DPlayerInfo info = PrepareBag();
+			info.BagItemCount = ReadList(info.BagItems.Length, (int i, ref int offset) => info.BagItems[i] = ReadBagItem(ref offset));
 			UICache.HallConsumBagCache.HandleServerBagConsums();
 		}
 		
 		void AddBagItem(DBagItem Item){
-			DPlayerInfo info = GameGloble.PlayerInfo;
-			if(info.BagItems == null){
-				info.BagItems = new DBagItem[DataConst.BagItemSpace];
-			}
+			DPlayerInfo info = PrepareBag();
 			if(info.BagItemCount >= info.BagItems.Length){
 				return;
 			}
@@ -991,11 +1000,7 @@ namespace Game{
 		/// 背包增加多个物品: [byte 数量] 然后每个 [uint MakeID][ushort ItemID][byte Count]
 		/// </summary>
 		void HandleBagItemAddMulti(){
-			int count = netMessage.GetInt8(4);
-			int offset = 5;
-			for(int i = 0; i < count; i++){
-				AddBagItem(ReadBagItem(ref offset));
-			}
+			ReadList(byte.MaxValue, (int i, ref int offset) => AddBagItem(ReadBagItem(ref offset)));
 		}
 		
 		/// <summary>
@@ -1041,14 +1046,10 @@ namespace Game{
 			if(info.MagicStoneBag == null){
 				info.MagicStoneBag = new DMagicStoneItem[DataConst.MaxMagicStoneCount];
 			}
-			int count = netMessage.GetInt8(4);
-			int offset = 5;
-			info.MagicStoneCount = 0;
-			for(int i = 0; i < count && i < info.MagicStoneBag.Length; i++){
+			info.MagicStoneCount = ReadList(info.MagicStoneBag.Length, (int i, ref int offset) => {
 				info.MagicStoneBag[i].StoneID = netMessage.GetInt8(offset++);
 				info.MagicStoneBag[i].Count = netMessage.GetInt8(offset++);
-				info.MagicStoneCount++;
-			}
+			});
 			UICache.MagicStoneCache.HandleServerBagStones();
 		}
 		

@@ -170,31 +170,39 @@ namespace EffectSpace
 
         public static void LoadFromString(string Src)
         {
-            string[][] TextArray = CSVUtil.SplitCSV(Src);
             Groups.Clear();
+            ReadIDLists(Src, "EffectGroup", (ID, Values) =>
+            {
+                if (!Groups.ContainsKey(ID))
+                {
+                    TEffectGroup Group = new TEffectGroup();
+                    Group.ID = ID;
+                    Group.Effects.AddRange(Values);
+                    Groups.Add(ID, Group);
+                }
+            });
+        }
+
+        // 读取"ID,值..."的行(值到空列为止), 特效索引表共用
+        internal static void ReadIDLists(string Src, string TableName, System.Action<int, List<int>> Add)
+        {
+            string[][] TextArray = CSVUtil.SplitCSV(Src);
             for (int i = 1; i < TextArray.Length; i++)
             {
                 try
                 {
                     string[] Line = TextArray[i];
-                    TEffectGroup Group = new TEffectGroup();
-                    Group.ID = int.Parse(Line[0]);
-                    for (int k = 1; k < Line.Length; k++)
+                    int ID = int.Parse(Line[0]);
+                    List<int> Values = new List<int>();
+                    for (int k = 1; k < Line.Length && !string.IsNullOrEmpty(Line[k]); k++)
                     {
-                        if (string.IsNullOrEmpty(Line[k]))
-                        {
-                            break;
-                        }
-                        Group.Effects.Add(int.Parse(Line[k]));
+                        Values.Add(int.Parse(Line[k]));
                     }
-                    if (!Groups.ContainsKey(Group.ID))
-                    {
-                        Groups.Add(Group.ID, Group);
-                    }
+                    Add(ID, Values);
                 }
                 catch
                 {
-                    Debug.LogError("Load EffectGroup Error! At Line:" + (i + 1).ToString());
+                    Debug.LogError("Load " + TableName + " Error! At Line:" + (i + 1).ToString());
                 }
             }
         }
@@ -225,33 +233,17 @@ namespace EffectSpace
 
         public static void LoadFromString(string Src)
         {
-            string[][] TextArray = CSVUtil.SplitCSV(Src);
             Indexs.Clear();
-            for (int i = 1; i < TextArray.Length; i++)
+            EffectGroupList.ReadIDLists(Src, "EffectIndex", (ID, Values) =>
             {
-                try
+                if (!Indexs.ContainsKey(ID))
                 {
-                    string[] Line = TextArray[i];
                     TEffectIndex Index = new TEffectIndex();
-                    Index.ID = int.Parse(Line[0]);
-                    for (int k = 1; k < Line.Length; k++)
-                    {
-                        if (string.IsNullOrEmpty(Line[k]))
-                        {
-                            break;
-                        }
-                        Index.Groups.Add(int.Parse(Line[k]));
-                    }
-                    if (!Indexs.ContainsKey(Index.ID))
-                    {
-                        Indexs.Add(Index.ID, Index);
-                    }
+                    Index.ID = ID;
+                    Index.Groups.AddRange(Values);
+                    Indexs.Add(ID, Index);
                 }
-                catch
-                {
-                    Debug.LogError("Load EffectIndex Error! At Line:" + (i + 1).ToString());
-                }
-            }
+            });
         }
     }
 }

@@ -222,6 +222,17 @@ namespace Game
             FileLoader.PrepareLoadFile(FileName, LoadFromString);
         }
 
+        // 从第k列起读取Count个字符串(行不够时为空串)
+        internal static string[] ReadColumns(string[] Line, ref int k, int Count)
+        {
+            string[] Columns = new string[Count];
+            for (int j = 0; j < Count; j++)
+            {
+                Columns[j] = k < Line.Length ? Line[k++] : string.Empty;
+            }
+            return Columns;
+        }
+
         // 行: ID,最高等级,消耗类型1,消耗值1,消耗类型2,消耗值2,施法距离,冷却,数值名/值个数,描述数值个数,数值名/值...,描述数值...
         public static void LoadFromString(string Src)
         {
@@ -244,16 +255,8 @@ namespace Game
                     Item.CDTime = int.Parse(Line[k++]);
                     int DataCount = int.Parse(Line[k++]);
                     int NumCount = int.Parse(Line[k++]);
-                    Item.SkillDataName = new string[DataCount];
-                    for (int j = 0; j < DataCount; j++)
-                    {
-                        Item.SkillDataName[j] = k < Line.Length ? Line[k++] : string.Empty;
-                    }
-                    Item.NumString = new string[NumCount];
-                    for (int j = 0; j < NumCount; j++)
-                    {
-                        Item.NumString[j] = k < Line.Length ? Line[k++] : string.Empty;
-                    }
+                    Item.SkillDataName = ReadColumns(Line, ref k, DataCount);
+                    Item.NumString = ReadColumns(Line, ref k, NumCount);
                     if (!Items.ContainsKey(Item.SkillID))
                     {
                         Items.Add(Item.SkillID, Item);
@@ -331,16 +334,8 @@ namespace Game
                     Item.FormatDescribe = Line[k++];
                     int DataCount = int.Parse(Line[k++]);
                     int NumCount = int.Parse(Line[k++]);
-                    Item.SkillDataName = new string[DataCount];
-                    for (int j = 0; j < DataCount; j++)
-                    {
-                        Item.SkillDataName[j] = k < Line.Length ? Line[k++] : string.Empty;
-                    }
-                    Item.NumString = new string[NumCount];
-                    for (int j = 0; j < NumCount; j++)
-                    {
-                        Item.NumString[j] = k < Line.Length ? Line[k++] : string.Empty;
-                    }
+                    Item.SkillDataName = SkillDescribeList.ReadColumns(Line, ref k, DataCount);
+                    Item.NumString = SkillDescribeList.ReadColumns(Line, ref k, NumCount);
                     if (!Items.ContainsKey(Item.SkillID))
                     {
                         Items.Add(Item.SkillID, Item);
