@@ -16,6 +16,9 @@ namespace Game.Tests
     {
         static readonly List<string> output = new List<string>();
 
+        /// <summary>The folder of the stand-in's binaries (its update site's folder UpdateSite is there).</summary>
+        public static readonly string Folder = AppContext.BaseDirectory.Replace(Path.Combine("tests", "Game.Tests"), Path.Combine("stubs", "GameServer"));
+
         /// <summary>What the server has written to its console so far (its log), line by line.</summary>
         public static string[] Output
         {
@@ -34,10 +37,9 @@ namespace Game.Tests
             string list = Path.Combine(folder, "ServerList.txt");
             File.WriteAllText(list, Regex.Replace(File.ReadAllText(list), "," + serverPort + @"(\s*)$", "," + newServerPort + "$1", RegexOptions.Multiline));
 
-            string bin = AppContext.BaseDirectory.Replace(Path.Combine("tests", "Game.Tests"), Path.Combine("stubs", "GameServer"));
             Process process = Process.Start(new ProcessStartInfo("dotnet")
             {
-                ArgumentList = { Path.Combine(bin, "GameServer.dll"), "--config", folder },
+                ArgumentList = { Path.Combine(Folder, "GameServer.dll"), "--config", folder },
                 RedirectStandardOutput = true,
                 UseShellExecute = false,
             });
