@@ -1,6 +1,6 @@
 // Stands in for the Facebook SDK for Unity (Facebook.Unity): the FB entry point that FaceBookSDK.cs calls.
 // A sign-in service with no Facebook behind it: Init completes (IsInitialized true, its callback is called),
-// nobody is ever logged in, and every share dialog ends cancelled through the callback the caller passes.
+// nobody is ever logged in, and every share or app invite dialog ends cancelled through the callback the caller passes.
 
 namespace Facebook.Unity
 {
@@ -40,6 +40,14 @@ namespace Facebook.Unity
         {
             facebook.FeedShare(toId, link, linkName, linkCaption, linkDescription, picture, mediaSource, callback);
         }
+
+        public static class Mobile
+        {
+            public static void AppInvite(Uri appLinkUrl, Uri previewImageUrl = null, FacebookDelegate<IAppInviteResult> callback = null)
+            {
+                facebook.AppInvite(appLinkUrl, previewImageUrl, callback);
+            }
+        }
     }
 
     /// <summary>
@@ -76,7 +84,7 @@ namespace Facebook.Unity
         {
             if (callback != null)
             {
-                callback(new ShareResult());
+                callback(new CancelledResult());
             }
         }
 
@@ -84,15 +92,23 @@ namespace Facebook.Unity
         {
             if (callback != null)
             {
-                callback(new ShareResult());
+                callback(new CancelledResult());
+            }
+        }
+
+        public void AppInvite(Uri appLinkUrl, Uri previewImageUrl, FacebookDelegate<IAppInviteResult> callback)
+        {
+            if (callback != null)
+            {
+                callback(new CancelledResult());
             }
         }
     }
 
     /// <summary>
-    /// The answer to a share dialog when nobody is logged in: cancelled, with no post.
+    /// The answer to a share or app invite dialog when nobody is logged in: cancelled, with no post.
     /// </summary>
-    internal class ShareResult : IShareResult
+    internal class CancelledResult : IShareResult, IAppInviteResult
     {
         private IDictionary<string, object> resultDictionary = new Dictionary<string, object>();
 

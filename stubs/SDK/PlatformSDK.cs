@@ -3,11 +3,12 @@
 // sharing and invites, SMS verification codes, the Yunva voice chat microphone, the user centre and the
 // level-up report. This build has no platform behind it: nobody is logged in, no purchase is ever paid,
 // nothing is shared; the SMS codes come from the game server stand-in. Each answer comes back through the
-// callback SDKManager passes, as the plug-in's messages would come back to the game; a share goes on to
-// Facebook (stubs/Facebook) through the game's own Facebook script, which gets the cancelled answer.
+// callback SDKManager passes, as the plug-in's messages would come back to the game; a share or an invite goes on
+// to Facebook (stubs/Facebook) through the game's own Facebook script, which gets the cancelled answer.
 
 using System;
 using System.Reflection;
+using Facebook.Unity;
 
 public static class PlatformSDK
 {
@@ -66,9 +67,15 @@ public static class PlatformSDK
             .Invoke(null, new object[] { SDKManager.GetCIBStoreUrl() });
     }
 
-    /// <summary>Nobody is signed in to invite from: the invite is cancelled, so the done-callback is not called.</summary>
+    /// <summary>
+    /// The plug-in invites through Facebook's app invite dialog (FB.Mobile.AppInvite) with the game's store page and the
+    /// game's own invite result handler, FaceBookSDK.InviteHandleResult. Nobody is signed in to Facebook, so the dialog
+    /// ends cancelled and that handler reports it; the done-callback (the invite mission) is not called.
+    /// </summary>
     public static void AppInvite(Action onInvited)
     {
+        FB.Mobile.AppInvite(new Uri(SDKManager.GetCIBStoreUrl()), null, (FacebookDelegate<IAppInviteResult>)Delegate.CreateDelegate(
+            typeof(FacebookDelegate<IAppInviteResult>), typeof(FaceBookSDK).GetMethod("InviteHandleResult", BindingFlags.Static | BindingFlags.NonPublic)));
     }
 
     /// <summary>

@@ -76,6 +76,29 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void AnInviteEndsCancelledInTheGamesFacebookHandlerAndCountsNoFriend()
+        {
+            List<string> logs = new List<string>();
+            int invited = 0;
+            Application.LogCallback log = (text, stack, type) => logs.Add(text);
+            OnNormalEvent added = () => invited++;
+            Application.logMessageReceived += log;
+            UIGlobal.ShareFbFriendAdd += added;
+            try
+            {
+                SDKManager.AppInvite();   // FriendsControl.OnClickInviteFb
+            }
+            finally
+            {
+                Application.logMessageReceived -= log;
+                UIGlobal.ShareFbFriendAdd -= added;
+            }
+
+            Assert.Contains(logs, text => text.StartsWith("FaceBookAnalytics InviteHandleResult Cancelled Response"));
+            Assert.Equal(0, invited);
+        }
+
+        [Fact]
         public void TheInviteMissionsTakeTheServersCountAtLogin()
         {
             UIFriendGlobal.ShareFriendNum = 5;
