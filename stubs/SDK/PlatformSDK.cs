@@ -2,7 +2,7 @@
 // hands its calls to on a phone: the channel's Java/Objective-C plug-in for account login, in-app billing,
 // sharing and invites, SMS verification codes, the Yunva voice chat microphone, the user centre and the
 // level-up report. This build has no platform behind it: nobody is logged in, no purchase is ever paid,
-// nothing is shared; the SMS codes come from the game server stand-in. Each answer comes back through the
+// nothing is shared; the SMS codes come from the game server stand-in, which also checks them. Each answer comes back through the
 // callback SDKManager passes, as the plug-in's messages would come back to the game; a share or an invite goes on
 // to Facebook (stubs/Facebook) through the game's own Facebook script, which gets the cancelled answer.
 
@@ -17,7 +17,10 @@ public static class PlatformSDK
     private const int ResultCancelled = 1;
     private const int ResultFailed = 2;
 
-    // Result code of the SMS answer (MyLogin.GetVerCodeResult): the verification code was sent to the phone.
+    // Result codes of the SMS answers (MyLogin.GetVerCodeResult): the typed code refused, or verified (which sends the
+    // bind or the new password on); the verification code was sent to the phone.
+    private const int SMSVerifyFailed = 0;
+    private const int SMSVerified = 1;
     private const int SMSSent = 3;
 
     private const string BillingUnavailable = "In-app billing is not available on this device.";
@@ -81,12 +84,21 @@ public static class PlatformSDK
     /// <summary>
     /// The SMS service that texts the code is stood in for by the game server stand-in: it wrote the code to its
     /// console (the phone) when it answered the count asked just before (BindPhoneCache.HandleServerVerifyCodeCount),
-    /// so the code is sent. The service's own check of the typed code (the answer 1 that sends the bind or the new
-    /// password on) has no stand-in here: the server stand-in checks the code the game sends.
+    /// so the code is sent.
     /// </summary>
     public static void GetVerCode(string phone, Action<int> onResult)
     {
         onResult(SMSSent);
+    }
+
+    /// <summary>
+    /// The SMS service's check of the typed code: one shorter than its codes (DataConst.TelVerifyCodeLen digits) is
+    /// refused, any other verified; which code was sent only the server stand-in knows, and it checks the code the
+    /// game then sends with the bind or the new password.
+    /// </summary>
+    public static void SubmitVerCode(string phone, string code, Action<int> onResult)
+    {
+        onResult(code.Length < Game.DataConst.TelVerifyCodeLen ? SMSVerifyFailed : SMSVerified);
     }
 
     public static void SetMicrophone(bool open)

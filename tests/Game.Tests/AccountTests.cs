@@ -99,18 +99,23 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void APhoneIsBoundWithTheCodeSentForItAndNotWithAnother()
+        public void APhoneIsBoundFromTheBindButtonWithTheCodeSentForItAndNotWithAnother()
         {
-            List<BindingFlag> results = new List<BindingFlag>();
-            BindPhoneCache.OnBind = results.Add;
             string code = LogInAndGetBindingCode("binder1", "13800000011");
+            MyLogin login = (MyLogin)EngineLoop.OpenPrefab(typeof(MyLogin));   // the login screen, with its binding page
+            try
+            {
+                EngineLoop.Frame(0f);
+                login.BindingAtOnce("13800000011", "0000");   // the SMS service takes it, the server refuses it
+                RunUntil(() => messages.Contains(UIGlobal.GetMessageStr(35)));
+                login.BindingAtOnce("13800000011", code);
+                RunUntil(() => GameServerProcess.Output.Any(line => line.EndsWith("with code " + code + ": BindPass")));
+            }
+            finally
+            {
+                UnityEngine.Object.DestroyImmediate(login.gameObject);
+            }
 
-            BindPhoneCache.BindPhone("13800000011", "86", "0000");
-            RunUntil(() => results.Count == 1);
-            BindPhoneCache.BindPhone("13800000011", "86", code);
-            RunUntil(() => results.Count == 2);
-
-            Assert.Equal(new[] { BindingFlag.BindFail, BindingFlag.BindPass }, results);
             GameGloble.myNetwork.Disconnect(false, true);
             UIGlobal.UIEnable = true;
             UIEvent.OnLogin("binder1", "secret");

@@ -1240,6 +1240,7 @@ public class MyLogin : MonoBehaviour
         tempPhoneNum = PhoneNumber;
         tempVerCode = VerificationCode;
         bindingType = 1;
+        SDKManager.SubmitVerCode(PhoneNumber, VerificationCode);
     }
 
     private void DoBindingTel(string PhoneNumber, string VerificationCode)
@@ -1331,6 +1332,7 @@ public class MyLogin : MonoBehaviour
         tempVerCode = VerificationCode;
         tempNewPW = NewPassword;
         bindingType = 2;
+        SDKManager.SubmitVerCode(PhoneNumber, VerificationCode);
     }
 
     private void DoChangePassword(string PhoneNumber, string VerificationCode, string NewPassword)

@@ -224,6 +224,11 @@ public static class SDKManager
         PlatformSDK.GetVerCode(phone, SMSResult);
     }
 
+    public static void SubmitVerCode(string phone, string code)
+    {
+        PlatformSDK.SubmitVerCode(phone, code, SMSResult);
+    }
+
     public static void YunvaVideoGetMicrophone(bool open)
     {
         PlatformSDK.SetMicrophone(open);
