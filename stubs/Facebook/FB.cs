@@ -110,21 +110,12 @@ namespace Facebook.Unity
     /// </summary>
     internal class CancelledResult : IShareResult, IAppInviteResult
     {
-        private IDictionary<string, object> resultDictionary = new Dictionary<string, object>();
-
-        public string PostId
-        {
-            get { return null; }
-        }
+        public string PostId => null;                                // IShareResult's, IResult's: nobody reads them
+        public IDictionary<string, object> ResultDictionary => null;
 
         public string Error
         {
             get { return null; }
-        }
-
-        public IDictionary<string, object> ResultDictionary
-        {
-            get { return resultDictionary; }
         }
 
         public string RawResult

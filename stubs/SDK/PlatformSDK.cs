@@ -13,7 +13,6 @@ using Facebook.Unity;
 public static class PlatformSDK
 {
     // Result codes of the plug-in's login and purchase answers (as SDKManager's listeners read them).
-    private const int ResultSuccess = 0;
     private const int ResultCancelled = 1;
     private const int ResultFailed = 2;
 

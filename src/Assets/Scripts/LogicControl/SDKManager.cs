@@ -1,10 +1,9 @@
 using UnityEngine;
 
 /// <summary>
-/// The game's bridge to the phone platform's SDK (account login, purchase, share, SMS code, voice).
-/// This build has no third-party platform: it reports the game's own platform and channel, shows the game's own
-/// login, logout and quit screens, and hands what goes to the native SDK to PlatformSDK, whose answers come back
-/// here and go out through the events below.
+/// 游戏与手机平台SDK的桥接(账号登录、支付、分享、短信验证码、语音)。
+/// 本版本没有第三方平台: 报告游戏自己的平台和渠道, 显示游戏自己的登录、注销和退出界面,
+/// 要交给原生SDK的调用交给 PlatformSDK, 其应答回到这里并通过下面的事件发出。
 /// </summary>
 public static class SDKManager
 {
@@ -21,7 +20,7 @@ public static class SDKManager
     public delegate void FacebookShareEvent();
     public delegate void ALVAVEXFacebookInviteEvent();
 
-    // No third-party platform; the game's own channel is the purchase channel GameMain starts with.
+    // 没有第三方平台; 支付渠道为游戏自己的渠道(GameMain启动时所用)
     private const byte OwnPlatform = 0;
     private const byte OwnChannel = 45;
 
