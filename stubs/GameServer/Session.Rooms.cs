@@ -104,11 +104,16 @@ namespace GameServer
         }
 
         /// <summary>A bot's hero: the last of tb_heros that no one of its camp has (the first ones, the free heroes, left to
-        /// the players), 0 when the camp has them all.</summary>
+        /// the players), while as many stay free as its camp has players without a hero; else (a camp of more seats than
+        /// heroes) the hero that the fewest of its camp have, the last first.</summary>
         static byte BotHero(Room room, int index)
         {
-            List<int> taken = room.Seats.Where((s, i) => i % 2 == index % 2).Select(s => (int)s.Hero).ToList();
-            return (byte)Tables.Rows("tb_heros").Select(row => Tables.Int(row, "ID")).LastOrDefault(hero => hero < 256 && !taken.Contains(hero));
+            List<Seat> camp = room.Seats.Where((s, i) => i % 2 == index % 2 && i != index).ToList();
+            List<int> heroes = Tables.Rows("tb_heros").Select(row => Tables.Int(row, "ID")).Where(hero => hero < 256).ToList();
+            List<int> free = heroes.Where(hero => !camp.Any(s => s.Hero == hero)).ToList();
+            if (free.Count > camp.Count(s => s.Player != null && s.Hero == 0) || free.Count == heroes.Count)
+                return (byte)free.LastOrDefault();
+            return (byte)heroes.Except(free).OrderBy(hero => camp.Count(s => s.Hero == hero)).ThenByDescending(hero => hero).First();
         }
 
         /// <summary>The skin (a hero id of 256 and above) of that index of the hero: tb_heros's columns after IsNew.</summary>

@@ -142,6 +142,19 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void TheOnePlayerOfA5v5MatchOfBotsPicksAHeroAndTheFightStartsWithAHeroInEverySeat()
+        {
+            EnterHall("fighter5");
+            UIGlobal.GUIOnMatching(MatchingType.PVE_5V5_Single);
+            Engine.RunUntil(() => GameGloble.gameState == GameState.GAME_ROOM && !GUIBase.GUIConsole.Loading);
+            UIRoomGlobal.GUIOnSelectedHero(1, 0);
+            Engine.RunUntil(() => UIRoomGlobal.roomPlayers[UIRoomGlobal.MyHeroPosition].HeroID == 1);
+            UIEvent.OnStartGame();                            // ready: the last of the match, the fight starts
+            Engine.RunUntil(() => UIGlobal.allPlayerInfo.Take(10).All(p => p != null));
+            Assert.All(UIGlobal.allPlayerInfo.Take(10), p => Assert.NotEqual(0, p.HeroID));
+        }
+
+        [Fact]
         public void ATeamThatSurrendersLosesAndTheEndBringsItsStatisticsAndRewards()
         {
             EnterFullRoom("fighter2");
