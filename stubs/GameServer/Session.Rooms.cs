@@ -186,7 +186,8 @@ namespace GameServer
         }
 
         /// <summary>
-        /// SendQueryRoomList: [ushort first]. Answer 151 (HandleRoomList): the rooms players created, ten from that
+        /// SendQueryRoomList: [ushort first]. Answer 151 (HandleRoomList): the rooms players created (not a tutorial's
+        /// room, which its player plays alone), ten from that
         /// one (from the first when there are no more): [ushort rooms][ushort first][byte n] n x [ushort id][byte map]
         /// [Delphi UTF-8 name 24][Delphi UTF-8 owner 18][byte players][byte seats][byte flags: 1 password, 2 competition].
         /// </summary>
@@ -197,7 +198,7 @@ namespace GameServer
             PacketBuffer reply = Begin(MsgType.MSG_HALL_NOTIFY_ROOM_LIST);
             lock (Store.Locker)
             {
-                List<Room> created = Rooms.All.Where(r => r.MatchType == 0).ToList();
+                List<Room> created = Rooms.All.Where(r => r.MatchType == 0 && !Fight.Guided(r.Map)).ToList();
                 if (first >= created.Count)
                     first = 0;
                 List<Room> page = created.Skip(first).Take(Rooms.PageSize).ToList();

@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using GameUI;
 using GUIGlobal;
 using Xunit;
@@ -72,6 +73,29 @@ namespace Game.Tests
             for (int i = 0; i < 6; i++)
                 Assert.Equal(i != UIRoomGlobal.MyHeroPosition, UIRoomGlobal.roomPlayers[i].Active && UIRoomGlobal.roomPlayers[i].IsAI);
             LeaveRoom();
+        }
+
+        [Fact]
+        public void ATutorialsRoomIsLeftOutOfTheRoomList()
+        {
+            GameGloble.myNetwork.Disconnect(false, true);
+            GameNetwork learner = NetworkTests.OtherPlayer("learner2", "Learner2");
+            try
+            {
+                learner.SendCreateRoom("Guider", "Guider", 3, 0);   // as the tutorial makes its room (UIGuiderGlobal)
+                Engine.RunUntil(() => GameServerProcess.Output.Any(line => line.Contains("create room 'Guider' map 3 with a password: made")));
+                EnterHall("roomer2", "Roomer2");
+                UIGlobal.GUIOnCreateRoom("Open", "", 2, 0);
+                Engine.RunUntil(() => GameGloble.gameState == GameState.GAME_ROOM);
+                UIGlobal.GUIOnUpdateRoomList(0);
+                Engine.RunUntil(() => UIGlobal.roomList.Exists(room => room.RoomName == "Open"));
+                Assert.DoesNotContain(UIGlobal.roomList, room => room.RoomName == "Guider");
+                LeaveRoom();
+            }
+            finally
+            {
+                learner.Disconnect(false, true);
+            }
         }
     }
 }
