@@ -29,6 +29,7 @@ namespace GameServer
         public bool Building;
         public ushort Role;
         public byte Hero, Skin;
+        public byte Weapon;            // the weapon number of the hero and skin, 0 the hero's own (tb_weapons WeaponIndex)
         public byte Camp;
         public string Name = string.Empty;
 

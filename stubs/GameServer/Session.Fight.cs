@@ -78,7 +78,7 @@ namespace GameServer
                 Unit unit = new Unit
                 {
                     ID = seat.Player != null ? seat.Player.ActorID : ++Fights.LastObjectID,
-                    Seat = i, Player = seat.Player, BotLevel = seat.BotLevel, Hero = seat.Hero, Skin = seat.Skin, Camp = camp,
+                    Seat = i, Player = seat.Player, BotLevel = seat.BotLevel, Hero = seat.Hero, Skin = seat.Skin, Camp = camp, Weapon = WeaponOf(seat),
                     Name = seat.Player != null ? seat.Player.NickName : BotName(seat.BotLevel), Role = Fight.RoleOf(seat.Hero, seat.Skin),
                     HP = Unit.HeroHP, MaxHP = Unit.HeroHP, MP = Unit.HeroMP, MaxMP = Unit.HeroMP, Attack = Unit.HeroAttack,
                     MagicAttack = Unit.HeroAttack, Gold = Fight.StartGold,
@@ -111,7 +111,7 @@ namespace GameServer
             foreach (Unit hero in heroes)
             {
                 Seat seat = room.Seats[hero.Seat];
-                start.AddBytes(new byte[] { (byte)(hero.Seat + 1), hero.Camp, hero.Hero, hero.Skin, 0, seat.Skill1, seat.Skill2, (byte)(hero.BotLevel > 0 ? 1 : 0) });
+                start.AddBytes(new byte[] { (byte)(hero.Seat + 1), hero.Camp, hero.Hero, hero.Skin, hero.Weapon, seat.Skill1, seat.Skill2, (byte)(hero.BotLevel > 0 ? 1 : 0) });
                 start.AddDelphiStringByUTF8(hero.Name, 18);
             }
             ToFight(fight, start);
@@ -127,7 +127,7 @@ namespace GameServer
             pb.AddByte(hero.Level);
             AddShort(pb, hero.Exp);
             AddShort(pb, 100 * hero.Level);
-            pb.AddBytes(new byte[] { hero.Camp, hero.Hero, hero.Skin, 0 });
+            pb.AddBytes(new byte[] { hero.Camp, hero.Hero, hero.Skin, hero.Weapon });
             pb.AddBytes(BitConverter.GetBytes(hero.Gold));
             AddShort(pb, (int)(hero.Speed * 10));                     // x 0.1 (InitMainPlayer)
             pb.AddByte(map);

@@ -51,7 +51,8 @@ namespace GameServer
             Send(reply);
         }
 
-        /// <summary>SendSelectWeapon: 10012 [byte weapon number]; kept, no answer (the fight's actor data carries it).</summary>
+        /// <summary>SendSelectWeapon: 10012 [byte weapon number]; kept, no answer (the fight's actor data carries it:
+        /// WeaponOf).</summary>
         [Request(MsgType.MSG_HALL_CLIENT_SELECT_WEAPON)]
         void HandleSelectWeapon(PacketBuffer msg)
         {
@@ -63,6 +64,15 @@ namespace GameServer
                 player.WeaponIndex = msg.GetInt8(4);
             }
             Say("weapon of " + player.NickName + ": number " + player.WeaponIndex);
+        }
+
+        /// <summary>The weapon number a seat's hero fights with (165, 1001): the one its player chose, when they own that
+        /// weapon of the hero and skin (tb_weapons ID: hero x 100 + skin x 10 + number, GameWeapon.FindWeaponItem), else 0.</summary>
+        static byte WeaponOf(Seat seat)
+        {
+            Player player = seat.Player;
+            return player != null && player.WeaponIndex != 0 && player.Weapons.Contains((ushort)(seat.Hero * 100 + seat.Skin * 10 + player.WeaponIndex))
+                ? player.WeaponIndex : (byte)0;
         }
     }
 }

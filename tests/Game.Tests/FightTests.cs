@@ -59,12 +59,18 @@ namespace Game.Tests
         static void EnterFullRoom(string account, int bots = 5)
         {
             EnterHall(account);
+            FillRoom(1, bots);
+        }
+
+        /// <summary>A 3 v 3 room of the player's own with that hero, that many seats bots.</summary>
+        static void FillRoom(int hero, int bots = 5)
+        {
             UIGlobal.GUIOnCreateRoom("Duel", "", 2, 0);
             Engine.RunUntil(() => GameGloble.gameState == GameState.GAME_ROOM);
-            UIRoomGlobal.GUIOnSelectedHero(1, 0);
+            UIRoomGlobal.GUIOnSelectedHero(hero, 0);
             for (int seat = 1; seat <= bots; seat++)
                 UIRoomGlobal.GUIOnClickAddAIPlayer(seat, 1);
-            Engine.RunUntil(() => UIRoomGlobal.roomPlayers[0].HeroID == 1 && Enumerable.Range(1, bots).All(i => UIRoomGlobal.roomPlayers[i].IsAI)
+            Engine.RunUntil(() => UIRoomGlobal.roomPlayers[0].HeroID == hero && Enumerable.Range(1, bots).All(i => UIRoomGlobal.roomPlayers[i].IsAI)
                 && !GUIBase.GUIConsole.Loading);   // the room's screen is there
         }
 
@@ -125,6 +131,22 @@ namespace Game.Tests
             Assert.Equal(bot.MaxHP - GameGloble.ActorData.FightAbility.Attack, bot.HP);   // no armor
         }
     
+        [Fact]
+        public void TheWeaponChosenInTheHallIsTheOneTheHeroFightsWith()
+        {
+            EnterHall("fighter7");
+            UIEvent.OnBuyHeroByMoney(3);                      // the Archer, on sale for 800 gold
+            UIEvent.OnBuyWeapon(301);                         // its longbow (0 cash), its weapon number 1
+            Engine.RunUntil(() => UIRoomGlobal.AllHeroList.Contains(3) && UIWeaponGlobal.PlayerHaveAllWeapons.Contains(301));
+            UIEvent.OnChooseWeapon(1);
+            FillRoom(3);
+            StartFight();
+
+            Assert.Equal(1, UIGlobal.allPlayerInfo[0].WeaponID);
+            Assert.Equal(1, GameGloble.ActorData.WeaponID);
+            Assert.Equal(301, GameGloble.MainActor.WeaponInfo.ID);
+        }
+
         [Fact]
         public void TheOwnerStartsOnlyARoomWhoseSeatsAreAllTaken()
         {
