@@ -101,7 +101,7 @@ namespace Game.Tests
 
         /// <summary>The loading screen and the fight's screens (as their scenes' prefabs carry them) until the fight runs
         /// with every hero.</summary>
-        static void LoadFight(params Type[] more)
+        internal static void LoadFight(params Type[] more)
         {
             Engine.RunUntil(() => UIGlobal.MyBattleArray.Count == 3 && UIGlobal.OtherBattleArray.Count == 3);
             Engine.RunUntil(() => !GUIBase.GUIConsole.Loading);
@@ -145,6 +145,17 @@ namespace Game.Tests
             Assert.Equal(1, UIGlobal.allPlayerInfo[0].WeaponID);
             Assert.Equal(1, GameGloble.ActorData.WeaponID);
             Assert.Equal(301, GameGloble.MainActor.WeaponInfo.ID);
+        }
+
+        [Fact]
+        public void TheFightShopRecommendsTheMagesOwnItems()
+        {
+            EnterHall("fighter9");
+            FillRoom(2);                                      // the Mage
+            StartFight();
+            UIEvent.OnFightingShop();                         // the fight shop button
+            Engine.RunUntil(() => UIGlobal.shopRecommendOneInfo[0].ID != 0);
+            Assert.Equal(104, UIGlobal.shopRecommendOneInfo[0].ID);   // the Magic Ring first (tb_equip_advanced)
         }
 
         [Fact]
