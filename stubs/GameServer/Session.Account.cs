@@ -264,8 +264,8 @@ namespace GameServer
 
         /// <summary>
         /// 36 MSG_LOGIN_PLAYER_INFO in the layout DPlayerInfo.InitWithBuffer(netMessage, 4) reads:
-        /// the player's name, level, exp, head, gold and cash; the records, awards and VIP fields that follow are what
-        /// a player who has not fought nor paid has: zero; then the lottery boxes.
+        /// the player's name, level, exp, head, gold and cash; the fight scores that the fights' ends kept (KeepFightEnd);
+        /// the other records, awards and VIP fields, which the stand-in does not keep: zero; then the lottery boxes.
         /// </summary>
         [AtLogin(0)]
         void SendPlayerInfo(Player player)
@@ -282,8 +282,8 @@ namespace GameServer
             }
             for (int i = 0; i < 4; i++)
                 reply.AddBytes(BitConverter.GetBytes(0));              // Score, AllKiller, AllAssist, AllKillMonster
-            for (int i = 0; i < 4; i++)
-                reply.AddBytes(BitConverter.GetBytes((short)0));       // FightingScore5v5/3v3, MVPScore3v3/5v5
+            foreach (int score in new[] { player.Score5v5, player.Score3v3, 0, player.MVPScore5v5 })
+                reply.AddBytes(BitConverter.GetBytes((short)score));   // FightingScore5v5/3v3, MVPScore3v3/5v5 (KeepFightEnd)
             reply.AddByte(0);                                          // SummonSkill1 (0: none)
             reply.AddByte(0);                                          // SummonSkill2
             reply.AddByte(0);                                          // SelectedTalent

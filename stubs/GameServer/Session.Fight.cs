@@ -407,8 +407,8 @@ namespace GameServer
         /// <summary>
         /// The end: to all 1403 (HandleCopyEndValues) [byte count] then each hero [byte seat from 1][int gold][short
         /// minions killed]; to each player 181 PktPlayerValues, what the fight earned them (gold and exp into their
-        /// account: a kill's worth each kill, a win's worth more); to all 1402 (HandleWinCamp) [byte camp]. The room is
-        /// gone with the fight.
+        /// account: a kill's worth each kill, a win's worth more; the fight and its score kept, KeepFightEnd); to all 1402
+        /// (HandleWinCamp) [byte camp]. The room is gone with the fight.
         /// </summary>
         static void EndFight(Fight fight, byte winner)
         {
@@ -429,12 +429,14 @@ namespace GameServer
             {
                 ushort gold = (ushort)((hero.Camp == winner ? 100 : 50) + 10 * hero.Kills);
                 ushort exp = (ushort)((hero.Camp == winner ? 60 : 30) + 5 * hero.Kills);
+                byte score = (byte)(hero.Camp == winner ? 110 : 90);
                 hero.Player.Gold += gold;
                 hero.Player.Exp += exp;
+                KeepFightEnd(hero.Player, fight.Room, hero.Camp == winner, score - 100, hero == mvp);
                 ToFight(fight, Pkt(MsgType.MSG_HALL_NOTIFY_PLAYER_VALUES, new PktPlayerValues
                 {
                     addGold = gold, addExp = exp, addKiller = (byte)hero.Kills, addAssist = (byte)hero.Assists, addKillMonster = (ushort)hero.Creeps,
-                    addFightingScore = (byte)(hero.Camp == winner ? 110 : 90), mvpSeatID = (byte)(mvp.Seat + 1), goldBase = gold, copyGUID = (uint)fight.Room.ID,
+                    addFightingScore = score, mvpSeatID = (byte)(mvp.Seat + 1), goldBase = gold, copyGUID = (uint)fight.Room.ID,
                 }), p => p == hero.Player);
             }
             PacketBuffer win = Begin(MsgType.MSG_GAME_COPY_WIN_CAMP);

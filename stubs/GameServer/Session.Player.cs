@@ -1,7 +1,9 @@
 // Stands in for the game's server (not part of this project, not rebuilt): the player's info page, the head and
-// the name that the player changes there (a name card taken from the bag), and the fights on each map.
+// the name that the player changes there (a name card taken from the bag), and the fights of each kind that their
+// ends kept.
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Text;
 using Game;
 using MyNetwork;
@@ -11,6 +13,7 @@ namespace GameServer
     partial class Player
     {
         public bool GotNameCard;    // the first name card is given once
+        public SortedDictionary<int, uint[]> Fights = new SortedDictionary<int, uint[]>();   // matching type << 8 | map: fights, wins
     }
 
     partial class Session
@@ -99,21 +102,50 @@ namespace GameServer
         }
 
         /// <summary>OnQueryMapHistory: 117. Answer: 198 [byte n] n x [byte matching type][byte map id][uint fights][uint wins]
-        /// (HandleMapHistory): a room on each map of tb_maps but the tutorial's (matching type 0); the stand-in has recorded no fights.</summary>
+        /// (HandleMapHistory): a room on each map of tb_maps but the tutorial's (matching type 0), then the other kinds the
+        /// player has fought (KeepFightEnd).</summary>
         [Request(MsgType.MSG_HALL_CLIENT_MAP_HISTORY)]
         void HandleMapHistory(PacketBuffer msg)
         {
-            List<Dictionary<string, string>> maps = Tables.Rows("tb_maps").FindAll(map => !Fight.Guided((byte)Tables.Int(map, "ID")));
+            List<int> kinds = Tables.Rows("tb_maps").Select(map => Tables.Int(map, "ID")).Where(map => !Fight.Guided((byte)map)).ToList();
             PacketBuffer reply = Begin(MsgType.MSG_HALL_NOTIFY_MAP_HISTORY);
-            reply.AddByte((byte)maps.Count);
-            foreach (Dictionary<string, string> map in maps)
+            SortedDictionary<int, uint[]> fights = Player != null ? Player.Fights : new SortedDictionary<int, uint[]>();
+            lock (Store.Locker)
             {
-                reply.AddByte(0);
-                reply.AddByte((byte)Tables.Int(map, "ID"));
-                reply.AddBytes(BitConverter.GetBytes(0u));
-                reply.AddBytes(BitConverter.GetBytes(0u));
+                kinds.AddRange(fights.Keys.Where(kind => !kinds.Contains(kind)));
+                reply.AddByte((byte)kinds.Count);
+                foreach (int kind in kinds)
+                {
+                    uint[] fought;
+                    fights.TryGetValue(kind, out fought);
+                    reply.AddByte((byte)(kind >> 8));
+                    reply.AddByte((byte)kind);
+                    reply.AddBytes(BitConverter.GetBytes(fought != null ? fought[0] : 0u));
+                    reply.AddBytes(BitConverter.GetBytes(fought != null ? fought[1] : 0u));
+                }
             }
             Send(reply);
+        }
+
+        /// <summary>A fight's end kept for a player of it (EndFight): a fight, and a win, of its kind (198); the fight score
+        /// that the end sends (181 addFightingScore - 100, the end screen's) added to the score of its map's ranking, and
+        /// the MVP of a 5 v 5 fight to the MVP score. A tutorial's fight is not kept.</summary>
+        static void KeepFightEnd(Player player, Room room, bool won, int score, bool mvp)
+        {
+            if (Fight.Guided(room.Map))
+                return;
+            uint[] fought;
+            if (!player.Fights.TryGetValue(room.MatchType << 8 | room.Map, out fought))
+                player.Fights.Add(room.MatchType << 8 | room.Map, fought = new uint[2]);
+            fought[0]++;
+            fought[1] += won ? 1u : 0u;
+            if (room.Map == 2)
+                player.Score3v3 += score;
+            else
+            {
+                player.Score5v5 += score;
+                player.MVPScore5v5 += mvp ? 1 : 0;
+            }
         }
     }
 }

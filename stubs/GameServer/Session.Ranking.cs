@@ -1,6 +1,6 @@
 // Stands in for the game's server (not part of this project, not rebuilt): the rankings. The players the server
-// holds sorted by the score of the tab (their fight scores, honour, league level, MVP score: what fights give them,
-// none on this server yet), the guilds by exp. Layout: HandleTopRank in src/Assets/GameFramework/GameNetwork.Social.cs.
+// holds sorted by the score of the tab (their fight scores and MVP score, which the fights' ends give them,
+// KeepFightEnd; honour and league level, which no fight here gives), the guilds by exp. Layout: HandleTopRank in src/Assets/GameFramework/GameNetwork.Social.cs.
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -207,17 +207,47 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void ARankingListsThePlayersTheServerHoldsBestFirst()
+        public void AFightsEndCountsInTheInfoPageAndTheRankingOrdersByItsScore()
         {
-            Enter("Aaron");   // no fight is scored here: tied players come by name, and the list shows the first 20
             Enter("Abel");
+            GameNetwork foe = NetworkTests.OtherPlayer("socialFoe", "Foe");   // owns the room, and surrenders
+            try
+            {
+                foe.SendCreateRoom("Ranked", "", 2, 0);
+                Enter("Aaron");
+                UIGlobal.GUIOnUpdateRoomList(0);
+                Engine.RunUntil(() => UIGlobal.roomList.Exists(room => room.RoomName == "Ranked"));
+                UIGlobal.GUIOnEnterRoom(UIGlobal.roomList.Find(room => room.RoomName == "Ranked").RoomID, "");
+                Engine.RunUntil(() => GameGloble.gameState == GameState.GAME_ROOM && UIRoomGlobal.MyHeroPosition == 1);
+                UIRoomGlobal.GUIOnSelectedHero(1, 0);
+                UIEvent.OnStartGame();                        // ready
+                foe.SendSelectHero(1, 0);
+                for (byte seat = 3; seat <= 6; seat++)
+                    foe.SendAddAI(seat, 1);
+                Engine.RunUntil(() => UIRoomGlobal.roomPlayers[1].State == 1 && UIRoomGlobal.roomPlayers[5].IsAI);   // Aaron ready, the seats taken
+                foe.SendStartGame();
+                FightTests.LoadFight();
+                foe.SendBasePacket(1291);                     // the foe's camp surrenders: Aaron's wins
+                Engine.RunUntil(() => GameGloble.gameState == GameState.GAME_ENDGAME && !GUIBase.GUIConsole.Loading);
+                Assert.Equal(10, UIGlobal.StrengthScore);      // the end screen's score
+                UIEvent.OnLeaveFight();
+                Engine.RunUntil(() => !GUIBase.GUIConsole.Loading);
+            }
+            finally
+            {
+                foe.Disconnect(false, true);
+            }
+
+            UIEvent.OnQueryMapHistory();                      // the info page
+            Engine.RunUntil(() => UIPlayerGlobal.TheHallPersonalInfo.TheMapFightInfo.Any(row => row.MapName == "3 VS 3" && row.FightNum == 1));
+            Assert.Equal(1u, UIPlayerGlobal.TheHallPersonalInfo.TheMapFightInfo.Single(row => row.MapName == "3 VS 3").WinNum);
             UIEvent.OnQueryTopRank((int)RankType.FightingScore_3v3);
             Engine.RunUntil(() => UIRankGlobal.TopRanking3v3.Any(r => r.PlayerName == "Aaron"));
-
             List<TopPanelInfo> list = UIRankGlobal.TopRanking3v3;
-            Assert.Contains(list, r => r.PlayerName == "Abel");
+            Assert.Equal(10, list.Find(r => r.PlayerName == "Aaron").Capacity);
+            Assert.True(list.FindIndex(r => r.PlayerName == "Aaron") < list.FindIndex(r => r.PlayerName == "Abel"));   // by score, not name
             Assert.Equal(list.OrderByDescending(r => r.Capacity).Select(r => r.Capacity), list.Select(r => r.Capacity));
-            Assert.Equal(list.FindIndex(r => r.PlayerName == "Abel") + 1, UIRankGlobal.Rank3v3);
+            Assert.Equal(list.FindIndex(r => r.PlayerName == "Aaron") + 1, UIRankGlobal.Rank3v3);
         }
     }
 }
