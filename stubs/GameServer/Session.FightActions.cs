@@ -249,8 +249,8 @@ namespace GameServer
         /// <summary>
         /// The fight's clock, four times a second: heroes walk; attackers hit each attack time while the target stays in
         /// reach (1132 PktObjectAttack, then Hurt); a bot or a soldier that attacks nothing takes the nearest enemy within its range;
-        /// the dead heroes revive at home at their time (to the player 1321 PktPos, to all 1135 PktObjectPos and 1143); every
-        /// hero earns a little gold now and then.
+        /// the dead heroes revive at home at their time (to the player 1321 PktPos, to the others 1135 PktObjectPos and 1102,
+        /// to all 1143); every hero earns a little gold now and then.
         /// </summary>
         static void Tick(Fight fight)
         {
@@ -311,6 +311,7 @@ namespace GameServer
             if (unit.Player != null)
                 ToFight(fight, Pkt(MsgType.MSG_GAME_SERVER_ACTOR_REVIVAL, new PktPos { X = (short)unit.X, Y = (short)unit.Y }), p => p == unit.Player);
             ToFight(fight, Pkt(ObjRevival, new PktObjectPos { objID = unit.ID, X = unit.X, Y = unit.Y }), p => p != unit.Player);
+            ToFight(fight, Show(unit), p => p != unit.Player);   // in sight again: its minimap point, which its death took (1134)
             Health(fight, unit);
         }
 
