@@ -406,7 +406,8 @@ namespace GameServer
 
         /// <summary>
         /// The end: to all 1403 (HandleCopyEndValues) [byte count] then each hero [byte seat from 1][int gold][short
-        /// minions killed]; to each player 181 PktPlayerValues, what the fight earned them (gold and exp into their
+        /// minions killed]; to all 1442 (HandleCopyTimeCorrect) [uint game time][ushort seconds], the fight's length that
+        /// the end screen shows; to each player 181 PktPlayerValues, what the fight earned them (gold and exp into their
         /// account: a kill's worth each kill, a win's worth more; the fight and its score kept, KeepFightEnd); to all 1402
         /// (HandleWinCamp) [byte camp]. The room is gone with the fight.
         /// </summary>
@@ -424,6 +425,10 @@ namespace GameServer
                 AddShort(values, hero.Creeps);
             }
             ToFight(fight, values);
+            PacketBuffer time = Begin(MsgType.MSG_GAME_COPY_TIME_CORRECT);
+            time.AddBytes(BitConverter.GetBytes(fight.GameTime));
+            AddShort(time, (int)(fight.GameTime / 1000));
+            ToFight(fight, time);
             Unit mvp = heroes.OrderByDescending(h => h.Kills).ThenBy(h => h.Deaths).First();
             foreach (Unit hero in heroes.Where(u => u.Player != null))
             {
@@ -442,7 +447,7 @@ namespace GameServer
             PacketBuffer win = Begin(MsgType.MSG_GAME_COPY_WIN_CAMP);
             win.AddByte(winner);
             ToFight(fight, win);
-            Log.Write("fight of room " + fight.Room.ID + " ends: camp " + winner + " wins");
+            Log.Write("fight of room " + fight.Room.ID + " ends after " + fight.GameTime / 1000 + " s: camp " + winner + " wins");
             foreach (Unit hero in heroes.Where(u => u.Player != null))
             {
                 hero.Player.Fight = null;

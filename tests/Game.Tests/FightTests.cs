@@ -221,7 +221,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void AFightIsRecordedFromItsStartSavedUnderANameAndPlayedBackToItsEndWithoutTheServer()
+        public void AFightIsRecordedFromItsStartSavedUnderANameAndPlayedBackAfterAnotherLoginToItsEndWithoutTheServer()
         {
             string video = Path.Combine(GameRecorder.RecordPath, "Video");
             if (Directory.Exists(video))
@@ -232,6 +232,8 @@ namespace Game.Tests
             EngineLoop.Run(1f);
             UIGlobal.GUIOnClickSurrenderButton();
             Engine.RunUntil(() => GameGloble.gameState == GameState.GAME_ENDGAME && !GUIBase.GUIConsole.Loading);
+            int length = UIGlobal.GameTime;                   // the end screen's time: the fight's length (1442)
+            Assert.Contains(GameServerProcess.Output, line => line.Contains("fight of room " + UIGlobal.batlleID + " ends after " + length + " s"));
             EngineLoop.OpenPrefab(typeof(FightEnd));          // the end screen saves the recording
             Engine.RunUntil(() => UIVideoGlobal.TemVideoList.Count == 1);
             UIEvent.OnLeaveFight();
@@ -245,15 +247,21 @@ namespace Game.Tests
             Assert.Empty(UIVideoGlobal.TemVideoList);
             Assert.Equal("First duel", UIVideoGlobal.LocalVideoList.Single().VideoName);
 
+            GameGloble.myNetwork.Disconnect(false, true);
+            EnterHall("taper2");                              // a later login, of another player: another object id (51)
+            int own = GameGloble.MainActorID;
             GameGloble.myNetwork.Disconnect(false, true);     // no server: the packets come from the file
             UIVideoGlobal.GUIOnPlayVideo(2, UIVideoGlobal.LocalVideoList[0].VideoID);
             Assert.True(GameRecorder.Playing);
             LoadFight();
-            Assert.Equal(UIGlobal.allPlayerInfo[0].ObjID, GameGloble.MainActor.ObjectID);
+            Assert.Equal(UIGlobal.allPlayerInfo[0].ObjID, GameGloble.MainActor.ObjectID);   // the recorder's hero
+            Assert.NotEqual(own, GameGloble.MainActor.ObjectID);
             Engine.RunUntil(() => GameGloble.gameState == GameState.GAME_ENDGAME && !GUIBase.GUIConsole.Loading);   // the end screen
             Assert.False(UIGlobal.IfOurWin);
+            Assert.Equal(length, UIGlobal.GameTime);
             UIVideoGlobal.GUIOnOutPlayVideo();                // its leave button
             Assert.False(GameRecorder.Playing);
+            Assert.Equal(own, GameGloble.MainActorID);
             HallLoaded();
         }
 

@@ -283,12 +283,16 @@ namespace Game{
 			nowPackets.Clear();
 		}
 		
+		/// <summary>播放录像前自己的物件ID: 录像里的 51 换成录像者的, 播放结束后换回</summary>
+		int ownActorID;
+		
 		/// <summary>
 		/// 开始播放录像: 消息来自录像(AddMessage),不发给服务器
 		/// </summary>
 		public void PlayRecord(){
 			playingRecord = true;
 			netStatus = NetworkStatus.IsPlayRecord;
+			ownActorID = GameGloble.MainActorID;
 			ResetMessage();
 		}
 		
@@ -298,6 +302,7 @@ namespace Game{
 		public void EndPlayRecord(){
 			playingRecord = false;
 			netStatus = Connected() ? NetworkStatus.IsConnected : NetworkStatus.IsConnIdle;
+			GameGloble.MainActorID = ownActorID;
 		}
 		
 		/// <summary>

@@ -10,8 +10,9 @@ namespace Game{
 	public partial class GameNetwork{
 		
 		/// <summary>
-		/// 开始游戏时开始录像: 先录下所在房间的资料(154, HandleRoomData 的格式), 播放时由它得到地图和自己的座位
-		/// (进入战斗场景与 GameGloble.StartGame 要用的地图), 然后录下这个开始游戏的包。
+		/// 开始游戏时开始录像: 先录下自己的物件ID(51, HandlePlayerID 的格式: 播放时主角是录像者的英雄)和所在房间的资料
+		/// (154, HandleRoomData 的格式), 播放时由它得到地图和自己的座位(进入战斗场景与 GameGloble.StartGame 要用的地图),
+		/// 然后录下这个开始游戏的包。
 		/// 只录结算界面会保存的战斗(FightEnd.Start: 地图1、2, 不是裁判/观战, 有座位); 播放录像时不录。
 		/// </summary>
 		void StartRecordFight(){
@@ -19,6 +20,11 @@ namespace Game{
 				return;
 			}
 			GameRecorder.StartRecord();
+			PacketBuffer id = new PacketBuffer(8);
+			id.AddBytes(BitConverter.GetBytes((ushort)8));
+			id.AddBytes(BitConverter.GetBytes(MsgType.MSG_NOTIFY_PLAYER_ID));
+			id.AddBytes(BitConverter.GetBytes(GameGloble.MainActorID));
+			GameRecorder.Add(id.mBuffer);
 			PacketBuffer pb = new PacketBuffer(8 + maxConnectCount * 24);
 			pb.AddBytes(BitConverter.GetBytes((ushort)0));
 			pb.AddBytes(BitConverter.GetBytes(MsgType.MSG_HALL_NOTIFY_ROOM_DATA));
