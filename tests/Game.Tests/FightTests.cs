@@ -159,6 +159,26 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void ABotKilledAndRevivedHasItsMinimapPointAgain()
+        {
+            EnterFullRoom("fighter4");
+            UIEvent.OnStartGame();
+            LoadFight(typeof(MapUI));
+            Func<int> points = () => UnityEngine.Object.FindObjectsOfType<Transform>().Count(t => t.name == "Point(Clone)" && t.gameObject.activeInHierarchy);
+            Engine.RunUntil(() => points() == 8);             // 6 heroes, 2 towers
+            ActorController bot = GameGloble.FindActor(UIGlobal.allPlayerInfo[1].ObjID);
+            Vector3 near = bot.transform.position + (bot.transform.position - GameGloble.MainActor.transform.position).normalized * -10f;
+            GameGloble.MainActor.FindWayAndMoveTo(near);
+            Engine.RunUntil(() => Vector3.Distance(GameGloble.MainActor.transform.position, near) < 1f);
+            GameGloble.MainActor.AttackTarget(bot);
+            Engine.RunUntil(() => bot.HP <= bot.MaxHP / 2);
+            Engine.RunUntil(() => bot.Deaded);
+            Assert.Equal(7, points());
+            Engine.RunUntil(() => !bot.Deaded);               // revived at home
+            Engine.RunUntil(() => points() == 8);
+        }
+
+        [Fact]
         public void TheOwnerStartsOnlyARoomWhoseSeatsAreAllTaken()
         {
             EnterFullRoom("fighter3", 4);
