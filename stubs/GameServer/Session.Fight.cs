@@ -78,7 +78,7 @@ namespace GameServer
                 Unit unit = new Unit
                 {
                     ID = seat.Player != null ? seat.Player.ActorID : ++Fights.LastObjectID,
-                    Seat = i, Player = seat.Player, BotLevel = seat.BotLevel, Hero = seat.Hero, Skin = seat.Skin, Camp = camp,
+                    Seat = i, Player = seat.Player, BotLevel = seat.BotLevel, Hero = seat.Hero, Skin = seat.Skin, Camp = camp, Weapon = WeaponOf(seat),
                     Name = seat.Player != null ? seat.Player.NickName : BotName(seat.BotLevel), Role = Fight.RoleOf(seat.Hero, seat.Skin),
                     HP = Unit.HeroHP, MaxHP = Unit.HeroHP, MP = Unit.HeroMP, MaxMP = Unit.HeroMP, Attack = Unit.HeroAttack,
                     MagicAttack = Unit.HeroAttack, Gold = Fight.StartGold,
@@ -111,7 +111,7 @@ namespace GameServer
             foreach (Unit hero in heroes)
             {
                 Seat seat = room.Seats[hero.Seat];
-                start.AddBytes(new byte[] { (byte)(hero.Seat + 1), hero.Camp, hero.Hero, hero.Skin, 0, seat.Skill1, seat.Skill2, (byte)(hero.BotLevel > 0 ? 1 : 0) });
+                start.AddBytes(new byte[] { (byte)(hero.Seat + 1), hero.Camp, hero.Hero, hero.Skin, hero.Weapon, seat.Skill1, seat.Skill2, (byte)(hero.BotLevel > 0 ? 1 : 0) });
                 start.AddDelphiStringByUTF8(hero.Name, 18);
             }
             ToFight(fight, start);
@@ -127,7 +127,7 @@ namespace GameServer
             pb.AddByte(hero.Level);
             AddShort(pb, hero.Exp);
             AddShort(pb, 100 * hero.Level);
-            pb.AddBytes(new byte[] { hero.Camp, hero.Hero, hero.Skin, 0 });
+            pb.AddBytes(new byte[] { hero.Camp, hero.Hero, hero.Skin, hero.Weapon });
             pb.AddBytes(BitConverter.GetBytes(hero.Gold));
             AddShort(pb, (int)(hero.Speed * 10));                     // x 0.1 (InitMainPlayer)
             pb.AddByte(map);
@@ -406,9 +406,10 @@ namespace GameServer
 
         /// <summary>
         /// The end: to all 1403 (HandleCopyEndValues) [byte count] then each hero [byte seat from 1][int gold][short
-        /// minions killed]; to each player 181 PktPlayerValues, what the fight earned them (gold and exp into their
-        /// account: a kill's worth each kill, a win's worth more); to all 1402 (HandleWinCamp) [byte camp]. The room is
-        /// gone with the fight.
+        /// minions killed]; to all 1442 (HandleCopyTimeCorrect) [uint game time][ushort seconds], the fight's length that
+        /// the end screen shows; to each player 181 PktPlayerValues, what the fight earned them (gold and exp into their
+        /// account: a kill's worth each kill, a win's worth more; the fight and its score kept, KeepFightEnd); to all 1402
+        /// (HandleWinCamp) [byte camp]. The room is gone with the fight.
         /// </summary>
         static void EndFight(Fight fight, byte winner)
         {
@@ -424,23 +425,29 @@ namespace GameServer
                 AddShort(values, hero.Creeps);
             }
             ToFight(fight, values);
+            PacketBuffer time = Begin(MsgType.MSG_GAME_COPY_TIME_CORRECT);
+            time.AddBytes(BitConverter.GetBytes(fight.GameTime));
+            AddShort(time, (int)(fight.GameTime / 1000));
+            ToFight(fight, time);
             Unit mvp = heroes.OrderByDescending(h => h.Kills).ThenBy(h => h.Deaths).First();
             foreach (Unit hero in heroes.Where(u => u.Player != null))
             {
                 ushort gold = (ushort)((hero.Camp == winner ? 100 : 50) + 10 * hero.Kills);
                 ushort exp = (ushort)((hero.Camp == winner ? 60 : 30) + 5 * hero.Kills);
+                byte score = (byte)(hero.Camp == winner ? 110 : 90);
                 hero.Player.Gold += gold;
                 hero.Player.Exp += exp;
+                KeepFightEnd(hero.Player, fight.Room, hero.Camp == winner, score - 100, hero == mvp);
                 ToFight(fight, Pkt(MsgType.MSG_HALL_NOTIFY_PLAYER_VALUES, new PktPlayerValues
                 {
                     addGold = gold, addExp = exp, addKiller = (byte)hero.Kills, addAssist = (byte)hero.Assists, addKillMonster = (ushort)hero.Creeps,
-                    addFightingScore = (byte)(hero.Camp == winner ? 110 : 90), mvpSeatID = (byte)(mvp.Seat + 1), goldBase = gold, copyGUID = (uint)fight.Room.ID,
+                    addFightingScore = score, mvpSeatID = (byte)(mvp.Seat + 1), goldBase = gold, copyGUID = (uint)fight.Room.ID,
                 }), p => p == hero.Player);
             }
             PacketBuffer win = Begin(MsgType.MSG_GAME_COPY_WIN_CAMP);
             win.AddByte(winner);
             ToFight(fight, win);
-            Log.Write("fight of room " + fight.Room.ID + " ends: camp " + winner + " wins");
+            Log.Write("fight of room " + fight.Room.ID + " ends after " + fight.GameTime / 1000 + " s: camp " + winner + " wins");
             foreach (Unit hero in heroes.Where(u => u.Player != null))
             {
                 hero.Player.Fight = null;

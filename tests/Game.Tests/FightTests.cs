@@ -59,12 +59,18 @@ namespace Game.Tests
         static void EnterFullRoom(string account, int bots = 5)
         {
             EnterHall(account);
+            FillRoom(1, bots);
+        }
+
+        /// <summary>A 3 v 3 room of the player's own with that hero, that many seats bots.</summary>
+        static void FillRoom(int hero, int bots = 5)
+        {
             UIGlobal.GUIOnCreateRoom("Duel", "", 2, 0);
             Engine.RunUntil(() => GameGloble.gameState == GameState.GAME_ROOM);
-            UIRoomGlobal.GUIOnSelectedHero(1, 0);
+            UIRoomGlobal.GUIOnSelectedHero(hero, 0);
             for (int seat = 1; seat <= bots; seat++)
                 UIRoomGlobal.GUIOnClickAddAIPlayer(seat, 1);
-            Engine.RunUntil(() => UIRoomGlobal.roomPlayers[0].HeroID == 1 && Enumerable.Range(1, bots).All(i => UIRoomGlobal.roomPlayers[i].IsAI)
+            Engine.RunUntil(() => UIRoomGlobal.roomPlayers[0].HeroID == hero && Enumerable.Range(1, bots).All(i => UIRoomGlobal.roomPlayers[i].IsAI)
                 && !GUIBase.GUIConsole.Loading);   // the room's screen is there
         }
 
@@ -95,7 +101,7 @@ namespace Game.Tests
 
         /// <summary>The loading screen and the fight's screens (as their scenes' prefabs carry them) until the fight runs
         /// with every hero.</summary>
-        static void LoadFight(params Type[] more)
+        internal static void LoadFight(params Type[] more)
         {
             Engine.RunUntil(() => UIGlobal.MyBattleArray.Count == 3 && UIGlobal.OtherBattleArray.Count == 3);
             Engine.RunUntil(() => !GUIBase.GUIConsole.Loading);
@@ -126,6 +132,53 @@ namespace Game.Tests
         }
     
         [Fact]
+        public void TheWeaponChosenInTheHallIsTheOneTheHeroFightsWith()
+        {
+            EnterHall("fighter7");
+            UIEvent.OnBuyHeroByMoney(3);                      // the Archer, on sale for 800 gold
+            UIEvent.OnBuyWeapon(301);                         // its longbow (0 cash), its weapon number 1
+            Engine.RunUntil(() => UIRoomGlobal.AllHeroList.Contains(3) && UIWeaponGlobal.PlayerHaveAllWeapons.Contains(301));
+            UIEvent.OnChooseWeapon(1);
+            FillRoom(3);
+            StartFight();
+
+            Assert.Equal(1, UIGlobal.allPlayerInfo[0].WeaponID);
+            Assert.Equal(1, GameGloble.ActorData.WeaponID);
+            Assert.Equal(301, GameGloble.MainActor.WeaponInfo.ID);
+        }
+
+        [Fact]
+        public void TheFightShopRecommendsTheMagesOwnItems()
+        {
+            EnterHall("fighter9");
+            FillRoom(2);                                      // the Mage
+            StartFight();
+            UIEvent.OnFightingShop();                         // the fight shop button
+            Engine.RunUntil(() => UIGlobal.shopRecommendOneInfo[0].ID != 0);
+            Assert.Equal(104, UIGlobal.shopRecommendOneInfo[0].ID);   // the Magic Ring first (tb_equip_advanced)
+        }
+
+        [Fact]
+        public void ABotKilledAndRevivedHasItsMinimapPointAgain()
+        {
+            EnterFullRoom("fighter4");
+            UIEvent.OnStartGame();
+            LoadFight(typeof(MapUI));
+            Func<int> points = () => UnityEngine.Object.FindObjectsOfType<Transform>().Count(t => t.name == "Point(Clone)" && t.gameObject.activeInHierarchy);
+            Engine.RunUntil(() => points() == 8);             // 6 heroes, 2 towers
+            ActorController bot = GameGloble.FindActor(UIGlobal.allPlayerInfo[1].ObjID);
+            Vector3 near = bot.transform.position + (bot.transform.position - GameGloble.MainActor.transform.position).normalized * -10f;
+            GameGloble.MainActor.FindWayAndMoveTo(near);
+            Engine.RunUntil(() => Vector3.Distance(GameGloble.MainActor.transform.position, near) < 1f);
+            GameGloble.MainActor.AttackTarget(bot);
+            Engine.RunUntil(() => bot.HP <= bot.MaxHP / 2);
+            Engine.RunUntil(() => bot.Deaded);
+            Assert.Equal(7, points());
+            Engine.RunUntil(() => !bot.Deaded);               // revived at home
+            Engine.RunUntil(() => points() == 8);
+        }
+
+        [Fact]
         public void TheOwnerStartsOnlyARoomWhoseSeatsAreAllTaken()
         {
             EnterFullRoom("fighter3", 4);
@@ -139,6 +192,19 @@ namespace Game.Tests
             Engine.RunUntil(() => UIGlobal.allPlayerInfo[5] != null);
             Assert.True(UIGlobal.allPlayerInfo[5].IsAI);
             Assert.Equal(2, UIGlobal.allPlayerInfo[5].Camp);
+        }
+
+        [Fact]
+        public void TheOnePlayerOfA5v5MatchOfBotsPicksAHeroAndTheFightStartsWithAHeroInEverySeat()
+        {
+            EnterHall("fighter5");
+            UIGlobal.GUIOnMatching(MatchingType.PVE_5V5_Single);
+            Engine.RunUntil(() => GameGloble.gameState == GameState.GAME_ROOM && !GUIBase.GUIConsole.Loading);
+            UIRoomGlobal.GUIOnSelectedHero(1, 0);
+            Engine.RunUntil(() => UIRoomGlobal.roomPlayers[UIRoomGlobal.MyHeroPosition].HeroID == 1);
+            UIEvent.OnStartGame();                            // ready: the last of the match, the fight starts
+            Engine.RunUntil(() => UIGlobal.allPlayerInfo.Take(10).All(p => p != null));
+            Assert.All(UIGlobal.allPlayerInfo.Take(10), p => Assert.NotEqual(0, p.HeroID));
         }
 
         [Fact]
@@ -175,7 +241,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void AFightIsRecordedFromItsStartSavedUnderANameAndPlayedBackToItsEndWithoutTheServer()
+        public void AFightIsRecordedFromItsStartSavedUnderANameAndPlayedBackAfterAnotherLoginToItsEndWithoutTheServer()
         {
             string video = Path.Combine(GameRecorder.RecordPath, "Video");
             if (Directory.Exists(video))
@@ -186,6 +252,8 @@ namespace Game.Tests
             EngineLoop.Run(1f);
             UIGlobal.GUIOnClickSurrenderButton();
             Engine.RunUntil(() => GameGloble.gameState == GameState.GAME_ENDGAME && !GUIBase.GUIConsole.Loading);
+            int length = UIGlobal.GameTime;                   // the end screen's time: the fight's length (1442)
+            Assert.Contains(GameServerProcess.Output, line => line.Contains("fight of room " + UIGlobal.batlleID + " ends after " + length + " s"));
             EngineLoop.OpenPrefab(typeof(FightEnd));          // the end screen saves the recording
             Engine.RunUntil(() => UIVideoGlobal.TemVideoList.Count == 1);
             UIEvent.OnLeaveFight();
@@ -199,15 +267,21 @@ namespace Game.Tests
             Assert.Empty(UIVideoGlobal.TemVideoList);
             Assert.Equal("First duel", UIVideoGlobal.LocalVideoList.Single().VideoName);
 
+            GameGloble.myNetwork.Disconnect(false, true);
+            EnterHall("taper2");                              // a later login, of another player: another object id (51)
+            int own = GameGloble.MainActorID;
             GameGloble.myNetwork.Disconnect(false, true);     // no server: the packets come from the file
             UIVideoGlobal.GUIOnPlayVideo(2, UIVideoGlobal.LocalVideoList[0].VideoID);
             Assert.True(GameRecorder.Playing);
             LoadFight();
-            Assert.Equal(UIGlobal.allPlayerInfo[0].ObjID, GameGloble.MainActor.ObjectID);
+            Assert.Equal(UIGlobal.allPlayerInfo[0].ObjID, GameGloble.MainActor.ObjectID);   // the recorder's hero
+            Assert.NotEqual(own, GameGloble.MainActor.ObjectID);
             Engine.RunUntil(() => GameGloble.gameState == GameState.GAME_ENDGAME && !GUIBase.GUIConsole.Loading);   // the end screen
             Assert.False(UIGlobal.IfOurWin);
+            Assert.Equal(length, UIGlobal.GameTime);
             UIVideoGlobal.GUIOnOutPlayVideo();                // its leave button
             Assert.False(GameRecorder.Playing);
+            Assert.Equal(own, GameGloble.MainActorID);
             HallLoaded();
         }
 
