@@ -50,6 +50,8 @@ public static class Program
             if (line.Length == 0 || line.StartsWith("#"))
                 continue;
             Console.WriteLine("> " + line);
+            Input.HeldFinger = null;   // the finger of the last click lifts
+            UICamera.pressedObject = null;
             Do(line);
             if (!EngineLoop.QuitRequested)
                 EngineLoop.Run(StepSeconds);
@@ -72,12 +74,17 @@ public static class Program
                     EngineLoop.OpenPrefab(type);
                 break;
             case "click":
-                if (words.Length > 2 && CallStatic(arg, words[2]))
+                if (words.Length > 2 && CallStatic(arg, words[2], words.Skip(3).ToArray()))
                     break;
+                // a click is the touch of finger 0, held on the button (the object passed, else the one clicked)
+                // through this line's frames
+                Input.HeldFinger = UICamera.currentTouchID = 0;
+                UICamera.pressedObject = GameObject.Find(arg);
                 if (words.Length > 2)
                     Call(GameObject.Find(arg), words[2], words.Skip(3).ToArray());
                 else
-                    GameObject.Find(arg).SendMessage("OnClick", null, SendMessageOptions.DontRequireReceiver);
+                    UICamera.pressedObject.SendMessage("OnClick", null, SendMessageOptions.DontRequireReceiver);
+                UICamera.currentTouchID = -1;
                 break;
             case "type":
                 GameObject.Find(arg).GetComponent<UIInput>().value = words.Length > 2 ? words[2] : "";
@@ -115,6 +122,8 @@ public static class Program
             ParameterInfo[] parameters = found.GetParameters();
             object[] args = parameters.Select((p, i) => i < values.Length ? Value(values[i], p.ParameterType)
                 : p.ParameterType.IsValueType ? Activator.CreateInstance(p.ParameterType) : null).ToArray();
+            UICamera.pressedObject = args.OfType<GameObject>().Concat(args.OfType<Component>().Select(c => c.gameObject))
+                .FirstOrDefault() ?? UICamera.pressedObject;
             try
             {
                 System.Collections.IEnumerator routine = found.Invoke(script, args) as System.Collections.IEnumerator;
@@ -130,15 +139,17 @@ public static class Program
         Console.WriteLine("no script of " + target.name + " has a method " + method + " for " + values.Length + " values");
     }
 
-    /// <summary>Calls the static method without values of the game's class of that name (a button whose prefab wired it
-    /// to a static member, which no script of the game calls); false when there is no such class.</summary>
-    static bool CallStatic(string typeName, string method)
+    /// <summary>Calls the static method of the game's class of that name that takes as many values as given, each made
+    /// into its parameter's type (a button whose prefab wired it to a static member, which no script of the game calls,
+    /// or a touch on the ground its point); false when there is no such class.</summary>
+    static bool CallStatic(string typeName, string method, string[] values)
     {
         Type type = typeof(GameMain).Assembly.GetTypes().FirstOrDefault(t => t.Name == typeName && !typeof(Component).IsAssignableFrom(t));
-        MethodInfo found = type != null ? type.GetMethod(method, BindingFlags.Static | BindingFlags.Public, null, Type.EmptyTypes, null) : null;
+        MethodInfo found = type != null ? type.GetMethods(BindingFlags.Static | BindingFlags.Public)
+            .FirstOrDefault(m => m.Name == method && m.GetParameters().Length == values.Length) : null;
         if (found == null)
             return false;
-        found.Invoke(null, null);
+        found.Invoke(null, found.GetParameters().Select((p, i) => Value(values[i], p.ParameterType)).ToArray());
         return true;
     }
 

@@ -168,6 +168,9 @@ public class UICamera : MonoBehaviour
     static public int currentTouchID = -1;
     /// <summary>The object under the mouse (or the last touch).</summary>
     static public GameObject hoveredObject;
+    /// <summary>Stand-in only: the object that the held finger went down on (the start's click); with no physics here
+    /// nothing else is found under a touch, so the finger stays over it.</summary>
+    static public GameObject pressedObject;
 
     static GameObject mSelected;
     static Dictionary<int, GameObject> mTouches = new Dictionary<int, GameObject>();
@@ -204,13 +207,13 @@ public class UICamera : MonoBehaviour
         {
             Touch touch = touches[i];
             if (touch.phase == TouchPhase.Ended || touch.phase == TouchPhase.Canceled) continue;
-            GameObject go = Raycast(touch.position);
+            GameObject go = Raycast(touch.position) ?? pressedObject;
             mTouches[touch.fingerId] = go;
             hoveredObject = go;
         }
         if (touches.Length == 0)
         {
-            hoveredObject = Raycast(Input.mousePosition);
+            hoveredObject = Raycast(Input.mousePosition) ?? pressedObject;
             // the mouse buttons are touches -1 (left), -2 (right) and -3 (middle)
             for (int b = 0; b < 3; ++b)
                 if (Input.GetMouseButton(b)) mTouches[-1 - b] = hoveredObject;

@@ -1,5 +1,6 @@
 // Stand-in for Unity's input (UnityEngine: Input, Touch, KeyCode), not the engine itself: there is no touch
-// screen, keyboard or mouse here, so no touch, key or button is ever down.
+// screen, keyboard or mouse here, so no key is ever down, and the only touch is the finger that the start holds
+// for a typed click (HeldFinger, which exists only in the stand-in).
 using System;
 
 namespace UnityEngine
@@ -20,12 +21,15 @@ namespace UnityEngine
 
     public static class Input
     {
-        public static Touch[] touches { get { return new Touch[0]; } }
-        public static int touchCount { get { return 0; } }
-        public static Touch GetTouch(int index) { throw new IndexOutOfRangeException("Index out of bounds."); }
+        /// <summary>Stand-in only: the finger on the screen (-1 to -3 a mouse button), null when none.</summary>
+        public static int? HeldFinger;
+
+        public static Touch[] touches { get { return HeldFinger >= 0 ? new[] { new Touch { fingerId = HeldFinger.Value } } : new Touch[0]; } }
+        public static int touchCount { get { return touches.Length; } }
+        public static Touch GetTouch(int index) { return touches[index]; }
         public static Vector3 mousePosition { get { return Vector3.zero; } }
         public static bool GetKeyDown(KeyCode key) { return false; }
-        public static bool GetMouseButton(int button) { return false; }
+        public static bool GetMouseButton(int button) { return HeldFinger == -1 - button; }
         public static float GetAxis(string axisName) { return 0f; }
     }
 }

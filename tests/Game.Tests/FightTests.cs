@@ -132,6 +132,35 @@ namespace Game.Tests
         }
     
         [Fact]
+        public void TheAreaSkillIsReadiedByItsButtonAndCastWhereTheGroundIsTouched()
+        {
+            EnterFullRoom("fighter6");
+            StartFight();
+            ActorController bot = GameGloble.FindActor(UIGlobal.allPlayerInfo[1].ObjID);
+            Vector3 near = bot.transform.position + (bot.transform.position - GameGloble.MainActor.transform.position).normalized * -20f;
+            GameGloble.MainActor.FindWayAndMoveTo(near);
+            Engine.RunUntil(() => Vector3.Distance(GameGloble.MainActor.transform.position, near) < 1f);
+
+            GameObject button = GameObject.Find("SkillCooling2");
+            Input.HeldFinger = 0;                             // a finger down on skill two's button
+            UICamera.pressedObject = button;
+            try
+            {
+                UIGlobal.fightingSkill.gameObject.SendMessage("OnClickSkillTwo", button, SendMessageOptions.RequireReceiver);
+                Engine.RunUntil(() => GameGloble.inReadySkill);   // the range shows
+                GameGloble.PlayerDoReadySkill(bot.transform.position);   // lifted on the ground, at the bot
+            }
+            finally
+            {
+                Input.HeldFinger = null;
+                UICamera.pressedObject = null;
+            }
+
+            Engine.RunUntil(() => GameServerProcess.Output.Any(line => line.Contains("fighter6 casts skill 1021 at")));
+            Engine.RunUntil(() => bot.HP < bot.MaxHP);
+        }
+
+        [Fact]
         public void TheWeaponChosenInTheHallIsTheOneTheHeroFightsWith()
         {
             EnterHall("fighter7");
@@ -173,7 +202,7 @@ namespace Game.Tests
             GameGloble.MainActor.AttackTarget(bot);
             Engine.RunUntil(() => bot.HP <= bot.MaxHP / 2);
             Engine.RunUntil(() => bot.Deaded);
-            Assert.Equal(7, points());
+            Engine.RunUntil(() => points() == 7);             // its death (1134) takes its point
             Engine.RunUntil(() => !bot.Deaded);               // revived at home
             Engine.RunUntil(() => points() == 8);
         }
