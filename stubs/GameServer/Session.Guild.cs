@@ -65,7 +65,7 @@ namespace GameServer
 
         // UITxtInfo message ids of a refused request
         const ushort NameLengthWrong = 428;   // the guild name must have 2 to 18 characters
-        const ushort NameTaken = 432;         // you cannot join the guild {0}: another guild has the name
+        const ushort NameTaken = 426;         // another guild has just taken the name {0}
         const ushort NotAllowed = 471;        // your guild post may not do this
 
         /// <summary>A guild's rank: its place among the guilds by exp.</summary>

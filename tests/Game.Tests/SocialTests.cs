@@ -123,6 +123,9 @@ namespace Game.Tests
             Assert.Equal(FactionMemberPost.CM, UIPlayerGlobal.TheHallPersonalInfo.FactionPost);
 
             Enter("Gus");
+            UIEvent.OnSearchGuild((int)SearchFactionState.Search_FactionName, "zebras");
+            Engine.RunUntil(() => messages.Contains(UIGlobal.GetMessageStr(UITxtInfo.SearchGuildFail)));
+            EngineLoop.Run(0.2f);
             UIEvent.OnSearchGuild((int)SearchFactionState.Search_FactionName, "falc");
             Engine.RunUntil(() => UIGuildGlobal.TheFactionInfo.FactionList.Any(f => f.FactionName == "Falcons" && f.Leader == "Gina"));
             UIEvent.OnApplyGuild(UIGuildGlobal.TheFactionInfo.FactionList[0].FactionID);
@@ -159,7 +162,7 @@ namespace Game.Tests
             CreateGuild("HERONS");
 
             Assert.False(UIPlayerGlobal.TheHallPersonalInfo.IsFactionMember);
-            Assert.Contains(string.Format(UIGlobal.GetMessageStr(432), "HERONS"), messages);
+            Assert.Contains(string.Format(UIGlobal.GetMessageStr(UITxtInfo.GuildNameConflict), "HERONS"), messages);
         }
 
         [Fact]

@@ -154,8 +154,12 @@ namespace Game{
 			UIGuildGlobal.GameFactionInfoUpdateCompleted();
 		}
 		
-		/// <summary>602 搜索到的公会: 列表 (ReadFactionList)</summary>
+		/// <summary>602 搜索到的公会: 列表 (ReadFactionList); 没有结果时提示, 列表不变</summary>
 		void HandleSearchGuild(){
+			if(netMessage.GetInt8(4) == 0){
+				UIGlobal.GameShowmessageBarInfo(theMessageType.Notice, UIGlobal.GetMessageStr(UITxtInfo.SearchGuildFail), null);
+				return;
+			}
 			ReadFactionList(4);
 			UIGuildGlobal.TheFactionInfo.SearchList = new List<FactionBaseData>(UIGuildGlobal.TheFactionInfo.FactionList);
 			UIGuildGlobal.GameSetSearchButtonActive();
