@@ -125,11 +125,12 @@ static class Program
     }
 
     /// <summary>Calls the static method without values of the game's class of that name (a button whose prefab wired it
-    /// to a static member, which no script of the first commit calls); false when there is no such class.</summary>
+    /// to a static member, which no script of the first commit calls; the class may be a screen script, such as
+    /// UILotteryGlobal); false when no class of that name has it.</summary>
     static bool CallStatic(string typeName, string method)
     {
-        Type type = typeof(GameMain).Assembly.GetTypes().FirstOrDefault(t => t.Name == typeName && !typeof(Component).IsAssignableFrom(t));
-        MethodInfo found = type != null ? type.GetMethod(method, BindingFlags.Static | BindingFlags.Public, null, Type.EmptyTypes, null) : null;
+        MethodInfo found = typeof(GameMain).Assembly.GetTypes().Where(t => t.Name == typeName)
+            .Select(t => t.GetMethod(method, BindingFlags.Static | BindingFlags.Public, null, Type.EmptyTypes, null)).FirstOrDefault(m => m != null);
         if (found == null)
             return false;
         found.Invoke(null, null);

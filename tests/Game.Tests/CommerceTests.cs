@@ -117,6 +117,29 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void TheHallsSilverDieStopsOnThePrizeOfTheFreeWoodenBoxWhichTheChestShowsAndTheBagHolds()
+        {
+            Engine.Hall();
+            UILotteryGlobal.HallGUIOnClickLotteryButton();   // the hall's dice lottery button
+            LotteryControl dice = (LotteryControl)EngineLoop.OpenPrefab(typeof(LotteryControl));
+            EngineLoop.Run(0.2f);
+            dice.gameObject.SendMessage("OnClickSwitchDice", null, SendMessageOptions.RequireReceiver);            // from the gold die to the silver one
+            dice.gameObject.SendMessage("SliverdrawFunction", null, SendMessageOptions.RequireReceiver);
+            Engine.RunUntil(() => dice.IsInvoking("OpenChest"));   // the die has stopped on its cell
+            Engine.RunUntil(() => !dice.IsInvoking("OpenChest"));
+            TweenScale ingot = GameObject.Find("GoldIngot").GetComponent<TweenScale>();
+            dice.gameObject.SendMessage("Step1", ingot, SendMessageOptions.RequireReceiver);   // the ingot's tween has ended
+            UILabel gift = GameObject.Find("GiftThingsName").GetComponent<UILabel>();
+            Engine.RunUntil(() => gift.text != string.Empty);
+
+            LotteryItem cell = UILotteryGlobal.NormalLotteryItem[UILotteryGlobal.NormalDiceLocation];
+            Assert.Equal(cell.Itemname + " * 1", gift.text);
+            Assert.NotNull(InBag(cell.ItemID));
+            Assert.Equal(1000, Gold);
+            UnityEngine.Object.Destroy(dice.gameObject);
+        }
+
+        [Fact]
         public void AHeroFromThePackReachesItsAchievementWithScoreGoldAndATitleThatIsPutOn()
         {
             Buy(StarterPack);
