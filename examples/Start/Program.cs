@@ -141,12 +141,13 @@ public static class Program
 
     /// <summary>Calls the static method of the game's class of that name that takes as many values as given, each made
     /// into its parameter's type (a button whose prefab wired it to a static member, which no script of the game calls,
-    /// or a touch on the ground its point); false when there is no such class.</summary>
+    /// or a touch on the ground its point; the class may be a screen script, such as UILotteryGlobal); false when no
+    /// class of that name has it.</summary>
     static bool CallStatic(string typeName, string method, string[] values)
     {
-        Type type = typeof(GameMain).Assembly.GetTypes().FirstOrDefault(t => t.Name == typeName && !typeof(Component).IsAssignableFrom(t));
-        MethodInfo found = type != null ? type.GetMethods(BindingFlags.Static | BindingFlags.Public)
-            .FirstOrDefault(m => m.Name == method && m.GetParameters().Length == values.Length) : null;
+        MethodInfo found = typeof(GameMain).Assembly.GetTypes().Where(t => t.Name == typeName)
+            .SelectMany(t => t.GetMethods(BindingFlags.Static | BindingFlags.Public))
+            .FirstOrDefault(m => m.Name == method && m.GetParameters().Length == values.Length);
         if (found == null)
             return false;
         found.Invoke(null, found.GetParameters().Select((p, i) => Value(values[i], p.ParameterType)).ToArray());
