@@ -59,6 +59,7 @@ namespace UnityEngine
             var go = new GameObject(sg.name, false);
             go.m_UEActiveSelf = parent == null ? false : sg.m_UEActiveSelf;
             go.m_UEPlaceholder = sg.m_UEPlaceholder;
+            go.m_UERemoved.AddRange(sg.m_UERemoved);
             go.tag = sg.tag;
             go.layer = sg.layer;
             go.isStatic = sg.isStatic;

@@ -134,6 +134,7 @@ namespace UnityEngine
         internal readonly List<Component> m_UEComponents = new List<Component>();
         internal bool m_UEActiveSelf = true;
         internal bool m_UEPlaceholder;
+        internal readonly List<Type> m_UERemoved = new List<Type>();   // components destroyed on a placeholder: not added again
         internal bool m_UEIsAsset;
         Transform m_UETransform;
         string m_UETag = "Untagged";
@@ -270,8 +271,16 @@ namespace UnityEngine
             if (m_UEDestroyed || type == null) return null;
             var found = GetComponentNoAdd(type);
             if (found != null) return found;
-            if (m_UEPlaceholder && typeof(Component).IsAssignableFrom(type)) return AddComponent(type, true);
+            if (m_UEPlaceholder && typeof(Component).IsAssignableFrom(type) && !WasRemoved(type)) return AddComponent(type, true);
             return null;
+        }
+
+        // A component that the placeholder held and that was destroyed is gone, as on the prefab's object.
+        internal bool WasRemoved(Type type)
+        {
+            foreach (var t in m_UERemoved)
+                if (type.IsAssignableFrom(t)) return true;
+            return false;
         }
 
         internal Component GetComponentNoAdd(Type type)
@@ -302,7 +311,7 @@ namespace UnityEngine
                 foreach (var c in g.m_UEComponents)
                     if (!c.m_UEDestroyed && type.IsInstanceOfType(c)) return c;
             }
-            if (m_UEPlaceholder && typeof(Component).IsAssignableFrom(type)) return AddComponent(type, true);
+            if (m_UEPlaceholder && typeof(Component).IsAssignableFrom(type) && !WasRemoved(type)) return AddComponent(type, true);
             return null;
         }
 
@@ -447,6 +456,7 @@ namespace UnityEngine
                 EngineLoop.Unregister(mb);
             }
             m_UEDestroyed = true;
+            if (m_UEGameObject != null && m_UEGameObject.m_UEPlaceholder) m_UEGameObject.m_UERemoved.Add(GetType());
             if (m_UEGameObject != null) m_UEGameObject.m_UEComponents.Remove(this);
         }
     }
