@@ -78,7 +78,7 @@ namespace GameServer
         }
     }
 
-    class Fight
+    partial class Fight
     {
         public const int HeroGold = 300, HeroExp = 60, TowerGold = 500, StartGold = 600, IncomeGold = 10;
         public const float IncomeSeconds = 5f;
@@ -122,7 +122,9 @@ namespace GameServer
         }
 
         /// <summary>The buildings that the map's scene file names (SceneResource/SceneFile/&lt;tb_maps Scene&gt;): its
-        /// objects Tower_Blue (camp 1) and Tower_Red (camp 2), at their positions.</summary>
+        /// objects Tower_Blue (camp 1) and Tower_Red (camp 2), at their positions, each the camp's main tower (the first
+        /// tb_roles row of Type 4), or the role that a suffix names (Tower_Red_39: role 39; the tutorial's map holds the
+        /// towers that its guide points at).</summary>
         public static List<Unit> Buildings(byte map)
         {
             List<Unit> found = new List<Unit>();
@@ -130,20 +132,28 @@ namespace GameServer
             string file = row != null ? Path.Combine(AppContext.BaseDirectory, "Tables", row["Scene"]) : null;
             if (file == null || !File.Exists(file))
                 return found;
-            ushort tower = (ushort)Tables.Rows("tb_roles").Where(r => r["Type"] == "3").Select(r => Tables.Int(r, "ID")).FirstOrDefault();
+            ushort tower = (ushort)Tables.Rows("tb_roles").Where(r => r["Type"] == "4").Select(r => Tables.Int(r, "ID")).FirstOrDefault();
             string[][] lines = CSVUtil.SplitCSV(File.ReadAllText(file));
             for (int i = 1; i < lines.Length; i++)
             {
-                string name = lines[i][0].Trim();
-                byte camp = (byte)(name == "Tower_Blue" ? 1 : name == "Tower_Red" ? 2 : 0);
+                string[] name = lines[i][0].Trim().Split('_');
+                byte camp = (byte)(name[0] != "Tower" || name.Length < 2 ? 0 : name[1] == "Blue" ? 1 : name[1] == "Red" ? 2 : 0);
                 if (camp == 0)
                     continue;
-                Unit unit = new Unit { Building = true, Role = tower, Camp = camp, Name = name, HP = Unit.TowerHP, MaxHP = Unit.TowerHP, Range = 0 };
+                ushort role = name.Length > 2 ? ushort.Parse(name[2]) : tower;
+                Unit unit = new Unit { Building = true, Role = role, Camp = camp, Name = lines[i][0].Trim(), HP = Unit.TowerHP, MaxHP = Unit.TowerHP, Range = 0 };
                 unit.X = unit.ToX = unit.HomeX = float.Parse(lines[i][2], CultureInfo.InvariantCulture);
                 unit.Y = unit.ToY = unit.HomeY = float.Parse(lines[i][4], CultureInfo.InvariantCulture);
                 found.Add(unit);
             }
             return found;
+        }
+
+        /// <summary>A camp's main tower (tb_roles Type 4): its fall ends the fight.</summary>
+        public static bool MainTower(Unit unit)
+        {
+            Dictionary<string, string> role = Tables.Row("tb_roles", unit.Role);
+            return unit.Building && role != null && role["Type"] == "4";
         }
 
         /// <summary>The role of a hero in a skin (tb_roles: HeroID and SkinID).</summary>

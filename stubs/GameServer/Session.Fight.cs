@@ -141,44 +141,6 @@ namespace GameServer
             return pb;
         }
 
-        /// <summary>The role of the tutorial's enemy soldiers (UITutorialsFeedBack.EnemySoldierRoleID).</summary>
-        const ushort GuideSoldierRole = 3;
-
-        /// <summary>
-        /// 1022 (SendNotifyEvent) [byte event], the guide's events in a tutorial fight: event 1 brings one enemy soldier,
-        /// event 2 four, ahead of the player's hero toward the enemy's building; each shows to all (1101). Other events
-        /// bring nothing.
-        /// </summary>
-        [Request(MsgType.MSG_GAME_CLIENT_NOTIFY_EVENT)]
-        void HandleGuideEvent(PacketBuffer msg)
-        {
-            byte guideEvent = msg.GetInt8(4);
-            lock (Store.Locker)
-            {
-                Unit me = Hero;
-                if (me == null || !Fight.Guided(Player.Fight.Room.Map))
-                    return;
-                Fight fight = Player.Fight;
-                int count = guideEvent == 1 ? 1 : guideEvent == 2 ? 4 : 0;
-                Say(Player.NickName + " reaches the guide's event " + guideEvent + ": " + count + " enemy soldiers");
-                Unit enemy = fight.Units.Find(u => u.Building && u.Camp != me.Camp);
-                float dx = (enemy != null ? enemy.X : me.X + 1) - me.X, dy = (enemy != null ? enemy.Y : me.Y + 1) - me.Y;
-                float length = Math.Max(1f, (float)Math.Sqrt(dx * dx + dy * dy));
-                for (int i = 0; i < count; i++)
-                {
-                    Unit soldier = new Unit
-                    {
-                        ID = ++Fights.LastObjectID, Role = GuideSoldierRole, Camp = (byte)(3 - me.Camp), HP = Unit.SoldierHP, MaxHP = Unit.SoldierHP,
-                        Attack = Unit.SoldierAttack, Range = Unit.SoldierRange, Speed = 0, Name = "soldier",
-                    };
-                    soldier.X = soldier.ToX = me.X + dx / length * 40 - dy / length * 10 * i;
-                    soldier.Y = soldier.ToY = me.Y + dy / length * 40 + dx / length * 10 * i;
-                    fight.Units.Add(soldier);
-                    ToFight(fight, Show(soldier));
-                }
-            }
-        }
-
         /// <summary>1051 load progress [byte percent]: to all, 1052 (HandleServerProgress) [byte seat from 1][byte percent].</summary>
         [Request(MsgType.MSG_GAME_CLIENT_PROGRESS)]
         void HandleFightProgress(PacketBuffer msg)

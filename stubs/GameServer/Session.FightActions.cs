@@ -116,7 +116,8 @@ namespace GameServer
         /// <summary>
         /// 1212 PktDoSkill: the hero's skill of that index (0-3) on a target or a point within the skill's range, with
         /// the mana and off cooldown: to all 1136 PktObjectDoSkill, the damage on the target (or every enemy within the
-        /// skill's radius of the point), to the player 1342 PktByteWord [index][cooldown in tenths]. Else 1161.
+        /// skill's radius of the point), to the player 1342 PktByteWord [index][cooldown in tenths]. Else 1161. Index 6 is the
+        /// way home (Session.BackHome.cs).
         /// </summary>
         [Request(MsgType.MSG_GAME_CLIENT_DO_SKILL)]
         void HandleFightSkill(PacketBuffer msg)
@@ -130,6 +131,11 @@ namespace GameServer
                 short x = msg.GetInt16(4), y = msg.GetInt16(6);
                 Unit target = fight.Find(msg.GetInt32(8));
                 int index = msg.GetInt8(20);
+                if (index == BackHomeIndex)
+                {
+                    BackHome(fight, me);
+                    return;
+                }
                 ushort id = index < 4 ? me.Skills[index] : (ushort)0;
                 SkillValues skill = Fight.Skill(id);
                 string refused = me.Dead ? "dead" : skill == null || !skill.Active ? "no such skill" : me.SkillReady[index] > DateTime.UtcNow ? "cooling down"
@@ -179,7 +185,7 @@ namespace GameServer
         }
 
         /// <summary>
-        /// A death: to all 1134 [object]; a building's fall ends the fight (its camp loses). A hero's: the killer's gold
+        /// A death: to all 1134 [object]; a main tower's fall ends the fight (its camp loses). A hero's: the killer's gold
         /// and exp (1312 [int gold], 1313 [ushort exp] to a player), 1411 PktFightInfo (killer, dead, assists: camp &lt;&lt;
         /// 4 | seat from 1) and 1401 the camps' kills to all, 1322 [byte seconds] to the dead player; it revives then (Tick).
         /// </summary>
@@ -194,13 +200,15 @@ namespace GameServer
             if (dead.Building)
             {
                 Earn(fight, killer, Fight.TowerGold, 0);
-                EndFight(fight, (byte)(3 - dead.Camp));
+                if (Fight.MainTower(dead))
+                    EndFight(fight, (byte)(3 - dead.Camp));
                 return;
             }
             if (!dead.IsHero)
             {
                 killer.Creeps++;
                 Earn(fight, killer, Unit.SoldierGold, Unit.SoldierExp);
+                GuideSoldierDead(fight, dead);
                 return;
             }
             killer.Kills++;

@@ -101,7 +101,13 @@ namespace UnityEngine
 
         public int childCount { get { return m_UEChildren.Count; } }
 
-        public Transform GetChild(int index) { return m_UEChildren[index]; }
+        // A blank placeholder answers a child it lacks with a new blank placeholder, as the prefab held it.
+        public Transform GetChild(int index)
+        {
+            while (index >= m_UEChildren.Count && index >= 0 && gameObject.m_UEPlaceholder)
+                GameObject.NewPlaceholder(name + " " + m_UEChildren.Count, this);
+            return m_UEChildren[index];
+        }
 
         public IEnumerator GetEnumerator() { return new List<Transform>(m_UEChildren).GetEnumerator(); }
 

@@ -12,7 +12,7 @@ namespace Game.Tests
             Engine.Boot();
 
             Assert.Equal("1.7.1.1", UIGlobal.Version);   // the version of StreamingAssets/Version.txt and of the update site
-            Assert.Equal(2, HeroList.FindHero(2).RoleID);
+            Assert.Equal(102, HeroList.FindHero(2).RoleID);
             Assert.Equal(300u, (uint)ItemList.FindItem(101).Price);
         }
     }
