@@ -158,7 +158,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void YesToTheHallsTutorialQuestionStartsTheGuidedFightOnMap3AsTheFirstGuidedFight()
+        public void YesToTheHallsTutorialQuestionStartsTheGuidedFightOnMap3WithTheTowersAndSoldiersThatTheGuideFinds()
         {
             EnterHall("learner1");
             Engine.RunUntil(() => GUIBase.GUIConsole.GUISceneExist("HallStartAnchor") && !GUIBase.GUIConsole.Loading);
@@ -171,6 +171,18 @@ namespace Game.Tests
             Assert.Null(UIGlobal.allPlayerInfo[1]);           // the player alone: the guide brings the enemies
             Assert.Equal(GuiderProgress.NoviceFight1, UIGuiderGlobal.Progress);
             Assert.Equal(GUIGuideStaus.FirstPlayGame, UIGuiderGlobal.Progress);
+
+            foreach (Type screen in new[] { typeof(global::FightingScene.FightingScene), typeof(FightingSkill), typeof(UIHealthBarManager), typeof(FightingHeroHead) })
+                EngineLoop.OpenPrefab(screen);
+            UIEvent.OnLoadWaitPanelFinish();
+            Engine.RunUntil(() => GameGloble.gameState == GameState.GAME_FIGHTING && ActorManager.actorList.Count >= 5);   // the hero, 4 towers
+            Assert.NotNull(ActorManager.FindActorByRoleID(36));   // the towers that the guide's arrow points at
+            Assert.NotNull(ActorManager.FindActorByRoleID(39));
+            UIGuiderGlobal.FightMessage(GuiderMessage.MESSAGE_SHOWFOURSOLIDER);   // step 15: event 2 brings four soldiers
+            Engine.RunUntil(() => ActorManager.actorList.Count >= 9);
+            float reach = SkillList.FindSkill(GameGloble.MainActor.role.Skills[0]).DoRange + 5f;    // skill one's search
+            ActorManager.UpdateTargetList(GameGloble.MainActor.transform.position, reach, GameGloble.MainActor.Camp);
+            Assert.Equal(3, ActorManager.GetNearestTarget(GameGloble.MainActor.transform.position, reach).role.ID);
             UIGuiderGlobal.AdvancedTutorialAskFeedBack(false);  // the guide let go, as after No
         }
 
