@@ -227,7 +227,8 @@ namespace Game.Tests
                 foe.SendSelectHero(1, 0);
                 for (byte seat = 3; seat <= 6; seat++)
                     foe.SendAddAI(seat, 1);
-                Engine.RunUntil(() => UIRoomGlobal.roomPlayers[1].State == 1 && UIRoomGlobal.roomPlayers[5].IsAI);   // Aaron ready, the seats taken
+                Engine.RunUntil(() => UIRoomGlobal.roomPlayers[1].State == 1 && UIRoomGlobal.roomPlayers[5].IsAI   // Aaron ready, the seats taken,
+                    && !GUIBase.GUIConsole.Loading);          // his room's screen loaded, as a player sees it before the start
                 foe.SendStartGame();
                 FightTests.LoadFight();
                 foe.SendBasePacket(1291);                     // the foe's camp surrenders: Aaron's wins
