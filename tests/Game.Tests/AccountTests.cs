@@ -11,28 +11,13 @@ using Xunit;
 namespace Game.Tests
 {
     /// <summary>The account jobs through the game's own UI events, against the server stand-in.</summary>
-    public class AccountTests : IDisposable
+    public class AccountTests : MessagesTest
     {
-        readonly List<string> messages = new List<string>();
-
-        public AccountTests()
+        public override void Dispose()
         {
-            Engine.Boot();
-            UIGlobal.ShowMessageBarInfo += OnMessage;
-        }
-
-        public void Dispose()
-        {
-            UIGlobal.ShowMessageBarInfo -= OnMessage;
             BindPhoneCache.OnBind = null;
             BindPhoneCache.OnUseBindPhoneChangePassword = null;
-            GameGloble.myNetwork.Disconnect(false, true);
-            UIGlobal.UIEnable = true;
-        }
-
-        void OnMessage(theMessageType type, string info, OnBoolEvent answer)
-        {
-            messages.Add(info);
+            base.Dispose();
         }
 
         void Register(string account, string password)

@@ -11,33 +11,17 @@ namespace Game.Tests
 {
     /// <summary>The hall's shop, bag, lottery, achievements, activities and pay, through the game's own caches and
     /// events, against the server stand-in. Each test plays a new player (1000 gold, no cash).</summary>
-    public class CommerceTests : IDisposable
+    public class CommerceTests : MessagesTest
     {
         const ushort Horn = 9911, StarterPack = 5001, Archer = 10003;   // tb_Things
         static int players;
-        readonly List<string> messages = new List<string>();
-
         public CommerceTests()
         {
-            Engine.Boot();
-            UIGlobal.ShowMessageBarInfo += OnMessage;
             string name = "Buyer" + ++players;
             UIEvent.OnRegist("commerce" + players, "secret1", "secret1");
             Engine.RunUntil(() => GameGloble.myNetwork.LoginPassed);
             UIEvent.OnCreateActor(1, name);
             Engine.RunUntil(() => UIPlayerGlobal.TheHallPersonalInfo.PlayerNickName == name && DayAwardCache.SignAwardFlag == AwardFlag.CanGet);
-        }
-
-        public void Dispose()
-        {
-            UIGlobal.ShowMessageBarInfo -= OnMessage;
-            GameGloble.myNetwork.Disconnect(false, true);
-            UIGlobal.UIEnable = true;
-        }
-
-        void OnMessage(theMessageType type, string info, OnBoolEvent answer)
-        {
-            messages.Add(info);
         }
 
         static int Gold

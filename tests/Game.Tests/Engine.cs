@@ -1,5 +1,7 @@
 using System;
+using System.Collections.Generic;
 using Game;
+using GUIGlobal;
 using UnityEngine;
 using Xunit;
 
@@ -53,6 +55,31 @@ namespace Game.Tests
                 System.Threading.Thread.Sleep(2);
             }
             Assert.True(done());
+        }
+    }
+
+    /// <summary>Tests of the hall's jobs: the game started, the message bar's texts kept, the connection closed after
+    /// each test.</summary>
+    public abstract class MessagesTest : IDisposable
+    {
+        protected readonly List<string> messages = new List<string>();
+
+        protected MessagesTest()
+        {
+            Engine.Boot();
+            UIGlobal.ShowMessageBarInfo += OnMessage;
+        }
+
+        public virtual void Dispose()
+        {
+            UIGlobal.ShowMessageBarInfo -= OnMessage;
+            GameGloble.myNetwork.Disconnect(false, true);
+            UIGlobal.UIEnable = true;
+        }
+
+        void OnMessage(theMessageType type, string info, OnBoolEvent answer)
+        {
+            messages.Add(info);
         }
     }
 }

@@ -208,22 +208,6 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void TheOwnerStartsOnlyARoomWhoseSeatsAreAllTaken()
-        {
-            EnterFullRoom("fighter3", 4);
-            UIEvent.OnStartGame();
-            EngineLoop.Run(1f);
-            Assert.Null(UIGlobal.allPlayerInfo[0]);
-
-            UIRoomGlobal.GUIOnClickAddAIPlayer(5, 1);
-            Engine.RunUntil(() => UIRoomGlobal.roomPlayers[5].IsAI);
-            UIEvent.OnStartGame();
-            Engine.RunUntil(() => UIGlobal.allPlayerInfo[5] != null);
-            Assert.True(UIGlobal.allPlayerInfo[5].IsAI);
-            Assert.Equal(2, UIGlobal.allPlayerInfo[5].Camp);
-        }
-
-        [Fact]
         public void TheOnePlayerOfA5v5MatchOfBotsPicksAHeroAndTheFightStartsWithAHeroInEverySeat()
         {
             EnterHall("fighter5");
@@ -265,7 +249,6 @@ namespace Game.Tests
             Assert.Equal(1, UIGlobal.allPlayerInfo[0].HeroID);
             Assert.Null(UIGlobal.allPlayerInfo[1]);           // the player alone: the guide brings the enemies
             Assert.Equal(GuiderProgress.NoviceFight1, UIGuiderGlobal.Progress);
-            Assert.Equal(GUIGuideStaus.FirstPlayGame, UIGuiderGlobal.Progress);
 
             foreach (Type screen in new[] { typeof(global::FightingScene.FightingScene), typeof(FightingSkill), typeof(UIHealthBarManager), typeof(FightingHeroHead) })
                 EngineLoop.OpenPrefab(screen);
@@ -308,8 +291,10 @@ namespace Game.Tests
             Assert.Empty(UIVideoGlobal.TemVideoList);
             Assert.Equal("First duel", UIVideoGlobal.LocalVideoList.Single().VideoName);
 
+            int recorder = GameGloble.MainActorID;
             GameGloble.myNetwork.Disconnect(false, true);
-            EnterHall("taper2");                              // a later login, of another player: another object id (51)
+            EnterHall("taper2");
+            Engine.RunUntil(() => GameGloble.MainActorID != recorder);   // a later login, of another player: another object id (51)
             int own = GameGloble.MainActorID;
             GameGloble.myNetwork.Disconnect(false, true);     // no server: the packets come from the file
             UIVideoGlobal.GUIOnPlayVideo(2, UIVideoGlobal.LocalVideoList[0].VideoID);

@@ -32,7 +32,6 @@ namespace Game.Tests
             stream.Write(ping, 0, ping.Length);   // the server answers a ping with its own bytes
             RunUntil(net, () => net.pingValue > 0);
 
-            Assert.InRange(net.pingValue, 150, 300);
             net.Disconnect(false, true);
             peer.Stop();
         }

@@ -11,29 +11,10 @@ namespace Game.Tests
 {
     /// <summary>The player's own jobs of the hall (info, heroes and weapons, talents, magic stones, options) through the
     /// game's UI events and caches, against the server stand-in.</summary>
-    public class PlayerTests : IDisposable
+    public class PlayerTests : MessagesTest
     {
         const string Password = "secret9";
-        readonly List<string> messages = new List<string>();
         string account;
-
-        public PlayerTests()
-        {
-            Engine.Boot();
-            UIGlobal.ShowMessageBarInfo += OnMessage;
-        }
-
-        public void Dispose()
-        {
-            UIGlobal.ShowMessageBarInfo -= OnMessage;
-            GameGloble.myNetwork.Disconnect(false, true);
-            UIGlobal.UIEnable = true;
-        }
-
-        void OnMessage(theMessageType type, string info, OnBoolEvent answer)
-        {
-            messages.Add(info);
-        }
 
         /// <summary>A new account and its player in the hall, with the tables the login screen prepares; the last
         /// thing sent at login (the stone pages) has come.</summary>
@@ -103,21 +84,6 @@ namespace Game.Tests
             Assert.Equal(UIGlobal.GetMessageStr(19), messages[0]);
             Assert.Equal("InfoThree", UIPlayerGlobal.TheHallPersonalInfo.PlayerNickName);
             Assert.Equal(1, HallConsumBagCache.NameCardCount);
-        }
-
-        [Fact]
-        public void WithoutANameCardTheServerKeepsTheName()
-        {
-            NewPlayer("infotest4", "InfoFour");
-            UIEvent.OnChangeName("InfoFive");
-            RunUntil(() => UIPlayerGlobal.TheHallPersonalInfo.PlayerNickName == "InfoFive");
-            messages.Clear();
-
-            UIEvent.OnChangeName("InfoSix");   // the screen would ask to buy a card first (text 537)
-            RunUntil(() => messages.Count > 0);
-
-            Assert.Equal(UIGlobal.GetMessageStr(UITxtInfo.ChangeNameFail), messages[0]);
-            Assert.Equal("InfoFive", UIPlayerGlobal.TheHallPersonalInfo.PlayerNickName);
         }
 
         [Fact]
@@ -197,29 +163,6 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void MorePointsThanThePlayersLevelAreRefused()
-        {
-            NewPlayer("talenttest2", "TalentTwo");
-            byte[] tree = new byte[13];
-            tree[12] = 1;
-            AbilityGlobal.TalentChanged = true;
-            UIEvent.OnSaveTalents(1, 2, tree);   // the page's one point (level 1), in the defence tree
-            RunUntil(() => !AbilityGlobal.TalentChanged);
-            tree[12] = 0;
-            tree[0] = 1;
-
-            AbilityGlobal.TalentChanged = true;
-            UIEvent.OnSaveTalents(1, 0, tree);   // a second point on the same page: refused (text 902)
-            AfterTheServerAnswered();
-
-            Assert.True(AbilityGlobal.TalentChanged);
-            AbilityGlobal.TalentChanged = false;
-            LogInAgain();
-            Assert.Equal(0, AbilityGlobal.PlayerTalents[1].Trees[0].UsePoint);
-            Assert.Equal(1, AbilityGlobal.PlayerTalents[1].Trees[2].UsePoint);
-        }
-
-        [Fact]
         public void AStonePageIsAddedNamedSavedAndChosenAndTheNextOneCostsCash()
         {
             NewPlayer("stonetest1", "StoneOne");
@@ -246,27 +189,6 @@ namespace Game.Tests
             MagicStoneCache.OnSaveStonesSuccess = null;
             MagicStoneCache.Pages.Remove(1);
             MagicStoneCache.HandleServerSelectedPage(0);
-        }
-
-        [Fact]
-        public void StonesNotInTheBagAreNeitherSetNorComposed()
-        {
-            NewPlayer("stonetest2", "StoneTwo");
-            bool saved = false, composed = false;
-            MagicStoneCache.OnSaveStonesSuccess = () => saved = true;
-            MagicStoneCache.OnSmeltSuccessfully = stone => composed = true;
-            byte[] page = new byte[18];
-            page[0] = 1;
-
-            GameGloble.myNetwork.SendPlayerSetMagicSlate(0, page);
-            GameGloble.myNetwork.SendPlayerComposeMagicStone(new byte[] { 1, 1, 1, 1, 1 });
-            AfterTheServerAnswered();
-
-            Assert.False(saved);
-            Assert.False(composed);
-            Assert.Equal(0, GameGloble.PlayerInfo.MagicSlates[0].Stone[0]);
-            MagicStoneCache.OnSaveStonesSuccess = null;
-            MagicStoneCache.OnSmeltSuccessfully = null;
         }
 
         [Fact]

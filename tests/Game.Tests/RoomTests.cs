@@ -63,9 +63,11 @@ namespace Game.Tests
         public void AMatchRequestWithNoOneElseWaitingIsAnsweredWithARoomOfBots()
         {
             EnterHall("matcher1", "Matcher");
-            UIGlobal.GUIOnMatching(MatchingType.PVE_3V3_Single);
+            HallSports sports = (HallSports)UnityEngine.EngineLoop.OpenPrefab(typeof(HallSports));   // the hall's fight page
+            sports.OnClick3V3PVEButton();
             Engine.RunUntil(() => UIGlobal.IsMatching);
             Engine.RunUntil(() => GameGloble.gameState == GameState.GAME_ROOM);
+            UnityEngine.Object.DestroyImmediate(sports.gameObject);
 
             Assert.Equal(PlayerState.Game, UIPlayerGlobal.MainPlayerState);
             Assert.Equal(6, UIRoomGlobal.roomPlayerNum);

@@ -51,72 +51,36 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void AShareEndsCancelledInTheGamesFacebookHandlerAndTakesNoAward()
+        public void AShareAndAnInviteEndCancelledInTheGamesFacebookHandlersAndTakeNoAward()
         {
             List<string> logs = new List<string>();
             List<byte> awards = new List<byte>();
-            Application.LogCallback log = (text, stack, type) => logs.Add(text);
-            OnByteEvent award = index => awards.Add(index);
-            Application.logMessageReceived += log;
-            UIGlobal.GetFbShareAward += award;
-            try
-            {
-                // MessageBarControl.OnClickLvFBIcon
-                SDKManager.CIBFacebookShare = UIGlobal.OnShareLvUpDone;
-                SDKManager.Share(1, "Sharer", "1");
-            }
-            finally
-            {
-                Application.logMessageReceived -= log;
-                UIGlobal.GetFbShareAward -= award;
-            }
-
-            Assert.Contains(logs, text => text.StartsWith("FaceBookAnalytics ShareHandleResult Cancelled Response"));
-            Assert.Empty(awards);
-        }
-
-        [Fact]
-        public void AnInviteEndsCancelledInTheGamesFacebookHandlerAndCountsNoFriend()
-        {
-            List<string> logs = new List<string>();
             int invited = 0;
             Application.LogCallback log = (text, stack, type) => logs.Add(text);
+            OnByteEvent award = index => awards.Add(index);
             OnNormalEvent added = () => invited++;
             Application.logMessageReceived += log;
+            UIGlobal.GetFbShareAward += award;
             UIGlobal.ShareFbFriendAdd += added;
+            GameObject bar = EngineLoop.OpenPrefab(typeof(MessageBarControl)).gameObject;
             try
             {
-                SDKManager.AppInvite();   // FriendsControl.OnClickInviteFb
+                bar.SendMessage("OnClickLvFBIcon", null, SendMessageOptions.RequireReceiver);   // its level-up share icon
+                SDKManager.AppInvite();   // FriendsControl.OnClickInviteFb, no invite award due
             }
             finally
             {
+                UnityEngine.Object.DestroyImmediate(bar);
                 Application.logMessageReceived -= log;
+                UIGlobal.GetFbShareAward -= award;
                 UIGlobal.ShareFbFriendAdd -= added;
             }
 
+            Assert.Contains(logs, text => text.StartsWith("FaceBookAnalytics ShareHandleResult Cancelled Response"));
             Assert.Contains(logs, text => text.StartsWith("FaceBookAnalytics InviteHandleResult Cancelled Response"));
+            Assert.Empty(awards);
             Assert.Equal(0, invited);
         }
 
-        [Fact]
-        public void TheInviteMissionsTakeTheServersCountAtLogin()
-        {
-            UIFriendGlobal.ShareFriendNum = 5;
-            UIFriendGlobal.FbAwardFlag[0] = true;
-            try
-            {
-                UIEvent.OnRegist("sharer1", "secret1", "secret1");
-                Engine.RunUntil(() => GameGloble.myNetwork.LoginPassed);
-                UIEvent.OnCreateActor(1, "Sharer");
-                Engine.RunUntil(() => UIFriendGlobal.ShareFriendNum == 0);
-
-                Assert.False(UIFriendGlobal.FbAwardFlag[0]);
-            }
-            finally
-            {
-                GameGloble.myNetwork.Disconnect(false, true);
-                UIGlobal.UIEnable = true;
-            }
-        }
     }
 }

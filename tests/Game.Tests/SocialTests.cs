@@ -13,27 +13,8 @@ namespace Game.Tests
     /// server stand-in. The other player of a job is the same game logged in to another account: the server keeps what
     /// one did for the other's login.
     /// </summary>
-    public class SocialTests : IDisposable
+    public class SocialTests : MessagesTest
     {
-        readonly List<string> messages = new List<string>();
-
-        public SocialTests()
-        {
-            Engine.Boot();
-            UIGlobal.ShowMessageBarInfo += OnMessage;
-        }
-
-        public void Dispose()
-        {
-            UIGlobal.ShowMessageBarInfo -= OnMessage;
-            Leave();
-        }
-
-        void OnMessage(theMessageType type, string info, OnBoolEvent answer)
-        {
-            messages.Add(info);
-        }
-
         static void Leave()
         {
             GameGloble.myNetwork.Disconnect(false, true);
