@@ -76,15 +76,10 @@ public static class Program
             case "click":
                 if (words.Length > 2 && CallStatic(arg, words[2], words.Skip(3).ToArray()))
                     break;
-                // a click is the touch of finger 0, held on the button (the object passed, else the one clicked)
-                // through this line's frames
-                Input.HeldFinger = UICamera.currentTouchID = 0;
-                UICamera.pressedObject = GameObject.Find(arg);
                 if (words.Length > 2)
                     Call(GameObject.Find(arg), words[2], words.Skip(3).ToArray());
                 else
-                    UICamera.pressedObject.SendMessage("OnClick", null, SendMessageOptions.DontRequireReceiver);
-                UICamera.currentTouchID = -1;
+                    GameObject.Find(arg).SendMessage("OnClick", null, SendMessageOptions.DontRequireReceiver);
                 break;
             case "type":
                 GameObject.Find(arg).GetComponent<UIInput>().value = words.Length > 2 ? words[2] : "";
@@ -122,8 +117,10 @@ public static class Program
             ParameterInfo[] parameters = found.GetParameters();
             object[] args = parameters.Select((p, i) => i < values.Length ? Value(values[i], p.ParameterType)
                 : p.ParameterType.IsValueType ? Activator.CreateInstance(p.ParameterType) : null).ToArray();
-            UICamera.pressedObject = args.OfType<GameObject>().Concat(args.OfType<Component>().Select(c => c.gameObject))
-                .FirstOrDefault() ?? UICamera.pressedObject;
+            // the button that the prefab's wiring passes is under finger 0, held through this line's frames (a plain
+            // click arrives as NGUI sends OnClick, when the finger lifts)
+            UICamera.pressedObject = args.OfType<GameObject>().Concat(args.OfType<Component>().Select(c => c.gameObject)).FirstOrDefault();
+            Input.HeldFinger = UICamera.pressedObject != null ? 0 : (int?)null;
             try
             {
                 System.Collections.IEnumerator routine = found.Invoke(script, args) as System.Collections.IEnumerator;
