@@ -74,8 +74,8 @@ namespace GameServer
                     }
                 }
             }
-            if (refused == null && !free && !Pay(player, BoxMoney[box - 1], BoxPrices[box - 1]))
-                refused = "not enough " + (BoxMoney[box - 1] == Money.Gold ? "gold" : "cash");
+            if (refused == null && !free)
+                refused = Spend(player, BoxMoney[box - 1], BoxPrices[box - 1]);
             if (refused != null)
             {
                 Say("lottery box " + box + ": " + refused);
