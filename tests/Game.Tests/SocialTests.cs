@@ -139,8 +139,13 @@ namespace Game.Tests
             CreateGuild("Herons");
             Enter("Ned");
             UIPlayerGlobal.TheHallPersonalInfo.IsFactionMember = false;
+            HallGuild screen = (HallGuild)EngineLoop.OpenPrefab(typeof(HallGuild));
+            EngineLoop.Run(0.1f);
 
-            CreateGuild("HERONS");
+            GameObject.Find("Input_GuildName").GetComponent<UIInput>().value = "HERONS";
+            screen.gameObject.SendMessage("OnClickCreateGuild", screen.gameObject, SendMessageOptions.RequireReceiver);   // its create button
+            Engine.RunUntil(() => UIGlobal.UIEnable);
+            UnityEngine.Object.Destroy(screen.gameObject);
 
             Assert.False(UIPlayerGlobal.TheHallPersonalInfo.IsFactionMember);
             Assert.Contains(string.Format(UIGlobal.GetMessageStr(UITxtInfo.GuildNameConflict), "HERONS"), messages);
