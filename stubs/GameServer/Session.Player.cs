@@ -135,8 +135,9 @@ namespace GameServer
             if (Fight.Guided(room.Map))
                 return;
             uint[] fought;
-            if (!player.Fights.TryGetValue(room.MatchType << 8 | room.Map, out fought))
-                player.Fights.Add(room.MatchType << 8 | room.Map, fought = new uint[2]);
+            int kind = room.MatchType << 8 | room.Map;
+            if (!player.Fights.TryGetValue(kind, out fought))
+                player.Fights.Add(kind, fought = new uint[2]);
             fought[0]++;
             fought[1] += won ? 1u : 0u;
             if (room.Map == 2)
