@@ -89,6 +89,7 @@ namespace GameServer
         public DateTime Started = DateTime.UtcNow;
         public uint SyncKey;
         public bool Over;
+        public bool FirstBlood;               // a hero has killed a hero
         public DateTime NextIncome = DateTime.UtcNow.AddSeconds(IncomeSeconds);
         public byte SurrenderCamp;            // the camp voting, 0 none
         public List<Player> Yes = new List<Player>(), No = new List<Player>();

@@ -187,7 +187,8 @@ namespace GameServer
         /// <summary>
         /// A death: to all 1134 [object]; a main tower's fall ends the fight (its camp loses). A hero's: the killer's gold
         /// and exp (1312 [int gold], 1313 [ushort exp] to a player), 1411 PktFightInfo (killer, dead, assists: camp &lt;&lt;
-        /// 4 | seat from 1) and 1401 the camps' kills to all, 1322 [byte seconds] to the dead player; it revives then (Tick).
+        /// 4 | seat from 1; ExtraValue a killer's role that is no hero, else 1 for the fight's first hero killed by a hero,
+        /// its first blood) and 1401 the camps' kills to all, 1322 [byte seconds] to the dead player; it revives then (Tick).
         /// </summary>
         static void Kill(Fight fight, Unit killer, Unit dead)
         {
@@ -211,6 +212,8 @@ namespace GameServer
                 GuideSoldierDead(fight, dead);
                 return;
             }
+            bool firstBlood = killer.IsHero && !fight.FirstBlood;
+            fight.FirstBlood |= killer.IsHero;
             killer.Kills++;
             dead.Deaths++;
             Earn(fight, killer, Fight.HeroGold, Fight.HeroExp);
@@ -220,7 +223,7 @@ namespace GameServer
             Func<Unit, byte> order = u => u != null ? (byte)(u.Camp << 4 | (u.Seat + 1)) : (byte)0;
             ToFight(fight, Pkt(MsgType.MSG_GAME_COPY_FIGHT_INFO, new PktFightInfo
             {
-                KillerOrder = order(killer), DeadOrder = order(dead), MultiKillCount = 1, ExtraValue = killer.Role,
+                KillerOrder = order(killer), DeadOrder = order(dead), MultiKillCount = 1, ExtraValue = (ushort)(!killer.IsHero ? killer.Role : firstBlood ? 1 : 0),
                 Assist1 = (byte)(assists.Count > 0 ? assists[0].Seat + 1 : 0), Assist2 = (byte)(assists.Count > 1 ? assists[1].Seat + 1 : 0),
                 Assist3 = (byte)(assists.Count > 2 ? assists[2].Seat + 1 : 0), Assist4 = (byte)(assists.Count > 3 ? assists[3].Seat + 1 : 0),
             }));
@@ -324,9 +327,10 @@ namespace GameServer
         }
 
         /// <summary>
-        /// 1231 PktBuyItem: an item of tb_items for its Price in the fight's gold, into a free place of the fight bag
-        /// (equipment 0-5, others 6-8); its values count (VType 3 attack, 4 magic attack, 5 armor, 6 magic armor, 1
-        /// health). Answer 1302 (HandleAddItem) PktWord2 [item][place &lt;&lt; 8 | count] and 1312 gold.
+        /// 1231 PktBuyItem: an item of tb_items for the price the game shows (PriceOf) in the fight's gold, into a free
+        /// place of the fight bag (equipment 0-5, others 6-8), or into its parent's place, which it takes, while the parent
+        /// is in the bag (1305 for the parent); its values count (VType 3 attack, 4 magic attack, 5 armor, 6 magic armor,
+        /// 1 health). Answer 1302 (HandleAddItem) PktWord2 [item][place &lt;&lt; 8 | count] and 1312 gold.
         /// </summary>
         [Request(MsgType.MSG_GAME_CLIENT_BUY_ITEM)]
         void HandleFightBuy(PacketBuffer msg)
@@ -338,17 +342,33 @@ namespace GameServer
                 if (me == null)
                     return;
                 int first = item != null && Tables.Int(item, "ItemClass") == 1 ? 0 : 6;
-                int place = Array.FindIndex(me.Bag, first, first == 0 ? 6 : 3, b => b == 0);
-                int price = item != null ? Tables.Int(item, "Price") : 0;
+                int parent = item != null ? Tables.Int(item, "Parent") : 0;
+                int upgraded = parent > 0 ? Array.IndexOf(me.Bag, (ushort)parent, 0, 6) : -1;
+                int place = upgraded >= 0 ? upgraded : Array.FindIndex(me.Bag, first, first == 0 ? 6 : 3, b => b == 0);
+                int price = item != null ? PriceOf(me, item) : 0;
                 string refused = item == null ? "no such item" : me.Gold < price ? "not enough gold" : place < 0 ? "bag full" : null;
-                Say(Player.NickName + " buys item " + (ushort)msg.GetInt16(4) + " in the fight: " + (refused ?? "into place " + place));
+                Say(Player.NickName + " buys item " + (ushort)msg.GetInt16(4) + " in the fight: " + (refused ?? "into place " + place + " for " + price + " gold"));
                 if (refused != null)
                     return;
+                if (upgraded >= 0)
+                {
+                    ToFight(Player.Fight, Pkt(MsgType.MSG_GAME_SERVER_TAKE_ITEM, new PktWord2 { value1 = (ushort)parent, value2 = (ushort)(place << 8 | 1) }), p => p == Player);
+                    Equip(me, Tables.Row("tb_items", (ushort)parent), -1);
+                }
                 me.Bag[place] = (ushort)Tables.Int(item, "ID");
                 Equip(me, item, 1);
                 ToFight(Player.Fight, Pkt(MsgType.MSG_GAME_SERVER_ADD_ITEM, new PktWord2 { value1 = me.Bag[place], value2 = (ushort)(place << 8 | 1) }), p => p == Player);
                 Earn(Player.Fight, me, -price, 0);
             }
+        }
+
+        /// <summary>An item's price as the game shows it (UIService.GetItemPrice): its own step (PerPrice), and its
+        /// parent's price while the parent is not in the hero's bag.</summary>
+        static int PriceOf(Unit unit, Dictionary<string, string> item)
+        {
+            int parent = Tables.Int(item, "Parent");
+            Dictionary<string, string> row = parent > 0 && Array.IndexOf(unit.Bag, (ushort)parent, 0, 6) < 0 ? Tables.Row("tb_items", (ushort)parent) : null;
+            return Tables.Int(item, "PerPrice") + (row != null ? PriceOf(unit, row) : 0);
         }
 
         /// <summary>1232 PktSellItem [place]: the item for its RecyclingPrice. Answer 1305 (HandleTakeItem) [item][place &lt;&lt; 8
