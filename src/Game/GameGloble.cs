@@ -326,6 +326,7 @@ namespace Game
 				MainActor.AttackSpeed = (float)ActorData.AttackSpeed * 0.01f;
 				MainActor.AttackRange = (float)ActorData.AttackRange * 0.1f;
 				MainActor.WeaponInfo = GameWeapon.FindWeaponItem(ActorData.HeroID, ActorData.SkinID, ActorData.WeaponID);
+				MainActor.SetWeapon();
 				//检测重回技能
 				RedoTypeSkillIndex = -1;
 				LastDoSkillID = 0;

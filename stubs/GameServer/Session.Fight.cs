@@ -219,7 +219,7 @@ namespace GameServer
         }
 
         /// <summary>1102 for a hero, 1101 for a building (objType 6) or a soldier (objType 0): where it is and goes, its
-        /// health and speeds (1101: speed x 10, range as is).</summary>
+        /// health and speeds (1101: speed x 10, range as is), a hero's weapon number.</summary>
         static PacketBuffer Show(Unit unit)
         {
             if (!unit.IsHero)
@@ -231,7 +231,7 @@ namespace GameServer
                 });
             PacketBuffer pb = Pkt(MsgType.MSG_GAME_SERVER_ACTOR_SHOW, new PktActorShow
             {
-                objID = unit.ID, RoleID = unit.Role, Camp = unit.Camp, X = (short)unit.X, Y = (short)unit.Y,
+                objID = unit.ID, RoleID = unit.Role, WeaponIndex = unit.Weapon, Camp = unit.Camp, X = (short)unit.X, Y = (short)unit.Y,
                 HP = (ushort)unit.HP, maxHP = (ushort)unit.MaxHP, MP = (ushort)unit.MP, maxMP = (ushort)unit.MaxMP,
                 Speed = (ushort)(unit.Speed * 100), AttackSpeed = (ushort)(100 / Unit.HeroAttackTime), AttackRange = (ushort)(unit.Range * 10),
                 Level = unit.Level, Action = (byte)(unit.X != unit.ToX || unit.Y != unit.ToY ? 1 : 0), targetX = (short)unit.ToX, targetY = (short)unit.ToY,
