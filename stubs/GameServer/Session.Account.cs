@@ -275,7 +275,7 @@ namespace GameServer
             }
             for (int i = 0; i < 4; i++)
                 reply.AddBytes(BitConverter.GetBytes(0));              // Score, AllKiller, AllAssist, AllKillMonster
-            foreach (int score in new[] { player.Score5v5, player.Score3v3, 0, player.MVPScore5v5 })
+            foreach (int score in new[] { player.Score5v5, player.Score3v3, player.MVPScore3v3, player.MVPScore5v5 })
                 reply.AddBytes(BitConverter.GetBytes((short)score));   // FightingScore5v5/3v3, MVPScore3v3/5v5 (KeepFightEnd)
             reply.AddByte(0);                                          // SummonSkill1 (0: none)
             reply.AddByte(0);                                          // SummonSkill2

@@ -369,8 +369,9 @@ namespace GameServer
         /// <summary>
         /// The end: to all 1403 (HandleCopyEndValues) [byte count] then each hero [byte seat from 1][int gold][short
         /// minions killed]; to all 1442 (HandleCopyTimeCorrect) [uint game time][ushort seconds], the fight's length that
-        /// the end screen shows; to each player 181 PktPlayerValues, what the fight earned them (gold and exp into their
-        /// account: a kill's worth each kill, a win's worth more; the fight and its score kept, KeepFightEnd); to all 1402
+        /// the end screen shows; to each player 182 PktPlayerValuesEx, what the fight earned them (gold and exp into their
+        /// account: a kill's worth each kill, a win's worth more; the fight and its score kept, KeepFightEnd) and their
+        /// level and exp after it (AddExp); to all 1402
         /// (HandleWinCamp) [byte camp]. The room is gone with the fight.
         /// </summary>
         static void EndFight(Fight fight, byte winner)
@@ -398,11 +399,11 @@ namespace GameServer
                 ushort exp = (ushort)((hero.Camp == winner ? 60 : 30) + 5 * hero.Kills);
                 byte score = (byte)(hero.Camp == winner ? 110 : 90);
                 hero.Player.Gold += gold;
-                hero.Player.Exp += exp;
+                AddExp(hero.Player, exp);
                 KeepFightEnd(hero.Player, fight.Room, hero.Camp == winner, score - 100, hero == mvp);
-                ToFight(fight, Pkt(MsgType.MSG_HALL_NOTIFY_PLAYER_VALUES, new PktPlayerValues
+                ToFight(fight, Pkt(MsgType.MSG_HALL_NOTIFY_PLAYER_VALUES_EX, new PktPlayerValuesEx
                 {
-                    addGold = gold, addExp = exp, addKiller = (byte)hero.Kills, addAssist = (byte)hero.Assists, addKillMonster = (ushort)hero.Creeps,
+                    level = hero.Player.Level, exp = (ushort)hero.Player.Exp, addGold = gold, addExp = exp, addKiller = (byte)hero.Kills, addAssist = (byte)hero.Assists, addKillMonster = (ushort)hero.Creeps,
                     addFightingScore = score, mvpSeatID = (byte)(mvp.Seat + 1), goldBase = gold, copyGUID = (uint)fight.Room.ID,
                 }), p => p == hero.Player);
             }

@@ -1,6 +1,6 @@
 // Stands in for the game's server (not part of this project, not rebuilt): the player's info page, the head and
-// the name that the player changes there (a name card taken from the bag), and the fights of each kind that their
-// ends kept.
+// the name that the player changes there (a name card taken from the bag), the fights of each kind that their ends
+// kept, and the level that their exp reaches.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -127,9 +127,19 @@ namespace GameServer
             Send(reply);
         }
 
-        /// <summary>A fight's end kept for a player of it (EndFight): a fight, and a win, of its kind (198); the fight score
-        /// that the end sends (181 addFightingScore - 100, the end screen's) added to the score of its map's ranking, and
-        /// the MVP of a 5 v 5 fight to the MVP score. A tutorial's fight is not kept.</summary>
+        /// <summary>Exp into the player's level as the game counts it (DataConst.LevelExps, each level's exp, 0 at the
+        /// last level): what passes a level's exp goes on into the next level.</summary>
+        static void AddExp(Player player, int exp)
+        {
+            player.Exp += exp;
+            for (int need; (need = DataConst.LevelExps[player.Level - 1]) > 0 && player.Exp >= need; player.Level++)
+                player.Exp -= need;
+        }
+
+        /// <summary>A fight's end kept for a player of it (EndFight): a fight, and a win, of its kind (198); after a single
+        /// PVP match, as the game keeps it (HandleCopyEndPlayerValuesEx), the fight score that the end sends (182
+        /// addFightingScore - 100, the end screen's) added to that match's 3 v 3 or 5 v 5 score, and its MVP to that MVP
+        /// score. A tutorial's fight is not kept.</summary>
         static void KeepFightEnd(Player player, Room room, bool won, int score, bool mvp)
         {
             if (Fight.Guided(room.Map))
@@ -140,9 +150,12 @@ namespace GameServer
                 player.Fights.Add(kind, fought = new uint[2]);
             fought[0]++;
             fought[1] += won ? 1u : 0u;
-            if (room.Map == 2)
+            if (room.MatchType == (byte)GUIGlobal.MatchingType.PVP_3V3_Single)
+            {
                 player.Score3v3 += score;
-            else
+                player.MVPScore3v3 += mvp ? 1 : 0;
+            }
+            else if (room.MatchType == (byte)GUIGlobal.MatchingType.PVP_5V5_Single)
             {
                 player.Score5v5 += score;
                 player.MVPScore5v5 += mvp ? 1 : 0;

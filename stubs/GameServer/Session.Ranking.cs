@@ -16,6 +16,7 @@ namespace GameServer
         public int Score3v3;
         public int Honour;
         public int LeagueLevel;   // league * 5 + sub level, as the personal ranking shows it
+        public int MVPScore3v3;
         public int MVPScore5v5;
     }
 
