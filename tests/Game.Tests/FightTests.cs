@@ -63,7 +63,7 @@ namespace Game.Tests
         }
 
         /// <summary>A 3 v 3 room of the player's own with that hero, that many seats bots.</summary>
-        static void FillRoom(int hero, int bots = 5)
+        internal static void FillRoom(int hero, int bots = 5)
         {
             UIGlobal.GUIOnCreateRoom("Duel", "", 2, 0);
             Engine.RunUntil(() => GameGloble.gameState == GameState.GAME_ROOM);
@@ -74,11 +74,19 @@ namespace Game.Tests
                 && !GUIBase.GUIConsole.Loading);   // the room's screen is there
         }
 
-        /// <summary>The owner starts, and the fight loads (LoadFight).</summary>
+        /// <summary>The owner starts (or a matched player readies), and the fight loads (LoadFight).</summary>
         static void StartFight()
         {
             UIEvent.OnStartGame();
             LoadFight();
+        }
+
+        /// <summary>The fight started, the player's team surrenders, and the end screen comes.</summary>
+        internal static void SurrenderedFight()
+        {
+            StartFight();
+            UIGlobal.GUIOnClickSurrenderButton();
+            Engine.RunUntil(() => GameGloble.gameState == GameState.GAME_ENDGAME && !GUIBase.GUIConsole.Loading);
         }
 
         static bool Idle()
@@ -161,19 +169,46 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void TheWeaponChosenInTheHallIsTheOneTheHeroFightsWith()
+        public void TheWeaponChosenInTheHallIsTheOneTheHeroFightsWithAsTheOtherPlayerSeesItToo()
         {
             EnterHall("fighter7");
-            UIEvent.OnBuyHeroByMoney(3);                      // the Archer, on sale for 800 gold
-            UIEvent.OnBuyWeapon(301);                         // its longbow (0 cash), its weapon number 1
-            Engine.RunUntil(() => UIRoomGlobal.AllHeroList.Contains(3) && UIWeaponGlobal.PlayerHaveAllWeapons.Contains(301));
-            UIEvent.OnChooseWeapon(1);
-            FillRoom(3);
-            StartFight();
+            GameNetwork other = NetworkTests.OtherPlayer("fighter10", "Bowman");   // owns the room
+            try
+            {
+                foreach (GameNetwork player in new[] { GameGloble.myNetwork, other })
+                {
+                    player.SendBuyHero(true, 3);              // the Archer, on sale for 800 gold
+                    player.SendBuyWeapon(301);                // its longbow (0 cash), its weapon number 1
+                    player.SendSelectWeapon(1);
+                }
+                Engine.RunUntil(() => UIRoomGlobal.AllHeroList.Contains(3) && UIWeaponGlobal.PlayerHaveAllWeapons.Contains(301));
+                other.SendCreateRoom("Bows", "", 2, 0);
+                other.SendSelectHero(3, 0);
+                Engine.RunUntil(() => GameServerProcess.Output.Any(line => line.Contains("create room 'Bows' map 2: made")));
+                UIGlobal.GUIOnUpdateRoomList(0);
+                Engine.RunUntil(() => UIGlobal.roomList.Exists(room => room.RoomName == "Bows"));
+                UIGlobal.GUIOnEnterRoom(UIGlobal.roomList.Find(room => room.RoomName == "Bows").RoomID, "");
+                Engine.RunUntil(() => GameGloble.gameState == GameState.GAME_ROOM && UIRoomGlobal.MyHeroPosition == 1);
+                UIRoomGlobal.GUIOnSelectedHero(3, 0);
+                UIEvent.OnStartGame();                        // ready
+                Engine.RunUntil(() => UIRoomGlobal.roomPlayers[1].HeroID == 3 && UIRoomGlobal.roomPlayers[1].State == 1);   // before the bots pick
+                for (byte seat = 3; seat <= 6; seat++)
+                    other.SendAddAI(seat, 1);
+                Engine.RunUntil(() => UIRoomGlobal.roomPlayers[5].IsAI && !GUIBase.GUIConsole.Loading);
+                other.SendStartGame();
+                LoadFight();
 
-            Assert.Equal(1, UIGlobal.allPlayerInfo[0].WeaponID);
-            Assert.Equal(1, GameGloble.ActorData.WeaponID);
-            Assert.Equal(301, GameGloble.MainActor.WeaponInfo.ID);
+                Assert.Equal(1, GameGloble.ActorData.WeaponID);
+                foreach (ActorController archer in new[] { GameGloble.MainActor, GameGloble.FindActor(UIGlobal.allPlayerInfo[0].ObjID) })
+                {
+                    Assert.Equal(301, archer.WeaponInfo.ID);
+                    Assert.Contains(archer.GetComponentsInChildren<Transform>(), part => part.name == "Weapon_301");   // attached
+                }
+            }
+            finally
+            {
+                other.Disconnect(false, true);
+            }
         }
 
         [Fact]
@@ -185,14 +220,16 @@ namespace Game.Tests
             UIEvent.OnFightingShop();                         // the fight shop button
             Engine.RunUntil(() => UIGlobal.shopRecommendOneInfo[0].ID != 0);
             Assert.Equal(104, UIGlobal.shopRecommendOneInfo[0].ID);   // the Magic Ring first (tb_equip_advanced)
+            Assert.Equal(350, UIGlobal.shopRecommendOneInfo[0].Price);
         }
 
         [Fact]
-        public void ABotKilledAndRevivedHasItsMinimapPointAgain()
+        public void AKilledBotRevivesWithItsMinimapPointOnlyTheFirstKillIsFirstBloodAndTheGoldBuysAnUpgradeForItsStep()
         {
             EnterFullRoom("fighter4");
             UIEvent.OnStartGame();
             LoadFight(typeof(MapUI));
+            int told = UIRoomGlobal.ChatInfo.Count;           // the kills' texts, as the fight's history shows them
             Func<int> points = () => UnityEngine.Object.FindObjectsOfType<Transform>().Count(t => t.name == "Point(Clone)" && t.gameObject.activeInHierarchy);
             Engine.RunUntil(() => points() == 8);             // 6 heroes, 2 towers
             ActorController bot = GameGloble.FindActor(UIGlobal.allPlayerInfo[1].ObjID);
@@ -203,8 +240,24 @@ namespace Game.Tests
             Engine.RunUntil(() => bot.HP <= bot.MaxHP / 2);
             Engine.RunUntil(() => bot.Deaded);
             Engine.RunUntil(() => points() == 7);             // its death (1134) takes its point
+            Engine.RunUntil(() => UIRoomGlobal.ChatInfo.Count == told + 1);
+            Assert.Contains("drew first blood", UIRoomGlobal.ChatInfo[told]);
+
+            UIEvent.OnBuyItem(101);                           // the Iron Sword (300), from the kill's gold
+            Engine.RunUntil(() => UIGlobal.playerBagItem[0].ID == 101);
+            UIEvent.OnQueryItemInfo(201, true, false);        // the Great Sword, whose part is the sword
+            Assert.Equal(600, UIGlobal.playerEquipInfo.Price);   // its step (900 less the sword's 300)
+            UIEvent.OnBuyItem(201);
+            Engine.RunUntil(() => UIGlobal.playerBagItem[0].ID == 201);   // in the sword's place
+            Assert.Single(UIGlobal.playerBagItem.Take(6), item => item.ID != 0);
+            Assert.Contains(GameServerProcess.Output, line => line.Contains("fighter4 buys item 201 in the fight: into place 0 for 600 gold"));
+
             Engine.RunUntil(() => !bot.Deaded);               // revived at home
             Engine.RunUntil(() => points() == 8);
+            GameGloble.MainActor.AttackTarget(bot);           // the next hero killed is no first blood
+            Engine.RunUntil(() => bot.Deaded || GameGloble.MainActor.Deaded);
+            Engine.RunUntil(() => UIRoomGlobal.ChatInfo.Count == told + 2);
+            Assert.DoesNotContain("first blood", UIRoomGlobal.ChatInfo[told + 1]);
         }
 
         [Fact]

@@ -196,48 +196,59 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void AFightsEndCountsInTheInfoPageAndTheRankingOrdersByItsScore()
+        public void APvpMatchsScoreAndMvpAreKeptAndTheRankingOrdersByTheScore()
         {
             Enter("Abel");
-            GameNetwork foe = NetworkTests.OtherPlayer("socialFoe", "Foe");   // owns the room, and surrenders
-            try
+            Enter("Zed");
+            for (int fight = 0; fight < 7; fight++)           // 30 exp a lost fight: level 3 (90 + 98), which a solo PVP match asks
             {
-                foe.SendCreateRoom("Ranked", "", 2, 0);
-                Enter("Aaron");
-                UIGlobal.GUIOnUpdateRoomList(0);
-                Engine.RunUntil(() => UIGlobal.roomList.Exists(room => room.RoomName == "Ranked"));
-                UIGlobal.GUIOnEnterRoom(UIGlobal.roomList.Find(room => room.RoomName == "Ranked").RoomID, "");
-                Engine.RunUntil(() => GameGloble.gameState == GameState.GAME_ROOM && UIRoomGlobal.MyHeroPosition == 1);
-                UIRoomGlobal.GUIOnSelectedHero(1, 0);
-                UIEvent.OnStartGame();                        // ready
-                foe.SendSelectHero(1, 0);
-                for (byte seat = 3; seat <= 6; seat++)
-                    foe.SendAddAI(seat, 1);
-                Engine.RunUntil(() => UIRoomGlobal.roomPlayers[1].State == 1 && UIRoomGlobal.roomPlayers[5].IsAI   // Aaron ready, the seats taken,
-                    && !GUIBase.GUIConsole.Loading);          // his room's screen loaded, as a player sees it before the start
-                foe.SendStartGame();
-                FightTests.LoadFight();
-                foe.SendBasePacket(1291);                     // the foe's camp surrenders: Aaron's wins
-                Engine.RunUntil(() => GameGloble.gameState == GameState.GAME_ENDGAME && !GUIBase.GUIConsole.Loading);
-                Assert.Equal(10, UIGlobal.StrengthScore);      // the end screen's score
+                FightTests.FillRoom(1);
+                FightTests.SurrenderedFight();
                 UIEvent.OnLeaveFight();
                 Engine.RunUntil(() => !GUIBase.GUIConsole.Loading);
+            }
+            Assert.Equal(3, UIPlayerGlobal.TheHallPersonalInfo.PlayerLevel);
+            Assert.Equal(0, GameGloble.PlayerInfo.FightingScore3v3);   // a created room's fight gives no score
+
+            GameNetwork foe = NetworkTests.OtherPlayer("socialFoe", "Foe");   // matched too, and surrenders
+            try
+            {
+                UIGlobal.GUIOnMatching(MatchingType.PVP_3V3_Single);
+                Engine.RunUntil(() => UIGlobal.IsMatching);      // Zed waits first: the first seat
+                foe.SendMatchingGame((byte)MatchingType.PVP_3V3_Single);
+                Engine.RunUntil(() => GameGloble.gameState == GameState.GAME_ROOM && !GUIBase.GUIConsole.Loading);   // bots in the other seats
+                UIRoomGlobal.GUIOnSelectedHero(1, 0);
+                foe.SendSelectHero(1, 0);                     // the hero its camp's bots left
+                foe.SendStartGame();                          // ready
+                Engine.RunUntil(() => UIRoomGlobal.roomPlayers[UIRoomGlobal.MyHeroPosition].HeroID == 1 && UIRoomGlobal.roomPlayers.Take(6).Count(p => p.State == 1) == 5);
+                UIEvent.OnStartGame();                        // ready: the last of the match, it starts
+                FightTests.LoadFight();
+                foe.SendBasePacket(1291);                     // the foe's camp surrenders: Zed's wins
+                Engine.RunUntil(() => GameGloble.gameState == GameState.GAME_ENDGAME && !GUIBase.GUIConsole.Loading);
             }
             finally
             {
                 foe.Disconnect(false, true);
             }
+            Assert.Equal(10, UIGlobal.StrengthScore);         // the end screen's score
+            Assert.Equal(10, GameGloble.PlayerInfo.FightingScore3v3);
+            Assert.Equal(1, GameGloble.PlayerInfo.MVPScore3v3);   // no kill, no death: the first seat's
+            UIEvent.OnLeaveFight();
+            Engine.RunUntil(() => !GUIBase.GUIConsole.Loading);
 
             UIEvent.OnQueryMapHistory();                      // the info page
-            Engine.RunUntil(() => UIPlayerGlobal.TheHallPersonalInfo.TheMapFightInfo.Any(row => row.MapName == "3 VS 3" && row.FightNum == 1));
-            Assert.Equal(1u, UIPlayerGlobal.TheHallPersonalInfo.TheMapFightInfo.Single(row => row.MapName == "3 VS 3").WinNum);
+            Engine.RunUntil(() => UIPlayerGlobal.TheHallPersonalInfo.TheMapFightInfo.Any(row => row.MapName == "PVP-3 VS 3" && row.WinNum == 1));
             UIEvent.OnQueryTopRank((int)RankType.FightingScore_3v3);
-            Engine.RunUntil(() => UIRankGlobal.TopRanking3v3.Any(r => r.PlayerName == "Aaron"));
+            Engine.RunUntil(() => UIRankGlobal.TopRanking3v3.Any(r => r.PlayerName == "Zed"));
             List<TopPanelInfo> list = UIRankGlobal.TopRanking3v3;
-            Assert.Equal(10, list.Find(r => r.PlayerName == "Aaron").Capacity);
-            Assert.True(list.FindIndex(r => r.PlayerName == "Aaron") < list.FindIndex(r => r.PlayerName == "Abel"));   // by score, not name
+            Assert.Equal(10, list.Find(r => r.PlayerName == "Zed").Capacity);
+            Assert.True(list.FindIndex(r => r.PlayerName == "Zed") < list.FindIndex(r => r.PlayerName == "Abel"));   // by score, not name
             Assert.Equal(list.OrderByDescending(r => r.Capacity).Select(r => r.Capacity), list.Select(r => r.Capacity));
-            Assert.Equal(list.FindIndex(r => r.PlayerName == "Aaron") + 1, UIRankGlobal.Rank3v3);
+            Assert.Equal(list.FindIndex(r => r.PlayerName == "Zed") + 1, UIRankGlobal.Rank3v3);
+
+            Back("Zed");                                      // the next login has the same scores
+            Assert.Equal(10, GameGloble.PlayerInfo.FightingScore3v3);
+            Assert.Equal(1, GameGloble.PlayerInfo.MVPScore3v3);
         }
     }
 }
