@@ -175,12 +175,12 @@ namespace Game.Tests
             GameNetwork other = NetworkTests.OtherPlayer("fighter10", "Bowman");   // owns the room
             try
             {
-                foreach (GameNetwork player in new[] { GameGloble.myNetwork, other })
-                {
-                    player.SendBuyHero(true, 3);              // the Archer, on sale for 800 gold
-                    player.SendBuyWeapon(301);                // its longbow (0 cash), its weapon number 1
-                    player.SendSelectWeapon(1);
-                }
+                UIEvent.OnBuyHeroByMoney(3);                  // the Archer, on sale for 800 gold
+                UIEvent.OnBuyWeapon(301);                     // its longbow (0 cash), its weapon number 1
+                UIEvent.OnChooseWeapon(1);
+                other.SendBuyHero(true, 3);                   // the other player's the same
+                other.SendBuyWeapon(301);
+                other.SendSelectWeapon(1);
                 Engine.RunUntil(() => UIRoomGlobal.AllHeroList.Contains(3) && UIWeaponGlobal.PlayerHaveAllWeapons.Contains(301));
                 other.SendCreateRoom("Bows", "", 2, 0);
                 other.SendSelectHero(3, 0);
