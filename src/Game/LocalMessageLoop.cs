@@ -10,10 +10,9 @@ namespace Game
 {
     /// <summary>
     /// 本地消息循环
-    /// Work that must wait until no GUI scene and no resource is loading: GUI scene loads
-    /// (AddUISceneLoadInfo), GUI resource loads (AddResourceLoadInfo) and delayed local messages
-    /// (AddMessage: LocalMessageType, run after the delay). Update (each frame from GameMain) runs the first
-    /// waiting item when nothing is loading; one item a frame, in the order they came.
+    /// 须等到没有界面场景、没有资源在加载时才做的事: 界面场景加载 (AddUISceneLoadInfo)、界面资源加载
+    /// (AddResourceLoadInfo) 和延时的本地消息 (AddMessage: LocalMessageType, 延时到了才执行).
+    /// Update (GameMain 每帧调用) 在没有加载时执行排在最前的一项; 每帧一项, 按加入的顺序.
     /// </summary>
     public class LocalMessageLoop
     {

@@ -37,8 +37,7 @@ namespace GameServer
             Player player = Player;
             Dictionary<string, string> row = Tables.Row("tb_weapons", weaponID);
             string refused = player == null ? "not logged in" : row == null ? "no such weapon" : player.Weapons.Contains(weaponID) ? "owned already" : null;
-            if (refused == null && !Pay(player, Money.Cash, Tables.Int(row, "CashPrice")))
-                refused = "not enough cash";
+            refused = refused ?? Spend(player, Money.Cash, Tables.Int(row, "CashPrice"));
             Say("buy weapon " + weaponID + ": " + (refused ?? "bought"));
             if (refused != null)
                 return;

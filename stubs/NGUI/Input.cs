@@ -213,10 +213,7 @@ public class UICamera : MonoBehaviour
         }
         if (touches.Length == 0)
         {
-            hoveredObject = Raycast(Input.mousePosition) ?? pressedObject;
-            // the mouse buttons are touches -1 (left), -2 (right) and -3 (middle)
-            for (int b = 0; b < 3; ++b)
-                if (Input.GetMouseButton(b)) mTouches[-1 - b] = hoveredObject;
+            hoveredObject = Raycast(Input.mousePosition);
         }
     }
 

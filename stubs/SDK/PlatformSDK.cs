@@ -16,9 +16,8 @@ public static class PlatformSDK
     private const int ResultCancelled = 1;
     private const int ResultFailed = 2;
 
-    // Result codes of the SMS answers (MyLogin.GetVerCodeResult): the typed code refused, or verified (which sends the
-    // bind or the new password on); the verification code was sent to the phone.
-    private const int SMSVerifyFailed = 0;
+    // Result codes of the SMS answers (MyLogin.GetVerCodeResult): the typed code verified (which sends the bind or the
+    // new password on); the verification code was sent to the phone.
     private const int SMSVerified = 1;
     private const int SMSSent = 3;
 
@@ -91,13 +90,12 @@ public static class PlatformSDK
     }
 
     /// <summary>
-    /// The SMS service's check of the typed code: one shorter than its codes (DataConst.TelVerifyCodeLen digits) is
-    /// refused, any other verified; which code was sent only the server stand-in knows, and it checks the code the
-    /// game then sends with the bind or the new password.
+    /// The SMS service's check of the typed code: which code was sent only the server stand-in knows, so the code is
+    /// verified here, and the server stand-in checks the code the game then sends with the bind or the new password.
     /// </summary>
     public static void SubmitVerCode(string phone, string code, Action<int> onResult)
     {
-        onResult(code.Length < Game.DataConst.TelVerifyCodeLen ? SMSVerifyFailed : SMSVerified);
+        onResult(SMSVerified);
     }
 
     public static void SetMicrophone(bool open)

@@ -21,7 +21,7 @@ namespace UnityEngine
 
     public static class Input
     {
-        /// <summary>Stand-in only: the finger on the screen (-1 to -3 a mouse button), null when none.</summary>
+        /// <summary>Stand-in only: the finger on the screen, null when none.</summary>
         public static int? HeldFinger;
 
         public static Touch[] touches { get { return HeldFinger >= 0 ? new[] { new Touch { fingerId = HeldFinger.Value } } : new Touch[0]; } }
@@ -29,7 +29,7 @@ namespace UnityEngine
         public static Touch GetTouch(int index) { return touches[index]; }
         public static Vector3 mousePosition { get { return Vector3.zero; } }
         public static bool GetKeyDown(KeyCode key) { return false; }
-        public static bool GetMouseButton(int button) { return HeldFinger == -1 - button; }
+        public static bool GetMouseButton(int button) { return false; }
         public static float GetAxis(string axisName) { return 0f; }
     }
 }

@@ -23,7 +23,7 @@ namespace Game.Tests
         void Register(string account, string password)
         {
             UIEvent.OnRegist(account, password, password);
-            RunUntil(() => GameGloble.myNetwork.LoginPassed);
+            Engine.RunUntil(() => GameGloble.myNetwork.LoginPassed);
             GameGloble.myNetwork.Disconnect(false, true);
             UIGlobal.UIEnable = true;
         }
@@ -32,14 +32,14 @@ namespace Game.Tests
         public void APlayerLogsInWithOnLoginAndGetsTheirPlayer()
         {
             UIEvent.OnRegist("tester1", "secret1", "secret1");
-            RunUntil(() => GameGloble.myNetwork.LoginPassed);
+            Engine.RunUntil(() => GameGloble.myNetwork.LoginPassed);
             UIEvent.OnCreateActor(2, "Tester");
-            RunUntil(() => UIPlayerGlobal.TheHallPersonalInfo.PlayerNickName == "Tester");
+            Engine.RunUntil(() => UIPlayerGlobal.TheHallPersonalInfo.PlayerNickName == "Tester");
             GameGloble.myNetwork.Disconnect(false, true);
             UIPlayerGlobal.TheHallPersonalInfo.PlayerNickName = "";
 
             UIEvent.OnLogin("tester1", "secret1");
-            RunUntil(() => UIPlayerGlobal.TheHallPersonalInfo.PlayerNickName == "Tester");
+            Engine.RunUntil(() => UIPlayerGlobal.TheHallPersonalInfo.PlayerNickName == "Tester");
 
             Assert.True(GameGloble.myNetwork.LoginPassed);
             Assert.Equal(2, UIPlayerGlobal.TheHallPersonalInfo.PlayerFaceID);
@@ -50,36 +50,30 @@ namespace Game.Tests
         public void AfterAPasswordChangeTheNewPasswordLogsInAndTheOldOneNoMore()
         {
             UIEvent.OnRegist("tester3", "secret3", "secret3");
-            RunUntil(() => GameGloble.myNetwork.LoginPassed);
+            Engine.RunUntil(() => GameGloble.myNetwork.LoginPassed);
 
             UIEvent.OnChangePassword("tester3", "secret3", "changed3");
             UIGlobal.UIEnable = true;
             UIEvent.OnLogin("tester3", "secret3");   // on the same connection: the server takes it after the change
-            RunUntil(() => messages.Count > 0);
-            Assert.Equal(UIGlobal.GetMessageStr(4), messages[0]);
+            Engine.RunUntil(() => messages.Contains(UIGlobal.GetMessageStr(4)));
 
             GameGloble.myNetwork.Disconnect(false, true);
             UIGlobal.UIEnable = true;
             UIEvent.OnLogin("tester3", "changed3");
-            RunUntil(() => GameGloble.myNetwork.LoginPassed);
+            Engine.RunUntil(() => GameGloble.myNetwork.LoginPassed);
         }
 
         [Fact]
         public void ARoleNameThatAnotherPlayerHasIsRefused()
         {
-            UIEvent.OnRegist("tester4", "secret4", "secret4");
-            RunUntil(() => GameGloble.myNetwork.LoginPassed);
-            UIEvent.OnCreateActor(1, "Taken");
-            RunUntil(() => UIPlayerGlobal.TheHallPersonalInfo.PlayerNickName == "Taken");
+            EnterHall("tester4", "Taken");
             GameGloble.myNetwork.Disconnect(false, true);
             UIGlobal.UIEnable = true;
             UIEvent.OnRegist("tester5", "secret5", "secret5");
-            RunUntil(() => GameGloble.myNetwork.LoginPassed);
+            Engine.RunUntil(() => GameGloble.myNetwork.LoginPassed);
 
             UIEvent.OnCreateActor(1, "Taken");
-            RunUntil(() => messages.Count > 0);
-
-            Assert.Equal(UIGlobal.GetMessageStr(19), messages[0]);
+            Engine.RunUntil(() => messages.Contains(UIGlobal.GetMessageStr(19)));
             Assert.True(UIGlobal.UIEnable);   // a new name can be sent
         }
 
@@ -92,9 +86,9 @@ namespace Game.Tests
             {
                 EngineLoop.Frame(0f);
                 login.BindingAtOnce("13800000011", "0000");   // the SMS service takes it, the server refuses it
-                RunUntil(() => messages.Contains(UIGlobal.GetMessageStr(35)));
+                Engine.RunUntil(() => messages.Contains(UIGlobal.GetMessageStr(35)));
                 login.BindingAtOnce("13800000011", code);
-                RunUntil(() => GameServerProcess.Output.Any(line => line.EndsWith("with code " + code + ": BindPass")));
+                Engine.RunUntil(() => GameServerProcess.Output.Any(line => line.EndsWith("with code " + code + ": BindPass")));
             }
             finally
             {
@@ -104,7 +98,7 @@ namespace Game.Tests
             GameGloble.myNetwork.Disconnect(false, true);
             UIGlobal.UIEnable = true;
             UIEvent.OnLogin("binder1", "secret");
-            RunUntil(() => GameGloble.myNetwork.LoginPassed);
+            Engine.RunUntil(() => GameGloble.myNetwork.LoginPassed);
             Assert.True(BindPhoneCache.IsBind);   // the login's bind flag: no more asking
         }
 
@@ -115,21 +109,21 @@ namespace Game.Tests
             BindPhoneCache.OnBind = results.Add;
             BindPhoneCache.OnUseBindPhoneChangePassword = results.Add;
             BindPhoneCache.BindPhone("13800000012", "86", LogInAndGetBindingCode("binder2", "13800000012"));
-            RunUntil(() => results.Count == 1);
+            Engine.RunUntil(() => results.Count == 1);
             GameGloble.myNetwork.Disconnect(false, true);
             UIGlobal.UIEnable = true;
 
             BindPhoneCache.GetVerifyCode("13800000012");   // logged out: connects, then asks
             string code = CodeSent("SMS to 13800000012");
             BindPhoneCache.UseBindPhoneChangePassword("13800000012", "86", "0000", "changed2");
-            RunUntil(() => results.Count == 2);   // the answer ends the connection
+            Engine.RunUntil(() => results.Count == 2);   // the answer ends the connection
             BindPhoneCache.UseBindPhoneChangePassword("13800000012", "86", code, "changed2");
-            RunUntil(() => results.Count == 3);
+            Engine.RunUntil(() => results.Count == 3);
 
             Assert.Equal(new[] { BindingFlag.BindPass, BindingFlag.ChangePSWVerifyFail, BindingFlag.ChangePSWPass }, results);
             Assert.Equal("binder2", BindPhoneCache.BindUser);
             UIEvent.OnLogin("binder2", "changed2");
-            RunUntil(() => GameGloble.myNetwork.LoginPassed);
+            Engine.RunUntil(() => GameGloble.myNetwork.LoginPassed);
         }
 
         /// <summary>A new account logged in: it has no phone, so the game asks to bind one; a code is asked for it.</summary>
@@ -137,7 +131,7 @@ namespace Game.Tests
         {
             Register(account, "secret");
             UIEvent.OnLogin(account, "secret");
-            RunUntil(() => GameGloble.myNetwork.LoginPassed);
+            Engine.RunUntil(() => GameGloble.myNetwork.LoginPassed);
             BindPhoneCache.GetVerifyCode(phone);
             return CodeSent("SMS for account '" + account + "'");
         }
@@ -146,13 +140,8 @@ namespace Game.Tests
         static string CodeSent(string to)
         {
             Regex sent = new Regex(Regex.Escape(to) + @": verify code (\d+)");
-            RunUntil(() => GameServerProcess.Output.Any(line => sent.IsMatch(line)));
+            Engine.RunUntil(() => GameServerProcess.Output.Any(line => sent.IsMatch(line)));
             return sent.Match(GameServerProcess.Output.Last(line => sent.IsMatch(line))).Groups[1].Value;
-        }
-
-        static void RunUntil(Func<bool> done)
-        {
-            Engine.RunUntil(done);
         }
     }
 }

@@ -17,11 +17,7 @@ namespace Game.Tests
         static int players;
         public CommerceTests()
         {
-            string name = "Buyer" + ++players;
-            UIEvent.OnRegist("commerce" + players, "secret1", "secret1");
-            Engine.RunUntil(() => GameGloble.myNetwork.LoginPassed);
-            UIEvent.OnCreateActor(1, name);
-            Engine.RunUntil(() => UIPlayerGlobal.TheHallPersonalInfo.PlayerNickName == name && DayAwardCache.SignAwardFlag == AwardFlag.CanGet);
+            EnterHall("commerce" + ++players, "Buyer" + players, () => DayAwardCache.SignAwardFlag == AwardFlag.CanGet);
         }
 
         static int Gold

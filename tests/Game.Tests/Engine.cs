@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using Game;
+using GameUI;
 using GUIGlobal;
 using UnityEngine;
 using Xunit;
@@ -17,7 +18,8 @@ namespace Game.Tests
         static bool booted;
 
         /// <summary>The first scene's main camera with DOTACamera and GameMain; then the logo scenes' scripts (as
-        /// their prefabs would carry them): the version check against the update site, and the data loaded.</summary>
+        /// their prefabs would carry them): the version check against the update site, and the data loaded; the
+        /// languages read, whose texts (the heroes' names) the game loads on registering.</summary>
         public static void Boot()
         {
             if (booted)
@@ -29,6 +31,7 @@ namespace Game.Tests
             EngineLoop.Run(3f);
             new GameObject("LogoControl").AddComponent<LogoControl>();
             RunUntil(() => GameGloble.gameState == GameState.GAME_LOGIN);
+            UILoginGlobal.GetLanguageList();   // as the login screen does when it opens (MyLogin.Start)
         }
 
         static HallStart hall;
@@ -62,6 +65,7 @@ namespace Game.Tests
     /// each test.</summary>
     public abstract class MessagesTest : IDisposable
     {
+        protected const string Password = "secret9";
         protected readonly List<string> messages = new List<string>();
 
         protected MessagesTest()
@@ -75,6 +79,16 @@ namespace Game.Tests
             UIGlobal.ShowMessageBarInfo -= OnMessage;
             GameGloble.myNetwork.Disconnect(false, true);
             UIGlobal.UIEnable = true;
+        }
+
+        /// <summary>A new account and its player in the hall: registered, the actor made, until its name, the free heroes
+        /// and what more the test waits for have come.</summary>
+        protected static void EnterHall(string account, string name, Func<bool> more = null)
+        {
+            UIEvent.OnRegist(account, Password, Password);
+            Engine.RunUntil(() => GameGloble.myNetwork.LoginPassed);
+            UIEvent.OnCreateActor(1, name);
+            Engine.RunUntil(() => UIPlayerGlobal.TheHallPersonalInfo.PlayerNickName == name && UIRoomGlobal.AllHeroList.Contains(1) && (more == null || more()));
         }
 
         void OnMessage(theMessageType type, string info, OnBoolEvent answer)

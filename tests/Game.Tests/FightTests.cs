@@ -9,14 +9,11 @@ using Xunit;
 
 namespace Game.Tests
 {
-    public class FightTests : IDisposable
+    public class FightTests : MessagesTest
     {
-        public void Dispose()
+        public override void Dispose()
         {
-            if (GameGloble.myNetwork == null)
-                return;
-            GameGloble.myNetwork.Disconnect(false, true);
-            UIGlobal.UIEnable = true;
+            base.Dispose();
             if (GameGloble.gameState == GameState.GAME_FIGHTING || GameGloble.gameState == GameState.GAME_ENDGAME
                 || UIPlayerGlobal.MainPlayerState == PlayerState.Game)   // or a fight started (165) and still loading
             {
@@ -43,22 +40,10 @@ namespace Game.Tests
             UnityEngine.Object.DestroyImmediate(actor.gameObject);
         }
 
-        /// <summary>A new player in the hall; the login screen has read the languages, whose texts (the heroes' names)
-        /// the game loads on registering.</summary>
-        static void EnterHall(string account)
-        {
-            Engine.Boot();
-            UILoginGlobal.GetLanguageList();
-            UIEvent.OnRegist(account, "secret9", "secret9");
-            Engine.RunUntil(() => GameGloble.myNetwork.LoginPassed);
-            UIEvent.OnCreateActor(1, account);
-            Engine.RunUntil(() => UIPlayerGlobal.TheHallPersonalInfo.PlayerNickName == account && UIRoomGlobal.AllHeroList.Contains(1));
-        }
-
         /// <summary>A new player in the hall, in a 3 v 3 room of their own with the Warrior, the other seats bots.</summary>
         static void EnterFullRoom(string account, int bots = 5)
         {
-            EnterHall(account);
+            EnterHall(account, account);
             FillRoom(1, bots);
         }
 
@@ -119,6 +104,16 @@ namespace Game.Tests
             Engine.RunUntil(() => GameGloble.gameState == GameState.GAME_FIGHTING && ActorManager.actorList.Count >= 8);   // 6 heroes, 2 towers
         }
 
+        /// <summary>The player's hero walks up to that far before the first seat's bot, and that bot.</summary>
+        static ActorController WalkUpToTheBot(float distance)
+        {
+            ActorController bot = GameGloble.FindActor(UIGlobal.allPlayerInfo[1].ObjID);
+            Vector3 near = bot.transform.position + (bot.transform.position - GameGloble.MainActor.transform.position).normalized * -distance;
+            GameGloble.MainActor.FindWayAndMoveTo(near);
+            Engine.RunUntil(() => Vector3.Distance(GameGloble.MainActor.transform.position, near) < 1f);
+            return bot;
+        }
+
         [Fact]
         public void TheStartedFightShowsEveryHeroAndTheHeroHitsTheBotItAttacks()
         {
@@ -128,12 +123,8 @@ namespace Game.Tests
             Assert.Equal(GameGloble.MainActorID, GameGloble.MainActor.ObjectID);
             Assert.Equal(1, GameGloble.MainActor.Camp);
             Assert.Equal("fighter1", UIGlobal.allPlayerInfoUI[0].HeroName);
-            ActorController bot = GameGloble.FindActor(UIGlobal.allPlayerInfo[1].ObjID);
+            ActorController bot = WalkUpToTheBot(10f);
             Assert.Equal(2, bot.Camp);
-
-            Vector3 near = bot.transform.position + (bot.transform.position - GameGloble.MainActor.transform.position).normalized * -10f;
-            GameGloble.MainActor.FindWayAndMoveTo(near);
-            Engine.RunUntil(() => Vector3.Distance(GameGloble.MainActor.transform.position, near) < 1f);
             GameGloble.MainActor.AttackTarget(bot);
             Engine.RunUntil(() => bot.HP < bot.MaxHP);
             Assert.Equal(bot.MaxHP - GameGloble.ActorData.FightAbility.Attack, bot.HP);   // no armor
@@ -144,10 +135,7 @@ namespace Game.Tests
         {
             EnterFullRoom("fighter6");
             StartFight();
-            ActorController bot = GameGloble.FindActor(UIGlobal.allPlayerInfo[1].ObjID);
-            Vector3 near = bot.transform.position + (bot.transform.position - GameGloble.MainActor.transform.position).normalized * -20f;
-            GameGloble.MainActor.FindWayAndMoveTo(near);
-            Engine.RunUntil(() => Vector3.Distance(GameGloble.MainActor.transform.position, near) < 1f);
+            ActorController bot = WalkUpToTheBot(20f);
 
             GameObject button = GameObject.Find("SkillCooling2");
             Input.HeldFinger = 0;                             // a finger down on skill two's button
@@ -171,7 +159,7 @@ namespace Game.Tests
         [Fact]
         public void TheWeaponChosenInTheHallIsTheOneTheHeroFightsWithAsTheOtherPlayerSeesItToo()
         {
-            EnterHall("fighter7");
+            EnterHall("fighter7", "fighter7");
             GameNetwork other = NetworkTests.OtherPlayer("fighter10", "Bowman");   // owns the room
             try
             {
@@ -214,7 +202,7 @@ namespace Game.Tests
         [Fact]
         public void TheFightShopRecommendsTheMagesOwnItems()
         {
-            EnterHall("fighter9");
+            EnterHall("fighter9", "fighter9");
             FillRoom(2);                                      // the Mage
             StartFight();
             UIEvent.OnFightingShop();                         // the fight shop button
@@ -232,10 +220,7 @@ namespace Game.Tests
             int told = UIRoomGlobal.ChatInfo.Count;           // the kills' texts, as the fight's history shows them
             Func<int> points = () => UnityEngine.Object.FindObjectsOfType<Transform>().Count(t => t.name == "Point(Clone)" && t.gameObject.activeInHierarchy);
             Engine.RunUntil(() => points() == 8);             // 6 heroes, 2 towers
-            ActorController bot = GameGloble.FindActor(UIGlobal.allPlayerInfo[1].ObjID);
-            Vector3 near = bot.transform.position + (bot.transform.position - GameGloble.MainActor.transform.position).normalized * -10f;
-            GameGloble.MainActor.FindWayAndMoveTo(near);
-            Engine.RunUntil(() => Vector3.Distance(GameGloble.MainActor.transform.position, near) < 1f);
+            ActorController bot = WalkUpToTheBot(10f);
             GameGloble.MainActor.AttackTarget(bot);
             Engine.RunUntil(() => bot.HP <= bot.MaxHP / 2);
             Engine.RunUntil(() => bot.Deaded);
@@ -263,7 +248,7 @@ namespace Game.Tests
         [Fact]
         public void TheOnePlayerOfA5v5MatchOfBotsPicksAHeroAndTheFightStartsWithAHeroInEverySeat()
         {
-            EnterHall("fighter5");
+            EnterHall("fighter5", "fighter5");
             UIGlobal.GUIOnMatching(MatchingType.PVE_5V5_Single);
             Engine.RunUntil(() => GameGloble.gameState == GameState.GAME_ROOM && !GUIBase.GUIConsole.Loading);
             UIRoomGlobal.GUIOnSelectedHero(1, 0);
@@ -292,7 +277,7 @@ namespace Game.Tests
         [Fact]
         public void YesToTheHallsTutorialQuestionStartsTheGuidedFightOnMap3WithTheTowersAndSoldiersThatTheGuideFinds()
         {
-            EnterHall("learner1");
+            EnterHall("learner1", "learner1");
             Engine.RunUntil(() => GUIBase.GUIConsole.GUISceneExist("HallStartAnchor") && !GUIBase.GUIConsole.Loading);
             UIGuiderGlobal.IsForceNewGuider = true;           // the loaded hall asks a new player (HallUILoadFinished)
             UIGuiderGlobal.AdvancedTutorialAskFeedBack(true);
@@ -346,7 +331,7 @@ namespace Game.Tests
 
             int recorder = GameGloble.MainActorID;
             GameGloble.myNetwork.Disconnect(false, true);
-            EnterHall("taper2");
+            EnterHall("taper2", "taper2");
             Engine.RunUntil(() => GameGloble.MainActorID != recorder);   // a later login, of another player: another object id (51)
             int own = GameGloble.MainActorID;
             GameGloble.myNetwork.Disconnect(false, true);     // no server: the packets come from the file
@@ -367,12 +352,11 @@ namespace Game.Tests
         [Fact]
         public void AFriendsRunningFightIsWatchedFromItsStartToItsEnd()
         {
-            Engine.Boot();
             GameGloble.myNetwork.Disconnect(false, true);
             GameNetwork friend = NetworkTests.OtherPlayer("fighter8", "Fighter8");   // the friend, who plays
             try
             {
-                EnterHall("watcher8");
+                EnterHall("watcher8", "watcher8");
                 UIEvent.OnMakeFriend("Fighter8");
                 Engine.RunUntil(() => UIService.Relations.ContainsKey("Fighter8"));   // asked
                 friend.SendPlayerNameMessage("watcher8", 502);   // accepted

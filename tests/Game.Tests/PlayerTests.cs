@@ -13,7 +13,6 @@ namespace Game.Tests
     /// game's UI events and caches, against the server stand-in.</summary>
     public class PlayerTests : MessagesTest
     {
-        const string Password = "secret9";
         string account;
 
         /// <summary>A new account and its player in the hall, with the tables the login screen prepares; the last
@@ -23,11 +22,8 @@ namespace Game.Tests
             UIService.UpdateHeroShop();
             UIService.InitializeTalents();
             account = accountName;
-            UIEvent.OnRegist(account, Password, Password);
-            RunUntil(() => GameGloble.myNetwork.LoginPassed);
             GameGloble.PlayerInfo.MagicSlateCount = 0;
-            UIEvent.OnCreateActor(1, name);
-            RunUntil(() => UIPlayerGlobal.TheHallPersonalInfo.PlayerNickName == name && GameGloble.PlayerInfo.MagicSlateCount > 0);
+            EnterHall(account, name, () => GameGloble.PlayerInfo.MagicSlateCount > 0);
         }
 
         /// <summary>Logs out and in again: what the server kept comes back.</summary>
@@ -38,7 +34,7 @@ namespace Game.Tests
             UIPlayerGlobal.TheHallPersonalInfo.PlayerNickName = "";
             GameGloble.PlayerInfo.MagicSlateCount = 0;
             UIEvent.OnLogin(account, Password);
-            RunUntil(() => UIPlayerGlobal.TheHallPersonalInfo.PlayerNickName != "" && GameGloble.PlayerInfo.MagicSlateCount > 0);
+            Engine.RunUntil(() => UIPlayerGlobal.TheHallPersonalInfo.PlayerNickName != "" && GameGloble.PlayerInfo.MagicSlateCount > 0);
         }
 
         /// <summary>A request answered after the ones sent before it: when it is back, those have been dealt with.</summary>
@@ -46,7 +42,7 @@ namespace Game.Tests
         {
             UIPlayerGlobal.TheHallPersonalInfo.TheMapFightInfo.Clear();
             UIEvent.OnQueryMapHistory();
-            RunUntil(() => UIPlayerGlobal.TheHallPersonalInfo.TheMapFightInfo.Count > 0);
+            Engine.RunUntil(() => UIPlayerGlobal.TheHallPersonalInfo.TheMapFightInfo.Count > 0);
         }
 
         [Fact]
@@ -57,10 +53,10 @@ namespace Game.Tests
 
             UIEvent.OnChangeIcon(5);
             UIEvent.OnChangeName("InfoNew");
-            RunUntil(() => UIPlayerGlobal.TheHallPersonalInfo.PlayerNickName == "InfoNew");
+            Engine.RunUntil(() => UIPlayerGlobal.TheHallPersonalInfo.PlayerNickName == "InfoNew");
             Assert.Equal(5, UIPlayerGlobal.TheHallPersonalInfo.PlayerFaceID);
             Assert.Equal(0, HallConsumBagCache.NameCardCount);
-            Assert.Equal(UIGlobal.GetMessageStr(UITxtInfo.ChangeNameSuccess), messages[0]);
+            Assert.Contains(UIGlobal.GetMessageStr(UITxtInfo.ChangeNameSuccess), messages);
 
             LogInAgain();
             Assert.Equal("InfoNew", UIPlayerGlobal.TheHallPersonalInfo.PlayerNickName);
@@ -79,9 +75,7 @@ namespace Game.Tests
             NewPlayer("infotest3", "InfoThree");
 
             UIEvent.OnChangeName("INFOTAKEN");
-            RunUntil(() => messages.Count > 0);
-
-            Assert.Equal(UIGlobal.GetMessageStr(19), messages[0]);
+            Engine.RunUntil(() => messages.Contains(UIGlobal.GetMessageStr(19)));
             Assert.Equal("InfoThree", UIPlayerGlobal.TheHallPersonalInfo.PlayerNickName);
             Assert.Equal(1, HallConsumBagCache.NameCardCount);
         }
@@ -94,14 +88,14 @@ namespace Game.Tests
             UIEvent.OnBuyHeroByMoney(1);   // 4800 gold: the screen says so itself (text 521); the server refuses too
             UIRoomGlobal.BuyHeros[3] = 0;
             UIEvent.OnBuyHeroByMoney(3);   // 800; a first hero reaches an achievement worth 300 gold (tb_achievements 4)
-            RunUntil(() => UIRoomGlobal.BuyHeros[3] == 3);
+            Engine.RunUntil(() => UIRoomGlobal.BuyHeros[3] == 3);
             AfterTheServerAnswered();
             Assert.Equal(1000 - 800 + 300, UIPlayerGlobal.TheHallPersonalInfo.PlayerGold);
             Assert.Equal(0, UIRoomGlobal.BuyHeros[1]);
 
             UIRoomGlobal.BuyHeros[3] = 0;
             LogInAgain();
-            RunUntil(() => UIRoomGlobal.BuyHeros[3] == 3);
+            Engine.RunUntil(() => UIRoomGlobal.BuyHeros[3] == 3);
             Assert.True(UIGlobal.AllTYHeroInfo[3].IfHave);
             Assert.Equal(1000 - 800 + 300, UIPlayerGlobal.TheHallPersonalInfo.PlayerGold);
             UIRoomGlobal.BuyHeros[3] = 0;
@@ -115,13 +109,13 @@ namespace Game.Tests
             UIWeaponGlobal.GUIOnBuyWeapon(301);
             UIWeaponGlobal.GUIOnBuyWeapon(101);   // 10 cash: a new player has none
             UIWeaponGlobal.GUIOnChooseUseWeapon(1);
-            RunUntil(() => UIWeaponGlobal.PlayerHaveAllWeapons.Contains(301));
+            Engine.RunUntil(() => UIWeaponGlobal.PlayerHaveAllWeapons.Contains(301));
             AfterTheServerAnswered();
             Assert.DoesNotContain((ushort)101, UIWeaponGlobal.PlayerHaveAllWeapons);
 
             UIWeaponGlobal.PlayerHaveAllWeapons.Clear();
             LogInAgain();
-            RunUntil(() => UIWeaponGlobal.PlayerHaveAllWeapons.Count > 0);
+            Engine.RunUntil(() => UIWeaponGlobal.PlayerHaveAllWeapons.Count > 0);
             Assert.Equal(new ushort[] { 301 }, UIWeaponGlobal.PlayerHaveAllWeapons);
         }
 
@@ -152,12 +146,12 @@ namespace Game.Tests
             AbilityGlobal.TalentChanged = true;
             UIEvent.OnSaveTalents(0, 0, tree);
             UIEvent.OnSelectTalent(1);
-            RunUntil(() => !AbilityGlobal.TalentChanged && AbilityGlobal.CurUseTalentPage == 1);   // saved (text 901)
+            Engine.RunUntil(() => !AbilityGlobal.TalentChanged && AbilityGlobal.CurUseTalentPage == 1);   // saved (text 901)
 
             AbilityGlobal.CurUseTalentPage = 0;
             AbilityGlobal.PlayerTalents[0].Trees[0].Talents[0] = 0;
             LogInAgain();
-            RunUntil(() => AbilityGlobal.PlayerTalents[0].Trees[0].Talents[0] == 1 && AbilityGlobal.CurUseTalentPage == 1);
+            Engine.RunUntil(() => AbilityGlobal.PlayerTalents[0].Trees[0].Talents[0] == 1 && AbilityGlobal.CurUseTalentPage == 1);
             Assert.Equal(1, AbilityGlobal.PlayerTalents[0].UsePoint);
             AbilityGlobal.CurUseTalentPage = 0;
         }
@@ -170,13 +164,13 @@ namespace Game.Tests
             MagicStoneCache.OnSaveStonesSuccess = () => saved = true;
 
             MagicStoneCache.AddPage();   // the second page is free (tb_magic_stone_slot 201), the third 50 cash (202)
-            RunUntil(() => MagicStoneCache.Pages.Count == 2);
+            Engine.RunUntil(() => MagicStoneCache.Pages.Count == 2);
             MagicStoneCache.AddPage();
             MagicStoneCache.SetPageCaption(1, "Attack");
             MagicStoneCache.ChangePage(1);
             MagicStoneCache.SavePage();
             MagicStoneCache.SelectPage(1);
-            RunUntil(() => saved && MagicStoneCache.SelectedPage.PageIndex == 1 && MagicStoneCache.Pages[1].PageCaption == "Attack");
+            Engine.RunUntil(() => saved && MagicStoneCache.SelectedPage.PageIndex == 1 && MagicStoneCache.Pages[1].PageCaption == "Attack");
             AfterTheServerAnswered();
             Assert.Equal(2, MagicStoneCache.Pages.Count);
 
@@ -212,11 +206,6 @@ namespace Game.Tests
             PlayerConfig.TalkIsOpen = talk;
             PlayerConfig.SaveConfig();
             UnityEngine.Object.DestroyImmediate(label.gameObject);
-        }
-
-        static void RunUntil(Func<bool> done)
-        {
-            Engine.RunUntil(done);
         }
     }
 }

@@ -7,28 +7,8 @@ using Xunit;
 namespace Game.Tests
 {
     /// <summary>Rooms and matching through the game's own UI events and handlers, against the server stand-in.</summary>
-    public class RoomTests : IDisposable
+    public class RoomTests : MessagesTest
     {
-        public RoomTests()
-        {
-            Engine.Boot();
-        }
-
-        public void Dispose()
-        {
-            GameGloble.myNetwork.Disconnect(false, true);
-            UIGlobal.UIEnable = true;
-        }
-
-        /// <summary>A new player in the hall, with the free heroes.</summary>
-        static void EnterHall(string account, string name)
-        {
-            UIEvent.OnRegist(account, "secret9", "secret9");
-            Engine.RunUntil(() => GameGloble.myNetwork.LoginPassed);
-            UIEvent.OnCreateActor(1, name);
-            Engine.RunUntil(() => UIPlayerGlobal.TheHallPersonalInfo.PlayerNickName == name && UIRoomGlobal.AllHeroList.Contains(1));
-        }
-
         static void LeaveRoom()
         {
             UIRoomGlobal.GUIBackToHall();

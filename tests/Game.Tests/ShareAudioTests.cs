@@ -10,13 +10,8 @@ using Xunit;
 namespace Game.Tests
 {
     /// <summary>Sharing through the sign-in stand-in, and the sounds the game plays, through the game's own code.</summary>
-    public class ShareAudioTests
+    public class ShareAudioTests : MessagesTest
     {
-        public ShareAudioTests()
-        {
-            Engine.Boot();
-        }
-
         static AudioSource[] ListenerSources()
         {
             return GameGloble.mainCamera.GlobalListener.GetComponents<AudioSource>();
@@ -53,6 +48,8 @@ namespace Game.Tests
         [Fact]
         public void AShareAndAnInviteEndCancelledInTheGamesFacebookHandlersAndTakeNoAward()
         {
+            EnterHall("sharer1", "Sharer1");
+            Engine.Hall();
             List<string> logs = new List<string>();
             List<byte> awards = new List<byte>();
             int invited = 0;
@@ -63,14 +60,17 @@ namespace Game.Tests
             UIGlobal.GetFbShareAward += award;
             UIGlobal.ShareFbFriendAdd += added;
             GameObject bar = EngineLoop.OpenPrefab(typeof(MessageBarControl)).gameObject;
+            GameObject friends = EngineLoop.OpenPrefab(typeof(FriendsControl)).gameObject;
             try
             {
                 bar.SendMessage("OnClickLvFBIcon", null, SendMessageOptions.RequireReceiver);   // its level-up share icon
-                SDKManager.AppInvite();   // FriendsControl.OnClickInviteFb, no invite award due
+                friends.SendMessage("OnClickFaceIcon", null, SendMessageOptions.RequireReceiver);   // the invite page
+                friends.SendMessage("OnClickInviteFb", GameObject.Find("000misson/GetBtn"), SendMessageOptions.RequireReceiver);   // none invited yet
             }
             finally
             {
                 UnityEngine.Object.DestroyImmediate(bar);
+                UnityEngine.Object.DestroyImmediate(friends);
                 Application.logMessageReceived -= log;
                 UIGlobal.GetFbShareAward -= award;
                 UIGlobal.ShareFbFriendAdd -= added;

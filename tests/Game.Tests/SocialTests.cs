@@ -25,11 +25,7 @@ namespace Game.Tests
         static void Enter(string nick)
         {
             Leave();
-            UIPlayerGlobal.TheHallPersonalInfo.PlayerNickName = "";
-            UIEvent.OnRegist("social" + nick, "secret1", "secret1");
-            Engine.RunUntil(() => GameGloble.myNetwork.LoginPassed);
-            UIEvent.OnCreateActor(1, nick);
-            Engine.RunUntil(() => UIPlayerGlobal.TheHallPersonalInfo.PlayerNickName == nick);
+            EnterHall("social" + nick, nick);
         }
 
         /// <summary>That player logs in again.</summary>
@@ -37,7 +33,7 @@ namespace Game.Tests
         {
             Leave();
             UIPlayerGlobal.TheHallPersonalInfo.PlayerNickName = "";
-            UIEvent.OnLogin("social" + nick, "secret1");
+            UIEvent.OnLogin("social" + nick, Password);
             Engine.RunUntil(() => UIPlayerGlobal.TheHallPersonalInfo.PlayerNickName == nick);
         }
 

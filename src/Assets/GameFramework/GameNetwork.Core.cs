@@ -12,9 +12,8 @@ namespace Game{
 	
 	/// <summary>
 	/// 网络核心: 连接、接收、消息分发 (其余的部分类文件放各消息的处理和大部分发送).
-	/// Wire rules: packet = [ushort length][ushort message id][payload], little-endian,
-	/// length counts the whole packet. Server -> client packets are plain. Client -> server: the login packets
-	/// (21, 24, 26, 28, 86) are DoMyEncrypt(EncryptKey)'d, the device info (20) is XORMessage'd, all else plain.
+	/// 包格式: [ushort 长度][ushort 消息ID][内容], 小端, 长度含整个包. 服务器发来的包不加密. 发给服务器的: 登录相关的包
+	/// (21, 24, 26, 28, 86) 用 DoMyEncrypt(EncryptKey) 加密, 设备信息(20) 用 XORMessage, 其余不加密.
 	/// </summary>
 	public partial class GameNetwork{
 		
@@ -32,7 +31,6 @@ namespace Game{
 		
 		TCPClient tcpClient = new TCPClient();
 		NetworkStatus tcpStatus = NetworkStatus.IsConnIdle;
-		NetworkStatus netStatus = NetworkStatus.IsConnIdle;
 		List<byte[]> receivedPackets = new List<byte[]>();
 		List<byte[]> localPackets = new List<byte[]>();
 		List<byte[]> nowPackets = new List<byte[]>();
@@ -82,11 +80,6 @@ namespace Game{
 			get{ return loginPassed && !playingRecord; }
 		}
 		
-		/// <summary>连接状态</summary>
-		public NetworkStatus Status{
-			get{ return netStatus; }
-		}
-		
 		public bool Connected(){
 			return tcpClient != null && tcpClient.Connected;
 		}
@@ -124,7 +117,6 @@ namespace Game{
 				return;
 			}
 			connectAgain = true;
-			netStatus = NetworkStatus.IsConnAgainBegin;
 			UIGlobal.GameShowRoundLoad();
 			OpenConnection();
 		}
@@ -134,7 +126,6 @@ namespace Game{
 		/// </summary>
 		void EndConnectAgain(){
 			connectAgain = false;
-			netStatus = NetworkStatus.IsConnAgainEnd;
 			UIGlobal.CloseRoundLoad();
 		}
 		
@@ -148,7 +139,6 @@ namespace Game{
 				tcpClient.Close();
 			}
 			tcpStatus = NetworkStatus.IsDisconnected;
-			netStatus = showAround ? NetworkStatus.IsDisconnected : NetworkStatus.IsDisconnNoAround;
 			remoteOk = false;
 			loginPassed = false;
 			UILoginGlobal.CryptIsOk = false;
@@ -221,14 +211,12 @@ namespace Game{
 		}
 		
 		void OnConnected(){
-			netStatus = NetworkStatus.IsConnected;
 			lastPingTime = Time.time;
 			SendDeviceInfo();
 			SendHandsShake();
 		}
 		
 		void OnConnectFailed(){
-			netStatus = connectAgain ? NetworkStatus.IsConnAgainFailed : NetworkStatus.IsConnFailed;
 			connectAgain = false;
 			LastDisconnectTick = System.Environment.TickCount;
 			UILoginGlobal.RequestedLogin = false;
@@ -240,7 +228,6 @@ namespace Game{
 		}
 		
 		void OnConnectionLost(){
-			netStatus = NetworkStatus.IsDisconnected;
 			remoteOk = false;
 			loginPassed = false;
 			UILoginGlobal.CryptIsOk = false;
@@ -291,7 +278,6 @@ namespace Game{
 		/// </summary>
 		public void PlayRecord(){
 			playingRecord = true;
-			netStatus = NetworkStatus.IsPlayRecord;
 			ownActorID = GameGloble.MainActorID;
 			ResetMessage();
 		}
@@ -301,7 +287,6 @@ namespace Game{
 		/// </summary>
 		public void EndPlayRecord(){
 			playingRecord = false;
-			netStatus = Connected() ? NetworkStatus.IsConnected : NetworkStatus.IsConnIdle;
 			GameGloble.MainActorID = ownActorID;
 		}
 		

@@ -8,9 +8,8 @@ namespace MyNetwork
 {
     /// <summary>
     /// 文件下载器 (VersionUpdater)
-    /// Downloads one file over HTTP on a background thread into a file; when the main address fails it
-    /// tries the reserve address. Update (called each frame on the main thread) reports the end once
-    /// through the finish event: (succeeded, bytes written).
+    /// 在后台线程用 HTTP 把一个文件下载到本地文件; 主地址失败时改用备用地址.
+    /// Update (主线程每帧调用) 通过完成事件报告一次结果: (是否成功, 写入的字节数).
     /// </summary>
     public class TFileDownloader
     {

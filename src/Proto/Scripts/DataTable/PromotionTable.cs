@@ -4,8 +4,8 @@ using BeldeTo;
 namespace Game
 {
     /// <summary>
-    /// 礼包促销 (language pack, tb_GiftPacks.csv): ID, type (2: a hero skin on sale), IconID, name,
-    /// OriginalPrice, NowPrice, then the texts of the things in the pack, one a column.
+    /// 礼包促销 (语言包, tb_GiftPacks.csv): ID, type (2: 打折的英雄皮肤), IconID, name,
+    /// OriginalPrice, NowPrice, 然后是礼包中各物品的文字, 每列一个.
     /// </summary>
     public class TyPromotion
     {

@@ -4,9 +4,9 @@ using BeldeTo;
 namespace Game
 {
     /// <summary>
-    /// 充值项 (tb_recharges.csv): ID, Channel (purchase channel, SDKManager.GetChannel), Flag (store product id),
-    /// Type (PayType), Price, BaseVc (coupons bought), VC (coupons given, with the bonus), appId, wareId, notifyUrl,
-    /// priKey, Describe, OriginalCostorCardID (the month card id of a month card), SubText
+    /// 充值项 (tb_recharges.csv): ID, Channel (购买渠道, SDKManager.GetChannel), Flag (商店的商品ID),
+    /// Type (PayType), Price, BaseVc (买到的点券), VC (给的点券, 含奖励), appId, wareId, notifyUrl,
+    /// priKey, Describe, OriginalCostorCardID (月卡的月卡ID), SubText
     /// </summary>
     public class TyRecharge
     {
@@ -30,7 +30,7 @@ namespace Game
     {
         private static List<TyRecharge> Recharges = new List<TyRecharge>();
 
-        /// <summary>the recharge items sold through one purchase channel</summary>
+        /// <summary>某购买渠道出售的充值项</summary>
         public static List<TyRecharge> FindPurchaseInfoByChannel(int Channel)
         {
             List<TyRecharge> result = new List<TyRecharge>();

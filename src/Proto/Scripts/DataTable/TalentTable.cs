@@ -4,10 +4,10 @@ using BeldeTo;
 namespace Game
 {
     /// <summary>
-    /// 天赋 (tb_talent.csv): TalentID, TalentClass (0 physical, 1 magic, 2 defence), TalentIndex (place in its class),
-    /// TalentIcon, MaxLevel, UpPreTalent (talent that must come first, 0 none), UpPreLevel, UpPrePoints,
-    /// then MaxLevel values, one a level, put into the describe text's {0}.
-    /// Name and describe texts come from the language pack (tb_des_talent.csv, DataTextLoader).
+    /// 天赋 (tb_talent.csv): TalentID, TalentClass (0 物理, 1 魔法, 2 防御), TalentIndex (在其类中的位置),
+    /// TalentIcon, MaxLevel, UpPreTalent (须先学的天赋, 0 无), UpPreLevel, UpPrePoints,
+    /// 然后是 MaxLevel 个数值, 每级一个, 填入描述文字的 {0}.
+    /// 名字和描述文字来自语言包 (tb_des_talent.csv, DataTextLoader).
     /// </summary>
     public class TyTalent
     {

@@ -6,11 +6,10 @@ namespace ClientViewClasses
 {
     /// <summary>
     /// 观战播放
-    /// The watch server sends the fight as segments (MSG_SERVER_VIEW_SHOW_SEG / ACT_SEG: a game time and whole
-    /// game packets). ModeSet(Begin), when the watching client has built its scene, tells the server
-    /// (MSG_VIEW_PLAYER_ENTER) and starts the clock; ProcessView (each fixed frame) hands every packet whose
-    /// segment time has come, after the server's begin delay, to GameNetwork.AddMessage; after the fight's end
-    /// (MSG_SERVER_VIEW_END, End) no segment comes any more, and those that came play on; ViewBreak stops.
+    /// 观战服务器把战斗分段发来 (MSG_SERVER_VIEW_SHOW_SEG / ACT_SEG: 一个游戏时间和若干完整的游戏包).
+    /// ModeSet(Begin): 观战客户端建好场景后通知服务器 (MSG_VIEW_PLAYER_ENTER) 并开始计时; ProcessView (每个固定帧)
+    /// 在服务器的开始延时之后, 把段时间已到的每个包交给 GameNetwork.AddMessage; 战斗结束
+    /// (MSG_SERVER_VIEW_END, End) 后不再收新段, 已收到的继续播放; ViewBreak 停止.
     /// </summary>
     public class ClientView
     {
@@ -28,11 +27,6 @@ namespace ClientViewClasses
 
         /// <summary>服务器延时开始播放的秒数 (MSG_VIEW_BEGIN_DELAY)</summary>
         public ushort BeginDelay = 0;
-
-        public ViewControlMode Mode
-        {
-            get { return mMode; }
-        }
 
         public void ModeSet(ViewControlMode NewMode)
         {
