@@ -24,8 +24,7 @@ namespace Game.Tests
         {
             UIEvent.OnRegist(account, password, password);
             Engine.RunUntil(() => GameGloble.myNetwork.LoginPassed);
-            GameGloble.myNetwork.Disconnect(false, true);
-            UIGlobal.UIEnable = true;
+            Leave();
         }
 
         [Fact]
@@ -57,8 +56,7 @@ namespace Game.Tests
             UIEvent.OnLogin("tester3", "secret3");   // on the same connection: the server takes it after the change
             Engine.RunUntil(() => messages.Contains(UIGlobal.GetMessageStr(4)));
 
-            GameGloble.myNetwork.Disconnect(false, true);
-            UIGlobal.UIEnable = true;
+            Leave();
             UIEvent.OnLogin("tester3", "changed3");
             Engine.RunUntil(() => GameGloble.myNetwork.LoginPassed);
         }
@@ -67,8 +65,7 @@ namespace Game.Tests
         public void ARoleNameThatAnotherPlayerHasIsRefused()
         {
             EnterHall("tester4", "Taken");
-            GameGloble.myNetwork.Disconnect(false, true);
-            UIGlobal.UIEnable = true;
+            Leave();
             UIEvent.OnRegist("tester5", "secret5", "secret5");
             Engine.RunUntil(() => GameGloble.myNetwork.LoginPassed);
 
@@ -95,8 +92,7 @@ namespace Game.Tests
                 UnityEngine.Object.DestroyImmediate(login.gameObject);
             }
 
-            GameGloble.myNetwork.Disconnect(false, true);
-            UIGlobal.UIEnable = true;
+            Leave();
             UIEvent.OnLogin("binder1", "secret");
             Engine.RunUntil(() => GameGloble.myNetwork.LoginPassed);
             Assert.True(BindPhoneCache.IsBind);   // the login's bind flag: no more asking
@@ -110,8 +106,7 @@ namespace Game.Tests
             BindPhoneCache.OnUseBindPhoneChangePassword = results.Add;
             BindPhoneCache.BindPhone("13800000012", "86", LogInAndGetBindingCode("binder2", "13800000012"));
             Engine.RunUntil(() => results.Count == 1);
-            GameGloble.myNetwork.Disconnect(false, true);
-            UIGlobal.UIEnable = true;
+            Leave();
 
             BindPhoneCache.GetVerifyCode("13800000012");   // logged out: connects, then asks
             string code = CodeSent("SMS to 13800000012");

@@ -77,6 +77,12 @@ namespace Game.Tests
         public virtual void Dispose()
         {
             UIGlobal.ShowMessageBarInfo -= OnMessage;
+            Leave();
+        }
+
+        /// <summary>Logs out, and the screens answer again.</summary>
+        protected static void Leave()
+        {
             GameGloble.myNetwork.Disconnect(false, true);
             UIGlobal.UIEnable = true;
         }

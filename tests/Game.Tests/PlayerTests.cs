@@ -29,8 +29,7 @@ namespace Game.Tests
         /// <summary>Logs out and in again: what the server kept comes back.</summary>
         void LogInAgain()
         {
-            GameGloble.myNetwork.Disconnect(false, true);
-            UIGlobal.UIEnable = true;
+            Leave();
             UIPlayerGlobal.TheHallPersonalInfo.PlayerNickName = "";
             GameGloble.PlayerInfo.MagicSlateCount = 0;
             UIEvent.OnLogin(account, Password);
@@ -70,8 +69,7 @@ namespace Game.Tests
         public void ATakenNameIsRefusedAndTheNameCardKept()
         {
             NewPlayer("infotest2", "InfoTaken");
-            GameGloble.myNetwork.Disconnect(false, true);
-            UIGlobal.UIEnable = true;
+            Leave();
             NewPlayer("infotest3", "InfoThree");
 
             UIEvent.OnChangeName("INFOTAKEN");

@@ -15,12 +15,6 @@ namespace Game.Tests
     /// </summary>
     public class SocialTests : MessagesTest
     {
-        static void Leave()
-        {
-            GameGloble.myNetwork.Disconnect(false, true);
-            UIGlobal.UIEnable = true;
-        }
-
         /// <summary>A new account and its player, in the hall.</summary>
         static void Enter(string nick)
         {
