@@ -24,7 +24,7 @@ namespace UnityEngine
         /// <summary>Stand-in only: the finger on the screen, null when none.</summary>
         public static int? HeldFinger;
 
-        public static Touch[] touches { get { return HeldFinger >= 0 ? new[] { new Touch { fingerId = HeldFinger.Value } } : new Touch[0]; } }
+        public static Touch[] touches { get { return HeldFinger != null ? new[] { new Touch { fingerId = HeldFinger.Value } } : new Touch[0]; } }
         public static int touchCount { get { return touches.Length; } }
         public static Touch GetTouch(int index) { return touches[index]; }
         public static Vector3 mousePosition { get { return Vector3.zero; } }
