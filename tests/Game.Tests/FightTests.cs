@@ -228,8 +228,12 @@ namespace Game.Tests
             Engine.RunUntil(() => UIRoomGlobal.ChatInfo.Count == told + 1);
             Assert.Contains("drew first blood", UIRoomGlobal.ChatInfo[told]);
 
+            UIEvent.OnFightingShop();                         // the fight menu, its recommended pages
+            Engine.RunUntil(() => UIGlobal.shopRecommendOneInfo[5].ID != 0);
+            FightingMainMenu menu = (FightingMainMenu)EngineLoop.OpenPrefab(typeof(FightingMainMenu));
             UIEvent.OnBuyItem(101);                           // the Iron Sword (300), from the kill's gold
             Engine.RunUntil(() => UIGlobal.playerBagItem[0].ID == 101);
+            Engine.RunUntil(() => menu.EarlierStageEquips.transform.FindChild("Equip5/Price").GetComponent<UILabel>().text == "600");   // the sixth, the Great Sword
             UIEvent.OnQueryItemInfo(201, true, false);        // the Great Sword, whose part is the sword
             Assert.Equal(600, UIGlobal.playerEquipInfo.Price);   // its step (900 less the sword's 300)
             UIEvent.OnBuyItem(201);

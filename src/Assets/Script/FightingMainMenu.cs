@@ -1140,7 +1140,7 @@ public class FightingMainMenu : MonoBehaviour
         if (!isCreate[0] || NowState != 0)
             return;
 
-        for (int i = 0; i < 5; i++)
+        for (int i = 0; i < 6; i++)
         {
             if (UIGlobal.shopRecommendOneInfo[i] != null && UIGlobal.shopRecommendOneInfo[i].ID > 0)
             {
@@ -1263,7 +1263,7 @@ public class FightingMainMenu : MonoBehaviour
     }
     public void UpdateReEquipPrice()
     {
-        for (int i = 0; i < 5; i++)
+        for (int i = 0; i < 6; i++)
         {
             if (UIGlobal.shopRecommendOneInfo[i] != null && UIGlobal.shopRecommendOneInfo[i].ID > 0)
                 EarlierStageEquips.transform.FindChild("Equip" + i.ToString()).FindChild("Price").GetComponent<UILabel>().text = UIGlobal.shopRecommendOneInfo[i].Price.ToString();
