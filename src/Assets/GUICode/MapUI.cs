@@ -336,12 +336,16 @@ public class MapUI : MonoBehaviour
 	{
 		if ( FirstTouch )
 		{
-			if ( Vector2.Distance(TouchMapBegin,GetNowPressPosition()) > 50 )
+			if ( Input.touchCount > 0 && Vector2.Distance(TouchMapBegin,GetNowPressPosition()) > 50 )
 			{
 				SetMapScale(true);
 			}
 			
-			if ( Input.touchCount == 0 || Input.touches[0].phase == TouchPhase.Ended )
+			if ( Input.touchCount == 0 )
+			{
+				FirstTouch = false;
+			}
+			else if ( Input.touches[0].phase == TouchPhase.Ended )
 			{
 				TouchMapEnd.y = Input.touches[0].position.y;
 				FirstTouch = false;
@@ -376,6 +380,11 @@ public class MapUI : MonoBehaviour
 			rayObj = UICamera.hoveredObject;
 			if ( rayObj == null || rayObj.name != mapSprite.gameObject.name )
 			{
+				if ( TouchManager.Release(FingerID) )
+				{
+					GUIGlobal.UIGlobal.GUIOnReleaseMiniMap(mPos.x, mPos.y);
+					Pressed = false;
+				}
 				return;
 			}
 			//2.根据手指位置.得出点击位置
@@ -460,6 +469,11 @@ public class MapUI : MonoBehaviour
 				if ( temp != null )
 				{
 					MapObjList.Remove(temp);
+					Destroy(temp.mapSpriteobj);
+					if ( temp.mapHeroHeadFm != null )
+					{
+						Destroy(temp.mapHeroHeadFm);
+					}
 				}
 			}
 		}
