@@ -823,6 +823,11 @@ public class FightingSkill : MonoBehaviour
 			ActiveSkillObj[SkillIndex].SetActive(isShow);
 			IsActive[SkillIndex] = isActive;
 		}
+		else
+		{
+			ActiveSkillObj[SkillIndex].SetActive(false);
+			IsActive[SkillIndex] = false;
+		}
 	}
 	
 	public void PassivitySkillOut()
