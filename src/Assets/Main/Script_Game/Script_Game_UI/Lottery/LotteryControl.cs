@@ -343,6 +343,7 @@ public class LotteryControl : MonoBehaviour
                 return false;
             }
         }
+        CancelInvoke("OutOfService");
         GUIGlobal.UILotteryGlobal.LotteryOnStartDraw(lotteryType);
         Invoke("OutOfService", 10f);
         return true;
