@@ -60,6 +60,10 @@ public class UIWeaponShow : MonoBehaviour
     /// 在这个平面上展示的枪的实例化出来的对象
     /// </summary>
     private List<GameObject> AllInsWeaponObjList = new List<GameObject>();
+    /// <summary>
+    /// 为每把枪创建的渲染贴图
+    /// </summary>
+    private List<RenderTexture> WeaponRenderTextureList = new List<RenderTexture>();
 
     
     void Start()
@@ -175,6 +179,12 @@ public class UIWeaponShow : MonoBehaviour
             DestroyImmediate(AllInsWeaponObjList[i], true);
         }
         AllInsWeaponObjList.Clear();
+        for (int i = 0; i < WeaponRenderTextureList.Count; ++i)
+        {
+            WeaponRenderTextureList[i].Release();
+            Destroy(WeaponRenderTextureList[i]);
+        }
+        WeaponRenderTextureList.Clear();
 
 
         //数量不对等的时候，
@@ -227,6 +237,7 @@ public class UIWeaponShow : MonoBehaviour
             
             //做一些记录，将当前的枪的摄像头的输出的那块屏幕大小的贴图记录出来。
             RenderTexture renderTexture = new RenderTexture(512, 512, 24);
+            WeaponRenderTextureList.Add(renderTexture);
             UITexture t = WeaponTextureList[i].transform.FindChild("WeaponTexture").GetComponent<UITexture>();
             t.mainTexture = WeaponCameraList[i].GetComponent<Camera>().targetTexture = renderTexture;
 
