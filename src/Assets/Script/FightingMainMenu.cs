@@ -588,10 +588,13 @@ public class FightingMainMenu : MonoBehaviour
         TemTra = Pages[4].transform.FindChild("TouchSensitivity").FindChild("Slider");
         TemTra.GetComponent<UISlider>().value = PlayerConfig.CameraSensitivity;
 
-        CreateFunctionContent();
-        for (int i = 0; i < FunctionScroll.Length; i++)
+        if (!isCreate[4])
         {
-            FunctionScroll[i].transform.GetComponent<UIPanel>().onClipMove += OnFuncTionMove;
+            CreateFunctionContent();
+            for (int i = 0; i < FunctionScroll.Length; i++)
+            {
+                FunctionScroll[i].transform.GetComponent<UIPanel>().onClipMove += OnFuncTionMove;
+            }
         }
     }
 
@@ -977,9 +980,10 @@ public class FightingMainMenu : MonoBehaviour
 
         UILabel Temlabel = EquipDes.transform.FindChild("DesPanel").FindChild("Des").GetComponent<UILabel>();
         EquipDes.transform.FindChild("DesPanel").GetComponent<UIScrollView>().ResetPosition();
-        Temlabel.GetComponent<UILabel>().text = GUIGlobal.UIGlobal.playerEquipInfo.Describe[0];
-        if (GUIGlobal.UIGlobal.playerEquipInfo.Describe != null)
+        Temlabel.GetComponent<UILabel>().text = string.Empty;
+        if (GUIGlobal.UIGlobal.playerEquipInfo.Describe != null && GUIGlobal.UIGlobal.playerEquipInfo.Describe.Length > 0)
         {
+            Temlabel.text = GUIGlobal.UIGlobal.playerEquipInfo.Describe[0];
             for (int i = 1; i < GUIGlobal.UIGlobal.playerEquipInfo.Describe.Length; i++)
             {
                 if (GUIGlobal.UIGlobal.playerEquipInfo.Describe[i] != null)
