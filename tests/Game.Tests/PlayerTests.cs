@@ -193,6 +193,10 @@ namespace Game.Tests
 
             option.OnClickTerrainButton(label);
             option.OnClickTalkButton(label);
+            EngineLoop.Run(0.1f);
+            option.OnClickUseHandleModel(label);   // the handle mode and back: the shortcut lists are made once
+            option.OnClickUseHandleModel(label);
+            Assert.Equal(10, option.FunctionScroll[0].transform.FindChild("UIWrap Content").childCount);
             UnityEngine.Object.DestroyImmediate(option.gameObject);   // leaving the screen saves (OnDisable)
             PlayerConfig.TerrainQuality = terrain;
             PlayerConfig.TalkIsOpen = talk;

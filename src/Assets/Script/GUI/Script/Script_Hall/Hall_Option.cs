@@ -21,6 +21,7 @@ public class Hall_Option : MonoBehaviour {
     public UILabel[] FunctionDescribe = new UILabel[4];
     public GameObject FunctionModel;
     int[] NowFuncType = new int[4];
+    bool isFunctionCreated = false;
     #endregion
 
     #region 操作设置
@@ -323,9 +324,12 @@ public class Hall_Option : MonoBehaviour {
         #endregion
 
         #region 功能快捷键设置初始化
-        CreateFunctionContent();
-        for (int i = 0; i < FunctionScroll.Length; i++) {
-            FunctionScroll[i].transform.GetComponent<UIPanel>().onClipMove += OnFunctionMove;
+        if (!isFunctionCreated) {
+            isFunctionCreated = true;
+            CreateFunctionContent();
+            for (int i = 0; i < FunctionScroll.Length; i++) {
+                FunctionScroll[i].transform.GetComponent<UIPanel>().onClipMove += OnFunctionMove;
+            }
         }
         #endregion
     }
@@ -947,6 +951,7 @@ public class Hall_Option : MonoBehaviour {
             for (int i = Video.Count; i < TemVideoList.Count; i++) {
                 Destroy(TemVideoList[i]);
             }
+            TemVideoList.RemoveRange(Video.Count, TemVideoList.Count - Video.Count);
         }
 
         UpdateVideoInfo(Type, Video, TemVideoList);
