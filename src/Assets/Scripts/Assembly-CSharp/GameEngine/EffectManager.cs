@@ -359,7 +359,7 @@ namespace GameEngine
 			else if (FirstEffect.SpecialType == EffectSpace.EffectSpecialType.OnlyMainActor)
 			{
 			    ActorController SourceActor = Source.GetComponent<ActorController>();
-				ActorController TargetActor = Target.GetComponent<ActorController>();
+				ActorController TargetActor = Target != null ? Target.GetComponent<ActorController>() : null;
 				if (SourceActor != GameGloble.MainActor && TargetActor != GameGloble.MainActor)
 					return;
 			}
