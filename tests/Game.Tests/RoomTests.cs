@@ -2,6 +2,7 @@ using System;
 using System.Linq;
 using GameUI;
 using GUIGlobal;
+using UnityEngine;
 using Xunit;
 
 namespace Game.Tests
@@ -37,6 +38,41 @@ namespace Game.Tests
             Assert.Equal(1, UIRoomGlobal.roomPlayers[0].HeroID);
             Assert.Equal(3, UIRoomGlobal.roomPlayers[2].HeroID);   // the bot's: the last hero its camp lacks
             LeaveRoom();
+        }
+
+        [Fact]
+        public void ACompetitionRoomRefusedForTooFewHeroesIsNotEnteredByTheNextEnter()
+        {
+            GameGloble.myNetwork.Disconnect(false, true);
+            GameNetwork owner = NetworkTests.OtherPlayer("roomer3", "Roomer3");
+            GameNetwork referee = NetworkTests.OtherPlayer("roomer4", "Roomer4");
+            try
+            {
+                owner.SendCreateRoom("Plain", "", 2, 0);
+                Engine.RunUntil(() => GameServerProcess.Output.Any(line => line.Contains("create room 'Plain'")));
+                referee.SendCreateRoom("Cup", "", 2, 1);
+                EnterHall("roomer5", "Roomer5");
+                GameObject rooms = UnityEngine.EngineLoop.OpenPrefab(typeof(SelfGame)).gameObject;
+                UIGlobal.GUIOnUpdateRoomList(0);
+                Engine.RunUntil(() => UIGlobal.roomList.Exists(room => room.RoomName == "Cup"));
+                int cup = UIGlobal.roomList.FindIndex(room => room.RoomName == "Cup");
+                ushort cupID = UIGlobal.roomList[cup].RoomID;
+
+                rooms.SendMessage("OnClickChooseRoom", GameObject.Find(cup.ToString("000") + "Room"), SendMessageOptions.RequireReceiver);
+                rooms.SendMessage("OnClickEnterRoom", null, SendMessageOptions.RequireReceiver);
+                Assert.Contains(UIGlobal.GetMessageStr(130), messages);
+                rooms.SendMessage("OnClickEnterRoom", null, SendMessageOptions.RequireReceiver);   // nothing chosen now
+                UIGlobal.roomList.Clear();
+                UIGlobal.GUIOnUpdateRoomList(0);   // answered after what was sent before it
+                Engine.RunUntil(() => UIGlobal.roomList.Count > 0);
+                UnityEngine.Object.DestroyImmediate(rooms);
+                Assert.DoesNotContain(GameServerProcess.Output, line => line.Contains("enter room " + cupID + ":"));
+            }
+            finally
+            {
+                owner.Disconnect(false, true);
+                referee.Disconnect(false, true);
+            }
         }
 
         [Fact]

@@ -304,7 +304,7 @@ public class SelfGame : MonoBehaviour
         if (UIGlobal.roomList[RoomIndex].IsCompetition && UIRoomGlobal.AllHeroList.Count < 16)
         {
             UIGlobal.GameShowmessageBarInfo(theMessageType.Notice, UIGlobal.GetMessageStr(130), null);
-            RoomIndex = 0;
+            RoomIndex = -1;
             return;
         }
 
