@@ -37,6 +37,7 @@ public class UICommonMessage : MonoBehaviour
     //---------------------------------------------------------
     public void ShowCommonMessage(string str,string IconName,string Count, NormalEvent ConfirmEvent)
     {
+        CancelInvoke("CloseThis");
         gameObject.SetActive(true);
         CommonString.text = str;
         CommonIcon.spriteName = IconName;
