@@ -32,6 +32,7 @@ public class UILvMessage : MonoBehaviour
     //---------------------------------------------------------
     public void ShowLvMessage(string lvString, NormalEvent ConfirmEvent)
     {
+        CancelInvoke("CloseThis");
         gameObject.SetActive(true);
         LvString.text = lvString;
         LvEvent = ConfirmEvent;
