@@ -28,8 +28,8 @@ public class UISurroundPointRotation : MonoBehaviour
         {
             i = 0;
         }
-        float x = Radius * Mathf.Cos(Angle * i);
-        float y = Radius * Mathf.Sin(Angle * i);
+        float x = Radius * Mathf.Cos(Angle * i * Mathf.Deg2Rad);
+        float y = Radius * Mathf.Sin(Angle * i * Mathf.Deg2Rad);
         transform.localPosition = new Vector3(x, y, 0);
         i++;
     }
