@@ -334,13 +334,13 @@ public class Hall_Videotape : MonoBehaviour {
         {
             FightInfoPanel.SetActive(false);
             TweenPosition.Begin(FightInfoButton, 0.2f, new Vector3(500, -310, 0));
-            EventDelegate.Add(FightInfoButton.GetComponent<TweenPosition>().onFinished, FightMoveFinished);
+            EventDelegate.Set(FightInfoButton.GetComponent<TweenPosition>().onFinished, FightMoveFinished);
         }
         else
         { 
             EquipPanel.SetActive(false);
             TweenPosition.Begin(FightInfoButton, 0.2f, new Vector3(500, 100, 0));
-            EventDelegate.Add(FightInfoButton.GetComponent<TweenPosition>().onFinished, FightingInfoFinshed);
+            EventDelegate.Set(FightInfoButton.GetComponent<TweenPosition>().onFinished, FightingInfoFinshed);
         }
     }
 
@@ -352,7 +352,7 @@ public class Hall_Videotape : MonoBehaviour {
             return;
         EquipPanel.SetActive(false);
         TweenPosition.Begin(FightInfoButton, 0.2f, new Vector3(500, 100, 0));
-        EventDelegate.Add(FightInfoButton.GetComponent<TweenPosition>().onFinished, FightingInfoFinshed);
+        EventDelegate.Set(FightInfoButton.GetComponent<TweenPosition>().onFinished, FightingInfoFinshed);
     }
 
     void FightMoveFinished()
