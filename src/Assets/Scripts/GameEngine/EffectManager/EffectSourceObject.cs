@@ -317,6 +317,11 @@ namespace EffectSpace
                 EffectObject EffectObj = FindEffect(ReadyEffectIDs[i]);
                 if (EffectObj != null)
                 {
+                    int OverlayID = EffectObj.TEffectInfo.ID;
+                    if (EffectObj.OverlayFlag == true && EffectCountDict.ContainsKey(OverlayID) && EffectCountDict[OverlayID] > 0)
+                    {
+                        EffectCountDict[OverlayID] -= 1;
+                    }
                     EffectObj.Destroy();
                     if (EffectList.Contains(EffectObj))
                     {
