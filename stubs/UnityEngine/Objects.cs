@@ -494,6 +494,8 @@ namespace UnityEngine
 
         public Coroutine StartCoroutine(IEnumerator routine) { return EngineLoop.StartCoroutine(this, routine, null); }
 
+        public Coroutine StartCoroutine(string methodName) { return StartCoroutine(methodName, null); }
+
         public Coroutine StartCoroutine(string methodName, object value)
         {
             var m = Messages.Find(GetType(), methodName, value);

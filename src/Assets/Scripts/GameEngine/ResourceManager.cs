@@ -104,7 +104,7 @@ namespace GameEngine
                 LoadFinishEvents = PrepareListLoadFinishEvents;
                 PrepareListLoadFinishEvents = null;
 
-                StartCoroutine(LoadRescource());
+                StartCoroutine("LoadRescource");
                 Loading = true;
                 PrepareLoading = false;
             }
@@ -213,7 +213,7 @@ namespace GameEngine
                             else
                             { NowObjectType = ResourceType.RT_Unknow; }
 
-                            if (NowObjectType != NowAssetFile.Type) { continue; }//如果不是这个类型的素材,跳过下面的内容
+                            if (NowObjectType != NowAssetFile.Type) { NowObjectType = ResourceType.RT_Unknow; }//如果不是这个类型的素材,跳过下面的添加
 
                             //根据素材的类型运行对应的添加方法
                             if (NowObjectType == ResourceType.RT_Audio)
@@ -356,7 +356,8 @@ namespace GameEngine
             switch (Type)
             {
                 case ResourceType.RT_SceneObject:
-                    GameObjectList.RemoveAsset(ResourceName);
+                    MeshList.RemoveAsset(ResourceName);
+                    MaterialList.RemoveAsset(ResourceName);
                     break;
                 case ResourceType.RT_Prefab:
                     PrefabList.RemoveAsset(ResourceName);
@@ -579,6 +580,7 @@ namespace GameEngine
             if (Loading)
             {
                 StopCoroutine("LoadRescource");
+                Loading = false;
             }
             else
             {
@@ -619,6 +621,10 @@ namespace GameEngine
                 for (int a = 0; a < OutFile.ResourcesNames.Count; a++)
                 {
                     ReleaseResource(OutFile.ResourcesNames[a], OutFile.Type);
+                }
+                if (OutFile.Type == ResourceType.RT_SceneObject)
+                {
+                    GameObjectList.RemoveAsset(AssetName);
                 }
                 AssetFileList.Remove(OutFile);
                 Resources.UnloadUnusedAssets();
