@@ -144,6 +144,7 @@ public class Hall_Video : MonoBehaviour
             {
                 Destroy(VideoList[i]);
             }
+            VideoList.RemoveRange(Video.Count, VideoList.Count - Video.Count);
         }
         UpdateVideoInfo(Type, Video, VideoList);
         if (Type == 0)
