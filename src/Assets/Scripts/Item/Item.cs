@@ -149,7 +149,7 @@ namespace Game
                     LoadItem.ItemClass = byte.Parse(grid[j][i++]);
                     LoadItem.ItemType = byte.Parse(grid[j][i++]);
                     LoadItem.Level = byte.Parse(grid[j][i++]);
-                    if (LoadItem.ItemClass == 1 && LoadItem.Level == 1)
+                    if (LoadItem.ItemClass == 1 && LoadItem.Level == 1 && m_Count < firstItems.Length)
                     {
                         firstItems[m_Count++] = LoadItem.ID;
                     }
