@@ -174,6 +174,8 @@ public class NewsControl : MonoBehaviour
             else
             {
                 DestroyImmediate(NewsList[i]);
+                NewsList.RemoveAt(i);
+                i--;
             }
         }
         GUIGlobal.UIGlobal.ToGride(CheckList[0]);
