@@ -591,9 +591,10 @@ public class Hall_DefineEquip : MonoBehaviour
     {
         DesName.text = GUIGlobal.UIGlobal.playerEquipInfo.Name;
         EquipDes.transform.FindChild("DesPanel").GetComponent<UIScrollView>().ResetPosition();
-        DesLab.text = GUIGlobal.UIGlobal.playerEquipInfo.Describe[0];
-        if (GUIGlobal.UIGlobal.playerEquipInfo.Describe != null)
+        DesLab.text = string.Empty;
+        if (GUIGlobal.UIGlobal.playerEquipInfo.Describe != null && GUIGlobal.UIGlobal.playerEquipInfo.Describe.Length > 0)
         {
+            DesLab.text = GUIGlobal.UIGlobal.playerEquipInfo.Describe[0];
             for (int i = 1; i < GUIGlobal.UIGlobal.playerEquipInfo.Describe.Length; i++)
             {
                 if (GUIGlobal.UIGlobal.playerEquipInfo.Describe[i] != null)
