@@ -127,6 +127,8 @@ public class TyHeroWeapon : MonoBehaviour
 
     private void SetEffect()
     {
+        if (BoneRoot == null)
+            return;
         for (int i = 0; i < EffectNameList.Count; i++)
         {
             GameObject Eft = FindEffectObject(EffectNameList[i]);
