@@ -932,7 +932,7 @@ namespace GameUI
             if (GameGloble.localMessageLoop != null)
                 GameGloble.localMessageLoop.AddUISceneLoadInfo(UISceneLoadType.LoadHallHero);
             else
-                UIService.LoadHallDayTask();
+                UIService.LoadHallHeroScene();
         }
 
         public static void OnGetLoginReward()
