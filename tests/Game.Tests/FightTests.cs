@@ -129,6 +129,15 @@ namespace Game.Tests
             GameGloble.MainActor.AttackTarget(bot);
             Engine.RunUntil(() => bot.HP < bot.MaxHP);
             Assert.Equal(bot.MaxHP - GameGloble.ActorData.FightAbility.Attack, bot.HP);   // no armor
+
+            // the fight menu's skill pages (place 1), one skill after another: each shows its own cooldown and range
+            foreach (ushort skill in new ushort[] { 1011, 1041 })
+            {
+                UIEvent.OnGetSkillID(skill, 1);
+                Assert.Equal(skill, UIRoomGlobal.skillType.SkillID);
+                Assert.Equal(SkillDescribeList.FindDescribe(skill).CDTime / 10f, UIRoomGlobal.skillType.SkillCoolTime);
+                Assert.Equal(SkillDescribeList.FindDescribe(skill).DoRange / 100f, UIRoomGlobal.skillType.SkillRange);
+            }
         }
     
         [Fact]

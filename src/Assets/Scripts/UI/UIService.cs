@@ -924,7 +924,7 @@ namespace GameUI
 			if (GameGloble.gameState == GameState.GAME_ROOM || GameGloble.gameState == GameState.GAME_HALL || (isMainMenu && GameGloble.gameState == GameState.GAME_FIGHTING))
 			{
 				skillType.SkillDescribe = SkillDesList.GetDescribe(skillID);
-				SKillType roomSkillType = UIRoomGlobal.skillType;
+				SKillType roomSkillType = skillType;
 				UIRoomGlobal.skillType = skillType;
 				roomSkillType.SkillDescribe = skillType.SkillDescribe;
 				roomSkillType.SKillName = skillType.SKillName;
