@@ -306,7 +306,7 @@ public class PersonnalInfoControl : MonoBehaviour {
             FirstWinTime.text = TimeStr;
         }
 
-        if (isCheckFirstTime)
+        if (isCheckFirstTime && null != FirstWinBuff)
         {
             BuffDes.text = FirstWinBuff.BuffInfo.Describe + "\n\n" + TimeStr;
         }
@@ -944,6 +944,10 @@ public class PersonnalInfoControl : MonoBehaviour {
     void OnDestroy()
     {
         UIPlayerGlobal.thePersonnalInfoControl = null;
+        if (UICache.HallBuffCache.OnHallBuffsChanged == new UICache.NormalEventHandler(UpdateBuff))
+        {
+            UICache.HallBuffCache.OnHallBuffsChanged = null;
+        }
     }
 
     void OnEnable()
