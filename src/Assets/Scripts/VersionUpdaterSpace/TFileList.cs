@@ -212,6 +212,8 @@ namespace VersionUpdaterSpace
             }
 
             UselessList = new List<string>();
+            for (int i = 0; i < OldListComparing.Count; i++)
+                UselessList.Add(OldListComparing[i].Name);
             return FileListNeedUpdate;
         }
     }
