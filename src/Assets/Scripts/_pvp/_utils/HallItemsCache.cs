@@ -245,7 +245,9 @@ namespace UICache
                         HallBuff.SetBuffDayCountDescribe(datas[i][dataIndex]);
                     }
                 }
-                finally { }
+                catch (Exception ex) {
+                    Debug.LogError("Load HallItem describe error. Line:" + i + " Error:" + ex);
+                }
             }
 
             NotifyLoadConsumDescribeFinish();
