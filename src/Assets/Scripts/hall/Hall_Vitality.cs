@@ -154,13 +154,14 @@ public class Hall_Vitality : MonoBehaviour {
                 MissionObjList.Add(tempGameobject);
             }
         }
-        for (int i = 0; i < GUIGlobal.UIPlayerGlobal.AllPlayerMission.Count; i++)//排序：任务达成的提前，已领取的丢最后
+        for (int i = 0, n = GUIGlobal.UIPlayerGlobal.AllPlayerMission.Count; n > 0; i++, n--)//排序：任务达成的提前，已领取的丢最后
         {
             GUIGlobal.PlayerVitalityMission theMission = GUIGlobal.UIPlayerGlobal.AllPlayerMission[i];
             if( GUIGlobal.UIPlayerGlobal.VitalityProgress[theMission.ID - 1] == 255)
             {
                 GUIGlobal.UIPlayerGlobal.AllPlayerMission.RemoveAt(i);
                 GUIGlobal.UIPlayerGlobal.AllPlayerMission.Add(theMission);
+                i--;
             }
             else if(GUIGlobal.UIPlayerGlobal.VitalityProgress[theMission.ID-1]>=theMission.Times)
             {
