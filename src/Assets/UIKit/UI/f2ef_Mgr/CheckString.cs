@@ -21,7 +21,7 @@ public class CheckString
         {
             char ch = (char)str[i];
             //如果是结束符,回到左边界,继续下一行
-            if (ch == '\r')
+            if (ch == '\r' || ch == '\n')
             {
                 FilterString.Add(SaveUp);
                 SaveUp = string.Empty;
