@@ -241,7 +241,7 @@ public class FightingArmyList : MonoBehaviour
     /// </summary>
     private void InstantiateAllArmyObj(List<ArmyHeroInfo> Army, GameObject Parent, int Length, string objName)
     {
-        for (int i = 0; i < Length; i++)
+        for (int i = Army.Count; i < Length; i++)
         {
             ArmyHeroInfo NewArmyHeroInfo = new ArmyHeroInfo();
             GameObject NewPlayerModel = (GameObject)Instantiate(HeroInfoModel, HeroInfoModel.transform.position, Quaternion.identity);
