@@ -30,7 +30,7 @@ namespace UITutorialsConditionDetectionSpace
                 return;
 
             if (GameGloble.MainActor != null &&
-                Vector3.Distance(GameGloble.MainActor.transform.position, TargetPosition) < Radius)
+                Vector3.Distance(GameGloble.MainActor.transform.position, TargetPosition) > Radius)
             {
                 End();
             }
@@ -224,7 +224,7 @@ namespace UITutorialsConditionDetectionSpace
                 return;
 
             ActorController Actor = GameGloble.FindActor(ObjectID);
-            if (Actor.Camp != MainActorCamp && Actor.role.ActorType == TargetType &&
+            if (Actor != null && Actor.Camp != MainActorCamp && Actor.role.ActorType == TargetType &&
                 MyGeometry.PosDistanceXZ(Actor.Position, GameGloble.MainActor.Position) <= Range)
             {
                 NowCount++;
