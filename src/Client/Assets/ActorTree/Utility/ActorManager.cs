@@ -22,6 +22,7 @@ namespace GameEngine
         }
 
         static private bool ActorListChanged = false;
+        static private byte FriendListCamp = 0;
 
         static public GameObject AddActor(int ActorID, string RoleModel)
         {
@@ -438,12 +439,13 @@ namespace GameEngine
 
         static public List<ActorController> GetAllFriend(byte Camp)
         {
-            if (ActorListChanged == false)
+            if (ActorListChanged == false && FriendListCamp == Camp)
             {
                 return FriendList;
             }
             
             ActorListChanged = false;
+            FriendListCamp = Camp;
             FriendList.Clear();
             GameObject actor = null;
             for (int i = 0; i < actorList.Count; i += 1)
@@ -484,7 +486,7 @@ namespace GameEngine
                     }
                 }
             }
-            ActorListChanged = false;
+            ActorListChanged = true;
             return FriendList;
         }
 
