@@ -120,6 +120,7 @@ namespace GUIBase
             }
 
             ResourceManager.sharedManager.AddFileList(loadlist, ResourceType.RT_Prefab, false);
+            loadlist = new List<string>();
 
             for (int i = 0; i < Info.UseAudio.Count; i++)
             {
@@ -223,7 +224,7 @@ namespace GUIBase
                 if (go == null)
                 {
                     Debug.Log("ScenePrefab is null! :" + scene.Name);
-                    return;
+                    continue;
                 }
                 go.SetActive(false);
                 GameObject sceneobject = (GameObject)GameObject.Instantiate(go);
@@ -344,7 +345,7 @@ namespace GUIBase
             callEvent.AddRange(LoadingFinishEventList);
             for (int i = 0; i < callEvent.Count; i++)
             {
-                callEvent[i]();
+                if (callEvent[i] != null) callEvent[i]();
             }
 
             LoadingList.Clear();
@@ -361,6 +362,7 @@ namespace GUIBase
         {
             if (ResourcesList.ContainsKey(ResourceName))
             {
+                if (FinishEvent != null) FinishEvent();
                 return;
             }
 
