@@ -47,8 +47,10 @@ public class UIGuiderCursor : MonoBehaviour {
 			}
 			else 
 			{
-				InvokeConsorClickEffect();
-				Hide();
+				if (ReleaseOver)
+				{
+					InvokeConsorClickEffect();
+				}
 			}
 		}
 
@@ -85,6 +87,10 @@ public class UIGuiderCursor : MonoBehaviour {
 		PointSprite.enabled = true;
 		ReleaseSprite.enabled = false;
 		ReleaseOver = true;
+		if (Type == CursorType.Click && !Repeat)
+		{
+			Hide();
+		}
 	}
 
 	private void Release()
