@@ -40,7 +40,7 @@ namespace Game
                         item.Cope = TextArray[i][j++];
                     }
                 }
-                finally
+                catch
                 { }
             }
         }
@@ -93,7 +93,7 @@ namespace Game
                         IndexArray = NotusedLength + AttLength;
                     }
                 }
-                finally
+                catch
                 { }
             }
         }
@@ -122,7 +122,7 @@ namespace Game
                         tempTalent.UnLockDescribe = TextArray[i][IndexArray];
                     }
                 }
-                finally
+                catch
                 { }
             }
         }
