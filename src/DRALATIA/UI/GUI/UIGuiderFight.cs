@@ -1735,6 +1735,9 @@ public class UIGuiderFight : MonoBehaviour
             TweenPosition.Begin(StickModel, 1.0f, GUIGlobal.UIGlobal.VectorZero);
             TweenPosition.Begin(ClickModel, 1.0f, GUIGlobal.UIGlobal.VectorZero);
             TweenAlpha.Begin(StickModel, 1.0f, 0.0f);
+
+            PlayerConfig.IsJotStick = false;
+            PlayerConfig.SaveConfig();
         }
         UITweener TempTween = StickModel.GetComponent<TweenPosition>();
         EventDelegate.Add(TempTween.onFinished, ChooseHandleFinished);
