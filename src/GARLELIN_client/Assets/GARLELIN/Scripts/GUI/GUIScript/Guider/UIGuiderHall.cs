@@ -146,6 +146,8 @@ public class UIGuiderHall : MonoBehaviour
                 Force_Hall_Step++;
                 break;
             case 14:
+                if (IsInvoking("InvokGetLotteryReward"))
+                    break;
                 UIGlobal.theShopInfoControl.GUIOnClickLotteryButton();
                 HallMessage.transform.localPosition = MessagePos1;
                 Invoke("InvokGetLotteryReward", 1.2f);
@@ -164,6 +166,8 @@ public class UIGuiderHall : MonoBehaviour
                 Force_Hall_Step++;
                 break;
             case 17:
+                if (IsInvoking("InvokTalent"))
+                    break;
                 UIGlobal.GuiGotoAbility(1, 0);
                 Invoke("InvokTalent", 1.2f);
                 UIGlobal.PlayUniqueSE(UIGuiderGlobal.SEID_HallGuider11);
