@@ -55,6 +55,16 @@ namespace Game.Tests
             Back("Sam");   // his friend at login, and the mail that says so
             Engine.RunUntil(() => UIFriendGlobal.Friends.Any(r => r.PlayerName == "Sally")
                 && UIMailGlobal.Mails.Any(m => m.MailName.Contains("Sally")));
+
+            // he chooses her on his friends screen and removes her, his only friend: she is no longer the one chosen
+            FriendsControl screen = (FriendsControl)EngineLoop.OpenPrefab(typeof(FriendsControl));
+            EngineLoop.Run(0.2f);
+            screen.gameObject.SendMessage("OnClickFriend", GameObject.Find("000Friend"), SendMessageOptions.RequireReceiver);
+            Assert.Equal("Sally", screen.GetChoosePlayerName());
+            screen.WithOutIsDeleteFriend(true);
+            Engine.RunUntil(() => UIFriendGlobal.Friends.Count == 0);
+            Assert.Equal("", screen.GetChoosePlayerName());
+            UnityEngine.Object.DestroyImmediate(screen.gameObject);
         }
 
         [Fact]

@@ -210,6 +210,7 @@ public class FriendsControl : MonoBehaviour {
             if (NowType != Index)
             {
                 CheckState[NowType] = false;
+                FriendDetailPanel.SetActive(false);
             }
             NowType = Index;
             CheckState[NowType] = !CheckState[NowType];
@@ -481,8 +482,8 @@ public class FriendsControl : MonoBehaviour {
         }
         ToGride(FriendsList[0]);
         FriendCount.text = OnLineCount + "/" + UIFriendGlobal.Friends.Count;
-        if (ChooseFriendID >= 0 && ChooseFriendID < UIFriendGlobal.Friends.Count &&
-           UIFriendGlobal.Friends[ChooseFriendID].PlayerName != ChooseFriendName)
+        if (ChooseFriendID >= 0 && (ChooseFriendID >= UIFriendGlobal.Friends.Count ||
+           UIFriendGlobal.Friends[ChooseFriendID].PlayerName != ChooseFriendName))
         {
             ChooseFriendID = -1;
             for (int i = 0; i < UIFriendGlobal.Friends.Count; i++)
