@@ -118,7 +118,7 @@ namespace Game
                 if (GUIGlobal.UIGlobal.UISkills[pktSkillLevelUp.Index].State == 0)
                 {
                     TySkill _skill = SkillList.FindSkill(pktSkillLevelUp.SkillID);
-                    if (_skill.DoType > 0)
+                    if (_skill != null && _skill.DoType > 0)
                     {
                         GUIGlobal.UIGlobal.UISkills[pktSkillLevelUp.Index].State = 1;
                         if (_skill.DoType == 5 || _skill.DoType == 12)
@@ -126,7 +126,7 @@ namespace Game
                             GUIGlobal.UIGlobal.ActiveSkillRotateEffect(pktSkillLevelUp.Index, true, false);
                         }
                     }
-                    else
+                    else if (_skill != null)
                     {
                         GUIGlobal.UIGlobal.UISkills[pktSkillLevelUp.Index].State = 2;
                     }
@@ -263,7 +263,7 @@ namespace Game
                 pktServerAdd = (MessagePacket.PktObjectShow)MyCommon.BytesToStruct(netMessage.mBuffer, pktServerAdd.GetType());
             }
 
-            if (pktServerAdd.ID == 100 && pktServerAdd.Camp != GameGloble.MainActor.Camp)
+            if (pktServerAdd.ID == 100 && GameGloble.MainActor != null && pktServerAdd.Camp != GameGloble.MainActor.Camp)
             {
                 pktServerAdd.ID = 99;
             }
@@ -432,7 +432,7 @@ namespace Game
                 }
             }
 
-            if (OnObjectShow != null)
+            if (OnObjectShow != null && _actor != null)
                 OnObjectShow.Invoke(_actor.role.ID);
         }
 
