@@ -399,6 +399,7 @@ public static class HeroVoiceManager
 			{
 				NGUIDebug.Log("Can't find HeroVoiceGroup, HeroID:" + HeroID.ToString() + "  Type:Selected");
 			}
+			OnLoadFinish();
 			return;
 		}
 		tmpHeroVoiceGroup.PrepareLoadGroupResource(OnLoadFinish);
