@@ -25,7 +25,13 @@ namespace FogOfWarSpace
         /// </summary>
         public bool IsVisible(int PosX, int PosY)
         {
-            TempIndex = (PosY + Game.VisibleDataManager.MaxVisibleDistance) * Game.VisibleDataManager.CellVisibleDataSideLength + (PosX + Game.VisibleDataManager.MaxVisibleDistance);
+            int Column = PosX + Game.VisibleDataManager.MaxVisibleDistance;
+            int Row = PosY + Game.VisibleDataManager.MaxVisibleDistance;
+            if (Column < 0 || Column >= Game.VisibleDataManager.CellVisibleDataSideLength || Row < 0 || Row >= Game.VisibleDataManager.CellVisibleDataSideLength)
+            {
+                return false;
+            }
+            TempIndex = Row * Game.VisibleDataManager.CellVisibleDataSideLength + Column;
             return IsVisible(TempIndex);
         }
 
