@@ -1193,8 +1193,8 @@ public class HallStart : MonoBehaviour
         }
         else
         {
-            AllToggle[13].gameObject.SetActive(f);
-            AllToggle[7].gameObject.SetActive(g);
+            SetFirstPayActive();
+            AllToggle[7].gameObject.SetActive(IsShowMail);
             AllToggle[5].gameObject.SetActive(true);
         }
         UIGlobal.ToGride(AllToggle[7].gameObject);
