@@ -190,9 +190,9 @@ public class LeagueControl : MonoBehaviour
              GUIGlobal.UIGlobal.GameShowmessageBarInfo(GUIGlobal.theMessageType.Notice, GUIGlobal.UIGlobal.GetMessageStr(318), null);
              return;
          }
-         if(GUIGlobal.UIMatchGlobal.GuildFriend.Count>0)
+         if(GUIGlobal.UIFriendGlobal.LeisureFriends.Count>0)
          {
-             GUIGlobal.UIFriendGlobal.GUIOnClickInviteFriend(GUIGlobal.UIMatchGlobal.GuildFriend[ChooseFriendID].PlayerName);
+             GUIGlobal.UIFriendGlobal.GUIOnClickInviteFriend(GUIGlobal.UIFriendGlobal.LeisureFriends[ChooseFriendID].PlayerName);
          }
 
     }
