@@ -387,7 +387,7 @@ public class FogOfWarManager : MonoBehaviour
 		int Z1 = SourceZ - Range;
 		if (Z1 < minZ) Z1 = minZ;
 		int X2 = SourceX + Range;
-		if (X2 > maxX) X2 = maxX;
+		if (X2 > maxX - 1) X2 = maxX - 1;
 		int Z2 = SourceZ + Range;
 		if (Z2 > maxZ) Z2 = maxZ;
 
@@ -437,7 +437,7 @@ public class FogOfWarManager : MonoBehaviour
 		int Z1 = SourceZ - Range;
 		if (Z1 < minZ) Z1 = minZ;
 		int X2 = SourceX + Range;
-		if (X2 > maxX) X2 = maxX;
+		if (X2 > maxX - 1) X2 = maxX - 1;
 		int Z2 = SourceZ + Range;
 		if (Z2 > maxZ) Z2 = maxZ;
 
