@@ -182,7 +182,7 @@ namespace FogOfWarSpace
 
             int X1 = Mathf.Max(SourceX - Range, MinX);
             int Z1 = Mathf.Max(SourceZ - Range, MinZ);
-            int X2 = Mathf.Min(SourceX + Range, MaxX);
+            int X2 = Mathf.Min(SourceX + Range, MaxX - 1);
             int Z2 = Mathf.Min(SourceZ + Range, MaxZ);
 
             for (int i = Z1; i <= Z2; i++)
@@ -214,7 +214,7 @@ namespace FogOfWarSpace
 
             int X1 = Mathf.Max(SourceX - Range, MinX * 2);
             int Z1 = Mathf.Max(SourceZ - Range, MinZ * 2);
-            int X2 = Mathf.Min(SourceX + Range, MaxX * 2);
+            int X2 = Mathf.Min(SourceX + Range, MaxX * 2 - 1);
             int Z2 = Mathf.Min(SourceZ + Range, MaxZ * 2);
 
             for (int i = Z1; i <= Z2; i += 2)
@@ -240,7 +240,7 @@ namespace FogOfWarSpace
                 for (int j = X - Range; j <= X + Range; j += Scale)
                 {
                     int Index = (i / Scale) * Width + (j / Scale);
-                    if (Index < 0 || Index >= MapSize) continue;
+                    if (j < 0 || j / Scale >= Width || Index < 0 || Index >= MapSize) continue;
                     if (MyGeometry.PosDistance2XZ(X, Z, j, i) < Range_Sqr)
                     {
                         FogArray[Index].Visible = true;
