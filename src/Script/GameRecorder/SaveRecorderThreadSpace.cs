@@ -44,9 +44,10 @@ namespace SaveRecorderThreadSpace
         /// </summary>
         public void StartSave()
         {
-            FileStream TempFileStream = new FileStream(path, FileMode.CreateNew);
+            FileStream TempFileStream = null;
             try
             {
+                TempFileStream = new FileStream(path, FileMode.CreateNew);
                 //将录像数据序列化为byte[]-开始
                 List<Byte> TempList = new List<byte>();
                 for (Int32 i = 0; i < MessageList.Count; i++)
@@ -71,7 +72,10 @@ namespace SaveRecorderThreadSpace
                     OnDebugError("SaveVideo error: " + Ex.Message);
                 }
             }
-            TempFileStream.Close();
+            if (TempFileStream != null)
+            {
+                TempFileStream.Close();
+            }
             MessageList.Clear();
             FileHeadByteList.Clear();
             if (OnFinish != null)
