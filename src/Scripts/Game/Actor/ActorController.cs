@@ -919,6 +919,7 @@ namespace GameEngine
         public void ShowRoleModel(bool Show)
         {
             Hiding = !Show;
+            Show = Show && !(Invisible && GameGloble.MainActor != null && GameGloble.MainActor.Camp != Camp);
             Transform model = ModelTransform;
             if (model != null)
             {
