@@ -256,7 +256,7 @@ namespace Game
 		private void HandleActorReLogon()
 		{
 			int seatID = netMessage.GetInt8(4);
-			if (seatID < 0 || seatID >= maxConnectCount)
+			if (seatID <= 0 || seatID > maxConnectCount)
 				return;
 			
 			AllPlayersInfo playerInfo = UIGlobal.GetAllPlayersInfo(seatID);
