@@ -343,7 +343,7 @@ namespace GameUI
 					if (!SelectedTargetList.Contains (mHeroList [n])) {
 						nowHP = mHeroList [n].HP;
 						//選最弱的
-						if (mostFriendlyForceHP > nowHP) {
+						if (selectedTarget == null || mostFriendlyForceHP > nowHP) {
 							mostFriendlyForceHP = nowHP;
 							selectedTarget = mHeroList [n];
 						}
@@ -406,7 +406,7 @@ namespace GameUI
 					if (!SelectedTargetList.Contains (mSoldier [n])) {
 						nowZombieHP = mSoldier [n].HP;
 						//選最弱的
-						if (mostFriendlyForceHP > nowZombieHP) {
+						if (selectedTarget == null || mostFriendlyForceHP > nowZombieHP) {
 							mostFriendlyForceHP = nowZombieHP;
 							selectedTarget = mSoldier [n];
 						}
