@@ -161,6 +161,7 @@ namespace AStarSpace
         {
             map.Width = Tempmap.Width;
             map.Height = Tempmap.Height;
+            map.MapData = new byte[map.Width, map.Height];
             for (int i = 0; i < map.Width; i++ )
             {
                 for (int j = 0; j < map.Height; j++)
@@ -350,7 +351,6 @@ namespace AStarSpace
                                 {
                                     if (allNode[i].F < closeList[j].F)
                                     {
-                                        PutNodeToPool(closeList[j]);
                                         closeList.Remove(closeList[j]);
                                         openList.Add(allNode[i]);
                                     }
@@ -451,7 +451,7 @@ namespace AStarSpace
                     {
                         Int16 tempY = GetLineYOrX(i);
 
-                        if (map.MapData[i,tempY] == 1 || map.MapData[i,tempY - 1] == 1 || map.MapData[i,tempY + 1] == 1)
+                        if (map.MapData[i,tempY] == 1 || (tempY > 0 && map.MapData[i,tempY - 1] == 1) || (tempY + 1 < map.Height && map.MapData[i,tempY + 1] == 1))
                         {
                             isCanPass = false;
                             break;
@@ -467,7 +467,7 @@ namespace AStarSpace
                     {
                         Int16 tempX = GetLineYOrX(i);
 
-                        if (map.MapData[tempX,i] == 1 || map.MapData[tempX + 1,i] == 1 || map.MapData[tempX - 1,i] == 1)
+                        if (map.MapData[tempX,i] == 1 || (tempX + 1 < map.Width && map.MapData[tempX + 1,i] == 1) || (tempX > 0 && map.MapData[tempX - 1,i] == 1))
                         {
                             isCanPass = false;
                             break;
