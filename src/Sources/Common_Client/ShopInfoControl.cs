@@ -375,6 +375,7 @@ public class ShopInfoControl : MonoBehaviour
         }
         for (int i = 0; i < UIGlobal.PromoHeroSkinIDList.Count; i++)
         {
+            ProHeroList[i].SetActive(true);
             UIAtlas ReTemAtlas = PublicUI.GetAtlas("Hero" + UIGlobal.PromoHeroSkinIDList[i].ToString());
             if (ReTemAtlas != null)
             {
@@ -474,6 +475,7 @@ public class ShopInfoControl : MonoBehaviour
         }
         for (int i = 0; i < UIPromotionGlobal.AllPromotion.Count; i++)
         {
+            PromoList[i].SetActive(true);
             UILabel Name = PromoList[i].transform.FindChild("Name").GetComponent<UILabel>();
             UILabel NewPrice = PromoList[i].transform.FindChild("Now_Price").GetComponent<UILabel>();
             UISprite Icon = PromoList[i].transform.FindChild("ThingIcon").GetComponent<UISprite>();
