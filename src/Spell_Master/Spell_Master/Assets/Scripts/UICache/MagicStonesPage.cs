@@ -13,6 +13,7 @@ namespace UICache
         private static MagicStoneSlot[] magicStoneSlots;
 
         private static byte lastPage = 0;
+        private static MagicStonesPage lastPageOwner = null;
 
         private static string defaultPageName;
 
@@ -153,13 +154,14 @@ namespace UICache
         {
             get 
             {
-                if (lastPage != pageIndex)
+                if (lastPageOwner != this || lastPage != pageIndex)
                 {
                     for (int i = 0; i < maxStonesCount; i++)
                     {
                         magicStoneSlots[i].Stone = usedStones[i];
                     }
                     lastPage = pageIndex;
+                    lastPageOwner = this;
                 }
                
                 return magicStoneSlots;
