@@ -930,7 +930,7 @@ public class MessageBarControl : MonoBehaviour {
 		if(GUIGlobal.UIPlayerGlobal.TheHallPersonalInfo.League.LeagueLv == 5)
 		{
 			NextIcon.spriteName = "League" + (GUIGlobal.UIPlayerGlobal.TheHallPersonalInfo.League.League+1);
-			NextLv.color = GUIGlobal.UIColorGlobal.LeagueLvColor[GUIGlobal.UIPlayerGlobal.TheHallPersonalInfo.League.League];
+			NextLv.color = GUIGlobal.UIColorGlobal.LeagueLvColor[0];
 			if(GUIGlobal.UIPlayerGlobal.TheHallPersonalInfo.League.League == 5)
 			{
 				NextLv.enabled = false;
@@ -1450,6 +1450,7 @@ public class MessageBarControl : MonoBehaviour {
 		InputNotice.isSelected = true;
 		InputNotice.OnSelect(true);
 		
+		NoticeStr = Title;
 		MessageStringReturn = ReceiveEvent;
 	}
 	
