@@ -604,6 +604,11 @@ public class HallGuild : MonoBehaviour {
 			return;
 		
 		//如果选中了显示
+		if( ChooseGuildID >= UIGuildGlobal.TheFactionInfo.FactionList.Count ) {
+			ChooseGuildID = -1;
+			GuildDes.SetActive(false);
+			return;
+		}
 		UIGuildGlobal.GUIOnQueryGuildNews(UIGuildGlobal.TheFactionInfo.FactionList[ChooseGuildID].FactionID);
 		GuildDes.SetActive(true);
 		DesName.text 	= UIGuildGlobal.TheFactionInfo.FactionList[ChooseGuildID].FactionName;
@@ -1319,6 +1324,9 @@ public class HallGuild : MonoBehaviour {
 		LoadIndex 	= 	0;
 		TitleGuildDevote.text 					=	UIGuildGlobal.TheFactionInfo.TheFactionData.FactionContribute.ToString();
 		PublicUI.InitializeObj(GuildActivateList, UIGuildGlobal.GuildActivateItemList.Count);
+		for(int i = UIGuildGlobal.GuildActivateItemList.Count; i < GuildActivateList.Count; i++) {
+			GuildActivateList[i].SetActive(false);
+		}
 		if( UIGuildGlobal.GuildActivateItemList.Count <= 0 ) {
 			GuildActivateList[0].SetActive(false);
 			return;
@@ -1384,7 +1392,7 @@ public class HallGuild : MonoBehaviour {
 			ItemIcon.spriteName				   =   "Things" + UIGuildGlobal.GuildActivateItemList[LoadIndex].ItemIconID;
 		}
 		LoadIndex++;
-		if(LoadIndex < GuildActivateList.Count) {
+		if(LoadIndex < UIGuildGlobal.GuildActivateItemList.Count) {
 			UpdateActiveThings();
 		}
 	}
@@ -1402,7 +1410,7 @@ public class HallGuild : MonoBehaviour {
 			ItemIcon.spriteName				   =   "Hero" + UIGuildGlobal.GuildActivateItemList[LoadIndex].ItemIconID;
 		}
 		LoadIndex++;
-		if(LoadIndex < GuildActivateList.Count) {
+		if(LoadIndex < UIGuildGlobal.GuildActivateItemList.Count) {
 			UpdateActiveThings();
 		}
 	}
@@ -1420,7 +1428,7 @@ public class HallGuild : MonoBehaviour {
 			ItemIcon.spriteName				   =   "Hero" + UIGuildGlobal.GuildActivateItemList[LoadIndex].ID;
 		}
 		LoadIndex++;
-		if(LoadIndex < GuildActivateList.Count) {
+		if(LoadIndex < UIGuildGlobal.GuildActivateItemList.Count) {
 			UpdateActiveThings();
 		}
 	}
