@@ -84,8 +84,9 @@ namespace Game
                         fieldArr[j] = ushort.Parse(result[i][index++]);
                     }
                 }
-                finally
+                catch (System.Exception e)
                 {
+                    UnityEngine.Debug.LogWarning("AdvanceEquip row " + i + " parse failed: " + e.Message);
                 }
                 #endregion
             }
