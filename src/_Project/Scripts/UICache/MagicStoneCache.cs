@@ -906,7 +906,6 @@ namespace UICache
                 stoneUsed = usedStones[i];
                 if (stoneCurrent != stoneUsed)
                 {
-                    magicStoneSlots[i].Stone = stoneUsed;
                     if (stoneCurrent != null)
                     {
                         countStone = GetBagMagicStone(stoneCurrent);
@@ -918,6 +917,15 @@ namespace UICache
                         }
                         countStone.Count++;
                     }
+                }
+            }
+            for (int i = 0; i < magicStoneSlots.Length; i++)
+            {
+                stoneCurrent = magicStoneSlots[i].Stone;
+                stoneUsed = usedStones[i];
+                if (stoneCurrent != stoneUsed)
+                {
+                    magicStoneSlots[i].Stone = stoneUsed;
                     if (stoneUsed != null)
                     {
                         countStone = GetBagMagicStone(stoneUsed);
