@@ -2,7 +2,7 @@
 // exp, notice, lock, members with their post and contribution, applications, shop stock), made, listed, searched,
 // joined by application or invitation, left, members removed or employed, dismissed; the guild tasks and shop as the
 // client reads them (194/195, 614/615). Layouts: the client handlers in src/Assets/GameFramework/GameNetwork.Social.cs
-// and src/Jalvefen/Script/GameNetwork.Part1.cs.
+// and src/Game/GameNetwork.Hall.cs.
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -1,6 +1,6 @@
 // Stands in for the game's server (not part of this project, not rebuilt): a friend invited to a room and a
 // friend's room asked for. Layouts: the client's handlers HandleInviteRoom (190), HandleApplyEnterRoom (191) and
-// HandleEnterFriendRoom (192) in src/Jalvefen/Script/GameNetwork.Part1.cs.
+// HandleEnterFriendRoom (192) in src/Game/GameNetwork.Hall.cs.
 using System;
 using System.Linq;
 using Game;

@@ -3,7 +3,7 @@ namespace Game{
 	using GameUI;
 	
 	/// <summary>
-	/// 房间列表, 别的玩家进入房间, 组队 (大厅), 玩家ID; 房间其余的消息见 GameNET_Receive.cs 与 GameNetwork.Part1.cs
+	/// 房间列表, 别的玩家进入房间, 组队 (大厅), 玩家ID; 房间其余的消息见 GameNET_Receive.cs 与 GameNetwork.Hall.cs
 	/// </summary>
 	public partial class GameNetwork{
 		
