@@ -1,5 +1,5 @@
 // Stands in for the Facebook SDK for Unity (Facebook.Unity); the first commit keeps some of its interfaces under
-// src/SpellMaster-Android_/Assets/Scripts/Facebook/FacebookUnity/ (IMobileFacebook extends this one).
+// src/Facebook/Unity/ (IMobileFacebook extends this one).
 // What FB hands to the platform implementation; here the only implementation is NoFacebook (not logged in).
 
 namespace Facebook.Unity
