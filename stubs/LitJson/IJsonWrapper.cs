@@ -1,5 +1,5 @@
 // Stands in for LitJson (the JSON library the game shipped as source; the first commit keeps only part of it,
-// under src/Spell_Master/Spell_Master/Assets/Scripts/Server/LitJson/, which names this interface in WrapperFactory).
+// under src/LitJson/, which names this interface in WrapperFactory).
 // A JSON value that JsonMapper fills while it reads a text: a list when an array, a dictionary when an object.
 
 using System.Collections;

@@ -1,5 +1,5 @@
 // Stands in for LitJson (the JSON library the game shipped as source; the first commit keeps only part of it,
-// under src/Spell_Master/Spell_Master/Assets/Scripts/Server/LitJson/).
+// under src/LitJson/).
 // A JSON value: an object (by property name), an array (by index), a string, a number or a boolean.
 
 using System;

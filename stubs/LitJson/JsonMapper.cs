@@ -1,5 +1,5 @@
 // Stands in for LitJson (the JSON library the game shipped as source; the first commit keeps only part of it,
-// under src/Spell_Master/Spell_Master/Assets/Scripts/Server/LitJson/). The parsing is handed to System.Text.Json;
+// under src/LitJson/). The parsing is handed to System.Text.Json;
 // the values are built through the first commit's WrapperFactory into IJsonWrapper (JsonData).
 
 using System.Text.Json;

@@ -1,5 +1,5 @@
 // Stands in for LitJson (the JSON library the game shipped as source; the first commit keeps only part of it,
-// under src/Spell_Master/Spell_Master/Assets/Scripts/Server/LitJson/). Global namespace, as those files are.
+// under src/LitJson/). Global namespace, as those files are.
 
 public enum JsonType
 {
