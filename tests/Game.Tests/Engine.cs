@@ -59,6 +59,23 @@ namespace Game.Tests
             }
             Assert.True(done());
         }
+
+        /// <summary>The exceptions that the game's scripts log (as Unity logs them) while that runs.</summary>
+        public static List<string> ExceptionsWhile(Action run)
+        {
+            List<string> errors = new List<string>();
+            Application.LogCallback log = (text, stack, type) => { if (type == LogType.Exception) errors.Add(text); };
+            Application.logMessageReceived += log;
+            try
+            {
+                run();
+            }
+            finally
+            {
+                Application.logMessageReceived -= log;
+            }
+            return errors;
+        }
     }
 
     /// <summary>Tests of the hall's jobs: the game started, the message bar's texts kept, the connection closed after

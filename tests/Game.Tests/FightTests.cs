@@ -1,5 +1,4 @@
 using System;
-using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using GameEngine;
@@ -230,15 +229,10 @@ namespace Game.Tests
             int told = UIRoomGlobal.ChatInfo.Count;           // the kills' texts, as the fight's history shows them
             Func<int> points = () => UnityEngine.Object.FindObjectsOfType<Transform>().Count(t => t.name == "Point(Clone)" && t.gameObject.activeInHierarchy);
             Engine.RunUntil(() => points() == 8);             // 6 heroes, 2 towers
-            List<string> errors = new List<string>();
-            Application.LogCallback log = (text, stack, type) => { if (type == LogType.Exception) errors.Add(text); };
             Input.HeldFinger = 0;                             // a tap on the small map, and the finger lifted
             UIGlobal.mapUI.OnClickMap(null);
             Input.HeldFinger = null;
-            Application.logMessageReceived += log;
-            EngineLoop.Run(0.5f);
-            Application.logMessageReceived -= log;
-            Assert.DoesNotContain(errors, text => text.Contains("MapUI"));
+            Assert.DoesNotContain(Engine.ExceptionsWhile(() => EngineLoop.Run(0.5f)), text => text.Contains("MapUI"));
             ActorController bot = WalkUpToTheBot(10f);
             GameGloble.MainActor.AttackTarget(bot);
             Engine.RunUntil(() => bot.HP <= bot.MaxHP / 2);

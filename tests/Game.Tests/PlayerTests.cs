@@ -58,14 +58,11 @@ namespace Game.Tests
             Assert.Contains(UIGlobal.GetMessageStr(UITxtInfo.ChangeNameSuccess), messages);
 
             // the info page's first-win buff, which a new player has not yet: its details open
-            List<string> errors = new List<string>();
-            Application.LogCallback log = (text, stack, type) => { if (type == LogType.Exception) errors.Add(text); };
             GameObject info = EngineLoop.OpenPrefab(typeof(PersonnalInfoControl)).gameObject;
             EngineLoop.Run(0.2f);
             info.SendMessage("OnClickCheckBox", GameObject.Find("PersonalCheckBox1"), SendMessageOptions.RequireReceiver);
-            Application.logMessageReceived += log;
-            info.SendMessage("OnClickBuffItem", GameObject.Find("000BuffInfo"), SendMessageOptions.RequireReceiver);
-            Application.logMessageReceived -= log;
+            List<string> errors = Engine.ExceptionsWhile(
+                () => info.SendMessage("OnClickBuffItem", GameObject.Find("000BuffInfo"), SendMessageOptions.RequireReceiver));
             UnityEngine.Object.DestroyImmediate(info);
             Assert.Empty(errors);
 
