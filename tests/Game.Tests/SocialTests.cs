@@ -37,6 +37,14 @@ namespace Game.Tests
             Engine.RunUntil(() => UIGlobal.UIEnable);
         }
 
+        /// <summary>The guild's officer takes the applicant in, until the members are told (586): the server's push to
+        /// a connection already closed would cut its answer short.</summary>
+        static void TakeIn(string applicant)
+        {
+            UIEvent.OnReplyApplyGuild(1, applicant);
+            Engine.RunUntil(() => UIGuildGlobal.TheFactionInfo.MemberTalk.Contains(string.Format(UIService.GetUITxt(433), applicant)));
+        }
+
         [Fact]
         public void AFriendRequestWaitsForTheOtherPlayersLoginAndIsAcceptedThere()
         {
@@ -115,7 +123,7 @@ namespace Game.Tests
             EngineLoop.Run(0.2f);   // the request cooldowns
             UIEvent.OnQueryGuildApplyList(1);
             Engine.RunUntil(() => UIGuildGlobal.TheFactionInfo.FactionApplyList != null && UIGuildGlobal.TheFactionInfo.FactionApplyList.Any(a => a.Name == "Gus"));
-            UIEvent.OnReplyApplyGuild(1, "Gus");
+            TakeIn("Gus");
 
             Back("Gus");   // a member, who may not remove the leader
             EngineLoop.Run(0.2f);
@@ -168,7 +176,7 @@ namespace Game.Tests
             Enter("Milo");
             UIEvent.OnApplyGuild(guildID);
             Back("Mona");
-            UIEvent.OnReplyApplyGuild(1, "Milo");
+            TakeIn("Milo");
 
             Back("Milo");   // the mail came while he was away
             Engine.RunUntil(() => UIMailGlobal.Mails.Any(m => m.IfHaveReward));
