@@ -137,6 +137,13 @@ namespace Game.Tests
 
             UIAchievementGlobal.GUIOnUseTitle(2);
             Engine.RunUntil(() => UIAchievementGlobal.CurUseTitle == 2);
+
+            // with Adventurer owned too, the title worn is the second: the title screen opens on it
+            UIAchievementGlobal.PlayerOwnTitle.Insert(0, new TitleInfo { ID = 1, TitleName = "Adventurer" });
+            Component titles = null;
+            Assert.Empty(Engine.ExceptionsWhile(() => { titles = EngineLoop.OpenPrefab(typeof(Hall_Title)); EngineLoop.Frame(1f / 30f); }));
+            Assert.True(GameObject.Find("001Title").activeSelf);
+            UnityEngine.Object.Destroy(titles.gameObject);
         }
 
         [Fact]

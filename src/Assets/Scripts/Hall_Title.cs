@@ -36,8 +36,8 @@ public class Hall_Title : MonoBehaviour
         Titlelist.Add(TitleModel);
         GetTitleIndexByValue();
         UpdateTitleMinute(ChooseIndex);
-        SetLightPos(ChooseIndex);
         UpdateTitleList();
+        SetLightPos(ChooseIndex);
     }
 
     void GetTitleIndexByValue()
