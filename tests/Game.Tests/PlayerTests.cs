@@ -100,6 +100,14 @@ namespace Game.Tests
             Assert.Equal(1000 - 800 + 300, UIPlayerGlobal.TheHallPersonalInfo.PlayerGold);
             Assert.Equal(0, UIRoomGlobal.BuyHeros[1]);
 
+            Engine.Hall();   // the heroes screen's "my heroes" button (008): the Archer (owned heroes come first) shown, the next not
+            HallHero heroes = (HallHero)EngineLoop.OpenPrefab(typeof(HallHero));
+            EngineLoop.Frame(1f / 30f);
+            heroes.OnClickHeroTitle(new GameObject("008MyHero"));
+            Assert.True(GameObject.Find("000Hero").activeSelf);
+            Assert.False(GameObject.Find("001Hero").activeSelf);
+            UnityEngine.Object.Destroy(heroes.gameObject);
+
             UIRoomGlobal.BuyHeros[3] = 0;
             LogInAgain();
             Engine.RunUntil(() => UIRoomGlobal.BuyHeros[3] == 3);

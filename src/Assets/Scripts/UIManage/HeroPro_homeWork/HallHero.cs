@@ -200,11 +200,11 @@ public class HallHero : MonoBehaviour
 				GUIGlobal.HeroBriefInfo TmpHero = GUIGlobal.UIPlayerGlobal.AllTYHeroList[HeroIDList[i]];
 				if (TmpHero.IsOwn)
 				{
-					HeroList[i].SetActive(false);
+					HeroList[i].SetActive(true);
 				}
 				else
 				{
-					HeroList[i].SetActive(true);
+					HeroList[i].SetActive(false);
 				}
 			}
 		}
