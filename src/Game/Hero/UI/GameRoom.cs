@@ -2663,20 +2663,20 @@ public class GameRoom : MonoBehaviour
         {
             clone1 = UnityEngine.Object.Instantiate(prefab1) as GameObject;
             clone1.transform.parent = parent1.transform;
+            clone1.transform.localPosition = GUIGlobal.UIGlobal.VectorZero;
+            clone1.transform.localScale = new Vector3(45, 45, 45);
+            clone1.layer = parent1.layer;
         }
-        clone1.transform.localPosition = GUIGlobal.UIGlobal.VectorZero;
-        clone1.transform.localScale = new Vector3(45, 45, 45);
-        clone1.layer = parent1.layer;
 
         prefab2 = GUIGlobal.PublicUI.GetPrefab("uieffetcs_42");
         if (prefab2 != null)
         {
             clone2 = UnityEngine.Object.Instantiate(prefab2) as GameObject;
             clone2.transform.parent = parent2.transform;
+            clone2.transform.localPosition = GUIGlobal.UIGlobal.VectorZero;
+            clone2.transform.localScale = new Vector3(45, 45, 45);
+            clone2.layer = parent2.layer;
         }
-        clone2.transform.localPosition = GUIGlobal.UIGlobal.VectorZero;
-        clone2.transform.localScale = new Vector3(45, 45, 45);
-        clone2.layer = parent2.layer;
     }
 
     private void OnDestroy()
