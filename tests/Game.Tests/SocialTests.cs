@@ -216,6 +216,9 @@ namespace Game.Tests
                 Engine.RunUntil(() => !GUIBase.GUIConsole.Loading);
             }
             Assert.Equal(3, UIPlayerGlobal.TheHallPersonalInfo.PlayerLevel);
+            Assert.Null(UIGlobal.LvUpData);                   // level 3 brings no news (tb_lvMessage); level 5 does, later
+            UIGlobal.GetLvUpdata(5);
+            Assert.Equal("Talents are open.", UIGlobal.LvUpData.Messages[0]);
             Assert.Equal(0, GameGloble.PlayerInfo.FightingScore3v3);   // a created room's fight gives no score
 
             GameNetwork foe = NetworkTests.OtherPlayer("socialFoe", "Foe");   // matched too, and surrenders

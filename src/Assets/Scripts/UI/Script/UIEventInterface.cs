@@ -1660,6 +1660,7 @@ namespace GameUI
             LvUpMes = DBALvMessage.FindItem(LvID);
             if (LvUpMes != null)
             { 
+                if (UIGlobal.LvUpData == null) UIGlobal.LvUpData = new LvUpMessage();
                 UIGlobal.LvUpData.Lv = LvUpMes.Lv;
                 UIGlobal.LvUpData.type = LvUpMes.type;
                 UIGlobal.LvUpData.Messages = LvUpMes.Messages;
