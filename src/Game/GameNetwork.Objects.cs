@@ -483,6 +483,12 @@ namespace Game
                 return;
             }
 
+            if (!GameGloble.JudgMode && GameGloble.MainActor == null)
+            {
+                UnityEngine.Debug.LogWarning("MainActor is null when HandleActorShow.");
+                return;
+            }
+
             GameEngine.ActorController _actor = GameGloble.AddActor(pktGameActor.objID, _role.Model, pktGameActor.Camp, false);
             if (_actor != null)
             {
