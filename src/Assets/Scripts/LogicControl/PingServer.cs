@@ -1,7 +1,9 @@
 using System;
+using System.Collections;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.Net.Sockets;
+using System.Threading.Tasks;
 using BeldeTo;
 
 /// <summary>服务器组中的一个游戏服务器地址</summary>
@@ -85,8 +87,14 @@ public static class PingServer
 
     /// <summary>
     /// 逐个尝试所选组的地址, 保留连接最快的一个(都不应答时保持当前的Host/Port); 然后关闭等待提示。
+    /// 连接在后台进行, 等待时游戏照常逐帧运行, 等待提示随之更新。
     /// </summary>
     public static void FindFastSever(string Host, int Port)
+    {
+        GameMain.shared.StartCoroutine(FindFastSeverByFrames(Host, Port));
+    }
+
+    private static IEnumerator FindFastSeverByFrames(string Host, int Port)
     {
         string BestHost = Host;
         int BestPort = Port;
@@ -97,7 +105,10 @@ public static class PingServer
             for (int i = 0; i < NowServerGroup.ServerList.Count; i++)
             {
                 ServerAddress Address = NowServerGroup.ServerList[i];
-                long Time = Ping(Address.ServerIP, Address.ServerPort);
+                Task<long> Pinging = Task.Run(() => Ping(Address.ServerIP, Address.ServerPort));
+                while (!Pinging.IsCompleted)
+                    yield return null;
+                long Time = Pinging.Result;
                 if (Time >= 0 && Time < BestTime)
                 {
                     BestTime = Time;
